@@ -1,0 +1,38 @@
+using System.Windows;
+using System.Windows.Controls;
+using Editor.Application.CustomControls.CustomDataGrid;
+using Editor.Application.CustomControls.JwBusySign;
+using Editor.Application.CustomControls.JwComboBox;
+using Editor.Application.CustomControls.JwMenuButton;
+using Editor.Application.CustomControls.JwProgressBar;
+using Editor.Application.Operate.ActionPanel;
+using Editor.Application.Operate.EditPanel;
+using Editor.BLL;
+using Editor.Domain;
+using Editor.Domain.DataGridModel;
+using Editor.Domain.DataTransferEntity;
+using Editor.Domain.Tools;
+using Pro.ExControls.TabControl;
+using Pro.ExControls.UserControls;
+using Pro.ExControls.UserControls.Filter;
+using Pro.Framework;
+using Pro.Framework.API;
+using Pro.Framework.Common;
+using Pro.Framework.Common.Helper;
+using Pro.Framework.Logging;
+using Pro.Framework.WPFHelper;
+
+namespace Editor.Application.Center
+{
+    /// <summary>
+    /// CenterIdea.xaml 的交互逻辑
+    /// </summary>
+    public partial class CenterIdea : UserControl
+    {
+        public CenterIdea()
+        {
+            InitializeComponent();
+            this.InitBussiness();
+        }
+    }
+}

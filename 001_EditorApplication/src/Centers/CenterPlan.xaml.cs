@@ -1,0 +1,54 @@
+using Editor.BLL.Universal;
+using Editor.Domain;
+using Editor.Domain.PowerData;
+using Editor.Factory.BLL;
+using Pro.Common;
+using Pro.Common.Data;
+using Pro.Common.Extensions;
+using Pro.ExControls.UserControls.Filter;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using Pro.ExControls.UserControls.Filter.FilterClass;
+using LiveCharts.Wpf;
+using LiveCharts;
+using Editor.Application.CustomControls.CustomDataGrid;
+using Editor.Application.Log;
+using Editor.Application.Log.Model;
+using static Editor.Application.Center.CenterPlan;
+using System.ComponentModel.Design;
+using Editor.Application.Center.ThirdWindow;
+using Editor.Application.CustomControls.CustomDataGrid.Columns;
+using Editor.Application.Operate.BaseOperate;
+using Editor.Application.Operate.ActionPanel;
+using Jwe.CenterOperate.Interface;
+using System.Collections.Concurrent;
+using Editor.BLL.AccountService;
+using Editor.DalInterface;
+using Editor.BLL.CustomizeLibrary;
+using Editor.BLL.Customize;
+using Pro.ExControls.TextBlock;
+using Editor.Application.ExportFile.CsvHelper;
+using Editor.Domain.CustomizeLibrary;
+using Editor.Application.Lib.NewAccount;
+using Pro.ExControls.Controls;
+using Editor.QH.AdManagement.UserControls.Charts;
+
+namespace Editor.Application.Center
+{
+    /// <summary>
+    /// CenterPlan.xaml 的交互逻辑
+    /// </summary>
+    public partial class CenterPlan : UserControl
+    {
+
+        public CenterPlan()
+        {
+
+            InitializeComponent();
+
+           
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Editor.Application.CustomControls.CustomDataGrid;
+using Editor.Application.Dialog;
+using Editor.Application.Operate.EditPanel;
+using Editor.Application.Operate.FilterPanel;
+using Editor.Application.Properties;
+using Editor.Domain.Tools;
+using Pro.ExControls.Converters.Tool;
+using Pro.ExControls.CustomControls.SearchListBox;
+using Pro.ExControls.UserControls.Log;
+using Pro.ExControls.UserControls.Step;
+using UserControl=System.Windows.Controls.UserControl;
+
+namespace Editor.Application.Center {
+    /// <summary>
+    /// CenterPCShortSublinks.xaml 的交互逻辑
+    /// </summary>
+    public partial class CenterPCShortSublinks {
+        #region constructor
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public CenterPCShortSublinks() {
+            InitializeComponent();
+        }
+        #endregion
+    }
+}

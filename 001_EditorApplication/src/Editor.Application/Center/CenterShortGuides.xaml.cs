@@ -1,0 +1,47 @@
+using System.ComponentModel;
+using System.Windows;
+using Pro.Common;
+using Pro.Common.Helpers;
+using Pro.Common.Model.Domain;
+using Pro.Common.ViewModel;
+using Pro.ExControls.Extended;
+using Pro.Extensions;
+using Editor.BLL;
+using Editor.BLL.Provider;
+using Editor.Application.Model.Conditions;
+using Editor.Application.Resource.Columns.Base;
+using Editor.Application.Resource.Operate_Icon;
+using GetRunningTime = Pro.Common.Tools.GetRunningTime;
+using ProductHelper = Editor.BLL.Helpers.ProductHelper;
+using ColumnsHelper = Editor.BLL.Helpers.ColumnsHelper;
+using Common = Pro.Common.Common;
+using Editor.Busines.Factory;
+using Editor.Domain;
+using Editor.Domain.MethodEnums;
+using Editor.BLL.Helpers;
+using log4net;
+using Pro.QH360API.Model.Domain.ShortGuide;
+using Editor.Application.Operate.ActionPanel;
+using Application = System.Windows.Application;
+using Editor.Application.MenuArgument;
+using ColumnCommand=Editor.Application.Resource.Columns.ColumnCommand;
+using Editor.Application.CrossCutting;
+using Editor.Application.Resource;
+using Editor.Application.Model.Base;
+using Editor.Application.ViewModel;
+using Editor.Application.ViewModel.Pages;
+using Editor.Application.Center;
+
+namespace Editor.Application.Center
+{
+    /// <summary>
+    /// CenterShortGuides.xaml 的交互逻辑
+    /// </summary>
+    public partial class CenterShortGuides
+    {
+        public CenterShortGuides()
+        {
+            InitializeComponent();
+        }
+    }
+}

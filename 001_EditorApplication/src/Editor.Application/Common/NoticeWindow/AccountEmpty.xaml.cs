@@ -1,0 +1,31 @@
+using System.Windows;
+using System.Windows.Controls;
+using Editor.BLL.Factory;
+using Editor.Domain.Common;
+using Editor.Domain.CommonV2;
+using Editor.Domain.Extend;
+
+namespace Editor.Application.NoticeWindow
+{
+    /// <summary>
+    ///     AccountEmpty.xaml 的交互逻辑
+    /// </summary>
+    public partial class AccountEmpty
+    {
+        private void button_close_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        private void button_cancel_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
+        private void button_goto_Click(object sender, RoutedEventArgs e)
+        {
+            if (AccountManager.GotoAccountManage != null) AccountManager.GotoAccountManage();
+            Close();
+        }
+    }
+}

@@ -1,0 +1,1043 @@
+using Editor.Application.Manager;
+using Editor.BLL.ImportExport.Export;
+using Editor.Domain.Common;
+using Editor.Domain.Common.Export;
+using Editor.Domain.CommEnum;
+using Jwsem.Tracking;
+using Jwsem.Tracking.model;
+using Pro.Common;
+using Pro.ExControls.Windows;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Windows;
+
+namespace Editor.Application.Command
+{
+    /// <summary>
+    /// 导出功能命令类
+    /// </summary>
+    public class ExportCommand
+    {
+        /// <summary>
+        ///  记录导出模块日志统计.
+        /// </summary>
+        /// <param name="eDataType"></param>
+        public static void TrackingExport(EDataType eDataType)
+        {
+            TrackingManager.Click(EModuleCode.导出, 140, "导出_" + eDataType.GetAttachBinderData(), EDepth.公共, "");
+        }
+
+
+        /// <summary>
+        /// 账户导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportAccount(DBKey a, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.账户);
+
+                var task = CommandManager.CreateCommand(a, "账户导出", _WorkEventHandler, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkEventHandler(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                ExportSelectModel _data = b[1] as ExportSelectModel;
+
+                bool bResult = new AccountExport(a, key, _data).ToAccountExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+        /// <summary>
+        /// 计划导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportPlanCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.计划);
+
+                var task = CommandManager.CreateCommand(a, "计划导出", _WorkPlanEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkPlanEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new PlanExportCsv(a, key, _listUuids, _data).ToPlanExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+        /// <summary>
+        /// 单元导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportGroupCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.单元);
+
+                var task = CommandManager.CreateCommand(a, "单元导出", _WorkGroupEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkGroupEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new GroupExportCsv(a, key, _listUuids, _data).ToGroupExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+        /// <summary>
+        /// 关键字导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportKeywordCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.关键词);
+
+                var task = CommandManager.CreateCommand(a, "关键字导出", _WorkKeywordEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkKeywordEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new KeywordExportCsv(a, key, _listUuids, _data).ToKeywordExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+        /// <summary>
+        /// 创意导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportIdeaCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.创意);
+
+                var task = CommandManager.CreateCommand(a, "创意导出", _WorkIdeaEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkIdeaEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new IdeaExportCsv(a, key, _listUuids, _data).ToIdeaExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+
+
+
+        /// <summary>
+        /// 手机推广.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportPhoneCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.手机推广);
+                var task = CommandManager.CreateCommand(a, "手机推广导出", _WorkPhoneEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkPhoneEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new PhoneExportCsv(a, key, _listUuids, _data).ToPhoneExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+        /// <summary>
+        /// 子链导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportSublinkCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.子链);
+                var task = CommandManager.CreateCommand(a, "子链导出", _WorkSublinkEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkSublinkEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new SublinkExportCsv(a, key, _listUuids, _data).ToSublinkExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+        /// <summary>
+        /// 子域导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportWindowsCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.子域);
+
+                var task = CommandManager.CreateCommand(a, "子域导出", _WorkWindowsEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkWindowsEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new WindowsExportCsv(a, key, _listUuids, _data).ToWindowsExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+
+        /// <summary>
+        /// 指南导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportGuidesCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.指南);
+
+                var task = CommandManager.CreateCommand(a, "指南导出", _WorkGuidesEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkGuidesEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new GuidesExportCsv(a, key, _listUuids, _data).ToGuidesExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+        /// <summary>
+        /// 链接导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportLinksCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.链接);
+
+                var task = CommandManager.CreateCommand(a, "链接导出", _WorkLinksEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkLinksEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new LinksExportCsv(a, key, _listUuids, _data).ToLinksExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+        /// <summary>
+        /// 列表导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportListsCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.列表);
+
+                var task = CommandManager.CreateCommand(a, "列表导出", _WorkListsEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkListsEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new ListsExportCsv(a, key, _listUuids, _data).ToListsExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+        /// <summary>
+        /// PC短链导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportPCShortSublinksCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.PCShortSublinks);
+
+                var task = CommandManager.CreateCommand(a, "PCShortSublinks导出", _WorkPCShortSublinksEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkPCShortSublinksEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new PCShortSublinksExportCsv(a, key, _listUuids, _data).ToPCShortSublinksExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+
+        /// <summary>
+        /// 手机短链导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportMobileShortSublinksCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.MobileShortSublinks);
+
+                var task = CommandManager.CreateCommand(a, "MobileShortSublinks导出", _WorkMobileShortSublinksEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkMobileShortSublinksEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new MobileShortSublinksExportCsv(a, key, _listUuids, _data).ToMobileShortSublinksExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+
+
+
+
+
+        /// <summary>
+        /// 短链指南导出.
+        /// </summary>
+        /// <param name="a"></param>
+        /// <param name="data"></param>
+        internal static void ProcessExportShortGuidesCsv(DBKey a, List<long> aSelectUuids, ExportSelectModel data)
+        {
+            try
+            {
+                ExportCommand.TrackingExport(EDataType.ShortGuides);
+
+                var task = CommandManager.CreateCommand(a, "ShortGuides导出", _WorkShortGuidesEventHandlerCsv, ETaskType.任务命令, true);
+                if (task != null)
+                {
+                    Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
+                    bar.ShowDialog(a, aSelectUuids, data);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+            }
+        }
+
+
+        private static void _WorkShortGuidesEventHandlerCsv(TaskCommand a, object[] b)
+        {
+            try
+            {
+                if (a.IsCancel)
+                {
+                    a.Complate(null, null, "导出取消中...");
+                    return;
+                }
+
+                DBKey key = b[0] as DBKey;
+                List<long> _listUuids = b[1] as List<long>;
+                ExportSelectModel _data = b[2] as ExportSelectModel;
+
+                bool bResult = new ShortGuidesExportCsv(a, key, _listUuids, _data).ToShortGuidesExport();
+                if (bResult)
+                {
+                    a.Complate(true, null, "导出完成!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                        {
+                            Process.Start(_data.FilePath);
+                        }
+                    });
+                }
+                else
+                {
+                    a.Complate(false, null, "导出失败!");
+                    InvokeHelper.Invoke(null, () =>
+                    {
+                        MessageDialog.Show("导出失败!");
+                    });
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Print.Error(ex);
+                a.Complate(null, null, "系统异常!");
+            }
+        }
+    }
+}

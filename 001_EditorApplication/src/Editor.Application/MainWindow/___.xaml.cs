@@ -1,0 +1,36 @@
+using Editor.Application.Manager;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using UI.CommonControl.Messagebox;
+namespace Editor.Application.MainWindow
+{
+    /// <summary>
+    /// 主界面.xaml 的交互逻辑
+    /// </summary>
+    public partial class EditorWindow : UserControl
+    {
+
+        public EditorWindow()
+        {
+            try
+            {
+                InitializeComponent();
+
+                //初始化配置
+                MainManager.ToLoadConfig("");
+                MainManager.ToInitControl(this);
+                this.Loaded += new RoutedEventHandler(EditorWindow_Loaded);
+            }
+            catch (Exception ex)
+            {
+                Common.Logging.LogUtility.Error("主程序加载数据出错", ex);
+            }
+        }
+
+        void EditorWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            MainManager.ToLoadControlData();
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using Editor.Domain.Extend;
+using Pro.Common;
+using Editor.BLL.EditorDB;
+using Editor.BLL.Factory;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
+
+namespace Editor.Application.Manager
+{
+    public class AccountInfoManager
+    {
+        private static ConcurrentDictionary<long, ETaskStatus> dict_task = new ConcurrentDictionary<long, ETaskStatus>();
+
+        public static void ToGetInfo(long aAccountID, bool aForce = false)
+        {
+            try
+            {
+                lock (dict_task)
+                {
+                    if (dict_task.ContainsKey(aAccountID))
+                    {
+                        if (aForce == false) return;
+                        if (dict_task[aAccountID] != ETaskStatus.Completed) return;
+                    }
+
+                    dict_task[aAccountID] = ETaskStatus.Executing;
+                }
+
+                ThreadPool.QueueUserWorkItem(QueueUserWorkItem);
+            }
+            catch (Exception e)
+            {
+                App.I.Print.Error(e);
+            }
+
+            void QueueUserWorkItem(object o)
+            {
+                background_get(aAccountID);
+            }
+        }
+
+        /// <summary>
+        ///     加载账号曝光、流量、消费数据
+        /// </summary>
+        /// <param name="aKey"></param>
+        /// <param name="aForce">忽略状态</param>
+        public static void ToGetInfo(DBKey aKey, bool aForce = false)
+        {
+            try
+            {
+                if (aKey == null) return;
+                ToGetInfo(MyConvert.ToLong(aKey.Key), aForce);
+            }
+            catch (Exception exd)
+            {
+                App.I.Print.Error(exd);
+            }
+        }
+
+        private static void background_get(long accountID)
+        {
+            try
+            {
+#if DEBUG
+                return;
+#endif
+                var previewResult = Editor.BLL.Factory.AccountManager.CheckClientLoginStatus.Invoke(accountID, false);
+
+                var pout = new DBKey
+                {
+                    DBType = EDBType.GROUP,
+                    Key = accountID.ToString()
+                };
+
+                if (previewResult.ResultType == Pro.PlatformQH360.LoginResultType.TokenSucc ||
+                    previewResult.ResultType == Pro.PlatformQH360.LoginResultType.TokenSuccAnotherUser)
+                {
+                    BAccount.GetAccountInfo(accountID, true);
+                    MainManager.ToAccountLoadEditData(pout);
+                }
+                else
+                {
+                    MainManager.ToAccountSetStatus(pout, EOnlineStatus.账号异常);
+                }
+            }
+            catch (Exception exd)
+            {
+                App.I.Print.Error(exd);
+            }
+            finally
+            {
+                lock (dict_task)
+                {
+                    dict_task[accountID] = ETaskStatus.Completed;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using Editor.Application.Command;
+using Editor.Domain.Extend;
+using Pro.Common;
+using Editor.BLL.EditorReport;
+using Editor.BLL.Factory;
+using Editor.Domain.Common;
+using Editor.Domain.CommonV2;
+
+namespace Editor.Application.Manager
+{
+    public class AccountReportManager
+    {
+        private static ConcurrentDictionary<long, string> dict_task = new ConcurrentDictionary<long, string>();
+
+        /// <summary>
+        ///     缓存报表
+        /// </summary>
+        /// <param name="aKey"></param>
+        public static void ToBackgroundDownload(DBKey aKey)
+        {
+            if (aKey == null) return;
+            ToBackgroundDownload(MyConvert.ToLong(aKey.Key));
+        }
+
+        /// <summary>
+        ///     缓存报表
+        /// </summary>
+        /// <param name="accountID"></param>
+        public static void ToBackgroundDownload(long accountID)
+        {
+            ThreadPool.QueueUserWorkItem(o =>
+            {
+                Thread.Sleep(2000);
+                background_cache(accountID);
+            });
+        }
+
+        private static void background_cache(long accountID)
+        {
+            try
+            {
+#if DEBUG
+                return;
+#endif
+
+                lock (dict_task)
+                {
+                    if (dict_task.ContainsKey(accountID)) return;
+                    dict_task[accountID] = "";
+                }
+
+                DBKey key = new DBKey()
+                {
+                    DBType = Domain.CommEnum.EDBType.USER,
+                    Key = accountID.ToString(),
+                };
+                var ss = BLogRpt.GetByIndex(
+                    DalFactory.DBManager.DBConn.GetConn(key),
+                    DateTime.Now, 
+                    new Editor.Domain.SQL.Model.SqlColumn[] { }
+                    );
+                if (ss != null && ss.Status == 1) return;
+
+                var result = Editor.BLL.Factory.AccountManager.CheckClientLoginStatus.Invoke(accountID, false);
+                if (result.ResultType != Pro.PlatformQH360.LoginResultType.TokenSucc
+                    && result.ResultType != Pro.PlatformQH360.LoginResultType.TokenSuccAnotherUser) return;
+
+                var time_from = DateTime.Now.AddDays(-7);
+                var time_to = DateTime.Now;
+
+                ReportCommand.Account_Report_Background(accountID, time_from, time_to);
+            }
+            catch (Exception exd)
+            {
+                App.I.Print.Error(exd);
+            }
+        }
+    }
+}

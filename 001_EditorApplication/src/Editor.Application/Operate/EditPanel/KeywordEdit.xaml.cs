@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+using Editor.Application.Helper;
+using Editor.Application.Helper.PropertyChanged;
+using Editor.Domain;
+using Pro.Common.IO.Helper;
+using Pro.Common.RegularExpressions.Helper;
+using Pro.Common.Threading;
+using Pro.ExControls.UserControls;
+namespace Editor.Application.Operate.EditPanel
+{
+    /// <summary>
+    /// KeywordEdit.xaml 的交互逻辑
+    /// </summary>
+    public partial class KeywordEdit : UserControl
+    {
+        public KeywordEdit()
+        {
+            InitializeComponent();
+        }
+    }
+}

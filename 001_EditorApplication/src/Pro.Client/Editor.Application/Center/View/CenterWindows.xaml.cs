@@ -1,0 +1,30 @@
+#region namespace
+
+using Editor.Application.CustomControls.CustomDataGrid;
+using Editor.Application.Operate.EditPanel;
+using Editor.Application.Windows;
+using Editor.Application.WpfControlEx;
+using Pro.Common.Common.Csv;
+using Pro.Common.Common.Excel;
+using Pro.ExControls.Spreads;
+using Pro.Extension.CustomContorls;
+using Pro.Extension.ListSort.PublicListSortExtend;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+
+#endregion
+
+namespace Editor.Application.Center
+{
+    public partial class CenterWindows
+    {
+
+        public CenterWindows()
+        {
+            InitializeComponent();
+        }
+
+
+    }
+}

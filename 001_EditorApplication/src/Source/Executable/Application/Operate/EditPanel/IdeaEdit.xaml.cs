@@ -1,0 +1,17 @@
+using System.ComponentModel;
+using System.Windows.Controls;
+using Editor.Application.Business;
+
+namespace Editor.Application.Operate.EditPanel
+{
+    /// <summary>
+    /// IdeaEdit.xaml 的交互逻辑
+    /// </summary>
+    public partial class IdeaEdit : UserControl
+    {
+        public IdeaEdit()
+        {
+            InitializeComponent();  
+        }
+    }
+}

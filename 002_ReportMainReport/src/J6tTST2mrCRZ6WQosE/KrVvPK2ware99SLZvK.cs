@@ -1,0 +1,10 @@
+namespace Report.MainReport.CustomControls.CenterGrid.CellModel
+{
+    public enum TagType
+    {
+        None,
+        Add,
+        Update,
+        Delete,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Report.MainReport.Internal
+{
+	internal enum DefaultOption
+	{
+		None
+	}
+}

@@ -1,0 +1,122 @@
+using Report.Bll.BReportFactory.DataFactory;
+using Report.MainReport.Main.Config.UserControlControl;
+using Report.Model;
+using Report.Model.Common;
+using Report.Model.Log.MyLog;
+using System;
+using System.Windows.Controls;
+
+namespace Report.MainReport.ReportChart
+{
+    /// <summary>
+    /// AccountTotal.xaml 的交互逻辑
+    /// </summary>
+    public partial class AccountTotal : UserControl
+    {
+        public AccountTotal()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 加载数据
+        /// </summary>
+        /// <param name="aData"></param>
+        public void SetAccountReport(AccountSevenCost aData)
+        {
+            if (aData == null) return;
+            InvokeHelper.InvokeOnCheck(
+                TextBox_Report_Cost, () =>
+                {
+                    TextBox_Report_Cost.Text = aData.RCost.ToString();
+                    TextBox_Report_Show.Text = aData.RImpression.ToString();
+                    TextBox_Report_Click.Text = aData.RClick.ToString();
+                    TextBox_Report_ctr.Text = aData.RCtr.ToString();
+                    TextBox_Report_cpc.Text = aData.RCpc.ToString();
+                }
+            );
+        }
+        /// <summary>
+        /// 设置账户基础信息
+        /// </summary>
+        /// <param name="aData"></param>
+        internal void SetAccountData(AccountSevenCost aData)
+        {
+            if (aData == null) return;
+            InvokeHelper.InvokeOnCheck(
+                TextBox_Report_Cost, () =>
+                {
+                    TextBox_Blance.Text = aData.Blance.ToString();
+                    TextBox_Budget.Text = aData.Budget.ToString();
+                    TextBox_Cost.Text = aData.SevenCostAvg.ToString();
+                    TextBox_Days.Text = aData.LeftDaysString;
+                }
+            );
+        }
+        /// <summary>
+        /// 设置账户状态
+        /// </summary>
+        /// <param name="aData"></param>
+        internal void SetAccountStatus(string aData)
+        {
+            InvokeHelper.InvokeOnCheck(
+               TextBox_Status, () =>
+               {
+                   TextBox_Status.Text = aData;
+               }
+           );
+        }
+        /// <summary>
+        /// 设置账户基础信息
+        /// </summary>
+        /// <param name="aData"></param>
+        public void SetAccountTitle(MoudleAccountViewModel aData)
+        {
+            try
+            {
+                if (aData == null) return;
+                InvokeHelper.InvokeOnCheck(
+                    TextBox_ID, () =>
+                    {
+                        TextBox_ID.Text = aData.VAccountID.ToString();
+                        TextBox_Name.Text = aData.VAccountName;
+                    }
+                );
+            }
+            catch (Exception ex)
+            {
+                MyLog.Log.Print.Error("AccountTotal", ex);
+            }
+        }
+        /// <summary>
+        /// 清空数据
+        /// </summary>
+        public void Clear()
+        {
+            try
+            {
+                InvokeHelper.InvokeOnCheck(
+                    TextBox_Report_Cost, () =>
+                    {
+                        TextBox_Report_Cost.Text = "";
+                        TextBox_Report_Show.Text = "";
+                        TextBox_Report_Click.Text = "";
+                        TextBox_Report_ctr.Text = "";
+                        TextBox_Report_cpc.Text = "";
+                        TextBox_Blance.Text = "";
+                        TextBox_Budget.Text = "";
+                        TextBox_Name.Text = "";
+                        TextBox_ID.Text = "";
+                        TextBox_Status.Text = "";
+                        TextBox_Cost.Text = "";
+                        TextBox_Days.Text = "";
+                    }
+                );
+            }
+            catch (Exception ex)
+            {
+                MyLog.Log.Print.Error("Clear",ex);
+            }
+        }
+    }
+}

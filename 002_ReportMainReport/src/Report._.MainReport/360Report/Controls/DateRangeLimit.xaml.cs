@@ -1,0 +1,83 @@
+using System;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using Pro.Common;
+
+namespace Report.MainReport.Controls
+{
+    /// <summary>
+    /// DateRangeLimit.xaml 的交互逻辑
+    /// </summary>
+    public partial class DateRangeLimit : Report.ExControls.Windows.PopupWindow
+    {
+        Report.Model.CommonEnum.EDateType filePermission = Report.Model.CommonEnum.EDateType.SearchDate;
+         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public DateRangeLimit(Report.Model.CommonEnum.EDateType aPermission)
+        {
+            filePermission = aPermission;
+            this.InitializeComponent();
+            this.Add(); 
+        } 
+        #region Event
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void Add()
+        {
+            try
+            {
+                TextBlock_Desc.Text = string.Format("免费版单次导出文件不能超过 {0}。如果需要导出更大的{1}，请购买完整版。", filePermission.GetAttachBinderData(), filePermission.GetAttachBinderData());
+
+                Button_Add.Click += new RoutedEventHandler(Button_Add_Click);
+                Button_OK.Click += new RoutedEventHandler(Button_OK_Click);
+            }
+            catch (Exception ex)
+            {
+               Log.ReportLog.Report.Print.Error(ex);
+            }
+        }
+        /// <summary>
+        /// 关闭窗口
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The <see cref="System.Windows.RoutedEventArgs"/> instance containing the event data.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void Button_OK_Click(object sender, RoutedEventArgs e)
+        {
+
+            this.Close();
+        }
+        /// <summary>
+        /// 打开购买页面
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The <see cref="System.Windows.RoutedEventArgs"/> instance containing the event data.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void Button_Add_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                switch (filePermission)
+                {
+                    case Report.Model.CommonEnum.EDateType.FullDate:
+                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        break;
+                    case Report.Model.CommonEnum.EDateType.SearchDate:
+                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        break;
+                    case Report.Model.CommonEnum.EDateType.SearchType:
+                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        break;
+                    default:
+                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        break;
+                }
+            }
+            catch (Exception ee)
+            {
+                Log.ReportLog.Report.Print.Error(ee);
+            }
+        }
+        #endregion
+    }
+}

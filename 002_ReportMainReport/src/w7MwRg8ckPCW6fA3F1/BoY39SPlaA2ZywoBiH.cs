@@ -1,0 +1,7 @@
+namespace Report.MainReport.Rows
+{
+	internal enum RowKind
+	{
+		Header = -1
+	}
+}
