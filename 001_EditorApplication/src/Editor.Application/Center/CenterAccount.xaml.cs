@@ -68,7 +68,7 @@ namespace Editor.Application.Center
 			}
 			catch (Exception ex)
 			{
-				SysLog4.Log.Print.Error(ex); 
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); 
 			}
 		}
         /// <summary>
@@ -87,7 +87,7 @@ namespace Editor.Application.Center
             }
             catch (Exception ex)
             {
-                SysLog4.Log.Print.Error(ex); 
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); 
             }
         }
         /// <summary>
@@ -116,7 +116,7 @@ namespace Editor.Application.Center
             }
             catch (Exception ex)
             {
-                SysLog4.Log.Print.Error(ex); 
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); 
             }
         }
         public void ToClearCenter()
@@ -127,7 +127,7 @@ namespace Editor.Application.Center
             }
             catch (Exception ex)
             {
-                SysLog4.Log.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         private void ClearCenter()
@@ -143,7 +143,7 @@ namespace Editor.Application.Center
             }
             catch (Exception ex )
             {
-				SysLog4.Log.Print.Error(ex); 
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); 
             }
         }
 
@@ -200,7 +200,7 @@ namespace Editor.Application.Center
             }
             catch (Exception ex)
             {
-                SysLog4.Log.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         public void ToBindingDataAddDelete(DBKey aKey, List<long> aAddDatas, List<long> aDeleteUuids)

@@ -82,7 +82,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("ComboBox_Region_SelectionChanged", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ComboBox_Region_SelectionChanged", ex);
             }
         }
         /// <summary>
@@ -123,7 +123,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("ComboBox_RegionAll_SelectionChanged", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ComboBox_RegionAll_SelectionChanged", ex);
             }
         }
         /// <summary>
@@ -160,7 +160,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("Button_Show_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_Show_Click", ex);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("Button_ShowAll_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_ShowAll_Click", ex);
             }
         }
         /// <summary>
@@ -214,7 +214,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("Button_SetdetRegion_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_SetdetRegion_Click", ex);
             }
         }
         private void ShowRank(string regionName, bool flag)
@@ -309,7 +309,7 @@ namespace Editor.Application.CheckRankWin
             catch (Exception ex)
             {
                 MessageDialog.Show(MyObdeviaCommBak.PRT, MyObdeviaCommBak.PRT_FAIL);
-                CHelperMetroLogOuter.GetLogger.Print.Error("ShowRank", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ShowRank", ex);
             }
         }
         /// <summary>
@@ -397,7 +397,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("ChckRedio_HasDefRegion", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ChckRedio_HasDefRegion", ex);
             }
 
         }
@@ -460,7 +460,7 @@ namespace Editor.Application.CheckRankWin
 
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("GetRegionsByKeywordID", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("GetRegionsByKeywordID", ex);
                 return regionItem;
             }
         }
@@ -518,7 +518,7 @@ namespace Editor.Application.CheckRankWin
                                 }
                                 else
                                 {
-                                    CHelperMetroLogOuter.GetLogger.Print.Error("areacode为对应城市的地域code="+id);
+                                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error("areacode为对应城市的地域code="+id);
                                 }
                             }
                             planCount += 1;
@@ -617,7 +617,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("GetRegionsByPlanID", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("GetRegionsByPlanID", ex);
                 return regionItem;
             }
         }
@@ -669,7 +669,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("GetPlanDefRegion", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("GetPlanDefRegion", ex);
                 return null;
             }
 
@@ -719,7 +719,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                CHelperMetroLogOuter.GetLogger.Print.Error("CheckPlansRegion", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("CheckPlansRegion", ex);
             }
 
         }

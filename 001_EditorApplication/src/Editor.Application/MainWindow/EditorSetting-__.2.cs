@@ -62,7 +62,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Editor.Domain.GlobalConfig.GetInstance().Print.Error("EditorSetting.SaveConfig():", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("EditorSetting.SaveConfig():", ex);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Editor.Domain.GlobalConfig.GetInstance().Print.Error("RegisterEvent():", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("RegisterEvent():", ex);
             }
         }
         /// <summary>
@@ -88,7 +88,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Editor.Domain.GlobalConfig.GetInstance().Print.Error("EditorSetting.LoadConfig():", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("EditorSetting.LoadConfig():", ex);
             }
         }
         #endregion  加载"更新"配置
@@ -263,7 +263,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Editor.Domain.GlobalConfig.GetInstance().Print.Error("EditorSetting.UpdateAllWut():", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("EditorSetting.UpdateAllWut():", ex);
             }
         }
         private void Button_Default_Click(object sender, RoutedEventArgs e)
@@ -293,7 +293,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Editor.Domain.GlobalConfig.GetInstance().Print.Error("EditorSetting.Button_Default_Click():", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("EditorSetting.Button_Default_Click():", ex);
             }
         }
 

@@ -33,7 +33,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                App.I.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
 
             void QueueUserWorkItem(object o)
@@ -56,7 +56,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception exd)
             {
-                App.I.Print.Error(exd);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exd);
             }
         }
 
@@ -88,7 +88,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception exd)
             {
-                App.I.Print.Error(exd);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exd);
             }
             finally
             {

@@ -75,7 +75,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception exd)
             {
-                App.I.Print.Error(exd);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exd);
             }
         }
     }

@@ -42,7 +42,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -71,7 +71,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -102,7 +102,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -131,7 +131,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -195,7 +195,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return -1;
             }
         }
@@ -248,7 +248,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -276,7 +276,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -301,7 +301,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -329,7 +329,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -354,7 +354,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
         /// <summary>
@@ -381,7 +381,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -406,7 +406,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -434,7 +434,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -459,7 +459,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -487,7 +487,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -512,7 +512,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -540,7 +540,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
                 return null;
             }
         }
@@ -565,7 +565,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -587,7 +587,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception e)
             {
-                IocManager.Instance.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
     }

@@ -49,7 +49,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                Editor.Application.Global.BllFactory.Instance().Print.Error("地域选择窗口初始化失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("地域选择窗口初始化失败", ex);
             }
         }
         private void BindAllrRegion()
@@ -132,7 +132,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                Editor.Application.Global.BllFactory.Instance().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         private void BinRegionCodesToForm()
@@ -148,7 +148,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                Editor.Application.Global.BllFactory.Instance().Print.Error("绑定地域数据失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("绑定地域数据失败", ex);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                Editor.Application.Global.BllFactory.Instance().Print.Error("城市加载失败！", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("城市加载失败！", ex);
             }
         }
 
@@ -190,7 +190,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                Editor.Application.Global.BllFactory.Instance().Print.Error("保存失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("保存失败", ex);
             }
         }
     }

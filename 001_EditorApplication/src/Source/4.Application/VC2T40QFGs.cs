@@ -36,7 +36,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -57,13 +57,13 @@ namespace Editor.Application.MainWindow
                     }
                     catch (Exception ex)
                     {
-                        Print.Print.Error(ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                     }
                 };
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -84,7 +84,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -105,7 +105,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
     }

@@ -47,7 +47,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -82,7 +82,7 @@ namespace Editor.Application.MainWindow
                         }
                         catch (Exception ex)
                         {
-                            Print.Print.Error(ex);
+                            Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                         }
                     });
                 }
@@ -91,7 +91,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -124,7 +124,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return aIndex;
             }
         }
@@ -157,7 +157,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return aIndex;
             }
         }
@@ -178,7 +178,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -198,7 +198,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -213,7 +213,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -235,7 +235,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -253,7 +253,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -288,7 +288,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -312,7 +312,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Print.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>

@@ -60,7 +60,7 @@ if(AntiControlInvade.CheckCode(2408))
                     if (String.IsNullOrEmpty(item.VisitUrl)) continue;
                 }
             }
-catch(Exception ex){Print.Print.Error(_AntiClassInvade.CheckCode("i94FEkykDnyP3i0ENb.CNsbmgsKrfiQa13PEM.hEdD4wEj3h",8951), ex);}
+catch(Exception ex){Pro.Common.LogCenter.LogHelper.Instance.Print.Error(_AntiClassInvade.CheckCode("i94FEkykDnyP3i0ENb.CNsbmgsKrfiQa13PEM.hEdD4wEj3h",8951), ex);}
 
 }
         }
@@ -105,7 +105,7 @@ catch(Exception ex){Print.Print.Error(_AntiClassInvade.CheckCode("i94FEkykDnyP3i
             }
             catch (Exception ex)
             {
-                Print.Print.Error(_AntiClassInvade.CheckCode("i94FEkykDnyP3i0ENb.CNsbmgsKrfiQa13PEM.foMDFHXO3m",20432), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(_AntiClassInvade.CheckCode("i94FEkykDnyP3i0ENb.CNsbmgsKrfiQa13PEM.foMDFHXO3m",20432), ex);
             }
             return null;
         }

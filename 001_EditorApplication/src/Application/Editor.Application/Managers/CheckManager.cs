@@ -48,7 +48,7 @@ namespace Editor.Application.Manager
             }
             catch(Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76740), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76740), ex);
                 return false;
             }
         }
@@ -84,7 +84,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76778), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76778), ex);
                 return false;
             }
         }
@@ -128,7 +128,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76806), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76806), ex);
                 return false;
             }
         }
@@ -181,7 +181,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76834), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76834), ex);
                 return false;
             }
         }
@@ -229,7 +229,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76930), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76930), ex);
                 return false;
             }
         }
@@ -295,7 +295,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77016), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77016), ex);
                 return false;
             }
         }
@@ -337,7 +337,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77070), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77070), ex);
                 return false;
             }
         }
@@ -404,7 +404,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77160), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77160), ex);
                 return false;
             }
         }
@@ -447,7 +447,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77206), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77206), ex);
                 return false;
             }
         }
@@ -490,7 +490,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77260), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77260), ex);
                 return false;
             }
         }
@@ -533,7 +533,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77306), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77306), ex);
                 return false;
             }
         }
@@ -579,7 +579,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77380), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77380), ex);
                 return false;
             }
         }
@@ -622,7 +622,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77422), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77422), ex);
                 return false;
             }
         }
@@ -664,7 +664,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77464), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77464), ex);
                 return false;
             }
         }
@@ -708,7 +708,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77510), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77510), ex);
                 return false;
             }
         }
@@ -751,7 +751,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77556), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77556), ex);
                 return false;
             }
         }
@@ -795,7 +795,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77610), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77610), ex);
                 return false;
             }
         }
@@ -839,7 +839,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77678), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77678), ex);
                 return false;
             }
         }
@@ -884,7 +884,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77730), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77730), ex);
                 return false;
             }
         }
@@ -927,7 +927,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77780), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77780), ex);
                 return false;
             }
         }
@@ -970,7 +970,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77826), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77826), ex);
                 return false;
             }
         }
@@ -1014,7 +1014,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77884), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77884), ex);
                 return false;
             }
         }
@@ -1057,7 +1057,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77948), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77948), ex);
                 return false;
             }
         }
@@ -1131,7 +1131,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78164), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78164), ex);
                 return false;
             }
         }
@@ -1174,7 +1174,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78216), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78216), ex);
                 return false;
             }
         }
@@ -1218,7 +1218,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78274), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78274), ex);
                 return false;
             }
         }
@@ -1272,7 +1272,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78372), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78372), ex);
                 return false;
             }
         }
@@ -1326,7 +1326,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78470), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78470), ex);
                 return false;
             }
         }
@@ -1355,7 +1355,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78504), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78504), ex);
                 return false;
             }
         }
@@ -1386,7 +1386,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78542), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78542), ex);
                 return false;
             }
         }
@@ -1414,7 +1414,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78610), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78610), ex);
                 return false;
             }
         }
@@ -1460,7 +1460,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78726), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78726), ex);
             }
 
             return _Result;
@@ -1483,7 +1483,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogManager.GetLogger().Print.Error(string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78764)), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78764)), ex);
             }
 
             return _Result;

@@ -113,7 +113,7 @@ namespace Editor.Application.Operate.EditPanel
                     }
                     catch (Exception ex)
                     {
-                        ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                        var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                         tmpPrint.Error("", ex);
                     }
 
@@ -151,7 +151,7 @@ namespace Editor.Application.Operate.EditPanel
                     }
                     catch (Exception ex)
                     {
-                        ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                        var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                         tmpPrint.Error(ex);
                     }
                 };          
@@ -160,7 +160,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -182,7 +182,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -212,7 +212,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -252,7 +252,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -304,7 +304,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -331,7 +331,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
             return aResult;
@@ -353,7 +353,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
                 return false;
             }
@@ -391,7 +391,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -440,7 +440,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -466,7 +466,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -489,7 +489,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }
@@ -531,7 +531,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ILog tmpPrint = MyLogger.Logger_Statistics.LOG();
+                var tmpPrint = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 tmpPrint.Error(ex);
             }
         }

@@ -27,7 +27,7 @@ namespace Editor.Application.NoticeWindow
             }
             catch (Exception exd)
             {
-                App.I.Print.Error("初始化工具栏出错!", exd);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("初始化工具栏出错!", exd);
             }
         }
 
@@ -40,7 +40,7 @@ namespace Editor.Application.NoticeWindow
             }
             catch (Exception exd)
             {
-                App.I.Print.Error("打开账号权限标签出错", exd);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("打开账号权限标签出错", exd);
             }
         }
     }

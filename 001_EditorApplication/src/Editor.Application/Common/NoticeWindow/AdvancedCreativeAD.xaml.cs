@@ -26,7 +26,7 @@ namespace Editor.Application.NoticeWindow
             }
             catch (Exception exd)
             {
-                App.I.Print.Error("打开高级创意工具失败!", exd);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("打开高级创意工具失败!", exd);
             }
         }
 

@@ -50,7 +50,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -92,7 +92,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -118,7 +118,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -189,7 +189,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -232,7 +232,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -261,7 +261,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -334,7 +334,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -377,7 +377,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -409,7 +409,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -452,7 +452,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -479,7 +479,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -522,7 +522,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -552,7 +552,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -595,7 +595,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -626,7 +626,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -669,7 +669,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -699,7 +699,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -742,7 +742,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -772,7 +772,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -815,7 +815,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -845,7 +845,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -888,7 +888,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -919,7 +919,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -962,7 +962,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }
@@ -992,7 +992,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1035,7 +1035,7 @@ namespace Editor.Application.Command
             }
             catch (Exception ex)
             {
-                LogHelper.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 a.Complate(null, null, "系统异常!");
             }
         }

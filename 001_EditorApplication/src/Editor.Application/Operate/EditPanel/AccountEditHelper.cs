@@ -107,7 +107,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -160,7 +160,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -191,7 +191,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -216,7 +216,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -238,7 +238,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -260,7 +260,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error("AccountEditHelper.Button_Relogin_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("AccountEditHelper.Button_Relogin_Click", ex);
             }
         }
 
@@ -313,7 +313,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error("重置推广额出错", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("重置推广额出错", ex);
             }
         }
 
@@ -327,7 +327,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -345,7 +345,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -363,7 +363,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                RuntimeContext.Current.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion

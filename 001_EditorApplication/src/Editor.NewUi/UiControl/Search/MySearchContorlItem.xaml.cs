@@ -103,7 +103,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                ClientHelper.CreateIClientInstance().Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
             #endregion
         }
@@ -283,7 +283,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                ClientHelper.CreateIClientInstance().Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -319,7 +319,7 @@ namespace Editor.Application.Search
                 }
                 catch (Exception e)
                 {
-                    ClientHelper.CreateIClientInstance().Print.Error("MySearchModel", e);
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error("MySearchModel", e);
                     return null;
                 }
             }
@@ -950,7 +950,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                ClientHelper.CreateIClientInstance().Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -1045,7 +1045,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                ClientHelper.CreateIClientInstance().Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
             #endregion
         }
@@ -1169,7 +1169,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                ClientHelper.CreateIClientInstance().Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
             #endregion
             return objReturn;
@@ -1298,7 +1298,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                ClientHelper.CreateIClientInstance().Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
             return strReturn;
         }
@@ -1373,7 +1373,7 @@ namespace Editor.Application.Search
             }
             catch (Exception ex)
             {
-                ClientHelper.CreateIClientInstance().Print.Error("选项更改出错", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("选项更改出错", ex);
             }
         }
 

@@ -60,7 +60,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -131,7 +131,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -150,7 +150,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error("加载账户数据异常", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("加载账户数据异常", ex);
             }
         }
 
@@ -181,7 +181,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -194,7 +194,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -218,7 +218,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -263,7 +263,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception _ex)
             {
-                MainManager.Main.Print.Error("广告点击处理异常", _ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("广告点击处理异常", _ex);
             }
 
             return EActionResult.Default;
@@ -288,7 +288,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception _ex)
             {
-                MainManager.Main.Print.Error("窗口可见性变化处理异常", _ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("窗口可见性变化处理异常", _ex);
             }
         }
 
@@ -303,7 +303,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error("显示账户选择窗口异常", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("显示账户选择窗口异常", ex);
             }
         }
 
@@ -329,7 +329,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error("账户切换异常", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("账户切换异常", ex);
             }
         }
 
@@ -357,7 +357,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                MainManager.Main.Print.Error("加载账户列表异常", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("加载账户列表异常", ex);
             }
         }
 
@@ -389,7 +389,7 @@ namespace Editor.Application.MainWindow
             }
             catch (System.Exception ex)
             {
-                MainManager.Main.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 

@@ -33,7 +33,7 @@ namespace Editor.Application.Operate.ActionPanel
             catch (Exception ex)
             {
 
-                Editor.Application.Logger.LogManager.Default.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
             
         }
@@ -51,7 +51,7 @@ namespace Editor.Application.Operate.ActionPanel
             {
 
                 
-                Editor.Application.Logger.LogManager.Default.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Editor.Application.Operate.ActionPanel
             }
             catch (Exception ex)
             {
-                Logger.LogManager.Default.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Editor.Application.Operate.ActionPanel
                 if (!CheckManager.SelectCheck(_ImageIds)) return;
                 if (_parents == null || _parents.Count == 0)
                 {
-                    Logger.LogManager.Default.Print.Error("请选择素材所在的分组");
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error("请选择素材所在的分组");
                     return;
                 }
 
@@ -125,7 +125,7 @@ namespace Editor.Application.Operate.ActionPanel
             }
             catch (Exception ex)
             {
-                Logger.LogManager.Default.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Editor.Application.Operate.ActionPanel
             }
             catch (Exception ex)
             {
-                Logger.LogManager.Default.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         } 
     }

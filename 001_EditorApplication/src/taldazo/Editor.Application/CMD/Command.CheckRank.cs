@@ -32,7 +32,7 @@ namespace Editor.Application.Command {
                 tskforQueryRank.ShowDialog(aRank[0].DBkey, aRank, akeywordID, a);
 
             } catch (Exception e) {
-                Lib.GetInstance().Print.Error(EnumExtensions.GetAttachBinderData(Domain.CommEnum.ETaskType.QueryRankWord), e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(EnumExtensions.GetAttachBinderData(Domain.CommEnum.ETaskType.QueryRankWord), e);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Editor.Application.Command {
 
             } catch (Exception ex) {
                 task.Complate(false, null, "出现错误！");
-                Lib.GetInstance().Print.Error("启动查询排名任务异常：", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("启动查询排名任务异常：", ex);
             }
 
         }
@@ -100,7 +100,7 @@ namespace Editor.Application.Command {
                 MainManager.ToDisplayCenter(b);
                 return IsOk;
             } catch (Exception ex) {
-                Lib.GetInstance().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return false;
             }
         }
@@ -121,11 +121,11 @@ namespace Editor.Application.Command {
                 try {
                     InvokeHelper.InvokeOnCheck(System.Windows.Application.Current, () => new Editor.Application.ImportExport.Batch.BatchWindow(aKey, Editor.Domain.CommEnum.EDataType.Keyword) { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner }.ShowDialog());
                 } catch (Exception ex) {
-                    Lib.GetInstance().Print.Error(ex);
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 }
 
             } catch (Exception ex) {
-                Lib.GetInstance().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -135,11 +135,11 @@ namespace Editor.Application.Command {
                 try {
                     InvokeHelper.InvokeOnCheck(System.Windows.Application.Current, () => new Editor.Application.ImportExport.Batch.BatchWindow(aKey, Editor.Domain.CommEnum.EDataType.Industry) { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner }.ShowDialog());
                 } catch (Exception ex) {
-                    Lib.GetInstance().Print.Error(ex);
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 }
 
             } catch (Exception ex) {
-                Lib.GetInstance().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -149,11 +149,11 @@ namespace Editor.Application.Command {
                 try {
                     InvokeHelper.InvokeOnCheck(System.Windows.Application.Current, () => new Editor.Application.ImportExport.Batch.BatchWindow(aKey, Editor.Domain.CommEnum.EDataType.Account) { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner }.ShowDialog());
                 } catch (Exception ex) {
-                    Lib.GetInstance().Print.Error(ex);
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 }
 
             } catch (Exception ex) {
-                Lib.GetInstance().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
     }

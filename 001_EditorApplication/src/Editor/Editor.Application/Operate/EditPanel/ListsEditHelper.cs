@@ -195,7 +195,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error($"券类型E Delete6 Button Click error", ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error($"券类型E Delete6 Button Click error", ee);
             }
         }
 
@@ -227,7 +227,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error($"券类型E Delete5 Button Click error", ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error($"券类型E Delete5 Button Click error", ee);
             }
         }
 
@@ -239,7 +239,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -273,7 +273,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -307,7 +307,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -341,7 +341,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -375,7 +375,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -409,7 +409,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -443,7 +443,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -477,7 +477,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
         public void ToLoadData(DBKey aKey)
@@ -499,7 +499,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -543,7 +543,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -599,7 +599,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -626,7 +626,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
             return ss;
         }
@@ -1012,7 +1012,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error($"券类型E -\r\n", ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error($"券类型E -\r\n", ee);
             }
         }
 
@@ -1037,7 +1037,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
                 return false;
             }
         }
@@ -1067,7 +1067,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -1112,7 +1112,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -1191,7 +1191,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -1282,7 +1282,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 
@@ -1520,14 +1520,14 @@ namespace Editor.Application.Operate.EditPanel
                             }
                             catch (Exception ee)
                             {
-                                Logger.Default.Print.Error(ee);
+                                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
                             }
                         }
                     ), DispatcherPriority.Normal);
             }
             catch (Exception ee)
             {
-                Logger.Default.Print.Error(ee);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ee);
             }
         }
 

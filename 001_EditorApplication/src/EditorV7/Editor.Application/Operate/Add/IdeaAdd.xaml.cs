@@ -99,7 +99,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -137,7 +137,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
             finally
             {
@@ -173,7 +173,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -189,7 +189,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -202,7 +202,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -215,7 +215,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -247,7 +247,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
                 return false;
             }
         }
@@ -288,7 +288,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
             return item;
         }
@@ -307,7 +307,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -325,7 +325,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -360,7 +360,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -372,7 +372,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception exception)
             {
-                EIocManagement.DefaultTrace.Print.Error(exception);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(exception);
             }
         }
     }

@@ -126,13 +126,13 @@ namespace Editor.Application.Operate.Add
                     }
                     catch (Exception ex)
                     {
-                        LogHelper.Instance.Print.Error("Button_PCToImages_Click", ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_PCToImages_Click", ex);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("Button_PCToImages_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_PCToImages_Click", ex);
             }
         }
         /// <summary>
@@ -172,13 +172,13 @@ namespace Editor.Application.Operate.Add
                     }
                     catch (Exception ex)
                     {
-                        LogHelper.Instance.Print.Error("Button_MobileToImages_Click", ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_MobileToImages_Click", ex);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("Button_MobileToImages_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_MobileToImages_Click", ex);
             }
         }
 
@@ -225,7 +225,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("Button_PCLocal_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_PCLocal_Click", ex);
             }
         }
         /// <summary>
@@ -255,7 +255,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("Button_MobileLocal_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("Button_MobileLocal_Click", ex);
             }
         }
         #endregion
@@ -281,7 +281,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -341,7 +341,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("TextEditor_PCTags_TextChanged", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("TextEditor_PCTags_TextChanged", ex);
             }
         }
 
@@ -404,7 +404,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("TextEditor_MobileTags_TextChanged", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("TextEditor_MobileTags_TextChanged", ex);
             }
         }
         #endregion
@@ -446,7 +446,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return "";
             }
         }
@@ -469,7 +469,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("PCDelete_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("PCDelete_Click", ex);
             }
         }
         /// <summary>
@@ -489,7 +489,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("MobileDelete_Click", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("MobileDelete_Click", ex);
             }
         }
         #endregion
@@ -534,7 +534,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -575,7 +575,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -651,7 +651,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return false;
             }
         }
@@ -689,7 +689,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return false;
             }
         }
@@ -718,7 +718,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -745,7 +745,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -865,7 +865,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 com.Complate(null, null, "上传失败ErrorCode5");
             }
         }
@@ -918,7 +918,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("LoadImages", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("LoadImages", ex);
             }
         }
 
@@ -955,7 +955,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Print.Error("LoadImages", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("LoadImages", ex);
             }
         }
         #endregion

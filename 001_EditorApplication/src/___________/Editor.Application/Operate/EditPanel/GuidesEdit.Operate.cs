@@ -202,7 +202,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -214,7 +214,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -314,7 +314,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -367,7 +367,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
 
         }
@@ -404,7 +404,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
 
             return result;
@@ -1332,7 +1332,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error("\u0047\u0075\u0069\u0064\u0065\u0073\u005f\u786e\u5b9a\u4fee\u6539\u6570\u636e\u65f6\u51fa\u9519\uff0c\u8f93\u5165\u53c2\u6570\uff1a", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("\u0047\u0075\u0069\u0064\u0065\u0073\u005f\u786e\u5b9a\u4fee\u6539\u6570\u636e\u65f6\u51fa\u9519\uff0c\u8f93\u5165\u53c2\u6570\uff1a", ex);
 
             }
         }
@@ -1358,7 +1358,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return false;
             }
         }
@@ -1382,7 +1382,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1418,7 +1418,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1564,7 +1564,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1709,7 +1709,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -2061,13 +2061,13 @@ namespace Editor.Application.Operate.EditPanel
                     }
                     catch (Exception ex)
                     {
-                        LogManager.Instance.Print.Error("\u0047\u0075\u0069\u0064\u0065\u0073\u004d\u0075\u006c\u0074\u0069\u0045\u0064\u0069\u0074\u0065\u0072\u0065\u0094\u500f失败\u003a数据为\u0020\u002d\u002d\u002d", ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error("\u0047\u0075\u0069\u0064\u0065\u0073\u004d\u0075\u006c\u0074\u0069\u0045\u0064\u0069\u0074\u0065\u0072\u0065\u0094\u500f失败\u003a数据为\u0020\u002d\u002d\u002d", ex);
                     }
                 });
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 

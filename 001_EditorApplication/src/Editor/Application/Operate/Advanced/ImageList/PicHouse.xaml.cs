@@ -163,7 +163,7 @@ namespace Editor.Application.Operate.Advanced.ImageList
                     catch (Exception err)
                     {
 
-                        ChoicenessSpace.GetInstance().Print.Error(err);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(err);
                     }
                 }
             }
@@ -398,7 +398,7 @@ namespace Editor.Application.Operate.Advanced.ImageList
             }
             catch (Exception ex)
             {
-                ChoicenessSpace.GetInstance().Print.Error("设置图片在图片浏览器展示状态失败！",ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("设置图片在图片浏览器展示状态失败！",ex);
             }
 
         }
@@ -474,7 +474,7 @@ namespace Editor.Application.Operate.Advanced.ImageList
                 catch (Exception ex)
                 {
                     aTask.Complate(null, null, "删除失败", 0);
-                    ChoicenessSpace.GetInstance().Print.Error(ex);
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 }
             }
         }
@@ -505,7 +505,7 @@ namespace Editor.Application.Operate.Advanced.ImageList
                     }
                     catch (Exception ex)
                     {
-                        ChoicenessSpace.GetInstance().Print.Error("删除本地图片失败\r\n", ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error("删除本地图片失败\r\n", ex);
                     }
 
                     List<UploadWorkErrorItem> refreshImagesError = BImage.GetImages(aTask, key);
@@ -551,7 +551,7 @@ namespace Editor.Application.Operate.Advanced.ImageList
                 }
                 catch (Exception err)
                 {
-                    ChoicenessSpace.GetInstance().Print.Error(err);
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(err);
                 }
             }
         }

@@ -79,7 +79,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception e)
             {
-                PubMethod.DI.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -126,7 +126,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception e)
             {
-                PubMethod.DI.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         private void ShowResult(List<long> obj)
@@ -190,7 +190,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception e)
             {
-                PubMethod.DI.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
             return amGui;
         }

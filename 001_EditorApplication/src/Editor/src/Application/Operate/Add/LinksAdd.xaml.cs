@@ -84,7 +84,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception e)
             {
-                PubMethod.DI.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -131,7 +131,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception e)
             {
-                PubMethod.DI.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
         }
 
@@ -148,7 +148,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -184,7 +184,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -213,7 +213,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                PubMethod.DI.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -237,7 +237,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception e)
             {
-                PubMethod.DI.Print.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
             return amGui;
         }

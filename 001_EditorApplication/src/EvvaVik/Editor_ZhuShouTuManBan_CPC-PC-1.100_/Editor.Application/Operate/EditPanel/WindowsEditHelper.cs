@@ -149,7 +149,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -171,7 +171,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(Tips.T("CheckThumbnailStatusFailed"), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(Tips.T("CheckThumbnailStatusFailed"), ex);
             }
         }
 
@@ -188,7 +188,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -220,7 +220,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -249,7 +249,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -291,7 +291,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -346,7 +346,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -378,7 +378,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
             return value;
         }
@@ -638,7 +638,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error("SetPropertyValueOnChanged", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("SetPropertyValueOnChanged", ex);
             }
         }
         /// <summary>
@@ -666,7 +666,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return false;
             }
         }
@@ -701,7 +701,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -751,7 +751,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -810,7 +810,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -862,7 +862,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -946,13 +946,13 @@ namespace Editor.Application.Operate.EditPanel
                     }
                     catch (Exception ex)
                     {
-                        ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(Tips.T("LoadInformationFailure"), ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(Tips.T("LoadInformationFailure"), ex);
                     }
                 });
             }
             catch (Exception ex)
             {
-                ServiceLocator.Current.GetInstance<IMessageService>().Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 

@@ -134,7 +134,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogHelper.Logger.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
             return list;
         }
@@ -207,7 +207,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogHelper.Logger.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -281,7 +281,7 @@ namespace Editor.Application.Manager
             }
             catch (Exception ex)
             {
-                LogHelper.Logger.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion

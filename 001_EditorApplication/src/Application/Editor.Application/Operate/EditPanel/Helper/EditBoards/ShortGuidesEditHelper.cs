@@ -260,7 +260,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
 
         }
@@ -281,7 +281,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error("清空按钮事件", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("清空按钮事件", ex);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error("清空按钮事件", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("清空按钮事件", ex);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -357,7 +357,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -384,7 +384,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -427,7 +427,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -494,7 +494,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -527,7 +527,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
             return Ident;
         }
@@ -1104,7 +1104,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error("编辑值改变事件", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("编辑值改变事件", ex);
             }
 
         }
@@ -1134,7 +1134,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return false;
             }
         }
@@ -1169,7 +1169,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -1217,7 +1217,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -1318,7 +1318,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1417,7 +1417,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1641,13 +1641,13 @@ namespace Editor.Application.Operate.EditPanel
                     }
                     catch (Exception ex)
                     {
-                        Editor.Domain.Common.ConstInfo.HandleException.Print.Error("显示数据", ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error("显示数据", ex);
                     }
                 });
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.ConstInfo.HandleException.Print.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion

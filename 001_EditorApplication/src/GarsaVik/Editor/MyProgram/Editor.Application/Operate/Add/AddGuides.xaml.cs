@@ -71,7 +71,7 @@ namespace Editor.Application.Operate.Add
     this.Loaded+=ShortGuidesAdd_Loaded;
     this.TextBox_Search.SearchEvent=this.SearchEvent;
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void SearchEvent(string a){
@@ -94,7 +94,7 @@ namespace Editor.Application.Operate.Add
     }
     this.helper.ToSearch(model);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void radioButton_All_Checked(object sender, RoutedEventArgs e)
@@ -118,7 +118,7 @@ namespace Editor.Application.Operate.Add
    try{
     this.Close();
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void Button_Save_Click(object sender, RoutedEventArgs e)
@@ -144,7 +144,7 @@ namespace Editor.Application.Operate.Add
     MShortGuides model=this.ConvertToLocalDbModel(this.mKey, fengWuTypes);
     AddCommand.AddShortGuides(this.mKey, this.parents, model,this.CallBack);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void CallBack(List<long> obj)
@@ -154,7 +154,7 @@ namespace Editor.Application.Operate.Add
             this.Close();
                                }, DispatcherPriority.Normal);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void ShortGuidesAdd_Loaded(object sender, RoutedEventArgs e)
@@ -162,7 +162,7 @@ namespace Editor.Application.Operate.Add
    try{
     this.helper.ToLoadAsyn(this.mKey,this.parents);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private MShortGuides ConvertToLocalDbModel(DBKey a,List<Pro.QH360API.Model.Request.FengWuRequest.ShortGuidesType> aFengWu)
@@ -176,7 +176,7 @@ namespace Editor.Application.Operate.Add
              }
              catch (Exception ex)
              {
-              SoftwareConfig.CurrentObj().Print.Error(ex);
+              Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
              }
              return result;
          }

@@ -73,7 +73,7 @@ namespace Editor.Application.Operate.Add
     this.FengWuControl.mKey=this.mKey;
     this.TextBox_Search.SearchEvent=this.SearchEvent;
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void SearchEvent(string a){
@@ -96,7 +96,7 @@ namespace Editor.Application.Operate.Add
     }
     this.helper.ToSearch(model);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void radioButton_All_Checked(object sender, RoutedEventArgs e)
@@ -120,7 +120,7 @@ namespace Editor.Application.Operate.Add
    try{
     this.Close();
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void Button_Save_Click(object sender, RoutedEventArgs e)
@@ -146,7 +146,7 @@ namespace Editor.Application.Operate.Add
     MPCShortSublinks model=this.ConvertToLocalDbModel(this.mKey, fengWuTypes);
     AddCommand.AddPCShortSublinks(this.mKey, this.parents, model,this.CallBack);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void CallBack(List<long> obj)
@@ -156,7 +156,7 @@ namespace Editor.Application.Operate.Add
             this.Close();
                                }, DispatcherPriority.Normal);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private void PCShortSublinksAdd_Loaded(object sender, RoutedEventArgs e)
@@ -164,7 +164,7 @@ namespace Editor.Application.Operate.Add
    try{
     this.helper.ToLoadAsyn(this.mKey,this.parents);
    }catch(Exception ex){
-    SoftwareConfig.CurrentObj().Print.Error(ex);
+    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
   }
   private MPCShortSublinks ConvertToLocalDbModel(DBKey a,List<Pro.QH360API.Model.Request.FengWuRequest.SublinksType> aFengWu)
@@ -178,7 +178,7 @@ namespace Editor.Application.Operate.Add
              }
              catch (Exception ex)
              {
-              SoftwareConfig.CurrentObj().Print.Error(ex);
+              Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
              }
              return result;
          }
