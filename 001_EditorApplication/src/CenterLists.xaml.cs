@@ -2,15 +2,11 @@ using Editor.Application.CustomCommands;
 using Editor.Application.CustomControls.CustomDataGrid;
 using Editor.Application.CustomControls.JwBusySign;
 using Editor.Application.Utilities;
-using Pro.Extension.WindowsShow;
-using Pro.UIBase.Controls;
 using System.Windows;
 using System.Windows.Controls;
-using Pro.UIBase.Extend;
 using Editor.BLL.ForUI;
 using Editor.Domain.Enumerations.ForUI;
 using Editor.Application.CustomControls.JwToolTip;
-using Pro.Common.Utilities;
 using Editor.Domain.Enumerations;
 using Editor.Domain.DataTransferObjects;
 using Editor.BLL;
@@ -19,10 +15,8 @@ using Editor.Application.UCWindows;
 using Editor.Application.Operate.Open_Select.Tag;
 using Editor.Application.Operate.Tag_Backup_Import_Export;
 using Editor.Application.Convert;
-using Pro.QH360API.Enumerations;
 using Editor.Application.Operate.Download_Upload;
 using Editor.Application.Facade;
-using Privonex.Tracking;
 using Editor.Application.CommonMethod;
 namespace Editor.Application.Center
 {

@@ -4,10 +4,6 @@ using Editor.Application.Operate.EditPanel;
 using Editor.Application.Operate.FilterPanel;
 using Editor.Application.Properties;
 using Editor.Domain.Tools;
-using Pro.ExControls.Converters.Tool;
-using Pro.ExControls.CustomControls.SearchListBox;
-using Pro.ExControls.UserControls.Log;
-using Pro.ExControls.UserControls.Step;
 using UserControl=System.Windows.Controls.UserControl;
 
 namespace Editor.Application.Center {

@@ -7,6 +7,7 @@ using System.Windows;
 using Pro.Common;
 using Pro.Common.FileHelper;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using Pro.QH360API.Common;
 using Editor.Domain.Common;
 using Editor.Domain.EditorDB;

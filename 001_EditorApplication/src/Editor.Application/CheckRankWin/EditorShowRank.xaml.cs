@@ -10,6 +10,7 @@ using log4net;
 using Pro.Common;
 using Pro.Common.FileHelper;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using Pro.QH360API.Common;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Editor.Application.Manager;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using UI.CommonControl.Messagebox;
 namespace Editor.Application.MainWindow
 {
     /// <summary>

@@ -71,11 +71,11 @@ namespace Editor.Application.Manager
 
                 var pout = new DBKey
                 {
-                    DBType = EDBType.GROUP,
+                    DBType = EDBType.UserDB,
                     Key = accountID.ToString()
                 };
 
-                if (previewResult.ResultType == Pro.PlatformQH360.LoginResultType.TokenSucc ||
+                if (previewResult.ResultType == Pro.PlatformQH360.LoginResultType.Success ||
                     previewResult.ResultType == Pro.PlatformQH360.LoginResultType.TokenSuccAnotherUser)
                 {
                     BAccount.GetAccountInfo(accountID, true);

@@ -54,7 +54,7 @@ namespace Editor.Application.Manager
 
                 DBKey key = new DBKey()
                 {
-                    DBType = Domain.CommEnum.EDBType.USER,
+                    DBType = Domain.CommEnum.EDBType.UserDB,
                     Key = accountID.ToString(),
                 };
                 var ss = BLogRpt.GetByIndex(
@@ -65,7 +65,7 @@ namespace Editor.Application.Manager
                 if (ss != null && ss.Status == 1) return;
 
                 var result = Editor.BLL.Factory.AccountManager.CheckClientLoginStatus.Invoke(accountID, false);
-                if (result.ResultType != Pro.PlatformQH360.LoginResultType.TokenSucc
+                if (result.ResultType != Pro.PlatformQH360.LoginResultType.Success
                     && result.ResultType != Pro.PlatformQH360.LoginResultType.TokenSuccAnotherUser) return;
 
                 var time_from = DateTime.Now.AddDays(-7);

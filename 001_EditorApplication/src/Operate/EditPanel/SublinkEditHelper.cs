@@ -433,7 +433,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
 
                 var errors = new List<string>();
-                if (model.ConflictsStatus != EConflictsAgingStatus.NoConflict)
+                if (model.ConflictsStatus != EConflictsStatus.NoConflict)
                 {
                     errors.Add(ErrorManager.GetValidationResult(((long)model.ConflictsStatus)).Message);
                 }

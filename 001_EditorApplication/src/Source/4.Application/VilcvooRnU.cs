@@ -228,7 +228,7 @@ namespace Editor.Application.MainWindow
                 aSearch.Key = this._TreeViewHelper.TreeKey;
                 if (!String.IsNullOrEmpty(aText))
                 {
-                    aSearch.Search[TreeViewSearchType.GroupName] = aText.Trim();
+                    aSearch.Search[TreeViewSearchType.Text] = aText.Trim();
                 }
 
                 this.SearchTree(aSearch);

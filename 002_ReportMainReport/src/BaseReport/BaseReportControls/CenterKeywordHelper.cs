@@ -1,4 +1,3 @@
-using Privonex.Tracking;
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
 using Report.Bll.Export;

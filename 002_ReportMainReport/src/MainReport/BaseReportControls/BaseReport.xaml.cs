@@ -381,7 +381,7 @@ namespace Report.MainReport.View.BaseReportControls
             {
                 accountSelect = brAccountList.SelectedItem;
                 CheckLoginResult result = BLLManager.AccountManager.CheckClientLoginStatus(accountSelect.AccounID, true);
-                if (result.ResultType != LoginResultType.ClientLoginStatus_OK && result.ResultType != LoginResultType.ClientLoginStatus_TrueKeyValIsRelease)
+                if (result.ResultType != LoginResultType.Success && result.ResultType != LoginResultType.ClientLoginStatus_TrueKeyValIsRelease)
                 {
                     return;
                 }

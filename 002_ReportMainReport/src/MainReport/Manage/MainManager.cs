@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Threading;
-using Privonex.MainSDK.Models;
+using Jwsem.MainSDK.Models;
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
 using Report.Bll.UpdateDB;

@@ -1,6 +1,5 @@
 using Report.MainReport.Manage;
 using Report.Model.Common;
-using Report.ExControls.JwsemControls.AdsShowControl;
 using System.Windows;
 using System.Windows.Controls;
 using Report.MainReport.BackTaskBar;

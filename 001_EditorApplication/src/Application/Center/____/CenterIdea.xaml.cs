@@ -12,15 +12,8 @@ using Editor.Domain;
 using Editor.Domain.DataGridModel;
 using Editor.Domain.DataTransferEntity;
 using Editor.Domain.Tools;
-using Pro.ExControls.TabControl;
 using Pro.ExControls.UserControls;
 using Pro.ExControls.UserControls.Filter;
-using Pro.Framework;
-using Pro.Framework.API;
-using Pro.Framework.Common;
-using Pro.Framework.Common.Helper;
-using Pro.Framework.Logging;
-using Pro.Framework.WPFHelper;
 
 namespace Editor.Application.Center
 {

@@ -1,3 +1,4 @@
+using Report.ExControls.Windows;
 namespace Editor.Application.Manager
 {
     using System;
@@ -15,9 +16,9 @@ namespace Editor.Application.Manager
     using Editor.Domain.Common;
     using Editor.Application.NoticeWindow;
 
-    using Privonex.MainSDK;
-    using Privonex.MainSDK.Models;
-    using Privonex.MainSDK.Models.DetailPermission;
+    using Jwsem.MainSDK;
+    using Jwsem.MainSDK.Models;
+    using Jwsem.MainSDK.Models.DetailPermission;
 
     /// <summary>
     /// 检查管理器

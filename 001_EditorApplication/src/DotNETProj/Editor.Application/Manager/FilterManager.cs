@@ -123,7 +123,7 @@ namespace Editor.Application.Manager
 
                         break;
                     }
-                case EDataType.Unit://单元
+                case EDataType.Group://单元
                     {
                         //只获取重复词中的[保留关键词]
                         var strKeywordSql = string.Empty;
@@ -234,7 +234,7 @@ namespace Editor.Application.Manager
 
                         break;
                     }
-                case EDataType.Unit://单元
+                case EDataType.Group://单元
                     {
                         //只获取重复词中的[保留关键词]
                         var strKeywordSql = string.Empty;

@@ -35,7 +35,7 @@ namespace Editor.Application.NoticeWindow
         {
             try
             {
-                TrackingManager.ClickV2(EModuleCodeV2.正版申请, 2033000, "", "", EDepth.用户操作);
+                TrackingManager.ClickV2(EModuleCodeV2.正版申请, 2033000, "", "", EDepth.TrackDepthUser);
                 CheckManager.ShowPaymentWindow("AC权限公告条");
             }
             catch (Exception exd)

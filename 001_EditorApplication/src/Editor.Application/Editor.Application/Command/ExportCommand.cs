@@ -7,6 +7,7 @@ using Jwsem.Tracking;
 using Jwsem.Tracking.model;
 using Pro.Common;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -25,7 +26,7 @@ namespace Editor.Application.Command
         /// <param name="eDataType"></param>
         public static void TrackingExport(EDataType eDataType)
         {
-            TrackingManager.Click(EModuleCode.导出, 140, "导出_" + eDataType.GetAttachBinderData(), EDepth.公共, "");
+            TrackingManager.Click(EModuleCode.导出, 140, "导出_" + eDataType.GetAttachBinderData(), EDepth.Common, "");
         }
 
 
@@ -38,9 +39,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.账户);
+                ExportCommand.TrackingExport(EDataType.Account);
 
-                var task = CommandManager.CreateCommand(a, "账户导出", _WorkEventHandler, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "账户导出", _WorkEventHandler, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -106,9 +107,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.计划);
+                ExportCommand.TrackingExport(EDataType.Plan);
 
-                var task = CommandManager.CreateCommand(a, "计划导出", _WorkPlanEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "计划导出", _WorkPlanEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -177,9 +178,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.单元);
+                ExportCommand.TrackingExport(EDataType.Group);
 
-                var task = CommandManager.CreateCommand(a, "单元导出", _WorkGroupEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "单元导出", _WorkGroupEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -249,9 +250,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.关键词);
+                ExportCommand.TrackingExport(EDataType.Keyword);
 
-                var task = CommandManager.CreateCommand(a, "关键字导出", _WorkKeywordEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "关键字导出", _WorkKeywordEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -322,9 +323,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.创意);
+                ExportCommand.TrackingExport(EDataType.Idea);
 
-                var task = CommandManager.CreateCommand(a, "创意导出", _WorkIdeaEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "创意导出", _WorkIdeaEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -398,8 +399,8 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.手机推广);
-                var task = CommandManager.CreateCommand(a, "手机推广导出", _WorkPhoneEventHandlerCsv, ETaskType.任务命令, true);
+                ExportCommand.TrackingExport(EDataType.Phone);
+                var task = CommandManager.CreateCommand(a, "手机推广导出", _WorkPhoneEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -468,8 +469,8 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.子链);
-                var task = CommandManager.CreateCommand(a, "子链导出", _WorkSublinkEventHandlerCsv, ETaskType.任务命令, true);
+                ExportCommand.TrackingExport(EDataType.Sublink);
+                var task = CommandManager.CreateCommand(a, "子链导出", _WorkSublinkEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -540,9 +541,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.子域);
+                ExportCommand.TrackingExport(EDataType.Windows);
 
-                var task = CommandManager.CreateCommand(a, "子域导出", _WorkWindowsEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "子域导出", _WorkWindowsEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -614,9 +615,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.指南);
+                ExportCommand.TrackingExport(EDataType.Guides);
 
-                var task = CommandManager.CreateCommand(a, "指南导出", _WorkGuidesEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "指南导出", _WorkGuidesEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -687,9 +688,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.链接);
+                ExportCommand.TrackingExport(EDataType.Links);
 
-                var task = CommandManager.CreateCommand(a, "链接导出", _WorkLinksEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "链接导出", _WorkLinksEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -760,9 +761,9 @@ namespace Editor.Application.Command
         {
             try
             {
-                ExportCommand.TrackingExport(EDataType.列表);
+                ExportCommand.TrackingExport(EDataType.Lists);
 
-                var task = CommandManager.CreateCommand(a, "列表导出", _WorkListsEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "列表导出", _WorkListsEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -835,7 +836,7 @@ namespace Editor.Application.Command
             {
                 ExportCommand.TrackingExport(EDataType.PCShortSublinks);
 
-                var task = CommandManager.CreateCommand(a, "PCShortSublinks导出", _WorkPCShortSublinksEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "PCShortSublinks导出", _WorkPCShortSublinksEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -909,7 +910,7 @@ namespace Editor.Application.Command
             {
                 ExportCommand.TrackingExport(EDataType.MobileShortSublinks);
 
-                var task = CommandManager.CreateCommand(a, "MobileShortSublinks导出", _WorkMobileShortSublinksEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "MobileShortSublinks导出", _WorkMobileShortSublinksEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);
@@ -982,7 +983,7 @@ namespace Editor.Application.Command
             {
                 ExportCommand.TrackingExport(EDataType.ShortGuides);
 
-                var task = CommandManager.CreateCommand(a, "ShortGuides导出", _WorkShortGuidesEventHandlerCsv, ETaskType.任务命令, true);
+                var task = CommandManager.CreateCommand(a, "ShortGuides导出", _WorkShortGuidesEventHandlerCsv, ETaskType.GeneralTask, true);
                 if (task != null)
                 {
                     Application.CustomControls.CustomProgressBar.TaskProgressBar bar = new Application.CustomControls.CustomProgressBar.TaskProgressBar(task, true, true, false);

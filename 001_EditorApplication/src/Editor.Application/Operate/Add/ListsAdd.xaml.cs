@@ -9,6 +9,7 @@ using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 
 namespace Editor.Application.Operate.Add
 {
@@ -35,7 +36,7 @@ namespace Editor.Application.Operate.Add
         {
             try
             {
-                _SelectHelper = new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Campaign, EDataType.AdGroup);
+                _SelectHelper = new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Plan, EDataType.Group);
 
                 radioButton_All.IsChecked = true;
 
@@ -67,17 +68,17 @@ namespace Editor.Application.Operate.Add
                 SearchTask.Key = _Key;
 
                 string search = TextBox_Search.GetSearchTextTrim();
-                SearchTask.Search[TreeViewSearchType.Title] = search;
+                SearchTask.Search[TreeViewSearchType.Text] = search;
 
                 if (radioButton_All.IsChecked != true)
                 {
                     if (radioButton_Empty.IsChecked == true)
                     {
-                        SearchTask.Search[TreeViewSearchType.Exist] = new TreeViewSearchExist { ExistStatus = (int)TreeViewSearchExist.ExistType.NoExist, Type = EDataType.AdLists };
+                        SearchTask.Search[TreeViewSearchType.Exist] = new TreeViewSearchExist { ExistStatus = (int)TreeViewSearchExist.ExistType.NoExist, Type = EDataType.Lists };
                     }
                     else if (radioButton_Effective.IsChecked == true)
                     {
-                        SearchTask.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Online;
+                        SearchTask.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Effective;
                     }
                     else if (radioButton_Pause.IsChecked == true)
                     {

@@ -9,6 +9,7 @@ using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 
 namespace Editor.Application.Operate.Add
 {
@@ -38,7 +39,7 @@ namespace Editor.Application.Operate.Add
                 FengWuControl.mKey = _Key;
                 FengWuControl.mOwner = this;
 
-                _SelectHelper = new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Campaign, EDataType.AdGroup);
+                _SelectHelper = new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Plan, EDataType.Group);
 
                 radioButton_All.IsChecked = true;
 
@@ -70,17 +71,17 @@ namespace Editor.Application.Operate.Add
                 SearchTask.Key = _Key;
 
                 string search = TextBox_Search.GetSearchTextTrim();
-                SearchTask.Search[TreeViewSearchType.Title] = search;
+                SearchTask.Search[TreeViewSearchType.Text] = search;
 
                 if (radioButton_All.IsChecked != true)
                 {
                     if (radioButton_Empty.IsChecked == true)
                     {
-                        SearchTask.Search[TreeViewSearchType.Exist] = new TreeViewSearchExist { ExistStatus = (int)TreeViewSearchExist.ExistType.NoExist, Type = EDataType.AdMobileShortSublinks };
+                        SearchTask.Search[TreeViewSearchType.Exist] = new TreeViewSearchExist { ExistStatus = (int)TreeViewSearchExist.ExistType.NoExist, Type = EDataType.MobileShortSublinks };
                     }
                     else if (radioButton_Effective.IsChecked == true)
                     {
-                        SearchTask.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Online;
+                        SearchTask.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Effective;
                     }
                     else if (radioButton_Pause.IsChecked == true)
                     {

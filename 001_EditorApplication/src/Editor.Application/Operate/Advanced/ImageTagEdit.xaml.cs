@@ -9,6 +9,7 @@ using System.Windows.Threading;
 using ICSharpCode.AvalonEdit.Document;
 using Pro.Common;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using Editor.Domain;
 using Editor.Domain.Common;
 using Editor.Domain.EditorDB;
@@ -84,7 +85,7 @@ namespace Editor.Application.Operate.Advanced
             }
             catch (Exception ex)
             {
-                DebugHelper.Error("ImageTagEdit.btnSure_Click",ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ImageTagEdit.btnSure_Click",ex);
                 return;
             }
         }
@@ -119,7 +120,7 @@ namespace Editor.Application.Operate.Advanced
             }
             catch (Exception ex)
             {
-                DebugHelper.Error("ImageTagEdit.TextEditor_ImageTags_TextChanged",ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ImageTagEdit.TextEditor_ImageTags_TextChanged",ex);
                 return;
             }
         }
@@ -134,7 +135,7 @@ namespace Editor.Application.Operate.Advanced
             }
             catch (Exception ex)
             {
-                DebugHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return;
             }
         }

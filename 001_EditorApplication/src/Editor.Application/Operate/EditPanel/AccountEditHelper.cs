@@ -1,9 +1,9 @@
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;
-using Privonex.MainSDK.Models;
 using Pro.Common;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using Pro.QH360API.Common;
 using Pro.QH360API.Model.Response.ToolResponse;
 using System;

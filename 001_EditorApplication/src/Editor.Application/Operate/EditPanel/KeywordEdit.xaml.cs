@@ -3,9 +3,6 @@ using System.Windows.Controls;
 using Editor.Application.Helper;
 using Editor.Application.Helper.PropertyChanged;
 using Editor.Domain;
-using Pro.Common.IO.Helper;
-using Pro.Common.RegularExpressions.Helper;
-using Pro.Common.Threading;
 using Pro.ExControls.UserControls;
 namespace Editor.Application.Operate.EditPanel
 {

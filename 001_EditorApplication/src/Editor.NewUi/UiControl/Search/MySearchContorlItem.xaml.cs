@@ -228,19 +228,19 @@ namespace Editor.Application.Search
         {
             try
             {
-                if (SelectedTab == EDataType.主推飚词)
+                if (SelectedTab == EDataType.Plan)
                 {
                     ListColumns = CommonDataSource.SearchItemsPanl;
                 }
-                else if (SelectedTab == EDataType.关键词推广)
+                else if (SelectedTab == EDataType.Group)
                 {
                     ListColumns = CommonDataSource.SearchItemsGroup;
                 }
-                else if (SelectedTab == EDataType.关键词)
+                else if (SelectedTab == EDataType.Keyword)
                 {
                     ListColumns = CommonDataSource.SearchItemsKeyWord;
                 }
-                else if (SelectedTab == EDataType.创意)
+                else if (SelectedTab == EDataType.Idea)
                 {
                     ListColumns = CommonDataSource.SearchItemsIdea;
                 }
@@ -248,35 +248,35 @@ namespace Editor.Application.Search
                 {
                     ListColumns = CommonDataSource.SearchItemsImage;
                 }
-                else if (SelectedTab == EDataType.PC子链)
+                else if (SelectedTab == EDataType.Sublink)
                 {
                     ListColumns = CommonDataSource.SearchItemsSublink;
                 }
-                else if (SelectedTab == EDataType.移动子链)
+                else if (SelectedTab == EDataType.Phone)
                 {
                     ListColumns = CommonDataSource.SearchItemsPhone;
                 }
-                else if (SelectedTab == EDataType.PcShortSublink)
+                else if (SelectedTab == EDataType.PCShortSublinks)
                 {
                     ListColumns = CommonDataSource.SearchItemsPCShortSublinks;
                 }
-                else if (SelectedTab == EDataType.电脑清单)
+                else if (SelectedTab == EDataType.Windows)
                 {
                     ListColumns = CommonDataSource.SearchItemsWindows;
                 }
-                else if (SelectedTab == EDataType.导航)
+                else if (SelectedTab == EDataType.Guides)
                 {
                     ListColumns = CommonDataSource.SearchItemsGuides;
                 }
-                else if (SelectedTab == EDataType.长链接)
+                else if (SelectedTab == EDataType.Links)
                 {
                     ListColumns = CommonDataSource.SearchItemsLinks;
                 }
-                else if (SelectedTab == EDataType.微清单)
+                else if (SelectedTab == EDataType.Lists)
                 {
                     ListColumns = CommonDataSource.SearchItemsLists;
                 }
-                else if (SelectedTab == EDataType.ShortGuide)
+                else if (SelectedTab == EDataType.ShortGuides)
                 {
                     ListColumns = CommonDataSource.SearchItemsShortGuides;
                 }
@@ -348,7 +348,7 @@ namespace Editor.Application.Search
                 switch (modelValue.TableName)
                 {
                     case "Zfb_Campaigns":
-                        if (SelectedTab != EDataType.主推飚词)
+                        if (SelectedTab != EDataType.Plan)
                         {
                             return;
                         }
@@ -382,7 +382,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_AdGroup":
-                        if (SelectedTab != EDataType.关键词推广)
+                        if (SelectedTab != EDataType.Group)
                         {
                             return;
                         }
@@ -431,7 +431,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_KeyWord":
-                        if (SelectedTab != EDataType.关键词)
+                        if (SelectedTab != EDataType.Keyword)
                         {
                             return;
                         }
@@ -502,7 +502,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_Idea":
-                        if (SelectedTab != EDataType.创意)
+                        if (SelectedTab != EDataType.Idea)
                         {
                             return;
                         }
@@ -562,7 +562,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_ExtraSublink":
-                        if (SelectedTab != EDataType.PC子链)
+                        if (SelectedTab != EDataType.Sublink)
                         {
                             return;
                         }
@@ -602,7 +602,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_ExtraSublinkMobile":
-                        if (SelectedTab != EDataType.移动子链)
+                        if (SelectedTab != EDataType.Phone)
                         {
                             return;
                         }
@@ -642,7 +642,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_PcShortSublink":
-                        if (SelectedTab != EDataType.PcShortSublink)
+                        if (SelectedTab != EDataType.PCShortSublinks)
                         {
                             return;
                         }
@@ -690,7 +690,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_ExtraWindows":
-                        if (SelectedTab != EDataType.电脑清单)
+                        if (SelectedTab != EDataType.Windows)
                         {
                             return;
                         }
@@ -730,7 +730,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_ExtraGuide":
-                        if (SelectedTab != EDataType.导航)
+                        if (SelectedTab != EDataType.Guides)
                         {
                             return;
                         }
@@ -803,7 +803,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_ExtraLink":
-                        if (SelectedTab != EDataType.长链接)
+                        if (SelectedTab != EDataType.Links)
                         {
                             return;
                         }
@@ -831,7 +831,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_ExtraList":
-                        if (SelectedTab != EDataType.微清单)
+                        if (SelectedTab != EDataType.Lists)
                         {
                             return;
                         }
@@ -875,7 +875,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Zfb_ExtraShortGuide":
-                        if (SelectedTab != EDataType.ShortGuide)
+                        if (SelectedTab != EDataType.ShortGuides)
                         {
                             return;
                         }

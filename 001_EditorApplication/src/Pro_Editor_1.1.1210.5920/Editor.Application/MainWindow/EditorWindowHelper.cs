@@ -75,7 +75,7 @@ namespace Editor.Application.MainWindow
                         // 更新失败
                         InvokeHelper.Invoke(Editor.Application.Manager.MainManager.Main, () =>
                         {
-                            Pro.ExControls.Windows.MessageDialog.Show(
+                            Report.ExControls.Windows.MessageDialog.Show(
                                 "升级数据库失败，为了保证数据安全，手下网软件即将退出，请联系客服解决该问题");
 
                             // 埋点 退出客户端

@@ -112,10 +112,10 @@ namespace Editor.Application.Operate.ActionPanel
                     return;
                 }
 
-                MessageBoxResult _result = Pro.ExControls.Windows.MessageDialog.Show("确定要解除选中的素材和箭头所在的分组之间的关系吗？", "", MessageBoxButton.YesNo);
+                MessageBoxResult _result = Report.ExControls.Windows.MessageDialog.Show("确定要解除选中的素材和箭头所在的分组之间的关系吗？", "", MessageBoxButton.YesNo);
                 if (_result == MessageBoxResult.Yes)
                 {
-                    TaskCommand _tc = new TaskCommand(_Key, "解除绑定", DeleteFrCenter, ETaskType.DEFAULT, false);
+                    TaskCommand _tc = new TaskCommand(_Key, "解除绑定", DeleteFrCenter, ETaskType.Normal, false);
                     if (_tc != null)
                     {
                         var work = new TaskProgressBar(_tc, true, false, false);

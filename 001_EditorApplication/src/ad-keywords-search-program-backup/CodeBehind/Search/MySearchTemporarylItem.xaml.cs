@@ -118,7 +118,7 @@ namespace Editor.Application.Search
 
                 switch (Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).ValueType)
                 {
-                    case SearchColumnValueType.TextBox:
+                    case SearchColumnValueType.String:
                         MyTextBox textBox = new MyTextBox();
                         textBox.IsDigitalText = false;
                         textBox.VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
@@ -127,16 +127,16 @@ namespace Editor.Application.Search
                         textBox.Height = 80;
                         this.StackPanelContent.Children.Add(textBox);
                         break;
-                    case SearchColumnValueType.EnumType:
+                    case SearchColumnValueType.Collection:
 
                         InitCheckBoxes();
 
                         break;
-                    case SearchColumnValueType.Require:
+                    case SearchColumnValueType.Digital:
                         MyTextBox digitalTextBox = new MyTextBox();
                         digitalTextBox.IsDigitalText = true;
 
-                        if(Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).Name == "Delivery" && Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).DType == EDataType.Keywords.ToString())
+                        if(Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).Name == "Delivery" && Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).DType == EDataType.Keyword.ToString())
                         {
                             digitalTextBox.DefaultText = Common.KeywordImportScoreRequired;
                         }
@@ -164,7 +164,7 @@ namespace Editor.Application.Search
 
         private void InitCheckBoxes()
         {
-            if (Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).ValueType != SearchColumnValueType.EnumType) return;
+            if (Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).ValueType != SearchColumnValueType.Collection) return;
             switch (this.MyColumn)
             {
                 case EAdSearchAll.Panl_OnlineStatus:
@@ -491,22 +491,22 @@ namespace Editor.Application.Search
             {
                 switch (SelectedTab)
                 {
-                    case EDataType.Panls:
+                    case EDataType.Plan:
                         FisrtItemCollection = CommonDataSource.SearchItemsPanl;
                         break;
-                    case EDataType.Groups:
+                    case EDataType.Group:
                         FisrtItemCollection = CommonDataSource.SearchItemsGroup;
                         break;
-                    case EDataType.Keywords:
+                    case EDataType.Keyword:
                         FisrtItemCollection = CommonDataSource.SearchItemsKeyWord;
                         break;
-                    case EDataType.Ideas:
+                    case EDataType.Idea:
                         FisrtItemCollection = CommonDataSource.SearchItemsIdea;
                         break;
                     case EDataType.Image:
                         FisrtItemCollection = CommonDataSource.SearchItemsImage;
                         break;
-                    case EDataType.Sublinks:
+                    case EDataType.Sublink:
                         FisrtItemCollection = CommonDataSource.SearchItemsSublink;
                         break;
                     case EDataType.Phone:
@@ -518,16 +518,16 @@ namespace Editor.Application.Search
                     case EDataType.Guides:
                         FisrtItemCollection = CommonDataSource.SearchItemsGuides;
                         break;
-                    case EDataType.Platform:
+                    case EDataType.Links:
                         FisrtItemCollection = CommonDataSource.SearchItemsLinks;
                         break;
-                    case EDataType.Vitual:
+                    case EDataType.Lists:
                         FisrtItemCollection = CommonDataSource.SearchItemsLists;
                         break;
-                    case EDataType.YiDongZi:
+                    case EDataType.PCShortSublinks:
                         FisrtItemCollection = CommonDataSource.SearchItemsPCShortSublinks;
                         break;
-                    case EDataType.ShortGuide:
+                    case EDataType.ShortGuides:
                         FisrtItemCollection = CommonDataSource.SearchItemsShortGuides;
                         break;
                 }
@@ -600,7 +600,7 @@ namespace Editor.Application.Search
                 switch (modelValue.TableName)
                 {
                     case "Panl":
-                        if (this.SelectedTab != EDataType.Panls)
+                        if (this.SelectedTab != EDataType.Plan)
                             return;
                         switch (modelValue.ColumnName)
                         {
@@ -628,7 +628,7 @@ namespace Editor.Application.Search
                         }
                         break;
                     case "Group":
-                        if (this.SelectedTab != EDataType.Groups)
+                        if (this.SelectedTab != EDataType.Group)
                             return;
                         switch (modelValue.ColumnName)
                         {
@@ -650,7 +650,7 @@ namespace Editor.Application.Search
                         }
                         break;
                     case "Idea_CopyWriting":
-                        if (this.SelectedTab != EDataType.Ideas)
+                        if (this.SelectedTab != EDataType.Idea)
                             return;
                         switch (modelValue.ColumnName)
                         {
@@ -690,7 +690,7 @@ namespace Editor.Application.Search
                         }
                         break;
                     case "Keywords":
-                        if (this.SelectedTab != EDataType.Keywords)
+                        if (this.SelectedTab != EDataType.Keyword)
                             return;
                         switch (modelValue.ColumnName)
                         {
@@ -724,7 +724,7 @@ namespace Editor.Application.Search
                         }
                         break;
                     case "Sublinks":
-                        if (this.SelectedTab != EDataType.Sublinks)
+                        if (this.SelectedTab != EDataType.Sublink)
                             return;
                         switch (modelValue.ColumnName)
                         {
@@ -1053,7 +1053,7 @@ namespace Editor.Application.Search
                         }
                         break;
                     case "LinksInformation":
-                        if (this.SelectedTab != EDataType.Platform)
+                        if (this.SelectedTab != EDataType.Links)
                             return;
                         switch (modelValue.ColumnName)
                         {
@@ -1162,7 +1162,7 @@ namespace Editor.Application.Search
                         }
                         break;
                     case "ListPage":
-                        if (this.SelectedTab != EDataType.Vitual)
+                        if (this.SelectedTab != EDataType.Lists)
                             return;
                         switch (modelValue.ColumnName)
                         {
@@ -1272,7 +1272,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "PcShortSublink":
-                        if(this.SelectedTab != EDataType.YiDongZi)
+                        if(this.SelectedTab != EDataType.PCShortSublinks)
                             return;
                         switch(modelValue.ColumnName)
                         {
@@ -1352,7 +1352,7 @@ namespace Editor.Application.Search
                         break;
 
                     case "Stem":
-                        if(this.SelectedTab != EDataType.ShortGuide)
+                        if(this.SelectedTab != EDataType.ShortGuides)
                             return;
                         switch (modelValue.ColumnName)
                         {                            
@@ -1528,7 +1528,7 @@ namespace Editor.Application.Search
                 var searchItemColumn = modelValue.ValueType;
                 switch (searchItemColumn)
                 {
-                    case SearchColumnValueType.EnumType:
+                    case SearchColumnValueType.Collection:
 
 
 
@@ -1550,7 +1550,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case SearchColumnValueType.Require:
+                    case SearchColumnValueType.Digital:
 
                         foreach (var item in this.StackPanelContent.Children)
                         {
@@ -1571,7 +1571,7 @@ namespace Editor.Application.Search
 
                         break;
 
-                    case SearchColumnValueType.TextBox:
+                    case SearchColumnValueType.String:
                         foreach (var item in this.StackPanelContent.Children)
                         {
                             if (item.GetType() == typeof(MyTextBox))
@@ -1630,7 +1630,7 @@ namespace Editor.Application.Search
 
                 switch (type)
                 {
-                    case SearchColumnValueType.EnumType:
+                    case SearchColumnValueType.Collection:
 
                         foreach (var item in this.StackPanelContent.Children)
                         {
@@ -1645,7 +1645,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case SearchColumnValueType.Require:
+                    case SearchColumnValueType.Digital:
                         foreach (var item in this.StackPanelContent.Children)
                         {
                             if (item.GetType() == typeof(MyTextBox))
@@ -1670,7 +1670,7 @@ namespace Editor.Application.Search
                         }
 
                         break;
-                    case SearchColumnValueType.TextBox:
+                    case SearchColumnValueType.String:
                         foreach (var item in this.StackPanelContent.Children)
                         {
                             if (item.GetType() == typeof(MyTextBox))
@@ -1827,7 +1827,7 @@ namespace Editor.Application.Search
 
                 switch (SearchColumnValueType)
                 {
-                    case Pro.Common.SearchColumnValueType.EnumType:
+                    case Pro.Common.SearchColumnValueType.Collection:
 
                         foreach (var item in this.StackPanelContent.Children)
                         {
@@ -1846,7 +1846,7 @@ namespace Editor.Application.Search
                             }
                         }
                         break;
-                    case Pro.Common.SearchColumnValueType.Require:
+                    case Pro.Common.SearchColumnValueType.Digital:
                         foreach (var item in this.StackPanelContent.Children)
                         {
                             if (item.GetType() == typeof(ComboBox) || item.GetType() == typeof(MyTextBox))
@@ -1856,7 +1856,7 @@ namespace Editor.Application.Search
                         }
 
                         break;
-                    case Pro.Common.SearchColumnValueType.TextBox:
+                    case Pro.Common.SearchColumnValueType.String:
 
                         foreach (var item in this.StackPanelContent.Children)
                         {

@@ -13,6 +13,7 @@ using Jwsem.Tracking;
 using Jwsem.Tracking.model;
 using Pro.Common;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 
 namespace Editor.Application.Command {
     internal class QueryRank {

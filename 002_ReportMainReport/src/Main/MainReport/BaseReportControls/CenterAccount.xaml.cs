@@ -6,17 +6,14 @@ namespace Report.MainReport.View.BaseReportControls
 	using System.Windows.Media.Effects;
 	using Report.MainReport.CustomControls;
 	using System.Windows.Media.Animation;
-	using Pro.UI.Effect;
 	using Report.Bll.ReportDataService;
 	using Report.MainReport.View;
 	using Report.DataInterface.EnumType;
 	using Report.Model;
 	using System.Security.Cryptography;
-	using Privonex.MainSDK;
 	using Report.Bll.RoleLimit;
 	using System.Linq.Expressions;
 	using Pro.Common;
-	using Pro.Common.Extension;
 	using Report.MainReport.CustomControls.CenterGrid;
 	using Report.MainReport.Common;
 	using Report.Model.EnumData;

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using Report.ExControls.Windows;
+using Pro.ExControls.Windows;
 using Report.Model.Common;
 using ZXing;
 using ZXing.Common;

@@ -1,5 +1,5 @@
-using Privonex.MainSDK.Api;
-using Privonex.MainSDK.Models.Req;
+using Jwsem.MainSDK.Api;
+using Jwsem.MainSDK.Models.Req;
 using Report.Bll;
 using Report.Bll.BReportClient;
 using Report.Bll.BReportFactory;
@@ -382,8 +382,8 @@ namespace Report.MainReport.Utils
             {
                 FileInfo fileInfo = new FileInfo(aFilePath);
 
-                Privonex.MainSDK.EPlatform tPlatform = Privonex.MainSDK.EPlatform.Default;
-                Privonex.MainSDK.Enums.EBaiduBosType tBaiduBosType = Privonex.MainSDK.Enums.EBaiduBosType.Default;
+                Jwsem.MainSDK.EPlatform tPlatform = Jwsem.MainSDK.EPlatform.Default;
+                Jwsem.MainSDK.Enums.EBaiduBosType tBaiduBosType = Jwsem.MainSDK.Enums.EBaiduBosType.Default;
                 BosFile_Report ReportReq = new BosFile_Report
                 {
                     AccN = aConfig.AccountName,
@@ -398,8 +398,8 @@ namespace Report.MainReport.Utils
                     RptP = (int)aConfig.DateType,
                     RptT = 1
                 };
-                Privonex.MainSDK.Result<object> result = new AliyunService().putReportFile(tBaiduBosType, ReportReq, fileInfo);
-                if(result.Status==Privonex.MainSDK.EResutStatus.Ok)
+                Jwsem.MainSDK.Result<object> result = new AliyunService().putReportFile(tBaiduBosType, ReportReq, fileInfo);
+                if(result.Status==Jwsem.MainSDK.EResutStatus.Ok)
                 {
                     return true;
                 }

@@ -47,7 +47,6 @@ namespace Report.MainReport.Command
     using Report.MainReport.View.BaseReportControls;
     using CsvHelper;
     using Report.Bll.Export.Abstract;
-    using Privonex.Tracking;
     using Report.MainReport.Extend.Windows;
     using Report.Model.CommEnum;
     using Report.Model.Interface.Setting;

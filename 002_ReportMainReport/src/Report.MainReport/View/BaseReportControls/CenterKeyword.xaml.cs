@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Privonex.Tracking;
 using Microsoft.Win32;
-using Privonex.MainSDK;
 using Report.DataInterface.Utility;
 using Report.MainReport.ViewModel;
 using Report.Model.Common;

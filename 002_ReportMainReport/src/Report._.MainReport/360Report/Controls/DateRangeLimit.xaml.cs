@@ -9,7 +9,7 @@ namespace Report.MainReport.Controls
     /// <summary>
     /// DateRangeLimit.xaml 的交互逻辑
     /// </summary>
-    public partial class DateRangeLimit : Report.ExControls.Windows.PopupWindow
+    public partial class DateRangeLimit : Pro.ExControls.Windows.PopupWindow
     {
         Report.Model.CommonEnum.EDateType filePermission = Report.Model.CommonEnum.EDateType.SearchDate;
          [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -8,7 +8,7 @@ namespace Report.MainReport.Controls
     /// <summary>
     /// Interaction logic for FileTypeLimit.xaml
     /// </summary>
-    public partial class FileTypeLimit : Report.ExControls.Windows.PopupWindow
+    public partial class FileTypeLimit : Pro.ExControls.Windows.PopupWindow
     {
         Report.Model.FileExtension filePermission = Report.Model.FileExtension.Image;
         bool IsPreventPaymentUsageOverLimit = false;

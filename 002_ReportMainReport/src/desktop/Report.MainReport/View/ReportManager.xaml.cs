@@ -17,15 +17,12 @@ using Report.Model.SQL.Model;
 using Report.Model.SQL.Enum;
 using Report.Model.CommEnum;
 using Report.Model.MReportClient;
-using Privonex.MainSDK.Models.QH360;
 using Report.Model.Common;
-using Pro.QH360API.Api2._0.Cookie;
-using Privonex.MainSDK.QHMD5;
 using Report.MainReport.Windows;
 using Report.MainReport.Manage;
 using Report.MainReport.Controls;
-using Privonex.MainSDK.Models;
-using Privonex.MainSDK.Models.DetailPermission;
+using Jwsem.MainSDK.Models;
+using Jwsem.MainSDK.Models.DetailPermission;
 using Report.MainReport.Model;
 using Report.MainReport.ReportChart;
 using Report.MainReport.Command;
@@ -352,7 +349,7 @@ namespace Report.MainReport.View
                         if (tabName == "Tab_ReportBase" && !_isBaseReportTracked)
                         {
                             _isBaseReportTracked = true;
-                            Privonex.Tracking.TrackingManager.Show(Privonex.Tracking.model.EModuleCode.N18, 3, "基础报告", Privonex.Tracking.EDepth.Second, "");
+                            Jwsem.Tracking.TrackingManager.Show(Jwsem.Tracking.model.EModuleCode.N18, 3, "基础报告", Jwsem.Tracking.EDepth.Second, "");
                         }
                     }
                 }
@@ -706,7 +703,7 @@ namespace Report.MainReport.View
         {
             try
             {
-                Privonex.Tracking.TrackingManager.Click(Privonex.Tracking.model.EModuleCode.N18 , 6 , "下载在线报告" , 0 , "");
+                Jwsem.Tracking.TrackingManager.Click(Jwsem.Tracking.model.EModuleCode.N18 , 6 , "下载在线报告" , 0 , "");
 
                 var reportFile = GetSelectedReportFile();
                 if (reportFile == null || reportFile.Count == 0)
@@ -736,7 +733,7 @@ namespace Report.MainReport.View
         {
             try
             {
-                Privonex.Tracking.TrackingManager.Click(Privonex.Tracking.model.EModuleCode.N18 , 5 , "编辑报告" , 0 , "");
+                Jwsem.Tracking.TrackingManager.Click(Jwsem.Tracking.model.EModuleCode.N18 , 5 , "编辑报告" , 0 , "");
 
                 var reportFile = GetSelectedReportFile();
                 if (reportFile == null)
@@ -769,7 +766,7 @@ namespace Report.MainReport.View
         /// <param name="e"></param>
         private void Button_OpenReport_Click(object sender, RoutedEventArgs e)
         {
-            Privonex.Tracking.TrackingManager.Click(Privonex.Tracking.model.EModuleCode.N18 , 4 , "打开报告" , 0 , "");
+            Jwsem.Tracking.TrackingManager.Click(Jwsem.Tracking.model.EModuleCode.N18 , 4 , "打开报告" , 0 , "");
 
             //获取已选择的报告文件
             var reportFile = GetSelectedReportFile();

@@ -10,6 +10,7 @@ using Editor.Domain.EditorDB;
 using Editor.Domain.ModelVMChange;
 using Editor.Application.Operate.Add.FengWu.ControlItem;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using Editor.Application.CustomControls.EditorTree.ModelVM;
 using Editor.BLL.Edit;
@@ -51,7 +52,7 @@ namespace Editor.Application.Operate.Add
 		{
 			try
 			{
-				mSelectTreeHelper = new EditorSelectTreeHelper(MySelectTree, new Editor.Domain.CommEnum.EDataType[] { EDataType.eWindows, EDataType.eWindowCategory, EDataType.eWindowEdit });
+				mSelectTreeHelper = new EditorSelectTreeHelper(MySelectTree, new Editor.Domain.CommEnum.EDataType[] { EDataType.Account, EDataType.Plan, EDataType.Group });
 				radioButton_All.IsChecked = true;
 				radioButton_All.Checked += RadioButton_All_Checked;
 				radioButton_Empty.Checked += RadioButton_Empty_Checked;
@@ -82,26 +83,26 @@ namespace Editor.Application.Operate.Add
 				var lTask = new TreeViewSearchTask();
 				lTask.Key = this.mKey;
 				var lText = this.TextBox_Search.GetSearchTextTrim();
-				lTask.Search[TreeViewSearchType.eSearchText] = lText;
+				lTask.Search[TreeViewSearchType.Text] = lText;
 				if (radioButton_All.IsChecked == true)
 				{
 
 				}
 				else if (radioButton_Empty.IsChecked == true)
 				{
-					lTask.Search[TreeViewSearchType.eSearchExist] = new TreeViewSearchExist()
+					lTask.Search[TreeViewSearchType.Exist] = new TreeViewSearchExist()
 					{
 						ExistStatus = 0,
-						Type = EDataType.eAdGroup,
+						Type = EDataType.Windows,
 					};
 				}
 				else if (radioButton_Effective.IsChecked == true)
 				{
-					lTask.Search[TreeViewSearchType.eSearchEOnlineStatus] = EOnlineStatus.eEffective;
+					lTask.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Effective;
 				}
 				else if (radioButton_Pause.IsChecked == true)
 				{
-					lTask.Search[TreeViewSearchType.eSearchPause] = EPause.ePause;
+					lTask.Search[TreeViewSearchType.Pause] = EPause.Pause;
 				}
 
 				mSelectTreeHelper.ToSearch(lTask);

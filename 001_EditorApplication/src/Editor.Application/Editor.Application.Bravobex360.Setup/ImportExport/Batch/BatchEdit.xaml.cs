@@ -81,13 +81,13 @@ namespace Editor.Application.ImportExport.Batch
 
                    if (select == null || select.Count == 0)
                    {
-                       Pro.ExControls.Windows.MessageDialog.Show("未选择有效的修改项。");
+                       Report.ExControls.Windows.MessageDialog.Show("未选择有效的修改项。");
                        return;
                    }
                    editInfo.SelectParent = select;
                    if (MyBatchEditSelect.MyTextEditor.Text.Trim() == "")
                    {
-                       Pro.ExControls.Windows.MessageDialog.Show("未填写修改内容");
+                       Report.ExControls.Windows.MessageDialog.Show("未填写修改内容");
                        return;
                    }
                    bool? isReplace = MyBatchEditSelect.CheckBox_Replace.IsChecked;
@@ -114,7 +114,7 @@ namespace Editor.Application.ImportExport.Batch
                        editInfo.BatchType = EBatchEditSelectType.Contain;
                        if (MyBatchEditContain.MyTextEditor.Text.Trim() == "")
                        {
-                           Pro.ExControls.Windows.MessageDialog.Show("未填写修改内容");
+                           Report.ExControls.Windows.MessageDialog.Show("未填写修改内容");
                            return;
                        }
                        bool? isReplace = MyBatchEditContain.CheckBox_Replace.IsChecked;

@@ -1087,12 +1087,12 @@ namespace Editor.Application.Operate.EditPanel
                     List<string> errors = new List<string>();
                     if (aLists != null)
                     {
-                        if (aLists.ConflictsStatus != EConflictsStatus.None)
+                        if (aLists.ConflictsStatus != EConflictsStatus.NoConflict)
                         {
                             errors.Add(
                                ErrorManager.GetValidationResult((long)aLists.ConflictsStatus).Message);
                         }
-                        if (aLists.RepeatStatus != ERepeatStatus.None)
+                        if (aLists.RepeatStatus != ERepeatStatus.NoRepeat)
                         {
                             errors.Add(
                                ErrorManager.GetValidationResult((long)aLists.RepeatStatus).Message);

@@ -13,6 +13,7 @@ using Editor.Domain.EditorDB;
 using Editor.Domain.Error;
 using Editor.Transfer;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 
 namespace Editor.Application.Operate.Add
 {
@@ -44,7 +45,7 @@ namespace Editor.Application.Operate.Add
             try
             {
                 mySelectTreeHelper = new EditorSelectTreeHelper(MySelectTree,
-                    EDataType.Account, EDataType.PromotionGroup, EDataType.Keyword);
+                    EDataType.Account, EDataType.Plan, EDataType.Group);
 
                 //创意名称
                 TextBox_Title.GetDBKey = GetDBKey;
@@ -127,7 +128,7 @@ namespace Editor.Application.Operate.Add
                 }
                 else if (radioButton_Effective.IsChecked == true)
                 {
-                    taskEntity.Search[TreeViewSearchType.Online] = EOnlineStatus.Effective;
+                    taskEntity.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Effective;
                 }
                 else if (radioButton_Pause.IsChecked == true)
                 {
@@ -276,7 +277,7 @@ namespace Editor.Application.Operate.Add
                 item.MobileShowUrl = TextBox_MobileShowUrl.GetTextTrim();
 
                 var ciItem = ComboBox_Pause.SelectedItem as CommonControlItem;
-                var ePAuthorize = EPause.Normal;
+                var ePAuthorize = EPause.Unpause;
                 if (ciItem != null)
                 {
                     ePAuthorize = (EPause) ciItem.Value;

@@ -622,10 +622,10 @@ namespace Editor.Application.Operate.Add
             try
             {
                 CheckLoginResult qhBanResult = AccountManager.CheckClientBanedStatus(MyConvert.ToLong(current.Key), true);
-                if (qhBanResult.ResultType != LoginResultType.OK && qhBanResult.ResultType != LoginResultType.Sign)
+                if (qhBanResult.ResultType != LoginResultType.Success && qhBanResult.ResultType != LoginResultType.AlreadyLogin)
                     return false;
                 CheckLoginResult qhResult = AccountManager.CheckClientLoginStatus(MyConvert.ToLong(current.Key), true);
-                if (qhResult.ResultType != LoginResultType.OK && qhResult.ResultType != LoginResultType.Sign)
+                if (qhResult.ResultType != LoginResultType.Success && qhResult.ResultType != LoginResultType.AlreadyLogin)
                     return false;
 
                 if (listPCErrorTag != null && listPCErrorTag.Count > 0)
@@ -660,10 +660,10 @@ namespace Editor.Application.Operate.Add
             try
             {
                 CheckLoginResult qhBanResult = AccountManager.CheckClientBanedStatus(MyConvert.ToLong(current.Key), true);
-                if (qhBanResult.ResultType != LoginResultType.OK && qhBanResult.ResultType != LoginResultType.Sign)
+                if (qhBanResult.ResultType != LoginResultType.Success && qhBanResult.ResultType != LoginResultType.AlreadyLogin)
                     return false;
                 CheckLoginResult qhResult = AccountManager.CheckClientLoginStatus(MyConvert.ToLong(current.Key), true);
-                if (qhResult.ResultType != LoginResultType.OK && qhResult.ResultType != LoginResultType.Sign)
+                if (qhResult.ResultType != LoginResultType.Success && qhResult.ResultType != LoginResultType.AlreadyLogin)
                     return false;
 
                 if (listMobileErrorTag != null && listMobileErrorTag.Count > 0)

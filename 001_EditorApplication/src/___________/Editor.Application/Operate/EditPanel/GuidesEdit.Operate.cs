@@ -10,7 +10,6 @@ using Editor.Domain.EditorDB;
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Error;
-using KControl.Controls;
 using System.Windows.Threading;
 using Editor.Domain.Common.Events;
 using Editor.Domain.SQL.Model;

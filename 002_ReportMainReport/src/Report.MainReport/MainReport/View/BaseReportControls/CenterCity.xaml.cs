@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Privonex.Tracking.PlatformTracking;
-using Pro.Common.Utils;
 using Report.Bll.Auction;
 using Report.MainReport.Common;
 using Report.MainReport.View.Flyout;

@@ -9,7 +9,6 @@ using System.Windows.Threading;
 
 using Pro.QH360API.Model;
 
-using Report.ExControls.Validation;
 using Report.ExControls.Windows;
 using Report.Model.Common;
 using Report.MainReport.CustomControls.CenterGrid;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using log4net;
 using System.Windows.Controls.Primitives;
-using FontAwesome.WPF;
 using Report.MainReport.CustomControls.CenterGrid;
 
 namespace Report.MainReport.View.BaseReportControls

@@ -17,6 +17,7 @@ using Editor.Domain.Error;
 using Editor.Domain.SQL.Model;
 using Pro.Common;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -1718,7 +1719,7 @@ namespace Editor.Application.Operate.EditPanel
         {
             try
             {
-                this.mIdeaPreviewModel.Post = IdeaPreviewPost.Three;
+                this.mIdeaPreviewModel.Post = IdeaPreviewPost.Mobile;
 
                 TextBoxPreview();
             }
@@ -1737,7 +1738,7 @@ namespace Editor.Application.Operate.EditPanel
         {
             try
             {
-                this.mIdeaPreviewModel.Post = IdeaPreviewPost.Two;
+                this.mIdeaPreviewModel.Post = IdeaPreviewPost.Right;
 
                 TextBoxPreview();
             }
@@ -1755,7 +1756,7 @@ namespace Editor.Application.Operate.EditPanel
         {
             try
             {
-                this.mIdeaPreviewModel.Post = IdeaPreviewPost.Zero;
+                this.mIdeaPreviewModel.Post = IdeaPreviewPost.Left;
 
                 TextBoxPreview();
             }
@@ -2368,7 +2369,7 @@ namespace Editor.Application.Operate.EditPanel
         {
             try
             {
-                this.mPicIdeaPreviewModel.Post = IdeaPreviewPost.Three;
+                this.mPicIdeaPreviewModel.Post = IdeaPreviewPost.Mobile;
 
                 PictureTextBoxPreview();
             }
@@ -2387,7 +2388,7 @@ namespace Editor.Application.Operate.EditPanel
         {
             try
             {
-                this.mPicIdeaPreviewModel.Post = IdeaPreviewPost.Two;
+                this.mPicIdeaPreviewModel.Post = IdeaPreviewPost.Right;
 
                 PictureTextBoxPreview();
             }
@@ -2405,7 +2406,7 @@ namespace Editor.Application.Operate.EditPanel
         {
             try
             {
-                this.mPicIdeaPreviewModel.Post = IdeaPreviewPost.Zero;
+                this.mPicIdeaPreviewModel.Post = IdeaPreviewPost.Left;
 
                 PictureTextBoxPreview();
             }

@@ -12,6 +12,7 @@ using Pro.Common.Tools;
 using Pro.ExControls;
 using Pro.ExControls.Controls;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 
 using Editor.Domain;
 using Editor.BLL;

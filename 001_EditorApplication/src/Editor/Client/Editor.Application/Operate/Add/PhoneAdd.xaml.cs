@@ -6,6 +6,7 @@ using Editor.Domain.Common;
 using Editor.Domain.EditorDB;
 using Editor.Domain.Error;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -37,7 +38,7 @@ namespace Editor.Application.Operate.Add
             {
                 //初始化数节点数
                 ManageTree = new EditorSelectTreeHelper(MySelectTree, new EDataType[] {
-                    EDataType.扇区, EDataType.区域, EDataType.加油站
+                    EDataType.Account, EDataType.Plan, EDataType.Group
                 });
                 TextBox_Num.GetDBKey = GetKey;
 
@@ -77,7 +78,7 @@ namespace Editor.Application.Operate.Add
                 task.Key = Key;
 
                 String value = TextBox_Search.GetSearchTextTrim();
-                task.Search[TreeViewSearchType.号码] = value;
+                task.Search[TreeViewSearchType.Text] = value;
 
                 if (radioButton_All.IsChecked == true)
                 {
@@ -85,15 +86,15 @@ namespace Editor.Application.Operate.Add
                 }
                 else if (radioButton_Empty.IsChecked == true)
                 {
-                    task.Search[TreeViewSearchType.存在] = new TreeViewSearchExist() { Type = EDataType.号码, ExistStatus = 0 };
+                    task.Search[TreeViewSearchType.Exist] = new TreeViewSearchExist() { Type = EDataType.Phone, ExistStatus = 0 };
                 }
                 else if (radioButton_Effective.IsChecked == true)
                 {
-                    task.Search[TreeViewSearchType.在线状态] = EOnlineStatus.异常;
+                    task.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Effective;
                 }
                 else if (radioButton_Pause.IsChecked == true)
                 {
-                    task.Search[TreeViewSearchType.归属状态] = EPause.暂停;
+                    task.Search[TreeViewSearchType.Pause] = EPause.Pause;
                 }
 
                 ManageTree.ToSearch(task);
@@ -121,7 +122,7 @@ namespace Editor.Application.Operate.Add
                 List<ValidResult> validResults = BPhone.ToValid(Key, aModel, null, false);
                 if (validResults != null && validResults.Count > 0)
                 {
-                    Pro.ExControls.Windows.MessageDialog.Show(validResults[0].Message);
+                    Report.ExControls.Windows.MessageDialog.Show(validResults[0].Message);
                     return false;
                 }
                 return true;

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using Editor.BLL.EditorInterface;
 using Editor.Application.Command;
@@ -62,7 +63,7 @@ namespace Editor.Application.Operate.Add
             {
                 #region 加载相关内容
 
-                mSelectTreeHelper = new EditorSelectTreeHelper(MySelectTree, EDataType.Web, EDataType.File, EDataType.Category);
+                mSelectTreeHelper = new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Plan, EDataType.Group);
                 this.radioButton_All.IsChecked = true;
                 this.radioButton_All.Checked += (w, k) => { this.OnSelectTree_Search(); };
                 this.radioButton_Empty.Checked += (w, k) => { this.OnSelectTree_Search(); };
@@ -102,25 +103,25 @@ namespace Editor.Application.Operate.Add
                 var mSearch = new TreeViewSearchTask();
                 mSearch.Key = mKey;
                 var aH = this.TextBox_Search.GetSearchTextTrim();
-                mSearch.Search[TreeViewSearchType.文本] = aH;
+                mSearch.Search[TreeViewSearchType.Text] = aH;
                 if (this.radioButton_All.IsChecked == true)
                 {
                 }
                 else if (this.radioButton_Empty.IsChecked == true)
                 {
-                    mSearch.Search[TreeViewSearchType.大类存在] = new TreeViewSearchExist()
+                    mSearch.Search[TreeViewSearchType.Exist] = new TreeViewSearchExist()
                     {
                         ExistStatus = 0,
-                        Type = EDataType.GuideGroup
+                        Type = EDataType.Guides
                     };
                 }
                 else if (this.radioButton_Effective.IsChecked == true)
                 {
-                    mSearch.Search[TreeViewSearchType.状态] = EOnlineStatus.成功;
+                    mSearch.Search[TreeViewSearchType.OnlineStatus] = EOnlineStatus.Effective;
                 }
                 else if (this.radioButton_Pause.IsChecked == true)
                 {
-                    mSearch.Search[TreeViewSearchType.暂停状态] = EPause.暂停;
+                    mSearch.Search[TreeViewSearchType.Pause] = EPause.Pause;
                 }
                 mSelectTreeHelper.ToSearch(mSearch);
             }

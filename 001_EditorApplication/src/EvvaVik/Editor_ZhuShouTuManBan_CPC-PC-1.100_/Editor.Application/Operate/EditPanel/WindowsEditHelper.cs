@@ -20,7 +20,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CommonServiceLocator;
 
 namespace Editor.Application.Operate.EditPanel
 {
@@ -725,11 +724,11 @@ namespace Editor.Application.Operate.EditPanel
                 }
 
                 List<string> errors = new List<string>();
-                if (aItem.ConflictsStatus != (int)EConflictsStatus.Null)
+                if (aItem.ConflictsStatus != EConflictsStatus.NoConflict)
                 {
                     errors.Add(ErrorManager.GetValidationResult(aItem.ConflictsStatus).Message);
                 }
-                if (aItem.RepeatStatus != (int)ERepeatStatus.Null)
+                if (aItem.RepeatStatus != ERepeatStatus.NoRepeat)
                 {
                     errors.Add(ErrorManager.GetValidationResult(aItem.RepeatStatus).Message);
                 }

@@ -5,7 +5,6 @@ using System.Data;
 using Report.Model.Enum;
 using Report.Model.Common;
 using System.Threading;
-using Pro.Common.Sql;
 using System.Windows.Controls;
 using System.Windows;
 using System.ComponentModel;

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.ComponentModel;
-using WPFManager;
 using Editor.Application.Common;
 using Editor.BLL;
 using Editor.BLL.Common;
@@ -40,6 +39,7 @@ using Pro.QH360API.Model.Response;
 using System.Collections.Concurrent;
 using Editor.Application.CustomControls.DataGridAssistant;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 using System.Windows.Threading;
 namespace Editor.Application.Operate.Add
 {
@@ -60,7 +60,7 @@ namespace Editor.Application.Operate.Add
    try{
     this.FengWuControl.mKey=this.mKey;
     this.FengWuControl.mOwner=this;
-    this.helper = new EditorSelectTreeHelper(this.MySelectTree, new EDataType[] { EDataType.PCBaongBak,EDataType.PCPausePlanBak,EDataType.PCOtherSetBak});
+    this.helper = new EditorSelectTreeHelper(this.MySelectTree, new EDataType[] { EDataType.Account,EDataType.Plan,EDataType.Group});
     this.radioButton_All.IsChecked=true;
     this.radioButton_All.Checked+=radioButton_All_Checked;
     this.radioButton_Empty.Checked+=radioButton_Empty_Checked;
@@ -85,12 +85,12 @@ namespace Editor.Application.Operate.Add
     TreeViewSearchTask model= new TreeViewSearchTask();
     model.Key=this.mKey;
     string name = this.TextBox_Search.GetSearchTextTrim();
-    model.Search[TreeViewSearchType.NameLink]=name;
+    model.Search[TreeViewSearchType.Text]=name;
     if(true.Equals(this.radioButton_All.IsChecked)){
     }else if(true.Equals(this.radioButton_Empty.IsChecked)){
-     model.Search[TreeViewSearchType.Exists]=new TreeViewSearchExist(){ExistStatus=(int)EExist.NoExist,Type=EDataType.PCShortSublinks};
+     model.Search[TreeViewSearchType.Exist]=new TreeViewSearchExist(){ExistStatus=(int)EExist.NoExist,Type=EDataType.PCShortSublinks};
     }else if(true.Equals(this.radioButton_Effective.IsChecked)){
-     model.Search[TreeViewSearchType.Online]=EOnlineStatus.Enabled;
+     model.Search[TreeViewSearchType.OnlineStatus]=EOnlineStatus.Effective;
     }else if(true.Equals(this.radioButton_Pause.IsChecked)){
      model.Search[TreeViewSearchType.Pause]=EPause.Pause;
     }

@@ -2,7 +2,6 @@ using Editor.BLL.Management.AppManagement.Cooperated;
 using Editor.Domain.Common;
 using Editor.Domain.MaterialEntity;
 using Editor.Domain.SystemManageEntity;
-using Pro.Common.Extension;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using System;
 using System.Collections.Generic;

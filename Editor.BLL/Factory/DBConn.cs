@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Text;
+using Editor.Domain.Common;
+using MySqlConnector;
+using Pro.Common.FileHelper;
+
+namespace Editor.BLL.Factory
+{
+    /// <summary>
+    /// Connections to the editor's MariaDB databases, one database per DBKey, created (with its tables) on first use.
+    /// Server settings come from db.ini beside the program, section [MariaDB]: Server, Port, User, Password.
+    /// </summary>
+    public class DBConn
+    {
+        public const string SettingFile = "db.ini";
+        public const string Section = "MariaDB";
+        private readonly ConcurrentDictionary<string, bool> _Ready = new ConcurrentDictionary<string, bool>();
+        private readonly object _Lock = new object();
+        private string _ServerConnStr;
+
+        /// <summary>Connection string to the server without a database.</summary>
+        public string ServerConnectionString
+        {
+            get
+            {
+                if (_ServerConnStr == null)
+                {
+                    var ini = new IniFileHelper(Path.Combine(AppContext.BaseDirectory, SettingFile));
+                    var b = new MySqlConnectionStringBuilder
+                    {
+                        Server = ini.ReadString(Section, "Server", "127.0.0.1"),
+                        Port = uint.TryParse(ini.ReadString(Section, "Port", "3306"), out uint port) ? port : 3306,
+                        UserID = ini.ReadString(Section, "User", "client"),
+                        Password = ini.ReadString(Section, "Password", "client"),
+                        CharacterSet = "utf8mb4",
+                        AllowUserVariables = true,
+                    };
+                    _ServerConnStr = b.ConnectionString;
+                }
+                return _ServerConnStr;
+            }
+        }
+
+        /// <summary>Database name of a key: editor_{type}_{key}, lower case, only letters, digits and '_'.</summary>
+        public string GetDBName(DBKey aKey)
+        {
+            if (aKey == null) throw new ArgumentNullException("aKey");
+            var sb = new StringBuilder("editor_").Append(DBTypeName(aKey)).Append('_');
+            foreach (char c in (aKey.Key ?? "").ToLowerInvariant())
+                sb.Append((c >= 'a' && c <= 'z') || (c >= '0' && c <= '9') ? c : '_');
+            return sb.Length > 64 ? sb.ToString(0, 64) : sb.ToString();
+        }
+
+        /// <summary>A (closed) connection to the database of this key; the database and its tables are created on first use.</summary>
+        public MySqlConnection GetConn(DBKey aKey)
+        {
+            string name = GetDBName(aKey);
+            if (!_Ready.ContainsKey(name))
+            {
+                lock (_Lock)
+                {
+                    if (!_Ready.ContainsKey(name))
+                    {
+                        if (!UpdateDB.UpdateDBHelper.ToUpdateDB(aKey)) throw new InvalidOperationException("database " + name + " could not be created");
+                    }
+                }
+            }
+            return Open(name, false);
+        }
+
+        internal MySqlConnection Open(string aDBName, bool aOpen)
+        {
+            var b = new MySqlConnectionStringBuilder(ServerConnectionString);
+            if (aDBName != null) b.Database = aDBName;
+            var conn = new MySqlConnection(b.ConnectionString);
+            if (aOpen) conn.Open();
+            return conn;
+        }
+
+        internal void SetReady(string aDBName, bool aReady)
+        {
+            if (aReady) _Ready[aDBName] = true;
+            else _Ready.TryRemove(aDBName, out _);
+        }
+
+        /// <summary>Drops the database of a key (account removed; tests).</summary>
+        public void DropDatabase(DBKey aKey)
+        {
+            string name = GetDBName(aKey);
+            using (var conn = Open(null, true))
+            using (var cmd = new MySqlCommand("DROP DATABASE IF EXISTS `" + name + "`", conn))
+                cmd.ExecuteNonQuery();
+            SetReady(name, false);
+        }
+
+        private static string DBTypeName(DBKey aKey)
+        {
+            return aKey.DBType.ToString().ToLowerInvariant();
+        }
+    }
+
+    /// <summary>Holder of the connection factory, as the callers name it: DalFactory.DBManager.DBConn.</summary>
+    public class DBManager
+    {
+        private readonly DBConn _DBConn = new DBConn();
+        public DBConn DBConn { get { return _DBConn; } }
+    }
+}

@@ -1,0 +1,277 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using MySqlConnector;
+using Report.Model;
+using Report.Model.Common;
+using Report.Model.SQL.Enum;
+using Report.Model.SQL.Model;
+
+namespace Report.Bll.BLLManager
+{
+    /// <summary>
+    /// One table of the local report database: builds its parameterised SQL from SqlWhere/SqlSort/SqlColumn lists and
+    /// maps its rows onto a model. A name in a where, sort or column list may be the column or the model's property
+    /// (e.g. "consume" or "RCost"); names the table does not have are refused (where) or skipped (sort, column).
+    /// </summary>
+    public class ReportTable
+    {
+        private readonly Dictionary<string, string> mColumnOf = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, string> mPropertyOf = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <param name="aTableName">the table</param>
+        /// <param name="aColumns">its columns, each "column" or "column:Property[:OtherName...]"</param>
+        public ReportTable(string aTableName, params string[] aColumns)
+        {
+            TableName = aTableName;
+            mColumnOf["id"] = "id";
+            mPropertyOf["id"] = "id";
+            foreach (var names in aColumns.Select(c => c.Split(':')))
+            {
+                foreach (var name in names) mColumnOf[name] = names[0];
+                mPropertyOf[names[0]] = names.Length > 1 ? names[1] : names[0];
+            }
+        }
+
+        public string TableName { get; private set; }
+
+        /// <summary>The column for a column or property name, or null.</summary>
+        public string Column(string aName)
+        {
+            string col;
+            return aName != null && mColumnOf.TryGetValue(aName, out col) ? col : null;
+        }
+
+        #region where conditions
+        public SqlWhere GetWhereEqual(ESqlConnectionSign aConnection, string aColumn, object aValue)
+        {
+            return new SqlWhere { Connection = aConnection, ColumnName = aColumn, Search = ESqlSearchSign.Equal, Value = aValue };
+        }
+
+        /// <summary>aColumn BETWEEN aStart AND aEnd.</summary>
+        public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnection, string aColumn, object aStart, object aEnd)
+        {
+            return new SqlWhere { Connection = aConnection, ColumnName = aColumn, Search = ESqlSearchSign.Between, Value = aStart, EndValue = aEnd };
+        }
+        #endregion
+
+        #region commands
+        /// <summary>A command of the caller's SQL on the connection (opened when it runs, closed after).</summary>
+        public DbCommand GetCustomCommand(DbConnection aConn, string aSql, params DbParameter[] aParams)
+        {
+            var cmd = new OwnedCommand(aConn, aSql);
+            if (aParams != null) cmd.Parameters.AddRange(aParams);
+            return cmd;
+        }
+
+        public DbDataReader ExecuteReader(DbCommand aCommand)
+        {
+            return aCommand.ExecuteReader();
+        }
+
+        public object ExecuteScalar(DbCommand aCommand)
+        {
+            return aCommand.ExecuteScalar();
+        }
+
+        /// <summary>The whole rows of these ids (in the ids' order) among the rows matching the wheres.</summary>
+        public DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter aFilter, List<long> aIds, List<SqlWhere> aWheres,
+            List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
+        {
+            return Select(aConn, aWheres, aSorts, aTop, null, aIds);
+        }
+
+        /// <summary>The whole rows of these ids (in the ids' order) among the rows matching the wheres.</summary>
+        public DbCommand GetSelectSingleCommand(DbConnection aConn, DateTime aStart, DateTime aEnd, DeviceType aDevice, List<long> aIds,
+            List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
+        {
+            return Select(aConn, aWheres, aSorts, aTop, null, aIds);
+        }
+
+        /// <summary>Every whole row of the date range and device (all devices for DeviceType.All) matching the wheres.</summary>
+        public DbCommand GetSelectAllCommand(DbConnection aConn, DateTime aStart, DateTime aEnd, DeviceType aDevice,
+            List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
+        {
+            return Select(aConn, FilterWheres(aStart, aEnd, aDevice, aWheres), aSorts, aTop, null, null);
+        }
+
+        /// <summary>Wheres for rows of the date range and device (all devices for DeviceType.All), then aWheres.</summary>
+        public List<SqlWhere> FilterWheres(DateTime aStart, DateTime aEnd, DeviceType aDevice, List<SqlWhere> aWheres)
+        {
+            var wheres = new List<SqlWhere> { GetWhereBetweenAnd(ESqlConnectionSign.And, "stat_date", aStart.Date, aEnd.Date) };
+            if (aDevice != DeviceType.All) wheres.Add(GetWhereEqual(ESqlConnectionSign.And, "device_type", aDevice));
+            if (aWheres != null) wheres.AddRange(aWheres);
+            return wheres;
+        }
+
+        /// <summary>
+        /// SELECT the columns (all when none is given) WHERE the wheres [AND id IN ids] ORDER BY the sorts (or the ids' order) LIMIT top.
+        /// </summary>
+        public DbCommand Select(DbConnection aConn, List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, SqlColumn[] aColumns, List<long> aIds)
+        {
+            var cmd = new OwnedCommand(aConn, "");
+            var cols = (aColumns ?? new SqlColumn[0]).Select(c => Column(c.ColumnName)).Where(c => c != null).Distinct().ToList();
+            var sql = new StringBuilder("SELECT " + (cols.Count == 0 ? "*" : string.Join(",", cols.Select(Quote))) + " FROM " + Quote(TableName));
+            string where = Where(aWheres, cmd), order = OrderBy(aSorts);
+            if (aIds != null)
+            {
+                string ids = aIds.Count == 0 ? "NULL" : string.Join(",", aIds);
+                where = (where == null ? "" : "(" + where + ") AND ") + "`id` IN (" + ids + ")";
+                if (order == "") order = " ORDER BY FIELD(`id`," + ids + ")";
+            }
+            if (where != null) sql.Append(" WHERE " + where);
+            sql.Append(order);
+            if (aTop != null) sql.Append(" LIMIT " + aTop.Value);
+            cmd.CommandText = sql.ToString();
+            return cmd;
+        }
+
+        /// <summary>SELECT `id` WHERE the wheres ORDER BY the sorts: the index the virtual grid pages through.</summary>
+        public DbCommand SelectIds(DbConnection aConn, List<SqlWhere> aWheres, List<SqlSort> aSorts)
+        {
+            return Select(aConn, aWheres, aSorts, null, new[] { new SqlColumn { ColumnName = "id" } }, null);
+        }
+
+        /// <summary>Inserts the models' mapped properties as rows; the number of rows inserted.</summary>
+        public int Insert<T>(DbConnection aConn, IEnumerable<T> aRows)
+        {
+            int count = 0;
+            var cols = mPropertyOf.Where(p => p.Key != "id" && typeof(T).GetProperty(p.Value) != null).ToList();
+            foreach (T row in aRows)
+            {
+                var cmd = new OwnedCommand(aConn, "INSERT INTO " + Quote(TableName) + " (" + string.Join(",", cols.Select(c => Quote(c.Key)))
+                    + ") VALUES (" + string.Join(",", cols.Select((c, i) => "@v" + i)) + ")");
+                for (int i = 0; i < cols.Count; i++) AddParameter(cmd, "@v" + i, typeof(T).GetProperty(cols[i].Value).GetValue(row));
+                count += cmd.ExecuteNonQuery();
+            }
+            return count;
+        }
+
+        /// <summary>For each model, sets the named columns from it on the rows matching the wheres; the number of rows changed.</summary>
+        public int Update<T>(DbConnection aConn, List<SqlWhere> aWheres, IEnumerable<T> aRows, string[] aColumns)
+        {
+            int count = 0;
+            var cols = aColumns.Select(c => Column(c) ?? throw new ArgumentException("No column " + c + " in " + TableName)).ToList();
+            foreach (T row in aRows)
+            {
+                var cmd = new OwnedCommand(aConn, "");
+                string where = Where(aWheres, cmd);
+                cmd.CommandText = "UPDATE " + Quote(TableName) + " SET " + string.Join(",", cols.Select((c, i) => Quote(c) + "=@v" + i))
+                    + (where == null ? "" : " WHERE " + where);
+                for (int i = 0; i < cols.Count; i++) AddParameter(cmd, "@v" + i, typeof(T).GetProperty(mPropertyOf[cols[i]]).GetValue(row));
+                count += cmd.ExecuteNonQuery();
+            }
+            return count;
+        }
+
+        /// <summary>Deletes the rows matching the wheres (all rows for none); the number deleted.</summary>
+        public int Delete(DbConnection aConn, List<SqlWhere> aWheres)
+        {
+            var cmd = new OwnedCommand(aConn, "");
+            string where = Where(aWheres, cmd);
+            cmd.CommandText = "DELETE FROM " + Quote(TableName) + (where == null ? "" : " WHERE " + where);
+            return cmd.ExecuteNonQuery();
+        }
+
+        /// <summary>Reads all rows of the command into new models.</summary>
+        public List<T> ReadList<T>(DbCommand aCommand) where T : new()
+        {
+            var list = new List<T>();
+            using (var reader = aCommand.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    var model = new T();
+                    ReaderToModel(reader, model);
+                    list.Add(model);
+                }
+            }
+            return list;
+        }
+        #endregion
+
+        #region rows to models
+        /// <summary>Copies the current row's columns onto the model's mapped properties (converting types, NULL left as is).</summary>
+        public void ReaderToModel(DbDataReader aReader, object aModel)
+        {
+            for (int i = 0; i < aReader.FieldCount; i++)
+            {
+                string prop;
+                if (!mPropertyOf.TryGetValue(aReader.GetName(i), out prop) || aReader.IsDBNull(i)) continue;
+                PropertyInfo p = aModel.GetType().GetProperty(prop);
+                if (p != null && p.CanWrite) p.SetValue(aModel, ConvertTo(aReader.GetValue(i), p.PropertyType));
+            }
+        }
+
+        private static object ConvertTo(object aValue, Type aType)
+        {
+            Type t = Nullable.GetUnderlyingType(aType) ?? aType;
+            if (t.IsInstanceOfType(aValue)) return aValue;
+            if (t.IsEnum) return aValue is string ? Enum.Parse(t, (string)aValue, true) : Enum.ToObject(t, Convert.ToInt64(aValue));
+            if (t == typeof(bool)) return Convert.ToInt64(aValue) != 0;
+            return Convert.ChangeType(aValue, t, System.Globalization.CultureInfo.InvariantCulture);
+        }
+        #endregion
+
+        #region SQL text
+        private static string Quote(string aName)
+        {
+            return "`" + aName.Replace("`", "``") + "`";
+        }
+
+        private static void AddParameter(DbCommand aCmd, string aName, object aValue)
+        {
+            var p = aCmd.CreateParameter();
+            p.ParameterName = aName;
+            p.Value = aValue == null ? DBNull.Value : aValue is Enum ? (object)Convert.ToInt64(aValue) : aValue;
+            aCmd.Parameters.Add(p);
+        }
+
+        /// <summary>
+        /// The conditions left to right, each joined to all before it by its connection: "(a OR b) AND c".
+        /// Equal compares null-safely (&lt;=&gt;); a list value gives IN (...).
+        /// </summary>
+        private string Where(List<SqlWhere> aWheres, DbCommand aCmd)
+        {
+            string sql = null;
+            foreach (var w in aWheres ?? new List<SqlWhere>())
+            {
+                string col = Column(w.ColumnName) ?? throw new ArgumentException("No column " + w.ColumnName + " in " + TableName);
+                string name = "@w" + aCmd.Parameters.Count, cond;
+                if (w.Search == ESqlSearchSign.Between)
+                {
+                    AddParameter(aCmd, name + "a", w.Value);
+                    AddParameter(aCmd, name + "b", w.EndValue);
+                    cond = Quote(col) + " BETWEEN " + name + "a AND " + name + "b";
+                }
+                else if (w.Value is IEnumerable && !(w.Value is string))
+                {
+                    var items = ((IEnumerable)w.Value).Cast<object>().ToList();
+                    for (int i = 0; i < items.Count; i++) AddParameter(aCmd, name + "_" + i, items[i]);
+                    cond = Quote(col) + " IN (" + (items.Count == 0 ? "NULL" : string.Join(",", items.Select((x, i) => name + "_" + i))) + ")";
+                }
+                else
+                {
+                    AddParameter(aCmd, name, w.Value);
+                    cond = Quote(col) + " <=> " + name;
+                }
+                if (w.Connection == ESqlConnectionSign.AndNot) cond = "NOT (" + cond + ")";
+                sql = sql == null ? cond : "(" + sql + ")" + (w.Connection == ESqlConnectionSign.Or ? " OR " : " AND ") + cond;
+            }
+            return sql;
+        }
+
+        private string OrderBy(List<SqlSort> aSorts)
+        {
+            var parts = (aSorts ?? new List<SqlSort>()).Where(s => Column(s.ColumnName) != null)
+                .Select(s => Quote(Column(s.ColumnName)) + (s.Order == ESqlOrder.Descending ? " DESC" : " ASC"))
+                .ToList();
+            return parts.Count == 0 ? "" : " ORDER BY " + string.Join(",", parts) + ",`id`";
+        }
+        #endregion
+    }
+}

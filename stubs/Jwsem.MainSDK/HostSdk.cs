@@ -1,0 +1,98 @@
+// Stand-in for the host SDK facade (Jwsem.MainSDK): signed-in accounts from accounts.json, licences that answer
+// "not purchased, unpaid", and the host's licence/payment windows as plain message boxes.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using Jwsem.MainSDK.Models;
+using Jwsem.MainSDK.Models.DetailPermission;
+using Newtonsoft.Json;
+
+namespace Jwsem.MainSDK
+{
+    /// <summary>
+    /// What the hosting client offers the parts. The start creates one and hands its methods to the parts' delegates.
+    /// </summary>
+    public class HostSdk
+    {
+        private static readonly ConcurrentDictionary<EProduct, ResPermissions> testPermissions = new ConcurrentDictionary<EProduct, ResPermissions>();
+        private readonly List<ResGetAccList> accounts;
+
+        /// <summary>Loads the accounts (all signed in) from a JSON array of ResGetAccList; default accounts.json beside the program.</summary>
+        public HostSdk(string aAccountsFile = null)
+        {
+            string file = aAccountsFile ?? Path.Combine(AppContext.BaseDirectory, "accounts.json");
+            accounts = File.Exists(file)
+                ? JsonConvert.DeserializeObject<List<ResGetAccList>>(File.ReadAllText(file)) ?? new List<ResGetAccList>()
+                : new List<ResGetAccList>();
+        }
+
+        /// <summary>Sets the licence answer for one product; for tests only. Null restores "not purchased, unpaid".</summary>
+        public static void SetPermissionForTest(EProduct aProduct, ResPermissions aPermissions)
+        {
+            if (aPermissions == null) testPermissions.TryRemove(aProduct, out _);
+            else testPermissions[aProduct] = aPermissions;
+        }
+
+        /// <summary>A fresh list of the accounts (callers sort it).</summary>
+        public List<ResGetAccList> GetAccountList()
+        {
+            return accounts.ToList();
+        }
+
+        /// <summary>The account with this 360 account id, or null.</summary>
+        public ResGetAccList GetAccountByOID(long aAccID)
+        {
+            return accounts.FirstOrDefault(a => a.AccID == aAccID);
+        }
+
+        public ResGetInfo GetUserInfo()
+        {
+            return new ResGetInfo { Mobile = "" };
+        }
+
+        /// <summary>
+        /// Licence of a product: not purchased (UT Unknown, period not begun) and unpaid, every flag off,
+        /// unless a test set another answer.
+        /// </summary>
+        public ResPermissions GetPermission(EProduct aProduct)
+        {
+            ResPermissions set;
+            if (testPermissions.TryGetValue(aProduct, out set)) return set;
+            return new ResPermissions
+            {
+                UT = EUserType.Unknown,
+                CDate = DateTime.Now,
+                BDate = DateTime.MaxValue,
+                EDate = DateTime.MaxValue,
+                Details = aProduct == EProduct.QH360Report ? (object)new PermissionQH360Report() : new PermissionQH360Edit()
+            };
+        }
+
+        /// <summary>Payment is not possible here: tells so and answers false (nothing paid).</summary>
+        public bool ShowPaymentWindow(string aSourceDesc)
+        {
+            MessageBox.Show("本版本不提供购买。", "购买");
+            return false;
+        }
+
+        /// <summary>Tells the user that a feature is not licensed; answers false (do not continue).</summary>
+        public bool ShowPermissionDenied(string aSource, string aContent, string aContentTitle, bool aWithPayCheck)
+        {
+            MessageBox.Show(string.IsNullOrEmpty(aContentTitle) ? aContent : aContentTitle + "\n" + aContent, aSource);
+            return false;
+        }
+
+        public void ShowExpiredWindow()
+        {
+            MessageBox.Show("您的服务已过期。", "授权");
+        }
+
+        public void ShowLeft7DaysWindow(int aLeftDays)
+        {
+            MessageBox.Show(string.Format("您的服务{0}天之后过期。", aLeftDays), "授权");
+        }
+    }
+}
