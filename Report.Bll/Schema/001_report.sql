@@ -10,6 +10,7 @@ CREATE TABLE IF NOT EXISTS `ReportFile` (
   `FileExtension` VARCHAR(16) NULL,
   `FileStatus` INT NOT NULL DEFAULT 0,
   `ReportType` INT NOT NULL DEFAULT 0,
+  `DeviceType` INT NOT NULL DEFAULT 0,
   `ReportStartDate` DATETIME NULL,
   `ReportEndDate` DATETIME NULL,
   `FileCreateTime` DATETIME NULL,

@@ -45,7 +45,7 @@ if(AntiControlInvade.CheckCode(2408))
                 var aWhere = new Domain.SQL.Model.SqlWhere()
                 {
                     ColumnName = _AntiClassInvade.CheckCode("i94FEkykDnyP3i0ENb.CNsbmgsKrfiQa13PEM.hEdD4wEj3h",8401),
-                    Connection = Domain.SQL.Enum.ESqlConnectionSign.And,
+                    Connection = Domain.SQL.Enum.ESqlConnectionSign.AND,
                     Value = aKeywordRank.GroupId,
                     Search = Domain.SQL.Enum.ESqlSearchSign.Equal
                 };

@@ -18,7 +18,7 @@ using Report.ExControls.Windows;
 namespace Editor.Application.Command {
     internal class QueryRank {
         public static void TrackingQueryRank() {
-            TrackingManager.Click(EModuleCode.Home, 180, EnumExtensions.GetAttachBinderData(EDataType.Account));
+            TrackingManager.Click(EModuleCode.Home, 180, Pro.Common.EnumExtensions.GetAttachBinderData(EDataType.Account));
         }
 
         public static void QueryPriceRank(List<MKeywordRank> aRank, List<long> akeywordID, EQueryType a) {
@@ -27,13 +27,13 @@ namespace Editor.Application.Command {
                 if (a == EQueryType.Heed) {
                     Domain.Common.Lib.InsertActivityRecordByCode(Domain.Common.Lib.EUserActivityCode.QueryRank);
                 }
-                TaskCommand cmd = Manager.CommandManager.CreateCommand(aRank[0].DBkey, EnumExtensions.GetAttachBinderData(Domain.CommEnum.ETaskType.QueryRankWord), QueryPriceRank, ETaskType.QueryRankWord, true);
+                TaskCommand cmd = Manager.CommandManager.CreateCommand(aRank[0].DBkey, Pro.Common.EnumExtensions.GetAttachBinderData(Domain.CommEnum.ETaskType.QueryRankWord), QueryPriceRank, ETaskType.QueryRankWord, true);
                 if (Equals(null, cmd)) { return; }
                 TaskProgressBar tskforQueryRank = new TaskProgressBar(cmd, showStartBtn: true);
                 tskforQueryRank.ShowDialog(aRank[0].DBkey, aRank, akeywordID, a);
 
             } catch (Exception e) {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(EnumExtensions.GetAttachBinderData(Domain.CommEnum.ETaskType.QueryRankWord), e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(Pro.Common.EnumExtensions.GetAttachBinderData(Domain.CommEnum.ETaskType.QueryRankWord), e);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Editor.Application.Command {
     public class BatchCommand {
         public static void TrackingAdd(EDataType eDataType) {
 
-            TrackingManager.Click(EModuleCode.Home, 167, EnumExtensions.GetAttachBinderData(eDataType));
+            TrackingManager.Click(EModuleCode.Home, 167, Pro.Common.EnumExtensions.GetAttachBinderData(eDataType));
 
         }
 

@@ -40,11 +40,12 @@ namespace Pro.QH360API.Model.Request.FengWuRequest
         public string url { get; set; }
     }
 
-    /// <summary>One window entry: title, description and address.</summary>
+    /// <summary>One window entry: title, description, picture address and target address.</summary>
     public class WindowsType
     {
         public string title { get; set; }
         public string desc { get; set; }
+        public string image { get; set; }
         public string url { get; set; }
     }
 }

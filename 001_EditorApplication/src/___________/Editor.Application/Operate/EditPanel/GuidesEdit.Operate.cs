@@ -2042,7 +2042,7 @@ namespace Editor.Application.Operate.EditPanel
                         }
                         if (aSource == null || aSource.OnlineStatus != aTarget.OnlineStatus)
                         {
-                            mControl.Label_Status.Content = EnumExtensions.GetAttachBinderData(aTarget.OnlineStatus);
+                            mControl.Label_Status.Content = Pro.Common.EnumExtensions.GetAttachBinderData(aTarget.OnlineStatus);
                         }
                         if (aSource == null || aSource.Pause != aTarget.Pause)
                         {

@@ -38,7 +38,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuides.Unit_Loaded()", ex);
             }
         }
@@ -100,7 +100,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuides.AddControlItem()", ex);
             }
         }
@@ -123,7 +123,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuides.GetDataModel()", ex);
                 return null;
             }
@@ -156,7 +156,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuides.SetControlValue()", ex);
             }
         }

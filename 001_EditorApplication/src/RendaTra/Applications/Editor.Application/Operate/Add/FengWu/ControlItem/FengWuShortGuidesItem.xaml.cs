@@ -39,7 +39,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.Unit_Loaded()", ex);
             }
         }
@@ -102,7 +102,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.ButtonDelete_Click()", ex);
             }
         }
@@ -115,7 +115,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.ButtonAdd_Click()", ex);
             }
         }
@@ -137,7 +137,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.ControlItemDelete_Click()", ex);
             }
         }
@@ -171,7 +171,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.GetDataModel()", ex);
                 return null;
             }
@@ -205,7 +205,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.SetControlValue()", ex);
             }
         }
@@ -236,7 +236,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.AddControlItem()", ex);
                 return null;
             }
@@ -263,7 +263,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             }
             catch (Exception ex)
             {
-                log4net.ILog log = CTComm.Instance().CT("");
+                Pro.Common.Log.MyLogParent log = Pro.Common.LogCenter.LogHelper.Instance.Print;
                 log.Error("FengWuShortGuidesItem.RepairUrl(string aValue)", ex);
             }
         }

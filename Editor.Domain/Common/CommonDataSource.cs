@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Editor.Domain.CommEnum;
+using Editor.Domain.EditorDB;
+using Pro.Common;
+
+namespace Editor.Domain.Common
+{
+    /// <summary>The combo sources the edit panels, add windows and image library bind (DisplayMemberPath "Text", SelectedValuePath "Value").</summary>
+    public static class CommonDataSource
+    {
+        /// <summary>One item per member, the member's AttachBinderData text shown.</summary>
+        public static List<CommonControlItem> FromEnum<T>(params T[] members) where T : struct
+        {
+            IEnumerable<T> list = members != null && members.Length > 0 ? members : Enum.GetValues(typeof(T)).Cast<T>();
+            return list.Select(m => new CommonControlItem(((Enum)(object)m).GetAttachBinderData(), m)).ToList();
+        }
+
+        public static List<CommonControlItem> PauseSource { get; } = FromEnum(EPause.Unpause, EPause.Pause);
+        public static List<CommonControlItem> MatchTypeSource { get; } = FromEnum<EMatchType>();
+        public static List<CommonControlItem> SearchIntentionSource { get; } = FromEnum<ESearchIntention>();
+        public static List<CommonControlItem> PreciseSource { get; } = FromEnum<EPrecise>();
+        public static List<CommonControlItem> PlanDeviceTypeSource { get; } = FromEnum<EPlanDeviceType>();
+        /// <summary>Device of an idea's images: PC, mobile, square.</summary>
+        public static List<CommonControlItem> PicDeviceTypeSource { get; } = FromEnum<EDeviceType>();
+
+        /// <summary>List items' click title: whether clicking the title opens the item link (1) or not (0).</summary>
+        public static List<CommonControlItem> ClickTitleSource { get; } = new List<CommonControlItem>
+        {
+            new CommonControlItem("不可点击", 0),
+            new CommonControlItem("可点击", 1),
+        };
+
+        /// <summary>Status filter for keywords' mobile status in the advanced search.</summary>
+        public static List<CommonControlItem> KeywordMobileOnlineStatus { get; } = FromEnum(EOnlineStatus.Effective, EOnlineStatus.NotOnline, EOnlineStatus.Pause_ExceedMaxPrice, EOnlineStatus.Keyword_NotOnline, EOnlineStatus.Local_Opt);
+        /// <summary>Status filter for ideas' mobile status in the advanced search.</summary>
+        public static List<CommonControlItem> IdeaMobileOnlineStatus { get; } = FromEnum(EOnlineStatus.Idea_Valid, EOnlineStatus.Idea_Paused, EOnlineStatus.Idea_Rejected, EOnlineStatus.Idea_Reviewing, EOnlineStatus.Idea_Invalid);
+
+        /// <summary>What the image library's search box searches: 0 tags, 1 image id.</summary>
+        public static List<CommonControlItem> ImageSearchSource { get; } = new List<CommonControlItem>
+        {
+            new CommonControlItem("标签", 0),
+            new CommonControlItem("图片ID", 1),
+        };
+
+        /// <summary>Order of the image library: 0 newest first, 1 oldest first.</summary>
+        public static List<CommonControlItem> ImageOrderSource { get; } = new List<CommonControlItem>
+        {
+            new CommonControlItem("最新上传", 0),
+            new CommonControlItem("最早上传", 1),
+        };
+
+        /// <summary>The keyword tabs of the current account; filled by whoever loads the account (Editor.BLL).</summary>
+        public static ObservableCollection<MTabs> TabsSource { get; } = new ObservableCollection<MTabs>();
+    }
+}

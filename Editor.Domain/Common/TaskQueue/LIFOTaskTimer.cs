@@ -1,0 +1,74 @@
+using System;
+using System.Threading;
+
+namespace Editor.Domain.Common.TaskQueue
+{
+    /// <summary>
+    /// Last in, first out: of the tasks added in quick succession only the newest runs. AddTask marks the pending task and the
+    /// running one cancelled; after a short delay the newest task runs on the thread pool, one at a time.
+    /// </summary>
+    public class LIFOTaskTimer
+    {
+        /// <summary>Delay between the last AddTask and the run, in ms.</summary>
+        public const int DefaultDelay = 100;
+
+        private readonly Action<LIFOTaskState> _callback;
+        private readonly int _delay;
+        private readonly object _lock = new object();
+        private readonly Timer _timer;
+        private LIFOTaskState _pending;
+        private LIFOTaskState _running;
+
+        public LIFOTaskTimer(Action<LIFOTaskState> aCallback) : this(aCallback, DefaultDelay) { }
+
+        public LIFOTaskTimer(Action<LIFOTaskState> aCallback, int aDelay)
+        {
+            _callback = aCallback;
+            _delay = aDelay < 0 ? 0 : aDelay;
+            _timer = new Timer(OnTimer, null, Timeout.Infinite, Timeout.Infinite);
+        }
+
+        public void AddTask(LIFOTaskState aState)
+        {
+            if (aState == null) aState = new LIFOTaskState(null);
+            lock (_lock)
+            {
+                if (_pending != null) _pending.TaskCancel = true;
+                if (_running != null) _running.TaskCancel = true;
+                _pending = aState;
+                if (_running == null) _timer.Change(_delay, Timeout.Infinite);
+            }
+        }
+
+        private void OnTimer(object o)
+        {
+            while (true)
+            {
+                LIFOTaskState state;
+                lock (_lock)
+                {
+                    state = _pending;
+                    _pending = null;
+                    _running = state;
+                    if (state == null) return;
+                }
+                try
+                {
+                    if (!state.TaskCancel && _callback != null) _callback(state);
+                }
+                catch (Exception ex)
+                {
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                }
+                lock (_lock)
+                {
+                    _running = null;
+                    if (_pending == null) return;
+                    // a newer task came while this one ran: wait the delay again, then run it
+                    _timer.Change(_delay, Timeout.Infinite);
+                    return;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Threading;
+using Editor.Domain.CommEnum;
+
+namespace Editor.Domain.Common.TaskQueue
+{
+    /// <summary>
+    /// A long task of the editor: its work runs once on the thread pool with the parameters given to AsynExcute,
+    /// reports value and message, and ends with Complate (success, failure or null for cancelled/undetermined).
+    /// The work reads IsCancel to stop when the user cancels.
+    /// </summary>
+    public class TaskCommand
+    {
+        public delegate void WorkEventHandler(TaskCommand aCommand, object[] aParams);
+        public delegate void TaskEventHandler(TaskCommand aCommand);
+        public delegate void CompleteEventHandler(TaskCommand aCommand, bool? aResult, string aMessage, object aData);
+        public delegate void ReportMessageEventHandler(TaskCommand aCommand, object aMessage);
+        public delegate void ReportValueEventHandler(TaskCommand aCommand, double aValue, double aMaxValue, object aData);
+
+        private readonly object _lock = new object();
+        private readonly WorkEventHandler _work;
+        private int _started;
+
+        public TaskCommand(DBKey aKey, string aTaskName, WorkEventHandler aWorkFun, ETaskType aTaskType = ETaskType.Normal, bool? aIsAutoClose = true)
+        {
+            Key = aKey;
+            TaskName = aTaskName;
+            _work = aWorkFun;
+            TaskType = aTaskType;
+            IsAutoClose = aIsAutoClose;
+            MaxValue = 1;
+        }
+
+        public DBKey Key { get; private set; }
+        public string TaskName { get; private set; }
+        public ETaskType TaskType { get; private set; }
+        /// <summary>Whether the progress window closes by itself when the task completes.</summary>
+        public bool? IsAutoClose { get; private set; }
+
+        public bool IsExcute { get; private set; }
+        public bool IsCancel { get; private set; }
+        public bool IsComplate { get; private set; }
+        public bool? Result { get; private set; }
+        public string Message { get; private set; }
+        public object Data { get; private set; }
+        public double CurrrentValue { get; private set; }
+        public double MaxValue { get; private set; }
+        /// <summary>From Complate: ms the progress window waits before closing, -1 its default.</summary>
+        public int CloseDelay { get; private set; } = -1;
+
+        public event TaskEventHandler CancelEvent;
+        public event CompleteEventHandler CompleteEvent;
+        public event TaskEventHandler ShowEvent;
+        public event TaskEventHandler HiddenEvent;
+        public event ReportMessageEventHandler ReportMessageEvent;
+        public event ReportValueEventHandler ReportValueEvent;
+
+        /// <summary>Starts the work on the thread pool; a second call does nothing. An exception in the work completes the task as failed.</summary>
+        public bool AsynExcute(params object[] aParams)
+        {
+            if (Interlocked.Exchange(ref _started, 1) == 1) return false;
+            IsExcute = true;
+            ThreadPool.QueueUserWorkItem(o => Run(aParams));
+            return true;
+        }
+
+        /// <summary>Runs the work on the calling thread (used where the caller is already a worker).</summary>
+        public void Excute(params object[] aParams)
+        {
+            if (Interlocked.Exchange(ref _started, 1) == 1) return;
+            IsExcute = true;
+            Run(aParams);
+        }
+
+        private void Run(object[] aParams)
+        {
+            try
+            {
+                if (_work != null) _work(this, aParams);
+                else Complate(false, null, "没有任务内容");
+            }
+            catch (Exception ex)
+            {
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                Complate(false, null, ex.Message);
+            }
+        }
+
+        /// <summary>Asks the work to stop: IsCancel becomes true and CancelEvent fires once; a completed task is not cancelled.</summary>
+        public void Cancel()
+        {
+            lock (_lock)
+            {
+                if (IsCancel || IsComplate) return;
+                IsCancel = true;
+            }
+            var h = CancelEvent;
+            if (h != null) h(this);
+        }
+
+        /// <summary>Ends the task once: later calls are ignored. aResult: true success, false failure, null neither (cancelled, nothing done).</summary>
+        public void Complate(bool? aResult, object aData, string aMessage)
+        {
+            Complate(aResult, aData, aMessage, -1);
+        }
+
+        /// <summary>As Complate; aCloseDelay: how long (ms) the progress window stays before it closes, -1 its own default.</summary>
+        public void Complate(bool? aResult, object aData, string aMessage, int aCloseDelay)
+        {
+            lock (_lock)
+            {
+                if (IsComplate) return;
+                IsComplate = true;
+                Result = aResult;
+                Data = aData;
+                Message = aMessage;
+                CloseDelay = aCloseDelay;
+            }
+            var h = CompleteEvent;
+            if (h != null) h(this, aResult, aMessage, aData);
+        }
+
+        public void ReportValue(double aValue, double aMaxValue, object aData)
+        {
+            CurrrentValue = aValue;
+            MaxValue = aMaxValue;
+            var h = ReportValueEvent;
+            if (h != null) h(this, aValue, aMaxValue, aData);
+        }
+
+        public void ReportMessage(object aMessage)
+        {
+            var h = ReportMessageEvent;
+            if (h != null) h(this, aMessage);
+        }
+
+        public void Show()
+        {
+            var h = ShowEvent;
+            if (h != null) h(this);
+        }
+
+        public void Hidden()
+        {
+            var h = HiddenEvent;
+            if (h != null) h(this);
+        }
+    }
+}
