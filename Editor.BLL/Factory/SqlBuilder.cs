@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
+using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
 using MySqlConnector;
 
@@ -11,7 +12,8 @@ namespace Editor.BLL.Factory
     /// <summary>
     /// Turns SqlWhere trees into MariaDB WHERE text with parameters. A leaf compares TableName.ColumnName with Value
     /// (a parameter; a column when ValueIsColumn); a node with Wheres is a bracketed group. Each item after the first
-    /// is joined by its own Connection. Leaves without a column are skipped.
+    /// is joined by its own Connection. Leaves without a column are skipped. IN takes a list (or one value, or one
+    /// 'quoted' literal); Like/NotLike (包含/不包含) match a text anywhere, or a list as IN/NOT IN.
     /// </summary>
     public static class SqlBuilder
     {
@@ -49,7 +51,7 @@ namespace Editor.BLL.Factory
 
         private static bool IsOr(SqlWhere w)
         {
-            return w.Connection.ToString().Equals("Or", StringComparison.OrdinalIgnoreCase);
+            return w.Connection == ESqlConnectionSign.OR;
         }
 
         private static string One(SqlWhere w, MySqlCommand aCmd)
@@ -62,34 +64,39 @@ namespace Editor.BLL.Factory
             if (string.IsNullOrEmpty(w.ColumnName)) return "";
             if (w.ColumnName == CustomColumn) return "(" + Brackets(Convert.ToString(w.Value)) + ")";
             string col = Quote(w.TableName, w.ColumnName);
-            string sign = w.Search.ToString().Replace("_", "").ToLowerInvariant();
             object v = w.Value;
-            if (sign == "in" || sign == "notin" || sign == "contain" || sign == "notcontain")
+            bool isList = v is IEnumerable && !(v is string);
+            switch (w.Search)
             {
-                bool not = sign.StartsWith("not");
-                if (v is string && !IsQuoted((string)v))
-                    return col + (not ? " NOT LIKE " : " LIKE ") + Param(aCmd, "%" + v + "%");
-                var list = new List<string>();
-                foreach (object item in AsList(v)) list.Add(Param(aCmd, Unquote(item)));
-                if (list.Count == 0) return not ? "1=1" : "1=0";
-                return col + (not ? " NOT IN (" : " IN (") + string.Join(",", list) + ")";
+                case ESqlSearchSign.IN:
+                case ESqlSearchSign.Like:
+                case ESqlSearchSign.NotLike:
+                    bool not = w.Search == ESqlSearchSign.NotLike;
+                    if (!isList && !(v is string && IsQuoted((string)v)))
+                    {
+                        if (w.Search == ESqlSearchSign.IN) return col + "=" + Param(aCmd, v);
+                        string text = Convert.ToString(ToDb(v)).Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_");
+                        return col + (not ? " NOT LIKE " : " LIKE ") + Param(aCmd, "%" + text + "%");
+                    }
+                    var list = new List<string>();
+                    foreach (object item in isList ? (IEnumerable)v : new[] { v }) list.Add(Param(aCmd, Unquote(item)));
+                    if (list.Count == 0) return not ? "1=1" : "1=0";
+                    return col + (not ? " NOT IN (" : " IN (") + string.Join(",", list) + ")";
+                case ESqlSearchSign.AND:
+                    return "";
             }
             string op;
-            switch (sign)
+            switch (w.Search)
             {
-                case "equal": case "eq": op = "="; break;
-                case "notequal": case "ne": op = "<>"; break;
-                case "greaterthan": case "gt": op = ">"; break;
-                case "lessthan": case "lt": op = "<"; break;
-                case "greaterthanorequal": case "ge": op = ">="; break;
-                case "lessthanorequal": case "le": op = "<="; break;
-                case "like": op = " LIKE "; break;
-                case "notlike": op = " NOT LIKE "; break;
-                default: return "";
+                case ESqlSearchSign.Equal: op = "="; break;
+                case ESqlSearchSign.NotEqual: op = "<>"; break;
+                case ESqlSearchSign.GreaterThan: op = ">"; break;
+                case ESqlSearchSign.LessThan: op = "<"; break;
+                case ESqlSearchSign.GreaterThanOrEqual: op = ">="; break;
+                default: op = "<="; break;
             }
-            if (v == null) return col + (op == "<>" || op == " NOT LIKE " ? " IS NOT NULL" : " IS NULL");
-            string rhs = w.ValueIsColumn ? Quote(w.TableName, Convert.ToString(v)) : Param(aCmd, v);
-            return col + op + rhs;
+            if (v == null) return col + (op == "<>" ? " IS NOT NULL" : " IS NULL");
+            return col + op + (w.ValueIsColumn ? Quote(w.TableName, Convert.ToString(v)) : Param(aCmd, v));
         }
 
         /// <summary>Adds a parameter (enums as numbers, bools as 1/0) and answers its name.</summary>
@@ -106,12 +113,6 @@ namespace Editor.BLL.Factory
             if (v is Enum) return Convert.ToInt64(v);
             if (v is bool) return (bool)v ? 1 : 0;
             return v;
-        }
-
-        private static IEnumerable AsList(object v)
-        {
-            if (v is string || !(v is IEnumerable)) return new[] { v };
-            return (IEnumerable)v;
         }
 
         private static bool IsQuoted(string s)

@@ -37,16 +37,16 @@ namespace Editor.BLL.Factory
 
         /// <summary>The column holding the row's name or main text.</summary>
         public DalColumn GetName { get { return new DalColumn(TableName, _NameColumn); } }
-        /// <summary>The local edit state column (0 unchanged, see EditorDB.EState).</summary>
-        public DalColumn GetLevel { get { return new DalColumn(TableName, "State"); } }
+        /// <summary>The local change column (EOperateStatus: 0 none, 1 add, 2 update, 3 delete).</summary>
+        public DalColumn GetLevel { get { return new DalColumn(TableName, "OperateStatus"); } }
         public DalColumn GetMatchType { get { return new DalColumn(TableName, "MatchType"); } }
 
         public SqlWhere GetWhereEqual(ESqlConnectionSign aConn, string aColumn, object aValue) { return Where(aConn, aColumn, ESqlSearchSign.Equal, aValue); }
         public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConn, string aColumn, object aValue) { return Where(aConn, aColumn, ESqlSearchSign.NotEqual, aValue); }
         /// <summary>Column IN the values (a list), or containing the text (a string).</summary>
-        public SqlWhere GetWhereContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, ESqlSearchSign.IN, aValues); }
+        public SqlWhere GetWhereContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, aValues is string ? ESqlSearchSign.Like : ESqlSearchSign.IN, aValues); }
         /// <summary>Column NOT IN the values (a list), or not containing the text (a string).</summary>
-        public SqlWhere GetWhereNotContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, ESqlSearchSign.NotIn, aValues); }
+        public SqlWhere GetWhereNotContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, ESqlSearchSign.NotLike, aValues); }
         public SqlWhere GetWhereNotLike(ESqlConnectionSign aConn, string aColumn, string aPattern) { return Where(aConn, aColumn, ESqlSearchSign.NotLike, aPattern); }
         /// <summary>Literal SQL ([name] quoting is accepted).</summary>
         public SqlWhere GetWhereCustom(ESqlConnectionSign aConn, string aSql)

@@ -145,7 +145,7 @@ namespace Editor.Domain.CommEnum
     {
         NoRepeat = 0,
         /// <summary>Set by Editor.BLL's UpdateRepeat on duplicates.</summary>
-        Repeat = 1,
+        Repeat = 2,
     }
 
     public enum EConflictsStatus

@@ -14,36 +14,38 @@ using Report.Model.SQL.Model;
 namespace Report.Bll.BLLManager
 {
     /// <summary>
-    /// One table of the local report database: builds its parameterised SQL from SqlWhere/SqlSort/SqlColumn lists and
-    /// maps its rows onto a model. A name in a where, sort or column list may be the column or the model's property
-    /// (e.g. "consume" or "RCost"); names the table does not have are refused (where) or skipped (sort, column).
+    /// One table of the local report database, whose columns are `id` and the model's properties (same names): builds
+    /// its parameterised SQL from SqlWhere/SqlSort/SqlColumn lists and maps its rows onto the model. Names the table
+    /// does not have are refused in wheres and updates, and skipped in sorts and column lists.
     /// </summary>
     public class ReportTable
     {
-        private readonly Dictionary<string, string> mColumnOf = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, string> mPropertyOf = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, PropertyInfo> mColumns = new Dictionary<string, PropertyInfo>(StringComparer.OrdinalIgnoreCase);
 
-        /// <param name="aTableName">the table</param>
-        /// <param name="aColumns">its columns, each "column" or "column:Property[:OtherName...]"</param>
-        public ReportTable(string aTableName, params string[] aColumns)
+        public ReportTable(string aTableName, Type aModel)
         {
             TableName = aTableName;
-            mColumnOf["id"] = "id";
-            mPropertyOf["id"] = "id";
-            foreach (var names in aColumns.Select(c => c.Split(':')))
+            mColumns["id"] = null;
+            foreach (var p in aModel.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                foreach (var name in names) mColumnOf[name] = names[0];
-                mPropertyOf[names[0]] = names.Length > 1 ? names[1] : names[0];
+                Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+                if (p.CanRead && p.CanWrite && (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(decimal)))
+                    mColumns[p.Name] = p;
             }
         }
 
         public string TableName { get; private set; }
 
-        /// <summary>The column for a column or property name, or null.</summary>
+        /// <summary>The column of this name (any case), or null.</summary>
         public string Column(string aName)
         {
-            string col;
-            return aName != null && mColumnOf.TryGetValue(aName, out col) ? col : null;
+            PropertyInfo p;
+            return aName != null && mColumns.TryGetValue(aName, out p) ? (p == null ? "id" : p.Name) : null;
+        }
+
+        private string ColumnOrThrow(string aName)
+        {
+            return Column(aName) ?? throw new ArgumentException("No column " + aName + " in " + TableName);
         }
 
         #region where conditions
@@ -102,8 +104,8 @@ namespace Report.Bll.BLLManager
         /// <summary>Wheres for rows of the date range and device (all devices for DeviceType.All), then aWheres.</summary>
         public List<SqlWhere> FilterWheres(DateTime aStart, DateTime aEnd, DeviceType aDevice, List<SqlWhere> aWheres)
         {
-            var wheres = new List<SqlWhere> { GetWhereBetweenAnd(ESqlConnectionSign.And, "stat_date", aStart.Date, aEnd.Date) };
-            if (aDevice != DeviceType.All) wheres.Add(GetWhereEqual(ESqlConnectionSign.And, "device_type", aDevice));
+            var wheres = new List<SqlWhere> { GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", aStart.Date, aEnd.Date) };
+            if (aDevice != DeviceType.All) wheres.Add(GetWhereEqual(ESqlConnectionSign.And, "RType", aDevice));
             if (aWheres != null) wheres.AddRange(aWheres);
             return wheres;
         }
@@ -130,22 +132,16 @@ namespace Report.Bll.BLLManager
             return cmd;
         }
 
-        /// <summary>SELECT `id` WHERE the wheres ORDER BY the sorts: the index the virtual grid pages through.</summary>
-        public DbCommand SelectIds(DbConnection aConn, List<SqlWhere> aWheres, List<SqlSort> aSorts)
-        {
-            return Select(aConn, aWheres, aSorts, null, new[] { new SqlColumn { ColumnName = "id" } }, null);
-        }
-
         /// <summary>Inserts the models' mapped properties as rows; the number of rows inserted.</summary>
         public int Insert<T>(DbConnection aConn, IEnumerable<T> aRows)
         {
             int count = 0;
-            var cols = mPropertyOf.Where(p => p.Key != "id" && typeof(T).GetProperty(p.Value) != null).ToList();
+            var cols = mColumns.Values.Where(p => p != null).ToList();
             foreach (T row in aRows)
             {
-                var cmd = new OwnedCommand(aConn, "INSERT INTO " + Quote(TableName) + " (" + string.Join(",", cols.Select(c => Quote(c.Key)))
+                var cmd = new OwnedCommand(aConn, "INSERT INTO " + Quote(TableName) + " (" + string.Join(",", cols.Select(c => Quote(c.Name)))
                     + ") VALUES (" + string.Join(",", cols.Select((c, i) => "@v" + i)) + ")");
-                for (int i = 0; i < cols.Count; i++) AddParameter(cmd, "@v" + i, typeof(T).GetProperty(cols[i].Value).GetValue(row));
+                for (int i = 0; i < cols.Count; i++) AddParameter(cmd, "@v" + i, cols[i].GetValue(row));
                 count += cmd.ExecuteNonQuery();
             }
             return count;
@@ -155,14 +151,14 @@ namespace Report.Bll.BLLManager
         public int Update<T>(DbConnection aConn, List<SqlWhere> aWheres, IEnumerable<T> aRows, string[] aColumns)
         {
             int count = 0;
-            var cols = aColumns.Select(c => Column(c) ?? throw new ArgumentException("No column " + c + " in " + TableName)).ToList();
+            var cols = aColumns.Select(ColumnOrThrow).ToList();
             foreach (T row in aRows)
             {
                 var cmd = new OwnedCommand(aConn, "");
                 string where = Where(aWheres, cmd);
                 cmd.CommandText = "UPDATE " + Quote(TableName) + " SET " + string.Join(",", cols.Select((c, i) => Quote(c) + "=@v" + i))
                     + (where == null ? "" : " WHERE " + where);
-                for (int i = 0; i < cols.Count; i++) AddParameter(cmd, "@v" + i, typeof(T).GetProperty(mPropertyOf[cols[i]]).GetValue(row));
+                for (int i = 0; i < cols.Count; i++) AddParameter(cmd, "@v" + i, mColumns[cols[i]].GetValue(row));
                 count += cmd.ExecuteNonQuery();
             }
             return count;
@@ -195,15 +191,14 @@ namespace Report.Bll.BLLManager
         #endregion
 
         #region rows to models
-        /// <summary>Copies the current row's columns onto the model's mapped properties (converting types, NULL left as is).</summary>
+        /// <summary>Copies the current row's columns onto the model's properties of the same names (converting types, NULL left as is).</summary>
         public void ReaderToModel(DbDataReader aReader, object aModel)
         {
             for (int i = 0; i < aReader.FieldCount; i++)
             {
-                string prop;
-                if (!mPropertyOf.TryGetValue(aReader.GetName(i), out prop) || aReader.IsDBNull(i)) continue;
-                PropertyInfo p = aModel.GetType().GetProperty(prop);
-                if (p != null && p.CanWrite) p.SetValue(aModel, ConvertTo(aReader.GetValue(i), p.PropertyType));
+                PropertyInfo p;
+                if (mColumns.TryGetValue(aReader.GetName(i), out p) && p != null && !aReader.IsDBNull(i))
+                    p.SetValue(aModel, ConvertTo(aReader.GetValue(i), p.PropertyType));
             }
         }
 
@@ -240,7 +235,7 @@ namespace Report.Bll.BLLManager
             string sql = null;
             foreach (var w in aWheres ?? new List<SqlWhere>())
             {
-                string col = Column(w.ColumnName) ?? throw new ArgumentException("No column " + w.ColumnName + " in " + TableName);
+                string col = ColumnOrThrow(w.ColumnName);
                 string name = "@w" + aCmd.Parameters.Count, cond;
                 if (w.Search == ESqlSearchSign.Between)
                 {

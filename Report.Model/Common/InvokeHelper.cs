@@ -27,9 +27,9 @@ namespace Report.Model.Common
         }
 
         /// <summary>已在界面线程时直接执行，否则同步转到界面线程。</summary>
-        public static void InvokeOnCheck(object aTarget, Action aAction)
+        public static void InvokeOnCheck(object aTarget, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
         {
-            Invoke(aTarget, aAction);
+            Invoke(aTarget, aAction, aPriority);
         }
 
         /// <summary>异步排到界面线程，不等待。</summary>

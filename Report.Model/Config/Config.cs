@@ -39,13 +39,6 @@ namespace Report.Model.Config
         public static string ReportSettingFilePath = Path.Combine(AppContext.BaseDirectory, "ReportSetting.ini");
     }
 
-    /// <summary>构建设置。</summary>
-    public static class BaseConfig
-    {
-        /// <summary>测试版不加载账户报告表格。</summary>
-        public static bool IsTestVersion = false;
-    }
-
     /// <summary>报告中心的功能权限（由主程序的 360 报告权限得出）与报告命名。</summary>
     public class PermissionConfig
     {
@@ -62,5 +55,15 @@ namespace Report.Model.Config
         public string CustomTemplateName { get; set; } = string.Empty;
         /// <summary>报告名的后缀。</summary>
         public string TemplateSuffix { get; set; } = string.Empty;
+    }
+}
+
+namespace Report.Model.SysConfig
+{
+    /// <summary>构建设置。</summary>
+    public static class BaseConfig
+    {
+        /// <summary>测试版不加载账户报告表格。</summary>
+        public static bool IsTestVersion = false;
     }
 }

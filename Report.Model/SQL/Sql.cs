@@ -26,7 +26,7 @@ namespace Report.Model.SQL.Enum
 
 namespace Report.Model.SQL.Model
 {
-    using Report.Model.SQL.Enum;
+    using global::Report.Model.SQL.Enum;
 
     /// <summary>一个查询条件。</summary>
     public class SqlWhere

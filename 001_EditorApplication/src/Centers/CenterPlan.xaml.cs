@@ -1,6 +1,5 @@
 using Editor.BLL.Universal;
 using Editor.Domain;
-using Editor.Domain.PowerData;
 using Editor.Factory.BLL;
 using Pro.Common;
 using Pro.ExControls.UserControls.Filter;
@@ -23,7 +22,6 @@ using Editor.DalInterface;
 using Editor.BLL.CustomizeLibrary;
 using Editor.BLL.Customize;
 using Editor.Application.ExportFile.CsvHelper;
-using Editor.Domain.CustomizeLibrary;
 using Editor.Application.Lib.NewAccount;
 using Pro.ExControls.Controls;
 using Editor.QH.AdManagement.UserControls.Charts;

@@ -3,7 +3,6 @@ using Editor.Application.Dialog;
 using Editor.Application.Operate.EditPanel;
 using Editor.Application.Operate.FilterPanel;
 using Editor.Application.Properties;
-using Editor.Domain.Tools;
 using UserControl=System.Windows.Controls.UserControl;
 
 namespace Editor.Application.Center {

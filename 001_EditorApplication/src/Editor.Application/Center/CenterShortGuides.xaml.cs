@@ -10,7 +10,6 @@ using ProductHelper = Editor.BLL.Helpers.ProductHelper;
 using ColumnsHelper = Editor.BLL.Helpers.ColumnsHelper;
 using Editor.Busines.Factory;
 using Editor.Domain;
-using Editor.Domain.MethodEnums;
 using Editor.BLL.Helpers;
 using log4net;
 using Editor.Application.Operate.ActionPanel;

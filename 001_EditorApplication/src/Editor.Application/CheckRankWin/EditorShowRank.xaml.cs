@@ -19,7 +19,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using Region_New = Editor.Domain.Common.MRegionsNew;
 
 namespace Editor.Application.CheckRankWin
 {

@@ -5,7 +5,6 @@ using Pro.Common;
 using Editor.Domain.Setting;
 using Editor.Application.Manager;
 using Editor.Domain;
-using Editor.Domain.Sql;
 using Editor.Domain.Config;
 
 namespace Editor.Application.MainWindow

@@ -6,7 +6,6 @@ using Pro.Common;
 using Editor.Domain.Setting;
 using Editor.Application.Manager;
 using Editor.Domain;
-using Editor.Domain.Sql;
 
 namespace Editor.Application.MainWindow
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
-using Editor.Domain.Extend;
 using Pro.Common;
 using Editor.BLL.EditorDB;
 using Editor.BLL.Factory;

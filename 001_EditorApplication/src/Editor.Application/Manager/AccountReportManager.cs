@@ -2,12 +2,10 @@ using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using Editor.Application.Command;
-using Editor.Domain.Extend;
 using Pro.Common;
 using Editor.BLL.EditorReport;
 using Editor.BLL.Factory;
 using Editor.Domain.Common;
-using Editor.Domain.CommonV2;
 
 namespace Editor.Application.Manager
 {

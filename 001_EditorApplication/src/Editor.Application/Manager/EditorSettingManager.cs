@@ -6,7 +6,6 @@ using Pro.Common.FileHelper;
 using System.Collections.Generic;
 using Editor.Domain.Setting;
 using Editor.Domain.Common;
-using Editor.Domain.Entity;
 
 namespace Editor.Application.Manager
 {

@@ -111,8 +111,8 @@ namespace Editor.Application.Manager
             }
             var condition1 = string.Format(
                 @"NOT EXISTS (SELECT * FROM {0} WHERE text1 = {0}.DefaultReplaceText AND ReplaceRegularExpression = {0}.DefaultReplaceExpression)",
-                EditorDB.JW_Idea.TableName,
-                EditorDB.JW_Idea.TableName
+                Domain.EditorDB.JW_Idea.TableName,
+                Domain.EditorDB.JW_Idea.TableName
                 );
             var SqlWhere1 = DalFactory.EditorDB.Group.GetWhereNotContain(ESqlConnectionSign.OR, DalFactory.EditorDB.Group.GetName.Name, condition1);
             SqlWhereList.Add(SqlWhere1);
@@ -127,8 +127,8 @@ namespace Editor.Application.Manager
             }
             var condition1 = string.Format(
                 @"NOT EXISTS (SELECT * FROM {0} WHERE text1 = {0}.DefaultReplaceText AND ReplaceRegularExpression = {0}.DefaultReplaceExpression)",
-                EditorDB.JW_Keyword.TableName,
-                EditorDB.JW_Keyword.TableName
+                Domain.EditorDB.JW_Keyword.TableName,
+                Domain.EditorDB.JW_Keyword.TableName
                 );
             var SqlWhere1 = DalFactory.EditorDB.Group.GetWhereNotContain(ESqlConnectionSign.OR, DalFactory.EditorDB.Group.GetName.Name, condition1);
             SqlWhereList.Add(SqlWhere1);

@@ -13,7 +13,6 @@ using Editor.Domain.Common.TaskQueue;
 using Editor.Domain.EditorDB;
 using Editor.Domain.Error;
 using Editor.Domain.SQL.Model;
-using Editor.Domain.Status;
 using Pro.Common;
 
 namespace Editor.Application.Operate.EditPanel

@@ -2,10 +2,6 @@ using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
 using Report.Bll.Export;
 using Report.Bll.KeywordReport;
-using Report.Bll.LogWriter;
-using Report.Bll.ReportChart;
-using Report.Bll.SearchQuery;
-using Report.Bll.ViewModel;
 using Report.CommonFile;
 using Report.CommonManager;
 using Report.ExControls.Windows;
@@ -21,7 +17,7 @@ using Report.Model.Common;
 using Report.Model.DALIController;
 using Report.Model.DBArg;
 using Report.Model.IsDal.SqliteDal;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.Log.MyLog.Tool;
 using Report.Model.ReportDB;
 using Report.Model.SQL.Enum;
@@ -475,17 +471,17 @@ namespace Report.MainReport.View.BaseReportControls
                 else
                 {
                     this.DefaultSort = new List<SqlSort>();
-                    ESqlOrder order = ESqlOrder.Asc;
+                    ESqlOrder order = ESqlOrder.Ascending;
                     switch (sortDirection)
                     {
                         case ListSortDirection.Ascending:
-                            order = ESqlOrder.Asc;
+                            order = ESqlOrder.Ascending;
                             break;
                         case ListSortDirection.Descending:
-                            order = ESqlOrder.Desc;
+                            order = ESqlOrder.Descending;
                             break;
                         default:
-                            order = ESqlOrder.Asc;
+                            order = ESqlOrder.Ascending;
                             break;
                     }
 
@@ -577,11 +573,11 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endTime = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//如果结束时间为今天，则把临时数据去掉
                     {
-                        SqlWhere dateWhere2 = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.Null, CommonString.IsTempData, false);
+                        SqlWhere dateWhere2 = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.None, CommonString.IsTempData, false);
                         this.mRecordReportWheres.Add(dateWhere2);
                         endTime = endTime.AddDays(-1);
                     }
-                    SqlWhere dateWhere = BLLFactory.Keyword.GetWhereBetweenAnd(ESqlConnectionSign.Null, CommonString.ReportDate, filter.StartDate, endTime);
+                    SqlWhere dateWhere = BLLFactory.Keyword.GetWhereBetweenAnd(ESqlConnectionSign.None, CommonString.ReportDate, filter.StartDate, endTime);
                     this.mRecordReportWheres.Add(dateWhere);
                 }
                 

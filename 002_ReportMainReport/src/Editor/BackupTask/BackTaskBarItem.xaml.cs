@@ -1,6 +1,6 @@
 using Report.Model.Common;
 using Report.Model.Config;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using System;
 using System.Media;
 using System.Threading;
@@ -70,7 +70,7 @@ namespace Editor.Application.BackTaskBar
         {
             try
             {
-                this.MaxWidth = Report.Model.Config.ReportConfig.BackTaskWidth;
+                this.MaxWidth = Report.MainReport.Config.ReportConfig.BackTaskWidth;
                 this.label_Account.Content = mAccountName;
 
                 mCurValue = mCommand.CurrrentValue;
@@ -85,7 +85,7 @@ namespace Editor.Application.BackTaskBar
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -101,7 +101,7 @@ namespace Editor.Application.BackTaskBar
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -130,7 +130,7 @@ namespace Editor.Application.BackTaskBar
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -149,7 +149,7 @@ namespace Editor.Application.BackTaskBar
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -166,7 +166,7 @@ namespace Editor.Application.BackTaskBar
             }
             catch (Exception ex)
             {
-                Log.Print.Error( ex);
+                MyLog.Log.Print.Error( ex);
             }
             finally
             {
@@ -190,7 +190,7 @@ namespace Editor.Application.BackTaskBar
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
        

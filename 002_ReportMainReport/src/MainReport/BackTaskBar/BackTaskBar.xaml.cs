@@ -157,9 +157,9 @@ namespace Report.MainReport.BackTaskBar
             {
                 InvokeHelper.InvokeOnCheck(this.TaskBarControl, new Action(() =>
                 {
-                    if (TaskItems.Count > ReportConfig.BackTaskMaxShow)
+                    if (TaskItems.Count > Config.ReportConfig.BackTaskMaxShow)
                     {
-                        double width = ReportConfig.BackTaskMaxShow * ReportConfig.BackTaskWidth / TaskItems.Count;
+                        double width = Config.ReportConfig.BackTaskMaxShow * Config.ReportConfig.BackTaskWidth / TaskItems.Count;
 
                         foreach (var item in TaskItems.Values)
                         {
@@ -170,7 +170,7 @@ namespace Report.MainReport.BackTaskBar
                     {
                         foreach (var item in TaskItems.Values)
                         {
-                            item.Width = ReportConfig.BackTaskWidth;
+                            item.Width = Config.ReportConfig.BackTaskWidth;
                         }
                     }
                 }), DispatcherPriority.Normal);

@@ -22,7 +22,7 @@ namespace Report.MainReport.View.BaseReportControls
     public partial class BaseReport : UserControl
     {
         private long _accountId = 0;
-        private DeviceType _deviceType = DeviceType.None;
+        private DeviceType _deviceType = DeviceType.All;
         private BaseReportLevel _level = BaseReportLevel.None;
         private bool _isSingleDay = false;
         private ReportMold _mold = ReportMold.General;
@@ -380,7 +380,7 @@ namespace Report.MainReport.View.BaseReportControls
             if (brAccountList.SelectedItem != null)
             {
                 accountSelect = brAccountList.SelectedItem;
-                CheckLoginResult result = BLLManager.AccountManager.CheckClientLoginStatus(accountSelect.AccounID, true);
+                CheckLoginResult result = Bll.BLLManager.AccountManager.CheckClientLoginStatus(accountSelect.AccounID, true);
                 if (result.ResultType != LoginResultType.Success && result.ResultType != LoginResultType.ClientLoginStatus_TrueKeyValIsRelease)
                 {
                     return;
@@ -395,7 +395,7 @@ namespace Report.MainReport.View.BaseReportControls
             //获取选中的单选的内容
             GetDeviceTypeFromRadioButton();
             GetReportLevelFromRadioButton();
-            if (_level != BaseReportLevel.Query)
+            if (_level != BaseReportLevel.Queryword)
             {
                 foreach (var control in this.IsSingleDay.Children)
                 {
@@ -517,11 +517,11 @@ namespace Report.MainReport.View.BaseReportControls
                     {
                         if (radio.IsChecked == true)
                         {
-                            DeviceType device = DeviceType.None;
+                            DeviceType device = DeviceType.All;
                             switch (radio.Name)
                             {
                                 case "AllEquipment":
-                                    device = DeviceType.None;
+                                    device = DeviceType.All;
                                     break;
                                 case "Mobile":
                                     device = DeviceType.Mobile;
@@ -563,11 +563,11 @@ namespace Report.MainReport.View.BaseReportControls
                                 case "CreativeLevel": level = BaseReportLevel.Creative; break;
                                 case "KeyWordLevel": level = BaseReportLevel.Word; break;
                                 case "SublinkLevel": level = BaseReportLevel.Sublink; break;
-                                case "FengWuLevel": level = BaseReportLevel.FengWu; break;
+                                case "FengWuLevel": level = BaseReportLevel.Fengwu; break;
                                 case "PhoneLevel": level = BaseReportLevel.Phone; break;
                                 case "AppLevel": level = BaseReportLevel.App; break;
                                 case "ImgLevel": level = BaseReportLevel.Img; break;
-                                case "QueryWordLevel": level = BaseReportLevel.Query; break;
+                                case "QueryWordLevel": level = BaseReportLevel.Queryword; break;
                                 default:
                                     ReportLog.Report.Print.Error("基本报告类别选择错误！");
                                     return;
@@ -747,12 +747,12 @@ namespace Report.MainReport.View.BaseReportControls
                     this.KeywordPanel.Visibility = Visibility.Visible;
                     switch (_deviceType)
                     {
-                        case DeviceType.None: this.KeywordPanel.DeviceType_All.Visibility = Visibility.Visible; this.KeywordPanel.DeviceType_Pc.Visibility = Visibility.Visible; break;
+                        case DeviceType.All: this.KeywordPanel.DeviceType_All.Visibility = Visibility.Visible; this.KeywordPanel.DeviceType_Pc.Visibility = Visibility.Visible; break;
                         case DeviceType.PC: this.KeywordPanel.DeviceType_All.Visibility = Visibility.Visible; this.KeywordPanel.DeviceType_Pc.Visibility = Visibility.Collapsed; break;
                         case DeviceType.Mobile: this.KeywordPanel.DeviceType_All.Visibility = Visibility.Collapsed; this.KeywordPanel.DeviceType_Pc.Visibility = Visibility.Visible; break;
                     }
                     break;
-                case BaseReportLevel.FengWu:
+                case BaseReportLevel.Fengwu:
                     ClearShowPanel();
                     this.FengwuPanel.Visibility = Visibility.Visible;
                     switch (_mold)
@@ -771,7 +771,7 @@ namespace Report.MainReport.View.BaseReportControls
                     ClearShowPanel();
                     this.SublinkPanel.Visibility = Visibility.Visible;
                     break;
-                case BaseReportLevel.Query:
+                case BaseReportLevel.Queryword:
                     ClearShowPanel();
                     this.QuerywordPanel.Visibility = Visibility.Visible;
                     break;
@@ -835,7 +835,7 @@ namespace Report.MainReport.View.BaseReportControls
                     case BaseReportLevel.Sublink:
                         sublinkHelper.LoadDataByFilter(filter);
                         break;
-                    case BaseReportLevel.FengWu:
+                    case BaseReportLevel.Fengwu:
                         fengwuHelper.LoadDataByFilter(filter);
                         break;
                     default:
@@ -902,7 +902,7 @@ namespace Report.MainReport.View.BaseReportControls
                     case BaseReportLevel.Sublink:
                         sublinkHelper.Export(filter);
                         break;
-                    case BaseReportLevel.FengWu:
+                    case BaseReportLevel.Fengwu:
                         fengwuHelper.Export(filter);
                         break;
                     default:

@@ -11,7 +11,7 @@ using Report.MainReport.CustomProgressBar;
 using Report.MainReport.Log;
 using Report.Model.CommEnum;
 using Report.Model.Common;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 
 namespace Report.MainReport.Manage
 {

@@ -4,7 +4,7 @@ using Pro.Common;
 using Pro.Common.FileHelper;
 using Report.Model.Common;
 using Report.Model.Config;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.Setting;
 
 namespace Report.MainReport.Manage

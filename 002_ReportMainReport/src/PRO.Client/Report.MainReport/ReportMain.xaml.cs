@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using Report.MainReport.BackTaskBar;
 using Jwsem.Tracking;
 using Report.Model.Language;
-using Report.Model.Log.MyLog;
 using Jwsem.Tracking.model;
 
 namespace Report.MainReport

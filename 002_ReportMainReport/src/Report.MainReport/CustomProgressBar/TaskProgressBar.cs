@@ -75,8 +75,8 @@ namespace Report.MainReport.CustomProgressBar
         public TaskProgressBar(TaskCommand aCommand, double aCurrentValue = 0, double aMaxValue = 1)
         {
             mLockObject = MyTools.NewGuid();
-            mReportDelay = ReportConfig.ProgressBarReportDelay;
-            mShowDelay = ReportConfig.ProgressBarShowDelay;
+            mReportDelay = Config.ReportConfig.ProgressBarReportDelay;
+            mShowDelay = Config.ReportConfig.ProgressBarShowDelay;
             mLastValue = -1;
             mLastMaxValue = -1;
             SetProgressBar(aCommand, true, false, false, aCurrentValue, aMaxValue);
@@ -92,8 +92,8 @@ namespace Report.MainReport.CustomProgressBar
         public TaskProgressBar(TaskCommand aCommand, bool aShowCancel, bool aShowSwitch, double aCurrentValue = 0, double aMaxValue = 1)
         {
             mLockObject = MyTools.NewGuid();
-            mReportDelay = ReportConfig.ProgressBarReportDelay;
-            mShowDelay = ReportConfig.ProgressBarShowDelay;
+            mReportDelay = Config.ReportConfig.ProgressBarReportDelay;
+            mShowDelay = Config.ReportConfig.ProgressBarShowDelay;
             mLastValue = -1;
             mLastMaxValue = -1;
             SetProgressBar(aCommand, aShowCancel, aShowSwitch, false, aCurrentValue, aMaxValue);
@@ -109,8 +109,8 @@ namespace Report.MainReport.CustomProgressBar
         public TaskProgressBar(TaskCommand aCommand, bool aShowCancel, bool aShowSwitch, bool aIsIndeterminate)
         {
             mLockObject = MyTools.NewGuid();
-            mReportDelay = ReportConfig.ProgressBarReportDelay;
-            mShowDelay = ReportConfig.ProgressBarShowDelay;
+            mReportDelay = Config.ReportConfig.ProgressBarReportDelay;
+            mShowDelay = Config.ReportConfig.ProgressBarShowDelay;
             mLastValue = -1;
             mLastMaxValue = -1;
             SetProgressBar(aCommand, aShowCancel, aShowSwitch, aIsIndeterminate, 0, 1);

@@ -103,8 +103,8 @@ namespace Report.MainReport.ReportChart
                 AccountCostChart.LegendLocation = LegendLocation.Bottom;
 
                 AccountCostChart.AnimationsSpeed =
-                    new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);
-                AccountCostChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;
+                    new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);
+                AccountCostChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;
                 AccountCostChart.DisableAnimations = ReportConfig.DisableAnimations;
             }
             catch (Exception ex)
@@ -194,20 +194,20 @@ namespace Report.MainReport.ReportChart
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     //全是实时数据
-                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.NULL, "RType", null);
+                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.None, "RType", null);
                     whereList.Add(where);
                 }
                 else if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     //部分实时，部分统计数据
-                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.NULL, "RType", null);
+                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.None, "RType", null);
                     whereList.Add(where);
-                    var where2 = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.AND, "RDate", startDate, DateTime.Now.AddDays(-1));
+                    var where2 = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", startDate, DateTime.Now.AddDays(-1));
                     whereList.Add(where2);
                 }
                 else//全是统计数据
                 {
-                    var where = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.NULL, "RDate", startDate, endDate);
+                    var where = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.None, "RDate", startDate, endDate);
                     whereList.Add(where);
 
                 }

@@ -105,8 +105,8 @@ namespace Report.MainReport.ReportChart
                 AccountViewChart.LegendLocation = LegendLocation.Bottom;
 
                 //坐标轴动画持续时间
-                AccountViewChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);
-                AccountViewChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;
+                AccountViewChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);
+                AccountViewChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;
                 AccountViewChart.DisableAnimations = ReportConfig.DisableAnimations;
                 #endregion
             }

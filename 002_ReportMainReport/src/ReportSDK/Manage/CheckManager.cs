@@ -7,7 +7,7 @@ using Report.Bll;
 using Report.MainReport.NoticeWindow;
 using Report.Model;
 using Report.Model.Common;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 
 
 namespace Report.MainReport.Manage
@@ -32,7 +32,7 @@ namespace Report.MainReport.Manage
             }
             catch(Exception ex)
             {
-                Log.Print.Error("",ex);
+                MyLog.Log.Print.Error("",ex);
                 return false;
             }
         }
@@ -45,10 +45,10 @@ namespace Report.MainReport.Manage
         {
             try
             {
-                ResPermissions aPermissions = BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
+                ResPermissions aPermissions = Bll.BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
                 if (aPermissions == null)
                 {
-                    Log.Print.Error("授权为空.");
+                    MyLog.Log.Print.Error("授权为空.");
                     return false;
                 }
 
@@ -78,7 +78,7 @@ namespace Report.MainReport.Manage
             }
             catch (Exception ex)
             {
-                Log.Print.Error("授权检查失败.", ex);
+                MyLog.Log.Print.Error("授权检查失败.", ex);
                 return false;
             }
         }
@@ -91,7 +91,7 @@ namespace Report.MainReport.Manage
         {
             try
             {
-                ResPermissions aPermissions = BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
+                ResPermissions aPermissions = Bll.BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
                 if (aPermissions.UT == EUserType.CashOneYear || aPermissions.UT == EUserType.CashFiveYears)
                     if (aPermissions.CDate.Date >= aPermissions.BDate.Date)
                         if (aPermissions.CDate.Date <= aPermissions.EDate.Date)
@@ -114,7 +114,7 @@ namespace Report.MainReport.Manage
             }
             catch (Exception ex)
             {
-                Log.Print.Error("Left7DaysCheck", ex);
+                MyLog.Log.Print.Error("Left7DaysCheck", ex);
                 return false;
             }
         }
@@ -127,7 +127,7 @@ namespace Report.MainReport.Manage
         {
             try
             {
-                ResPermissions aPermissions = BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
+                ResPermissions aPermissions = Bll.BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
                 bool isUnPurchased = false;
                 if (aPermissions == null) { isUnPurchased = true; }
                 else if (aPermissions.UT == EUserType.Unknown) { isUnPurchased = true; }
@@ -153,7 +153,7 @@ namespace Report.MainReport.Manage
             }
             catch(Exception ex)
             {
-               Log.Print.Error("未购买检查失败." ,ex);
+               MyLog.Log.Print.Error("未购买检查失败." ,ex);
                 return false;
             }
         }
@@ -169,8 +169,8 @@ namespace Report.MainReport.Manage
                 {
                     if (CheckPayment())
                     {
-                        if (BLLManager.AccountManager.ShowPaymentWindow != null)
-                            isOK = BLLManager.AccountManager.ShowPaymentWindow();
+                        if (Bll.BLLManager.AccountManager.ShowPaymentWindow != null)
+                            isOK = Bll.BLLManager.AccountManager.ShowPaymentWindow();
                     }
                     else
                     {
@@ -187,7 +187,7 @@ namespace Report.MainReport.Manage
                             }
                             catch (Exception wndEx)
                             {
-                                Log.Print.Error("支付窗口异常：", wndEx);
+                                MyLog.Log.Print.Error("支付窗口异常：", wndEx);
                             }
                         }, System.Windows.Threading.DispatcherPriority.Normal);
                         isOK = false;
@@ -196,13 +196,13 @@ namespace Report.MainReport.Manage
                 }
                 else
                 {
-                    if (BLLManager.AccountManager.ShowPaymentWindow != null)
-                        isOK = BLLManager.AccountManager.ShowPaymentWindow();
+                    if (Bll.BLLManager.AccountManager.ShowPaymentWindow != null)
+                        isOK = Bll.BLLManager.AccountManager.ShowPaymentWindow();
                 }
             }
             catch(Exception ex)
             {
-                Log.Print.Error("支付流程异常：", ex);
+                MyLog.Log.Print.Error("支付流程异常：", ex);
             }
             return isOK;
         }
@@ -219,7 +219,7 @@ namespace Report.MainReport.Manage
                 bool isPayState = false;
                 if (aPermissions==null)
                 {
-                    aPermissions = BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
+                    aPermissions = Bll.BLLManager.AccountManager.GetPermission.Invoke(EProduct.QH360Report);
                 }
                 if (aPermissions!=null)
                 {
@@ -236,7 +236,7 @@ namespace Report.MainReport.Manage
             }
             catch(Exception ex)
             {
-                Log.Print.Error("Payment", ex);
+                MyLog.Log.Print.Error("Payment", ex);
                 return false;
             }
         }

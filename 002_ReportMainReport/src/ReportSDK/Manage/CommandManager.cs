@@ -4,8 +4,8 @@ using Jwsem.MainSDK;
 using Pro.Common;
 using Report.Model;
 using Report.Model.Common;
-using Report.Model.Log.MyLog;
-using Report.Model.UIModel;
+using Report.Model.Log;
+using Report.Model.CommEnum;
 
 namespace Report.MainReport.Manage
 {
@@ -20,7 +20,7 @@ namespace Report.MainReport.Manage
         public static TaskCommand CreateCommand(DBKey aKey,
                                          string aTaskName,
                                          TaskCommand.WorkEventHandler aWorkFun,
-                                         CommEnum.ETaskType aTaskType = CommEnum.ETaskType.Null,
+                                         ETaskType aTaskType = ETaskType.Null,
                                          bool? aIsAutoClose = true)
         {
             try
@@ -38,17 +38,17 @@ namespace Report.MainReport.Manage
                         }
                         else
                         {
-                            Log.Print.Error("已有同样的命令队列行：" + aTaskName);
+                            MyLog.Log.Print.Error("已有同样的命令队列行：" + aTaskName);
                             return null;
                         }
                     }
                 }
-                else { Log.Print.Error("对象为空或没有设置KEY：" + new System.Diagnostics.StackTrace().ToString()); }
+                else { MyLog.Log.Print.Error("对象为空或没有设置KEY：" + new System.Diagnostics.StackTrace().ToString()); }
                 return command;
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
                 return null;
             }
         }
@@ -73,7 +73,7 @@ namespace Report.MainReport.Manage
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
                 return null;
             }
         }
@@ -99,7 +99,7 @@ namespace Report.MainReport.Manage
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -122,7 +122,7 @@ namespace Report.MainReport.Manage
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 using System.Collections.Concurrent;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Jwsem.MainSDK;
 using Pro.Common;
 
@@ -68,7 +68,7 @@ namespace Report.MainReport.Manage
             }
             catch(Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -83,7 +83,7 @@ namespace Report.MainReport.Manage
             }
             catch(Exception ex)
             {
-                Log.Print.Error(ex); return null;
+                MyLog.Log.Print.Error(ex); return null;
             }
         }
     }

@@ -436,11 +436,11 @@ namespace Report.MainReport.View.BaseReportControls
                 else
                 {
                     this.mSort = new List<SqlSort>();
-                    ESqlOrder order = ESqlOrder.ASC;
+                    ESqlOrder order = ESqlOrder.Ascending;
                     ListSortDirection? nullable = sortDirection;
                     if (nullable.HasValue && (nullable.GetValueOrDefault() == ListSortDirection.Descending))
                     {
-                        order = ESqlOrder.DESC;
+                        order = ESqlOrder.Descending;
                     }
                     if (b == "PlanGroupName")
                     {
@@ -487,28 +487,28 @@ namespace Report.MainReport.View.BaseReportControls
                 mRecordReportFilter = filter;
                 DBKey akey = new DBKey();
                 akey.Key = filter.AccountId.ToString();
-                akey.DBType = EDBType.RealTimeDB;
+                akey.DBType = EDBType.Account;
                 this.mTimeWhere = new List<SqlWhere>();
                 if (!filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     DateTime endDate = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere where = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.or, "Date", DateTime.Today);
+                        SqlWhere where = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.Or, "Date", DateTime.Today);
                         this.mTimeWhere.Add(where);
                         endDate = endDate.AddDays(-1.0);
                     }
-                    SqlWhere item = BLLFactory.InvalidClick.GetWhereBetweenAnd(ESqlConnectionSign.or, "Date", filter.StartDate, endDate);
+                    SqlWhere item = BLLFactory.InvalidClick.GetWhereBetweenAnd(ESqlConnectionSign.Or, "Date", filter.StartDate, endDate);
                     this.mTimeWhere.Add(item);
                 }
                 else
                 {
-                    SqlWhere where3 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.and, "Date", "1900/1/1");
+                    SqlWhere where3 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "Date", "1900/1/1");
                     this.mTimeWhere.Add(where3);
                 }
-                if (filter.DeviceType != DeviceType.Nouse)
+                if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere where4 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.and, "DeviceType", filter.DeviceType);
+                    SqlWhere where4 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "DeviceType", filter.DeviceType);
                     this.mTimeWhere.Add(where4);
                 }
                 this.ToDisplayCenter(akey);
@@ -543,7 +543,7 @@ namespace Report.MainReport.View.BaseReportControls
             {
                 list.Add(ExportColumnSource.InvalidateColumn[str].Title.ToString());
             }
-            return ReportCommand.ExportCommand(new DBKey { Key = fileFilter.AccountId.ToString(), DBType = EDBType.RealTimeDB }, list, ids, fileFilter);
+            return ReportCommand.ExportCommand(new DBKey { Key = fileFilter.AccountId.ToString(), DBType = EDBType.Account }, list, ids, fileFilter);
         }
 
         public static List<string> GetContentData(VInvalidateClick ORpt, BaseReportFileFilter fileFilter)

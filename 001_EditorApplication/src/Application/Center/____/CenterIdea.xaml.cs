@@ -9,9 +9,6 @@ using Editor.Application.Operate.ActionPanel;
 using Editor.Application.Operate.EditPanel;
 using Editor.BLL;
 using Editor.Domain;
-using Editor.Domain.DataGridModel;
-using Editor.Domain.DataTransferEntity;
-using Editor.Domain.Tools;
 using Pro.ExControls.UserControls;
 using Pro.ExControls.UserControls.Filter;
 

@@ -10,7 +10,6 @@ namespace Editor.Application.Manager
     using Editor.BLL;
     using Editor.BLL.Factory;
     using Editor.BLL.BllPermissions;
-    using Editor.Domain.DalModel;
     using Pro.Common;
     using Pro.ExControls.Windows;
     using Editor.Domain.Common;

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Editor.BLL.Factory;
 using Editor.Domain.Common;
-using Editor.Domain.CommonV2;
-using Editor.Domain.Extend;
 
 namespace Editor.Application.NoticeWindow
 {

@@ -1,7 +1,6 @@
 using Editor.Application.Manager;
 using Editor.BLL.ImportExport.Export;
 using Editor.Domain.Common;
-using Editor.Domain.Common.Export;
 using Editor.Domain.CommEnum;
 using Jwsem.Tracking;
 using Jwsem.Tracking.model;

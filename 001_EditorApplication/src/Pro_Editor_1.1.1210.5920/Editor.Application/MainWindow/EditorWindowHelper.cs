@@ -20,7 +20,6 @@ using Editor.Domain.Common.Filter;
 using Editor.Domain.Common.TaskQueue;
 using Editor.Domain.SQL.Model;
 using Jwsem.MainSDK.Models;
-using Editor.Domain.Tool;
 using Editor.DalInterface;
 using Jwsem.AdSDK;
 using Jwsem.AdSDK.Model.Response;

@@ -14,7 +14,6 @@ using System.Collections.ObjectModel;
 using Pro.Common;
 using Editor.Domain.Common;
 using Editor.Domain.Common.Filter;
-using Editor.Domain.SYSConfig.Entries;
 
 
 namespace Editor.Application.Search

@@ -7,7 +7,7 @@ using Report.MainReport.Log;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.Config;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.Report;
 using Report.Model.ReportDB;
 using System;
@@ -75,7 +75,7 @@ namespace Report.MainReport.ReportChart
             }
             catch (Exception ex)
             {
-                Model.Log.MyLog.Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Report.MainReport.ReportChart
             }
             catch (Exception ex)
             {
-                Model.Log.MyLog.Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Report.MainReport.ReportChart
                 topnum = topNum;
                 List<ChartPlanModel> mylist = new List<ChartPlanModel>();
                 string sql = "";
-                if (type == DeviceType.handset)
+                if (type == DeviceType.Mobile)
                 {
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
@@ -282,7 +282,7 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
             }
             catch (Exception ex)
             {
-                Model.Log.MyLog.Log.Print.Error("PlanTop", ex);
+                MyLog.Log.Print.Error("PlanTop", ex);
             }
         }
 
@@ -342,14 +342,14 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                 //adding series will update and animate the chart automatically
                 CartesianChart.Series.Add(this._chartSeries);
 
-                CartesianChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);
-                CartesianChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;
+                CartesianChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);
+                CartesianChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;
                 CartesianChart.DisableAnimations = ReportConfig.DisableAnimations;
 
             }
             catch (Exception ex)
             {
-                Model.Log.MyLog.Log.Print.Error("SetChartData", ex);
+                MyLog.Log.Print.Error("SetChartData", ex);
             }
 
         }
@@ -388,7 +388,7 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
 
                 string sql = "";
 
-                if (type == DeviceType.handset)
+                if (type == DeviceType.Mobile)
                 {
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {

@@ -10,7 +10,6 @@ using Report.Model;
 using Report.Model.Common;
 using Report.Model.CommEnum;
 using Report.Model.Config;
-using Report.Model.CommonEnum;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -234,7 +233,7 @@ namespace Report.MainReport.Windows
 
                 DBKey = new DBKey
                 {
-                    DBType = EDBType.Taoliu,
+                    DBType = EDBType.Account,
                     Key = mfocAccount.VAccountID.ToString(),
                 };
             }
@@ -334,7 +333,7 @@ namespace Report.MainReport.Windows
             }
 
             //构建账户信息
-            Pro.PlatformQH360.CheckLoginResult res = BLLManager.AccountManager.CheckClientLoginStatus(mfocAccount.VAccountID, true);
+            Pro.PlatformQH360.CheckLoginResult res = Bll.BLLManager.AccountManager.CheckClientLoginStatus(mfocAccount.VAccountID, true);
             if (res.ResultType != LoginResultType.Success && res.ResultType != LoginResultType.PasswordModified) return;
             #endregion
 
@@ -365,7 +364,7 @@ namespace Report.MainReport.Windows
                 {
                     downloadEndDate = DateTime.Now.AddDays(-90);
                 }
-                var download = GetDownloadDate(new DBKey() { DBType = EDBType.Xianchang, Key = DBKey.Key }, sDate, downloadEndDate, 0, DeviceType.computer);
+                var download = GetDownloadDate(new DBKey() { DBType = EDBType.Account, Key = DBKey.Key }, sDate, downloadEndDate, 0, DeviceType.PC);
                 StringBuilder builder = new StringBuilder();
                 if (download != null && download.Count > 0)
                 {
@@ -586,8 +585,8 @@ namespace Report.MainReport.Windows
         {
             try
             {
-                if (BLLManager.AccountManager.D_GetAccountList == null) return;
-                var accountAll = BLLManager.AccountManager.D_GetAccountList();
+                if (Bll.BLLManager.AccountManager.D_GetAccountList == null) return;
+                var accountAll = Bll.BLLManager.AccountManager.D_GetAccountList();
 
                 if (accountAll != null && accountAll.Count > 0)
                 {
@@ -974,7 +973,7 @@ namespace Report.MainReport.Windows
         /// <param name="aEndDate"></param>
         /// <param name="deviceType">设备类型(0：全部、1：移动、2：PC)</param>
         /// <returns></returns>
-        public Dictionary<DateTime, DateTime> GetDownloadDate(DBKey aKey, DateTime aStartDate, DateTime aEndDate, int criticalCount, DeviceType deviceType = DeviceType.computer)
+        public Dictionary<DateTime, DateTime> GetDownloadDate(DBKey aKey, DateTime aStartDate, DateTime aEndDate, int criticalCount, DeviceType deviceType = DeviceType.PC)
         {
             try
             {

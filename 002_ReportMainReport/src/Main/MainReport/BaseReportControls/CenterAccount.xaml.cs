@@ -6,18 +6,15 @@ namespace Report.MainReport.View.BaseReportControls
 	using System.Windows.Media.Effects;
 	using Report.MainReport.CustomControls;
 	using System.Windows.Media.Animation;
-	using Report.Bll.ReportDataService;
 	using Report.MainReport.View;
 	using Report.DataInterface.EnumType;
 	using Report.Model;
 	using System.Security.Cryptography;
-	using Report.Bll.RoleLimit;
 	using System.Linq.Expressions;
 	using Pro.Common;
 	using Report.MainReport.CustomControls.CenterGrid;
 	using Report.MainReport.Common;
 	using Report.Model.EnumData;
-	using Report.Bll.Session;
 	public partial class CenterAccount : UserControl
 	{
 		public CenterAccount()

@@ -1,4 +1,4 @@
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -100,7 +100,7 @@ namespace Report.MainReport.Windows
 
 				string gCustomerId = 300L.ToString() + LangConsts.NLangtype0;
 
-				System.Windows.Media.Imaging.BitmapImage img = BLLManager.AccountManager.GetWeixinCode(gCustomerId);
+				System.Windows.Media.Imaging.BitmapImage img = Bll.BLLManager.AccountManager.GetWeixinCode(gCustomerId);
 
 				this.Image_QRCode.Source = img;
 

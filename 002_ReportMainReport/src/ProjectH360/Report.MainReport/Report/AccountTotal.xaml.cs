@@ -2,7 +2,7 @@ using Report.Bll.BReportFactory.DataFactory;
 using Report.MainReport.Main.Config.UserControlControl;
 using Report.Model;
 using Report.Model.Common;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using System;
 using System.Windows.Controls;
 

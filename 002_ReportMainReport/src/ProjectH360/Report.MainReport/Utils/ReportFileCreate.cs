@@ -243,7 +243,7 @@ namespace Report.MainReport.Utils
 
                 DBKey ket = new DBKey();
                 ket.Key = aTaskMate.TaskAccountID.ToString();//账户ID
-                ket.DBType = Model.CommEnum.EDBType.CloudRedis;
+                ket.DBType = Model.CommEnum.EDBType.Account;
 
                 OptimizeReportConfig tConfigs;
                 tConfigs = aTaskMate.TaskReportConfig as OptimizeReportConfig;
@@ -289,11 +289,11 @@ namespace Report.MainReport.Utils
                 //任务状态
                 if (rResult.Status == ResultStatus.Success)
                 {
-                    aTaskMate.TaskState = ReportTaskState.FinishReady;
+                    aTaskMate.TaskState = ReportTaskState.Finished;
 
                     MReportTask mReportTask = new MReportTask();
                     mReportTask.TaskUuid = aTaskMate.TaskUuid;
-                    mReportTask.TaskStatus = (int)ReportTaskState.FinishReady;// 任务状态，0为已就绪，1为下载中，2为等待生成，3为生成失败，4生成成功，
+                    mReportTask.TaskStatus = (int)ReportTaskState.Finished;// 任务状态，0为已就绪，1为下载中，2为等待生成，3为生成失败，4生成成功，
                     mReportTask.Remark = "";
 
                     if (this.mCommand.IsCancel)

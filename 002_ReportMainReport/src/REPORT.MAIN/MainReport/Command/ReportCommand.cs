@@ -289,7 +289,7 @@ namespace Report.MainReport.Command
                     {
                         break;
                     }
-                case ReportMold.Single:
+                case ReportMold.General:
                     {
                         switch (filter.ReportLevel)
                         {
@@ -331,7 +331,7 @@ namespace Report.MainReport.Command
                         }
                         break;
                     }
-                case ReportMold.Region:
+                case ReportMold.Province:
                     {
                         new RegionReportDownload(taskCommand).StartMission(filter.StartDate, filter.EndDate);
                         break;
@@ -341,17 +341,17 @@ namespace Report.MainReport.Command
                         new CityReportManager(taskCommand).StartMission(filter.StartDate, filter.EndDate);
                         break;
                     }
-                case ReportMold.InvalidClick:
+                case ReportMold.InvalidClickReport:
                     {
                         new InvalidClickReportDownload(taskCommand).StartMission(filter.StartDate, filter.EndDate);
                         break;
                     }
-                case ReportMold.Queryword:
+                case ReportMold.TriggerModeReport:
                     {
                         new SingleQuerywordReportManager(taskCommand).StartMission(filter.StartDate, filter.EndDate);
                         break;
                     }
-                case ReportMold.Fengwu:
+                case ReportMold.CreativeTypeReport:
                     {
                         new FengwuReportDownload(taskCommand).StartMission(filter.StartDate, filter.EndDate);
                         break;
@@ -415,7 +415,7 @@ namespace Report.MainReport.Command
 
                 switch (fileFilter.ReportMold)
                 {
-                    case ReportMold.Single:
+                    case ReportMold.General:
                         {
                             switch (fileFilter.ReportLevel)
                             {
@@ -457,7 +457,7 @@ namespace Report.MainReport.Command
                             }
                             break;
                         }
-                    case ReportMold.Region:
+                    case ReportMold.Province:
                         {
                             flag = ExportRegionDatas(aKey, b, aTitle, aIDs, FilePath, fileFilter);
                             break;
@@ -467,18 +467,18 @@ namespace Report.MainReport.Command
                             flag = ExportCityDatas(aKey, b, aTitle, aIDs, FilePath, fileFilter);
                             break;
                         }
-                    case ReportMold.InvalidClick:
+                    case ReportMold.InvalidClickReport:
                         {
                             flag = ExportInvalidClickDatas(aKey, b, aTitle, aIDs, FilePath, fileFilter);
                             break;
                         }
-                    case ReportMold.Queryword:
+                    case ReportMold.TriggerModeReport:
                         {
                             flag = ExportSingleQueryDatas(aKey, b, aTitle, aIDs, FilePath, fileFilter);
                             break;
                         }
 
-                    case ReportMold.Fengwu:
+                    case ReportMold.CreativeTypeReport:
                         {
                             flag = ExportFengwuDatas(aKey, b, aTitle, aIDs, FilePath, fileFilter);
                             break;
@@ -1350,7 +1350,7 @@ namespace Report.MainReport.Command
                     {
                         switch (filter.ReportMold)
                         {
-                            case ReportMold.Region:
+                            case ReportMold.Province:
                                 {
                                     fileName = "[地域报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
@@ -1360,12 +1360,12 @@ namespace Report.MainReport.Command
                                     fileName = "[城市报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
                                 }
-                            case ReportMold.Single:
+                            case ReportMold.General:
                                 {
                                     fileName = "[账户报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
                                 }
-                            case ReportMold.InvalidClick:
+                            case ReportMold.InvalidClickReport:
                                 {
                                     fileName = "[无效点击报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
@@ -1377,7 +1377,7 @@ namespace Report.MainReport.Command
                     {
                         switch (filter.ReportMold)
                         {
-                            case ReportMold.Region:
+                            case ReportMold.Province:
                                 {
                                     fileName = "[地域报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
@@ -1387,12 +1387,12 @@ namespace Report.MainReport.Command
                                     fileName = "[城市报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
                                 }
-                            case ReportMold.Single:
+                            case ReportMold.General:
                                 {
                                     fileName = "[计划报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
                                 }
-                            case ReportMold.InvalidClick:
+                            case ReportMold.InvalidClickReport:
                                 {
                                     fileName = "[无效点击报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
@@ -1404,7 +1404,7 @@ namespace Report.MainReport.Command
                     {
                         switch (filter.ReportMold)
                         {
-                            case ReportMold.Region:
+                            case ReportMold.Province:
                                 {
                                     fileName = "[地域报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
@@ -1414,12 +1414,12 @@ namespace Report.MainReport.Command
                                     fileName = "[城市报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
                                 }
-                            case ReportMold.Single:
+                            case ReportMold.General:
                                 {
                                     fileName = "[单元报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
                                 }
-                            case ReportMold.InvalidClick:
+                            case ReportMold.InvalidClickReport:
                                 {
                                     fileName = "[无效点击报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                                     break;
@@ -1456,11 +1456,11 @@ namespace Report.MainReport.Command
                     }
                 case BaseReportLevel.Fengwu:
                     {
-                        if (filter.ReportMold == ReportMold.Single)
+                        if (filter.ReportMold == ReportMold.General)
                         {
                             fileName = "[单元报告(蜂雾)]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                         }
-                        else if (filter.ReportMold == ReportMold.Fengwu)
+                        else if (filter.ReportMold == ReportMold.CreativeTypeReport)
                         {
                             fileName = "[蜂雾报告]" + DateTime.Now.ToString("yyyyMMdd") + "[" + filter.AccountName + "]";
                         }

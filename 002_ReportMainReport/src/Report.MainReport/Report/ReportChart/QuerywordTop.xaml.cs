@@ -86,8 +86,8 @@ namespace Report.MainReport.ReportChart
 
 
                 //设置动画
-                QuerywordTopChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);
-                QuerywordTopChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;
+                QuerywordTopChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);
+                QuerywordTopChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;
                 QuerywordTopChart.DisableAnimations = ReportConfig.DisableAnimations;
             }
             catch (Exception ex)

@@ -12,7 +12,7 @@ using Report.MainReport.Model.Export;
 using Report.Model;
 using Report.Model.CommEnum;
 using Report.Model.Common;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.ReportDB;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
@@ -483,14 +483,14 @@ namespace Report.MainReport.View.BaseReportControls
                 else
                 {
                     NewSort = new List<SqlSort>();
-                    ESqlOrder interior = ESqlOrder.Asc;
+                    ESqlOrder interior = ESqlOrder.Ascending;
                     switch (sortDirection)
                     {
                         case ListSortDirection.Ascending:
-                            interior = ESqlOrder.Asc;
+                            interior = ESqlOrder.Ascending;
                             break;
                         case ListSortDirection.Descending:
-                            interior = ESqlOrder.Desc;
+                            interior = ESqlOrder.Descending;
                             break;
                     }
                     if (columnName == "RCtr")
@@ -556,7 +556,7 @@ namespace Report.MainReport.View.BaseReportControls
                 mRecordReportFilter = filter;
                 DBKey request = new DBKey();
                 request.Key = filter.AccountId.ToString();
-                request.DBType = EDBType.City;
+                request.DBType = EDBType.Account;
 
                 AllWheres = new List<SqlWhere>();
                 //日期筛选条件
@@ -586,7 +586,7 @@ namespace Report.MainReport.View.BaseReportControls
 
 
                 //设备筛选条件
-                if (filter.DeviceType != DeviceType.Empty)
+                if (filter.DeviceType != DeviceType.All)
                 {
                     SqlWhere tWhere = BLLFactory.CityReport.GetWhereEqual(ESqlConnectionSign.And, "Odevice", filter.DeviceType);
                     AllWheres.Add(tWhere);
@@ -620,7 +620,7 @@ namespace Report.MainReport.View.BaseReportControls
                 tGroupNames.Remove("Campaign");
                 tGroupNames.Remove("Group");
             }
-            if (fileFilter.ReportLevel == BaseReportLevel.Campaign)
+            if (fileFilter.ReportLevel == BaseReportLevel.Plan)
             {
                 tGroupNames.Remove("Group");
             }
@@ -630,7 +630,7 @@ namespace Report.MainReport.View.BaseReportControls
                 tTitleNames.Add(ExportColumnSource.GroupColumn[tGroupNames[i]].Title.ToString());
             }
 
-            var Request = new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.City };
+            var Request = new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.Account };
 
             return MainReport.Command.ReportCommand.ExportCommand(Request, tTitleNames, srcLst, fileFilter);
         }
@@ -644,11 +644,11 @@ namespace Report.MainReport.View.BaseReportControls
                 {
                     contentData.Add(ORpt.VDateRange);
                     contentData.Add(ORpt.VAccountName.ToString());
-                    if (fileFilter.ReportLevel == BaseReportLevel.Campaign)
+                    if (fileFilter.ReportLevel == BaseReportLevel.Plan)
                     {
                         contentData.Add(ORpt.PlanName.ToString());
                     }
-                    if (fileFilter.ReportLevel == BaseReportLevel.AdGroup)
+                    if (fileFilter.ReportLevel == BaseReportLevel.Group)
                     {
                         contentData.Add(ORpt.PlanName.ToString());
                         contentData.Add(ORpt.GroupName.ToString());

@@ -7,10 +7,8 @@ using System.Windows;
 using System.Windows.Input;
 using sT = System.Threading;
 using Report.Bll.BLLManager;
-using Report.Bll.Log;
 using Report.Model.CommEnum;
 using Report.Model.Common;
-using Report.Model.Log.MyLog;
 using Report.Model.ReportDB;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
@@ -467,17 +465,17 @@ namespace Report.MainReport.View.BaseReportControls
                 else
                 {
                     mSorts = new List<Report.Model.SQL.Model.SqlSort>();
-                    Report.Model.SQL.Enum.ESqlOrder order = ESqlOrder.Asc;
+                    Report.Model.SQL.Enum.ESqlOrder order = ESqlOrder.Ascending;
                     switch (sortDirection.GetValueOrDefault())
                     {
                         case System.ComponentModel.ListSortDirection.Ascending:
-                            order = ESqlOrder.Asc;
+                            order = ESqlOrder.Ascending;
                             break;
                         case System.ComponentModel.ListSortDirection.Descending:
-                            order = ESqlOrder.Desc;
+                            order = ESqlOrder.Descending;
                             break;
                         default:
-                            order = ESqlOrder.Asc;
+                            order = ESqlOrder.Ascending;
                             break;
                     }
                     if (b == "VDateRange")
@@ -559,7 +557,7 @@ namespace Report.MainReport.View.BaseReportControls
                     Report.Model.SQL.Model.SqlWhere awQ = Report.Bll.BLLManager.BLLFactory.SublinkRpt.GetWhereBetweenAnd(ESqlConnectionSign.None, MSublinkRpt.ColRDate, filter.StartDate, aendtime);
                     mWheres.Add(awQ);
                 }
-                if (filter.DeviceType != Report.Model.DeviceType.NoDevice)
+                if (filter.DeviceType != Report.Model.DeviceType.All)
                 {
                     Report.Model.SQL.Model.SqlWhere asg = Report.Bll.BLLManager.BLLFactory.SublinkRpt.GetWhereEqual(ESqlConnectionSign.And, MSublinkRpt.ColDeviceType, filter.DeviceType);
                     mWheres.Add(asg);

@@ -11,9 +11,9 @@ namespace Report.MainReport.Controls
     /// </summary>
     public partial class DateRangeLimit : Pro.ExControls.Windows.PopupWindow
     {
-        Report.Model.CommonEnum.EDateType filePermission = Report.Model.CommonEnum.EDateType.SearchDate;
+        Report.Model.CommEnum.EDateType filePermission = Report.Model.CommEnum.EDateType.CustomDate;
          [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DateRangeLimit(Report.Model.CommonEnum.EDateType aPermission)
+        public DateRangeLimit(Report.Model.CommEnum.EDateType aPermission)
         {
             filePermission = aPermission;
             this.InitializeComponent();
@@ -59,13 +59,13 @@ namespace Report.MainReport.Controls
             {
                 switch (filePermission)
                 {
-                    case Report.Model.CommonEnum.EDateType.FullDate:
+                    case Report.Model.CommEnum.EDateType.MonthDate:
                         Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
                         break;
-                    case Report.Model.CommonEnum.EDateType.SearchDate:
+                    case Report.Model.CommEnum.EDateType.CustomDate:
                         Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
                         break;
-                    case Report.Model.CommonEnum.EDateType.SearchType:
+                    case Report.Model.CommEnum.EDateType.WeekDate:
                         Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
                         break;
                     default:

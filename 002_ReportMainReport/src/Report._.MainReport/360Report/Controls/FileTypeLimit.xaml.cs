@@ -80,7 +80,7 @@ namespace Report.MainReport.Controls
                     case Report.Model.FileExtension.Excel:
                         ApiUrl1 = string.Format("{0}", "https://shop.example/buy.html");
                         break;
-                    case Report.Model.FileExtension.Ppt:
+                    case Report.Model.FileExtension.PPT:
                         ApiUrl1 = string.Format("{0}", "https://shop.example/buy.html");
                         break;
                     default:

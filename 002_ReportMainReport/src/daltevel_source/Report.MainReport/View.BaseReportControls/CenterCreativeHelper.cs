@@ -11,7 +11,7 @@ using Report.MainReport.Model.Export;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.CommEnum;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.ReportDB;
 using Report.Model.SQL;
 using Report.Model.SQL.Enum;
@@ -550,17 +550,17 @@ namespace Report.MainReport.View.BaseReportControls
                 {
                     this.m_centerSubInfoSorts = new List<SqlSort>();
 
-                    ESqlOrder order = ESqlOrder.Asc;
+                    ESqlOrder order = ESqlOrder.Ascending;
                     switch (sortDirection)
                     {
                         case System.ComponentModel.ListSortDirection.Ascending:
-                            order = ESqlOrder.Asc;
+                            order = ESqlOrder.Ascending;
                             break;
                         case System.ComponentModel.ListSortDirection.Descending:
-                            order = ESqlOrder.Desc;
+                            order = ESqlOrder.Descending;
                             break;
                         default:
-                            order = ESqlOrder.Asc;
+                            order = ESqlOrder.Ascending;
                             break;
                     }
                     if (bindingPath == "VDateRange")
@@ -620,7 +620,7 @@ namespace Report.MainReport.View.BaseReportControls
                 //组合条件
                 DBKey temp = new DBKey();
                 temp.Key = filter.AccountId.ToString();
-                temp.DBType = EDBType.MIdeaRpt;
+                temp.DBType = EDBType.Account;
 
                 m_centerSubInfoWheres = new List<SqlWhere>();
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
@@ -641,7 +641,7 @@ namespace Report.MainReport.View.BaseReportControls
                     m_centerSubInfoWheres.Add(whereResult);
                 }
 
-                if (filter.DeviceType != DeviceType.TOTAL)
+                if (filter.DeviceType != DeviceType.All)
                 {
                     SqlWhere whereDeviceType = BLLFactory.IdeaRpt.GetWhereEqual(ESqlConnectionSign.And, MIdeaRpt.DeviceType, filter.DeviceType);
                     m_centerSubInfoWheres.Add(whereDeviceType);
@@ -689,7 +689,7 @@ namespace Report.MainReport.View.BaseReportControls
                 indexColumnNames.Add(ExportColumnSource.CreativeColumn[code].Title.ToString());
             }
 
-            return ReportCommand.ExportCommand(new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.MIdeaRpt }, indexColumnNames, uuids, fileFilter);
+            return ReportCommand.ExportCommand(new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.Account }, indexColumnNames, uuids, fileFilter);
 
         }
         public static List<string> GetContentData(VCreative ORpt)

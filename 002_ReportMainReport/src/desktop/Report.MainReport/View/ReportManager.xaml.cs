@@ -26,7 +26,6 @@ using Jwsem.MainSDK.Models.DetailPermission;
 using Report.MainReport.Model;
 using Report.MainReport.ReportChart;
 using Report.MainReport.Command;
-using Report.Bll.QH360Data;
 using Pro.Common;
 using Pro.PlatformQH360;
 using Report.Bll.BCommons;
@@ -37,11 +36,9 @@ using Report.Model.Log;
 using Report.MainReport.Log;
 using Report.Bll.BReportClient;
 using Report.MainReport.View.BaseReportControls;
-using Report.BLL.BPerformance;
 using Report.ExControls.Controls;
 using Report.ExControls.Controls.Date;
 using Pro.ExControls;
-using Report.Bll.BAccountClient;
 using System.Windows.Threading;
 using Report.ExControls.Windows;
 using Report.MainReport.Model.Common;
@@ -273,7 +270,7 @@ namespace Report.MainReport.View
         {
             DBKey akey = new DBKey()
             {
-                DBType = EDBType.H10,
+                DBType = EDBType.Account,
                 Key = _reportAccount.VAccountID.ToString(),
             };
 
@@ -301,7 +298,7 @@ namespace Report.MainReport.View
                     {
                         DBKey akey = new DBKey()
                         {
-                            DBType = EDBType.H10,
+                            DBType = EDBType.Account,
                             Key = _reportAccount.VAccountID.ToString(),
                         };
                         ReportCommand.SearchReport(akey, SearchReportResult, new object[1] { GetFilterReportManager() });
@@ -620,8 +617,8 @@ namespace Report.MainReport.View
                 List<SqlWhere> where = new List<SqlWhere>();
                 SqlWhere sWhere = new SqlWhere();
                 sWhere.ColumnName = "FileUuid";
-                sWhere.Search = ESqlSearchSign.IS;
-                sWhere.Connection = ESqlConnectionSign.AND;
+                sWhere.Search = ESqlSearchSign.Equal;
+                sWhere.Connection = ESqlConnectionSign.And;
                 sWhere.Value = aTask.TaskUuid;
                 where.Add(sWhere);
                 BReportFile.Update(akey, where, new List<MReportFile>() { file }, new string[] { "FileStatus", "Remark" });
@@ -794,7 +791,7 @@ namespace Report.MainReport.View
             }
             DBKey akey = new DBKey()
             {
-                DBType = EDBType.H10,
+                DBType = EDBType.Account,
                 Key = _reportAccount.VAccountID.ToString(),
             };
 
@@ -1522,7 +1519,7 @@ namespace Report.MainReport.View
                 {
                     DBKey akey = new DBKey()
                     {
-                        DBType = EDBType.H10,
+                        DBType = EDBType.Account,
                         Key = filter.AccountID.ToString(),
                     };
                     if (BReportFile.DeleteByUid(akey, filter.FileUuid))
@@ -1564,7 +1561,7 @@ namespace Report.MainReport.View
                 return;
             }
             DBKey akey = new DBKey();
-            akey.DBType = EDBType.AccountReport;
+            akey.DBType = EDBType.Account;
             akey.Key = filter.AccountId.ToString();
             ThreadPool.QueueUserWorkItem(o => MyAccountCost.LoadChartData(akey, filter.DeviceType, filter.StartDate, filter.EndDate));
             ThreadPool.QueueUserWorkItem(o => MyAccountCostPie.LoadChartData(akey, filter.DeviceType, filter.StartDate, filter.EndDate));
@@ -1588,7 +1585,7 @@ namespace Report.MainReport.View
                     return;
                 }
                 DBKey akey = new DBKey();
-                akey.DBType = EDBType.PlanReport;
+                akey.DBType = EDBType.Account;
                 akey.Key = filter.AccountId.ToString();
                 ThreadPool.QueueUserWorkItem(o => MyPlanTop.LoadChartData(akey, filter.DeviceType, filter.StartDate, filter.EndDate, 10));
             }
@@ -1610,7 +1607,7 @@ namespace Report.MainReport.View
                     return;
                 }
                 DBKey akey = new DBKey();
-                akey.DBType = EDBType.KeywordReport;
+                akey.DBType = EDBType.Account;
                 akey.Key = filter.AccountId.ToString();
                 ThreadPool.QueueUserWorkItem(o => MyKeywordTop.LoadDataSource(akey, filter.DeviceType, filter.StartDate, filter.EndDate));
             }
@@ -1632,7 +1629,7 @@ namespace Report.MainReport.View
                     return;
                 }
                 DBKey akey = new DBKey();
-                akey.DBType = EDBType.QueryReport;
+                akey.DBType = EDBType.Account;
                 akey.Key = filter.AccountId.ToString();
                 ThreadPool.QueueUserWorkItem(o => MyQuerywordTop.LoadChartData(akey, filter.DeviceType, filter.StartDate, filter.EndDate, 20));
             }

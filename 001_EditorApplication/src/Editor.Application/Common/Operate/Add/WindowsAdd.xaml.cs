@@ -7,7 +7,6 @@ using System.Windows.Input;
 using Editor.Application.Command;
 using Editor.Domain.Common;
 using Editor.Domain.EditorDB;
-using Editor.Domain.ModelVMChange;
 using Editor.Application.Operate.Add.FengWu.ControlItem;
 using Pro.ExControls.Windows;
 using Report.ExControls.Windows;

@@ -1,6 +1,5 @@
 using Editor.Application.Manager;
 using Editor.Domain.CommEnum;
-using Editor.Domain.Common.Batch;
 using ICSharpCode.AvalonEdit.Document;
 using Pro.ExControls.Windows;
 using System;

@@ -20,7 +20,6 @@ using Editor.Domain.Common;
 using Editor.Domain.EditorDB;
 using System.Text.RegularExpressions;
 using Editor.Application.Manager;
-using Editor.Domain.Static;
 using System.Collections.Concurrent;
 using Microsoft.Win32;
 using System.IO;

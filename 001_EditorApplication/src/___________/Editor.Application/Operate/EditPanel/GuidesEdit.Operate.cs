@@ -11,7 +11,6 @@ using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Error;
 using System.Windows.Threading;
-using Editor.Domain.Common.Events;
 using Editor.Domain.SQL.Model;
 using Pro.Common;
 using Editor.Application.Command;

@@ -97,8 +97,8 @@ namespace Report.MainReport.ReportChart
                 this.AccountCtrChart.Series.Add(column_mobile);
                 this.AccountCtrChart.Series.Add(lineSeries);
                 this.AccountCtrChart.LegendLocation = LegendLocation.Bottom;
-                this.AccountCtrChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);
-                this.AccountCtrChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;
+                this.AccountCtrChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);
+                this.AccountCtrChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;
                 this.AccountCtrChart.DisableAnimations = ReportConfig.DisableAnimations;
             }
             catch (Exception ex)
@@ -324,7 +324,7 @@ namespace Report.MainReport.ReportChart
         {
             switch (type)
             {
-                case DeviceType.None:
+                case DeviceType.All:
                     this.column_pc.Visibility = Visibility.Visible;
                     this.column_mobile.Visibility = Visibility.Visible;
                     this.lineSeries.Visibility = Visibility.Visible;

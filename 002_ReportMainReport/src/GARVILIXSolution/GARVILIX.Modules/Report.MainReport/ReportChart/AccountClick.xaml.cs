@@ -116,8 +116,8 @@ namespace Report.MainReport.ReportChart
                 this.AccountClickChart.Series.Add(mobileData);
                 this.AccountClickChart.Series.Add(allData);
                 this.AccountClickChart.LegendLocation = LegendLocation.Bottom;//指定位置
-                this.AccountClickChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);//动画效果
-                this.AccountClickChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;//缩放效果速度
+                this.AccountClickChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);//动画效果
+                this.AccountClickChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;//缩放效果速度
                 this.AccountClickChart.DisableAnimations = ReportConfig.DisableAnimations;//禁用动画效果
             }
             catch (Exception ex)
@@ -177,7 +177,7 @@ namespace Report.MainReport.ReportChart
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     //开始时间包含今天
-                    var ws = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.AND,
+                    var ws = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And,
                         "RDate",
                         "'1900-01-01'");
                     wlist.Add(ws);
@@ -185,12 +185,12 @@ namespace Report.MainReport.ReportChart
                 else if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     //结束时间包含今天
-                    var ws = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.AND,
+                    var ws = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And,
                         "RDate",
                         "'1900-01-01'");
                     wlist.Add(ws);
 
-                    var yd = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.OR,
+                    var yd = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or,
                         "RDate",
                         startDate,
                         DateTime.Now.AddDays(-1));
@@ -198,7 +198,7 @@ namespace Report.MainReport.ReportChart
                 }
                 else
                 {
-                    var wsl = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.AND,
+                    var wsl = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And,
                         "RDate",
                         startDate,
                         endDate);

@@ -14,7 +14,7 @@ using Report.Model.ReportDB;
 using Report.Model.ReportSource;
 using Report.Model.Common;
 using Report.Model.CommEnum;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 
 using Report.MainReport.Model;
 using Report.MainReport.Model.Export;
@@ -24,7 +24,6 @@ using Report.DataInterface.Interface.DBAccess;
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
 using Report.Bll.FengwuReport;
-using Report.Bll.AccountReport;
 
 using Report.ExControls.Windows;
 
@@ -632,13 +631,13 @@ namespace Report.MainReport.View.BaseReportControls
                     switch (sortDirection ?? ListSortDirection.Ascending)
                     {
                         case ListSortDirection.Ascending:
-                            tSqlOrder = ESqlOrder.Asc;
+                            tSqlOrder = ESqlOrder.Ascending;
                             break;
                         case ListSortDirection.Descending:
-                            tSqlOrder = ESqlOrder.Desc;
+                            tSqlOrder = ESqlOrder.Descending;
                             break;
                         default:
-                            tSqlOrder = ESqlOrder.Asc;
+                            tSqlOrder = ESqlOrder.Ascending;
                             break;
                     }
 
@@ -722,7 +721,7 @@ namespace Report.MainReport.View.BaseReportControls
                 tKey.Key = filter.AccountId.ToString();
                 this.mCenterFilterWheres = new List<SqlWhere>();
 
-                tKey.DBType = EDBType.Fengwu;
+                tKey.DBType = EDBType.Account;
 
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
@@ -791,7 +790,7 @@ namespace Report.MainReport.View.BaseReportControls
                 FirstLineName.Add(ExportColumnSource.FengwuColumn[tColumns].Title.ToString());
             }
 
-            bool res = ReportCommand.ExportCommand(new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.Fengwu }, FirstLineName, tUUIDs, fileFilter);
+            bool res = ReportCommand.ExportCommand(new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.Account }, FirstLineName, tUUIDs, fileFilter);
 
             return res;
         }
@@ -812,7 +811,7 @@ namespace Report.MainReport.View.BaseReportControls
                     tDatas.Add(ORpt.VAccountName.ToString());
                     tDatas.Add(ORpt.PlanName.ToString());
                     tDatas.Add(ORpt.GroupName.ToString());
-                    if (aReportMold == ReportMold.Creative)
+                    if (aReportMold == ReportMold.CreativeTypeReport)
                     {
                         tDatas.Add(ORpt.VFengwuType);
                     }

@@ -68,9 +68,9 @@ namespace Report.MainReport.ReportChart
 
                     this.pieChart.LegendLocation = LiveCharts.LegendLocation.Bottom;
 
-                    this.pieChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);
+                    this.pieChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);
 
-                    this.pieChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;
+                    this.pieChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;
                     this.pieChart.DisableAnimations = ReportConfig.DisableAnimations;
                 }
                 catch (Exception ex)
@@ -211,7 +211,7 @@ namespace Report.MainReport.ReportChart
         {
             switch (type)
             {
-                case DeviceType.ALL:
+                case DeviceType.All:
                     this.pcSeries.Visibility = Visibility.Visible;
                     this.mobileSeries.Visibility = Visibility.Visible;
                     break;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Report.Model.Config;
-using Report.Model.Log.MyLog;
 
 namespace Pro.ExControls.UserControls.Filter
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Report.Bll.Auction;
 using Report.MainReport.Common;
 using Report.MainReport.View.Flyout;
 using Report.MainReport.ViewModel.BaseReportVMControls;

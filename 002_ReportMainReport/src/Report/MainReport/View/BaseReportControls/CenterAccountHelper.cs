@@ -18,14 +18,14 @@ using Report.MainReport.Model.Export;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.CommEnum;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.ReportDB;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
 using Report.Model.SysConfig;
 using Enum = System.Enum;
 using String = System.String;
-using MyLog = Report.Model.Log.MyLog.Log;
+using Report.Model.Log;
 using Report.MainReport.Config;
 using Report.MainReport.Model;
 using Report.MainReport.SysConfig;
@@ -108,7 +108,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
         /// <summary>
@@ -182,7 +182,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -199,7 +199,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
      
@@ -279,7 +279,7 @@ namespace Report.MainReport.View.BaseReportControls
                 }
                 catch (Exception ex)
                 {
-                    MyLog.Print.Error(ex);
+                    MyLog.Log.Print.Error(ex);
                 }
             }
         }
@@ -331,7 +331,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
 
         }
@@ -343,7 +343,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
 
         }
@@ -356,7 +356,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
 
         }
@@ -420,7 +420,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
 
         }
@@ -445,7 +445,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
 
         }
@@ -464,7 +464,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -479,7 +479,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -512,7 +512,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -534,7 +534,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -603,7 +603,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
            
         }
@@ -621,7 +621,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 var dkeyNewAccount = new DBKey();
                 dkeyNewAccount.Key = filter.AccountId.ToString(); 
-                dkeyNewAccount.DBType = EDBType.AccountRpt;
+                dkeyNewAccount.DBType = EDBType.Account;
 
                 
                 mCurSqlWheres = new List<SqlWhere>();
@@ -670,7 +670,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception)
             {
-                MyLog.Print.Error("[CenterAccountHelper][LoadDataByFilter]:");
+                MyLog.Log.Print.Error("[CenterAccountHelper][LoadDataByFilter]:");
             }
            
         }
@@ -704,7 +704,7 @@ namespace Report.MainReport.View.BaseReportControls
 
             var dkeyNewAccount = new DBKey();
             dkeyNewAccount.Key = fileFilter.AccountId.ToString();
-            dkeyNewAccount.DBType = EDBType.AccountRpt;
+            dkeyNewAccount.DBType = EDBType.Account;
             return ReportCommand.ExportCommand(dkeyNewAccount, dataList, uuids, fileFilter);
         }
 
@@ -726,7 +726,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (Exception ex)
             {
-                MyLog.Print.Error("【OpMateOneAccountString】:", ex);
+                MyLog.Log.Print.Error("【OpMateOneAccountString】:", ex);
             }
             return list;
         }

@@ -23,9 +23,6 @@ using Report.Model.LogCenter;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
 using Report.Bll.BCommons;
-using Report.Bll.BLLManager.EditBLL;
-using Report.Bll.BLLManager.OperBLL;
-using Report.Bll.BLLManager.SelectBLL;
 using Report.MainReport.Command;
 using Report.Bll.BLLManager;
 using Report.Bll.RegionReport;
@@ -579,22 +576,22 @@ namespace Report.MainReport.View.BaseReportControls
                 else
                 {
                     aSorts = new List<SqlSort>();
-                    ESqlOrder eorder = ESqlOrder.ASC;
+                    ESqlOrder eorder = ESqlOrder.Ascending;
 
                     switch (sortDirection)
                     {
                         case ListSortDirection.Ascending:
                             {
-                                eorder = ESqlOrder.ASC;
+                                eorder = ESqlOrder.Ascending;
                                 break;
                             }
                         case ListSortDirection.Descending:
                             {
-                                eorder = ESqlOrder.DESC;
+                                eorder = ESqlOrder.Descending;
                                 break;
                             }
                         default:
-                            eorder = ESqlOrder.ASC;
+                            eorder = ESqlOrder.Ascending;
                             break;
                     }
 
@@ -681,7 +678,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//,如是当前日期
                 {
-                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.OR, DatabaseCommFiled.RDate, Oper.NowTime);
+                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.Or, DatabaseCommFiled.RDate, Oper.NowTime);
                     mWheres.Add(where);
                 }
                 else
@@ -689,19 +686,19 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endDate = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//,如是当前日期
                     {
-                        SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.AND, DatabaseCommFiled.RDate, Oper.NowTime);
+                        SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.And, DatabaseCommFiled.RDate, Oper.NowTime);
                         mWheres.Add(where);
                         endDate = endDate.AddDays(-1);
                     }
 
-                    SqlWhere where2 = BLLFactory.AccountRegion.GetWhereBetweenAnd(ESqlConnectionSign.AND, DatabaseCommFiled.RDate,
+                    SqlWhere where2 = BLLFactory.AccountRegion.GetWhereBetweenAnd(ESqlConnectionSign.And, DatabaseCommFiled.RDate,
                                        filter.StartDate, endDate);
                     mWheres.Add(where2);
                 }
 
-                if (filter.DeviceType != DeviceType.NA)
+                if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.OR, DatabaseCommFiled.RDevice, filter.DeviceType);
+                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.Or, DatabaseCommFiled.RDevice, filter.DeviceType);
                     mWheres.Add(where);
                 }
 

@@ -4,11 +4,9 @@ using Editor.Application.CustomControls.CService;
 using Editor.Application.CustomPanels;
 using System.ComponentModel;
 using Editor.Application.Operate.EditPanel;
-using Editor.Domain.DataModel;
 using Editor.Domain;
 using Editor.BLL;
 using Pro.Common;
-using Editor.Domain.MessageDetect;
 using Editor.BLL.MessageDetect;
 
 namespace Editor.Application.Center

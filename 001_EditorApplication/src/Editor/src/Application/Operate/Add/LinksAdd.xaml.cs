@@ -16,8 +16,6 @@ using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using System.IO;
-using Editor.Domain.CommCode;
-using Editor.Domain.Domains;
 using System.Collections.Concurrent;
 using Editor.BLL.EditorInterface;
 using Editor.Application.Command;

@@ -2,7 +2,7 @@ using Report.Bll.BLLManager;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.Config;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.Report;
 using Report.Model.ReportDB;
 using Report.Model.SQL.Enum;
@@ -99,15 +99,15 @@ namespace Report.MainReport.ReportChart
                 this.pieChart.LegendLocation = (LiveCharts.LegendLocation)6;
 
                 // animation
-                this.pieChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, ReportConfig.ReportAnimationsSpeed);
+                this.pieChart.AnimationsSpeed = new TimeSpan(0, 0, 0, 0, Config.ReportConfig.ReportAnimationsSpeed);
 
                 // zooming
-                this.pieChart.ZoomingSpeed = ReportConfig.ReportZoomingSpeed;
+                this.pieChart.ZoomingSpeed = Config.ReportConfig.ReportZoomingSpeed;
                 this.pieChart.DisableAnimations = ReportConfig.DisableAnimations;
             }
             catch (Exception ex)
             {
-                Log.Print.Error("Report.MainReport.AccountClickPie.InitializePie", ex);
+                MyLog.Log.Print.Error("Report.MainReport.AccountClickPie.InitializePie", ex);
             }
         }
 
@@ -130,7 +130,7 @@ namespace Report.MainReport.ReportChart
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 
@@ -153,7 +153,7 @@ namespace Report.MainReport.ReportChart
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     SqlWhere _where1 = BLLFactory.AccountRpt
-                        .GetWhereEqual(ESqlConnectionSign.AND, Common.REPORT_ACCOUNT_COLUMNS.RDate
+                        .GetWhereEqual(ESqlConnectionSign.And, Common.REPORT_ACCOUNT_COLUMNS.RDate
                         , DateTime.Now.ToString("yyyy-MM-dd"));
 
                     where.Add(_where1);
@@ -162,12 +162,12 @@ namespace Report.MainReport.ReportChart
                 // 是今天(組合兩個Where)
                 {
                     SqlWhere _where1 = BLLFactory.AccountRpt
-                        .GetWhereEqual(ESqlConnectionSign.AND, Common.REPORT_ACCOUNT_COLUMNS.RDate, DateTime.Now.ToString("yyyy-MM-dd")); // 今天
+                        .GetWhereEqual(ESqlConnectionSign.And, Common.REPORT_ACCOUNT_COLUMNS.RDate, DateTime.Now.ToString("yyyy-MM-dd")); // 今天
 
                     where.Add(_where1);
 
                     SqlWhere _where2 = BLLFactory.AccountRpt
-                        .GetWhereBetweenAnd(ESqlConnectionSign.OR, Common.REPORT_ACCOUNT_COLUMNS.RDate
+                        .GetWhereBetweenAnd(ESqlConnectionSign.Or, Common.REPORT_ACCOUNT_COLUMNS.RDate
                         , startDate, DateTime.Now.AddDays(-1)); // 大於幾天前
 
                     where.Add(_where2);
@@ -176,7 +176,7 @@ namespace Report.MainReport.ReportChart
                 // 都不是
                 {
                     SqlWhere _where1 = BLLFactory.AccountRpt
-                        .GetWhereBetweenAnd(ESqlConnectionSign.AND, Common.REPORT_ACCOUNT_COLUMNS.RDate
+                        .GetWhereBetweenAnd(ESqlConnectionSign.And, Common.REPORT_ACCOUNT_COLUMNS.RDate
                         , startDate, endDate);
                     where.Add(_where1);
                 }
@@ -248,7 +248,7 @@ namespace Report.MainReport.ReportChart
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
         }
 

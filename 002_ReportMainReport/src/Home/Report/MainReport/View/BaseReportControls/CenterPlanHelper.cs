@@ -20,7 +20,7 @@ using Report.MainReport.Model.Export;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.CommEnum;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.ReportDB;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
@@ -204,11 +204,11 @@ namespace Report.MainReport.View.BaseReportControls
                                 //点击的对象
                                 mTempSorts = new List<SqlSort>();
 
-                                ESqlOrder order = ESqlOrder.Asc;
+                                ESqlOrder order = ESqlOrder.Ascending;
                                 order = (ListSortDirection)aSortDirec ==
                                         ListSortDirection.Descending
-                                            ? ESqlOrder.Desc
-                                            : ESqlOrder.Asc;
+                                            ? ESqlOrder.Descending
+                                            : ESqlOrder.Ascending;
 
                                 #region 如果是按上线时间(创建时间)排序，结束时间作为第二排序
 
@@ -682,7 +682,7 @@ namespace Report.MainReport.View.BaseReportControls
                 //当前加载对象
                 DBKey tNewKey = new DBKey();
                 tNewKey.Key = filter.AccountId.ToString();
-                tNewKey.DBType = Report.Model.CommEnum.EDBType.PlanDB;
+                tNewKey.DBType = Report.Model.CommEnum.EDBType.Account;
                 //创建查询条件列表
                 mSqlWheres = new List<SqlWhere>();
 
@@ -784,7 +784,7 @@ namespace Report.MainReport.View.BaseReportControls
             return ReportCommand.ExportCommand(new DBKey()
             {
                 Key = fileFilter.AccountId.ToString(),
-                DBType = EDBType.PlanDB
+                DBType = EDBType.Account
             }, tExportColumns, availabSelect, fileFilter);
 
         }

@@ -516,15 +516,15 @@ namespace Report.MainReport.View.BaseReportControls
                     switch (sortDirection)
                     {
                         case ListSortDirection.Ascending:
-                            order = ESqlOrder.ASC;
+                            order = ESqlOrder.Ascending;
                             break;
 
                         case ListSortDirection.Descending:
-                            order = ESqlOrder.DESC;
+                            order = ESqlOrder.Descending;
                             break;
 
                         default:
-                            order = ESqlOrder.ASC;
+                            order = ESqlOrder.Ascending;
                             break;
                     }
                     if (columnName == ReportColumns.ROImpression)
@@ -604,7 +604,7 @@ namespace Report.MainReport.View.BaseReportControls
                 mRecordReportFilter = filter;
                 DBKey key = new DBKey();
                 key.Key = filter.AccountId.ToString();
-                key.DBType = EDBType.Group;
+                key.DBType = EDBType.Account;
                 mOtherWheres = new List<SqlWhere>();
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
@@ -623,7 +623,7 @@ namespace Report.MainReport.View.BaseReportControls
                     SqlWhere where1 = BLLFactory.Group.GetWhereBetweenAnd(ESqlConnectionSign.Or, MGroup.RStatDate, filter.StartDate, endTime);
                     mOtherWheres.Add(where1);
                 }
-                if (filter.DeviceType != DeviceType.None)
+                if (filter.DeviceType != DeviceType.All)
                 {
                     SqlWhere where = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.And, MGroup.RDeviceType, filter.DeviceType);
                     mOtherWheres.Add(where);
@@ -661,7 +661,7 @@ namespace Report.MainReport.View.BaseReportControls
             {
                 show.Add(ExportColumnSource.GroupColumn[item].Title.ToString());
             }
-            return Report.MainReport.Command.ReportCommand.ExportCommand(new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.Group }, show, lst, fileFilter);
+            return Report.MainReport.Command.ReportCommand.ExportCommand(new DBKey() { Key = fileFilter.AccountId.ToString(), DBType = EDBType.Account }, show, lst, fileFilter);
         }
 
         #endregion Export

@@ -178,7 +178,7 @@ namespace Report.MainReport.Model
                 }
                 catch (Exception ex)
                 {
-                    return DeviceType.None.GetAttachBinderData();
+                    return Report.Model.DeviceType.All.GetAttachBinderData();
                 }
             }
         }

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Jwsem.MainSDK;
 using Jwsem.MainSDK.Models;
 using Report.Bll.BLLManager;
@@ -84,7 +84,7 @@ namespace Report.MainReport.NoticeWindow
                 
                 #region 用户数据获取
                 //用户数据获取
-                userModel = BLLManager.AccountManager.GetUserInfo();
+                userModel = Bll.BLLManager.AccountManager.GetUserInfo();
                 #endregion
 
                 #region 按钮事件绑定

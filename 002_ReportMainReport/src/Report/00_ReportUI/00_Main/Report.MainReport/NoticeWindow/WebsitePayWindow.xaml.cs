@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using Jwsem.Tracking;
 using Jwsem.Tracking.model;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 
 namespace Report.MainReport.NoticeWindow
 {

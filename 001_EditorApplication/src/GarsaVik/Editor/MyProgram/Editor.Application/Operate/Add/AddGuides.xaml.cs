@@ -18,12 +18,9 @@ using Editor.BLL.UpdatePause;
 using Editor.BLL.UpdatePause.Status;
 using Editor.BLL.Validate;
 using Editor.BLL.EditorDB;
-using Editor.Domain.AreaControl;
 using Editor.Domain.Common;
-using Editor.Domain.ConfigModel;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Error;
-using Editor.Domain.Tree;
 using Editor.Domain.EditorDB;
 using Editor.Application.Common;
 using Editor.Application.Common.Dialog;
@@ -86,7 +83,7 @@ namespace Editor.Application.Operate.Add
     model.Search[TreeViewSearchType.Text]=name;
     if(true.Equals(this.radioButton_All.IsChecked)){
     }else if(true.Equals(this.radioButton_Empty.IsChecked)){
-     model.Search[TreeViewSearchType.Exist]=new TreeViewSearchExist(){ExistStatus=(int)EExist.NoExist,Type=EDataType.ShortGuides};
+     model.Search[TreeViewSearchType.Exist]=new TreeViewSearchExist(){ExistStatus=(int)TreeViewSearchExist.ExistType.NoExist,Type=EDataType.ShortGuides};
     }else if(true.Equals(this.radioButton_Effective.IsChecked)){
      model.Search[TreeViewSearchType.OnlineStatus]=EOnlineStatus.Effective;
     }else if(true.Equals(this.radioButton_Pause.IsChecked)){

@@ -1,7 +1,5 @@
 using Editor.BLL.Management.AppManagement.Cooperated;
 using Editor.Domain.Common;
-using Editor.Domain.MaterialEntity;
-using Editor.Domain.SystemManageEntity;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using System;
 using System.Collections.Generic;

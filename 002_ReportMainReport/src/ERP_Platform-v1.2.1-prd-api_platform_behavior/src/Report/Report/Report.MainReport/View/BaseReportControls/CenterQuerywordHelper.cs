@@ -529,14 +529,14 @@ namespace Report.MainReport.View.BaseReportControls
                 {
                     currSorts = new List<Report.Model.SQL.Model.SqlSort>();
 
-                    Report.Model.SQL.Enum.ESqlOrder order = Report.Model.SQL.Enum.ESqlOrder.ASC;
+                    Report.Model.SQL.Enum.ESqlOrder order = Report.Model.SQL.Enum.ESqlOrder.Ascending;
                     switch (sortDirection)
                     {
                         case ListSortDirection.Ascending:
-                            order = Report.Model.SQL.Enum.ESqlOrder.ASC;
+                            order = Report.Model.SQL.Enum.ESqlOrder.Ascending;
                             break;
                         case ListSortDirection.Descending:
-                            order = Report.Model.SQL.Enum.ESqlOrder.DESC;
+                            order = Report.Model.SQL.Enum.ESqlOrder.Descending;
                             break;
                     }
                     if (filedName == Report.Model.ReportDB.VQueryword.RDateRangeLongName)
@@ -598,10 +598,10 @@ namespace Report.MainReport.View.BaseReportControls
 
                 Report.Model.SQL.Model.SqlWhere needWhere1 = new Report.Model.SQL.Model.SqlWhere();
 
-                needWhere1 = BLLFactory.SingleQueryword.GetWhereBetweenAnd(Report.Model.SQL.Enum.ESqlConnectionSign.AND, Report.Model.ReportDB.VQueryword.RDateRangeLongName, filter.StartDate, filter.EndDate);
+                needWhere1 = BLLFactory.SingleQueryword.GetWhereBetweenAnd(Report.Model.SQL.Enum.ESqlConnectionSign.And, Report.Model.ReportDB.VQueryword.RDateRangeLongName, filter.StartDate, filter.EndDate);
                 defaultWhere.Add(needWhere1);
 
-                Report.Model.SQL.Model.SqlWhere needWhere = BLLFactory.SingleQueryword.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.AND, Report.Model.ReportDB.MQueryword.RDeviceTypeName, filter.DeviceType);
+                Report.Model.SQL.Model.SqlWhere needWhere = BLLFactory.SingleQueryword.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.And, Report.Model.ReportDB.MSingleQueryword.RDeviceTypeName, filter.DeviceType);
                 defaultWhere.Add(needWhere);
 
                 ToDisplayCenter(aDBKey);

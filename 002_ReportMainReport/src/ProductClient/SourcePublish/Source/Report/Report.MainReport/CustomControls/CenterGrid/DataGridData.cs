@@ -3,7 +3,6 @@ using Pro.Common;
 using Report.Model.Common;
 using Report.Model.Config;
 using Report.Model.DataSource;
-using Report.Model.Log.MyLog;
 using System;
 using System.Collections.Concurrent;
 using System.Windows;

@@ -1,5 +1,5 @@
 using Report.Model.Common;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using System;
 using System.Collections.Concurrent;
 using System.Threading;

@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using Editor.Domain.CommEnum;
 
-namespace Editor.Domain.Common.TaskQueue
+namespace Editor.Domain.Common
 {
     /// <summary>
     /// A long task of the editor: its work runs once on the thread pool with the parameters given to AsynExcute,

@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Editor.BLL.Validate;
+using Editor.Domain.Common;
+using Editor.Domain.EditorDB;
+using Editor.Domain.Error;
+using Pro.Common;
+using Pro.QH360API.Model.Request.FengWuRequest;
+
+namespace Editor.BLL.EditorDB
+{
+    public class BPlan : BTable<MPlan> { }
+
+    public class BGroup : BTable<MGroup> { }
+
+    public class BKeyword : BTable<MKeyword> { }
+
+    public class BSublink : BTable<MSublink> { }
+
+    public class BIdea : BTable<MIdea>
+    {
+        /// <summary>The groups (UUIDs) of these ideas, each once.</summary>
+        public static List<long> GetGroupIDList(DBKey aKey, List<long> aIdeaUuids)
+        {
+            return GetList(aKey, aIdeaUuids).Select(i => i.GroupUUID).Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The idea's rule breaks (empty list: valid): title 9-50, description 1 9-80, description 2 up to 80, visit
+        /// address required, show address 1-36, mobile addresses optional but well formed. With aSameGroup (the
+        /// group's other ideas), the same title and descriptions twice is an error unless aIgnoreRepeat.
+        /// </summary>
+        public static List<ValidResult> ToValid(DBKey aKey, MIdea aModel, List<MIdea> aSameGroup, bool aIgnoreRepeat)
+        {
+            var msgs = new List<string>
+            {
+                ValidateRules.Text(aModel.Title, "创意标题", 9, 50),
+                ValidateRules.Text(aModel.Desc1, "创意描述1", 9, 80),
+                ValidateRules.Text(aModel.Desc2, "创意描述2", 0, 80),
+                ValidateRules.Url(aModel.VisitUrl, "访问URL", true),
+                ValidateRules.Text(aModel.ShowUrl, "显示URL", 1, 36),
+                ValidateRules.Url(aModel.MobileVisitUrl, "移动访问URL", false),
+                ValidateRules.Text(aModel.MobileShowUrl, "移动显示URL", 0, 36),
+            };
+            if (!aIgnoreRepeat && aSameGroup != null && aSameGroup.Any(i => i.UUID != aModel.UUID && Same(i.Title, aModel.Title) && Same(i.Desc1, aModel.Desc1) && Same(i.Desc2, aModel.Desc2)))
+                msgs.Add("同一单元下已有相同的创意");
+            return msgs.Where(m => m != null).Select(m => new ValidResult { IsError = true, Message = m }).ToList();
+        }
+
+        private static bool Same(string a, string b) { return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), System.StringComparison.OrdinalIgnoreCase); }
+    }
+
+    public class BPhone : BTable<MPhone>
+    {
+        private static readonly Regex PhoneNumber = new Regex(@"^(1\d{10}|0\d{2,3}-?\d{7,8}|[48]00-?\d{3}-?\d{4})$");
+
+        /// <summary>
+        /// The number's rule breaks (empty list: valid): a mobile (1xxxxxxxxxx), a fixed line with area code
+        /// (0xx(x)-xxxxxxx(x)) or a 400/800 number. With aSameGroup, the same number twice is an error unless aIgnoreRepeat.
+        /// </summary>
+        public static List<ValidResult> ToValid(DBKey aKey, MPhone aModel, List<MPhone> aSameGroup, bool aIgnoreRepeat)
+        {
+            string num = (aModel.Num ?? "").Trim();
+            string msg = num.Length == 0 ? "电话号码不能为空" : !PhoneNumber.IsMatch(num) ? "电话号码格式不正确，应为手机号、带区号的固定电话或400/800电话" : null;
+            if (msg == null && !aIgnoreRepeat && aSameGroup != null && aSameGroup.Any(p => p.UUID != aModel.UUID && (p.Num ?? "").Trim() == num))
+                msg = "同一单元下已有相同的电话号码";
+            return msg == null ? new List<ValidResult>() : new List<ValidResult> { new ValidResult { IsError = true, Message = msg } };
+        }
+    }
+
+    public class BGuides : BTable<MGuides>
+    {
+        /// <summary>Headings 1-3 into Title1-3, their links into Text{heading}{n} / Url{heading}{n} (n 1-10).</summary>
+        public static MGuides ConvertToDBModel(List<GuidesType> aData)
+        {
+            var m = new MGuides();
+            for (int i = 0; aData != null && i < aData.Count && i < 3; i++)
+            {
+                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
+                var links = aData[i]?.links ?? new List<LinksType>();
+                for (int j = 0; j < links.Count && j < 10; j++)
+                {
+                    Numbered.Set(m, "Text" + (i + 1) + (j + 1), links[j]?.text);
+                    Numbered.Set(m, "Url" + (i + 1) + (j + 1), links[j]?.url);
+                }
+            }
+            return m;
+        }
+    }
+
+    public class BShortGuides : BTable<MShortGuides>
+    {
+        /// <summary>Headings 1-4 into Title1-4, their links into Text{heading}{n} / Url{heading}{n} (n 1-4).</summary>
+        public static MShortGuides ConvertToDBModel(List<ShortGuidesType> aData)
+        {
+            var m = new MShortGuides();
+            for (int i = 0; aData != null && i < aData.Count && i < 4; i++)
+            {
+                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
+                var links = aData[i]?.links ?? new List<LinksType>();
+                for (int j = 0; j < links.Count && j < 4; j++)
+                {
+                    Numbered.Set(m, "Text" + (i + 1) + (j + 1), links[j]?.text);
+                    Numbered.Set(m, "Url" + (i + 1) + (j + 1), links[j]?.url);
+                }
+            }
+            return m;
+        }
+    }
+
+    public class BLists : BTable<MLists>
+    {
+        /// <summary>Entries 1-6 into Title/Description/Text/Url 1-6.</summary>
+        public static MLists ConvertToDBModel(List<ListsType> aData)
+        {
+            var m = new MLists();
+            for (int i = 0; aData != null && i < aData.Count && i < 6; i++)
+            {
+                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
+                Numbered.Set(m, "Description" + (i + 1), aData[i]?.desc);
+                Numbered.Set(m, "Text" + (i + 1), aData[i]?.text);
+                Numbered.Set(m, "Url" + (i + 1), aData[i]?.url);
+            }
+            return m;
+        }
+    }
+
+    public class BWindows : BTable<MWindows>
+    {
+        /// <summary>Entries 1-4 into Title/Description/Url 1-4.</summary>
+        public static MWindows ConvertToDBModel(List<WindowsType> aData)
+        {
+            var m = new MWindows();
+            for (int i = 0; aData != null && i < aData.Count && i < 4; i++)
+            {
+                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
+                Numbered.Set(m, "Description" + (i + 1), aData[i]?.desc);
+                Numbered.Set(m, "Url" + (i + 1), aData[i]?.url);
+            }
+            return m;
+        }
+    }
+
+    public class BLinks : BTable<MLinks>
+    {
+        /// <summary>The links as a JSON list in Links; the first link's text names the row.</summary>
+        public static MLinks ConvertToDBModel(List<LinksType> aData)
+        {
+            aData = aData ?? new List<LinksType>();
+            return new MLinks { Name = aData.Select(l => l?.text).FirstOrDefault(), Links = MyJson.SerializeObject(aData) };
+        }
+    }
+
+    public class BPCShortSublinks : BTable<MPCShortSublinks>
+    {
+        /// <summary>The sublinks as a JSON list in Links.</summary>
+        public static MPCShortSublinks ConvertToDBModel(List<SublinksType> aData)
+        {
+            return new MPCShortSublinks { Links = MyJson.SerializeObject(aData ?? new List<SublinksType>()) };
+        }
+    }
+
+    public class BMobileShortSublinks : BTable<MMobileShortSublinks>
+    {
+        /// <summary>The sublinks as a JSON list in Links.</summary>
+        public static MMobileShortSublinks ConvertToDBModel(List<SublinksType> aData)
+        {
+            return new MMobileShortSublinks { Links = MyJson.SerializeObject(aData ?? new List<SublinksType>()) };
+        }
+    }
+
+    /// <summary>Sets numbered columns (Title1, Text23, ...) by name.</summary>
+    internal static class Numbered
+    {
+        public static void Set(object aModel, string aProperty, string aValue)
+        {
+            System.Reflection.PropertyInfo p;
+            if (Factory.TableDal.Props(aModel.GetType()).TryGetValue(aProperty, out p)) p.SetValue(aModel, aValue);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using Editor.Domain.CommEnum;
+
+namespace Editor.Domain.EditorDB
+{
+    /// <summary>Row of table JW_Keyword: 单元下的关键词.</summary>
+    public class JW_Keyword : JW_Base
+    {
+        public const string TableName = "JW_Keyword";
+        /// <summary>Field names the keyword panel passes to EditCommand.Keyword_Edit; *_MULTI: the same field for several selected rows.</summary>
+        public const string C_WORD = "Word", C_WORD_MULTI = "Word_Multi";
+        public const string C_VISITURL = "VisitUrl", C_PC_VISITURL_MULTI = "VisitUrl_Multi";
+        public const string C_MOBILE_VISITURL = "MobileVisitUrl", C_MOBILE_VISITURL_MULTI = "MobileVisitUrl_Multi";
+        public const string C_PRICE = "Price", C_PRICE_MULTI = "Price_Multi";
+        public const string C_MATCH_TYPE = "MatchType", C_MATCH_TYPE_MULTI = "MatchType_Multi";
+        public const string C_PAUSE = "Pause", C_PAUSE_MULTI = "Pause_Multi";
+        public const string C_TAB = "Tab", C_TAB_MULTI = "Tab_Multi";
+        /// <summary>Price columns EditCommand.Keyword_UseLowestPrice copies into Price: the left-side first place and the left-side top three.</summary>
+        public const string C_ONPRICEPIONEER = "PCLeftPrice", C_ONTHREEPRICEPIONEER = "PCLeftThreePrice";
+
+        public long PlanUUID { get; set; }
+        public long GroupUUID { get; set; }
+        public long GroupID { get; set; }
+        public long Tab { get; set; }
+        public string Word { get; set; }
+        public string VisitUrl { get; set; }
+        public string MobileVisitUrl { get; set; }
+        public double Price { get; set; }
+        public double PCLowestPrice { get; set; }
+        public double PCLeftPrice { get; set; }
+        public double PCLeftThreePrice { get; set; }
+        public EMatchType MatchType { get; set; }
+        public ETagType Tag { get; set; }
+        public EOnlineStatus MobileOnlineStatus { get; set; }
+    }
+
+    public class MKeyword : JW_Keyword
+    {
+    }
+}

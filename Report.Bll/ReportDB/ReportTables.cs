@@ -1,0 +1,163 @@
+using Report.Bll.BLLManager;
+using Report.Bll.ReportDB;
+using Report.Model.Common;
+using Report.Model.ReportDB;
+
+namespace Report.Bll.ReportDB
+{
+    /// <summary>Account report rows; a grid row is a VAccountRpt.</summary>
+    public partial class BAccountRpt : ReportDB<BAccountRpt, MAccountRpt>
+    {
+        protected override ReportTable Table { get { return BLLFactory.AccountRpt; } }
+        protected override object ToView(MAccountRpt m, BaseReportFileFilter f)
+        {
+            var v = new VAccountRpt { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+
+    /// <summary>Sublink report rows; a grid row is a VSublinkRpt.</summary>
+    public partial class BSublink : ReportDB<BSublink, MSublinkRpt>
+    {
+        protected override ReportTable Table { get { return BLLFactory.SublinkRpt; } }
+        protected override object ToView(MSublinkRpt m, BaseReportFileFilter f)
+        {
+            var v = new VSublinkRpt { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.PlanReport
+{
+    /// <summary>Plan report rows; a grid row is a VPlan.</summary>
+    public partial class BPlan : ReportDB<BPlan, MPlan>
+    {
+        protected override ReportTable Table { get { return BLLFactory.Plan; } }
+        protected override object ToView(MPlan m, BaseReportFileFilter f)
+        {
+            var v = new VPlan { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.GroupReport
+{
+    /// <summary>Group (unit) report rows; a grid row is a VGroup.</summary>
+    public partial class BGroup : ReportDB<BGroup, MGroup>
+    {
+        protected override ReportTable Table { get { return BLLFactory.Group; } }
+        protected override object ToView(MGroup m, BaseReportFileFilter f)
+        {
+            var v = new VGroup { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.KeywordReport
+{
+    /// <summary>Keyword report rows; a grid row is a VKeyword.</summary>
+    public partial class BKeyword : ReportDB<BKeyword, MKeyword>
+    {
+        protected override ReportTable Table { get { return BLLFactory.Keyword; } }
+        protected override object ToView(MKeyword m, BaseReportFileFilter f)
+        {
+            var v = new VKeyword { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.IdeaReport
+{
+    /// <summary>Creative report rows; a grid row is a VCreative.</summary>
+    public partial class BIdeaRpt : ReportDB<BIdeaRpt, MIdeaRpt>
+    {
+        protected override ReportTable Table { get { return BLLFactory.IdeaRpt; } }
+        protected override object ToView(MIdeaRpt m, BaseReportFileFilter f)
+        {
+            var v = new VCreative { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.FengwuReport
+{
+    /// <summary>Fengwu report rows; a grid row is a VFengwuRpt.</summary>
+    public partial class BFengwuRpt : ReportDB<BFengwuRpt, MFengwuRpt>
+    {
+        protected override ReportTable Table { get { return BLLFactory.FengwuRpt; } }
+        protected override object ToView(MFengwuRpt m, BaseReportFileFilter f)
+        {
+            var v = new VFengwuRpt { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.SingleQuerywordReport
+{
+    /// <summary>Search-term report rows; a grid row is a VQueryword.</summary>
+    public partial class BSingleQueryword : ReportDB<BSingleQueryword, MSingleQueryword>
+    {
+        protected override ReportTable Table { get { return BLLFactory.SingleQueryword; } }
+        protected override object ToView(MSingleQueryword m, BaseReportFileFilter f)
+        {
+            var v = new VQueryword { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            v.CopySingleNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.InvalidClickReport
+{
+    /// <summary>Invalid-click report rows; a grid row is a VInvalidateClick.</summary>
+    public partial class BInvalidClick : ReportDB<BInvalidClick, MInvalidClick>
+    {
+        protected override ReportTable Table { get { return BLLFactory.InvalidClick; } }
+        protected override object ToView(MInvalidClick m, BaseReportFileFilter f)
+        {
+            var v = new VInvalidateClick { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
+
+namespace Report.Bll.RegionReport
+{
+    /// <summary>Province report rows; a grid row is a VRegion.</summary>
+    public partial class BAccountRegion : ReportDB<BAccountRegion, MAccountRegion>
+    {
+        protected override ReportTable Table { get { return BLLFactory.AccountRegion; } }
+        protected override object ToView(MAccountRegion m, BaseReportFileFilter f)
+        {
+            var v = new VRegion { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+
+    /// <summary>City report rows; a grid row is a VCity.</summary>
+    public partial class BCityReport : ReportDB<BCityReport, MCityReport>
+    {
+        protected override ReportTable Table { get { return BLLFactory.CityReport; } }
+        protected override object ToView(MCityReport m, BaseReportFileFilter f)
+        {
+            var v = new VCity { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            v.CopyNew(m);
+            return v;
+        }
+    }
+}
