@@ -128,7 +128,7 @@ namespace Editor.BLL.EditorDB
 
     public class BWindows : BTable<MWindows>
     {
-        /// <summary>Entries 1-4 into Title/Description/Url 1-4.</summary>
+        /// <summary>Entries 1-4 into Title/Description/Image/Url 1-4.</summary>
         public static MWindows ConvertToDBModel(List<WindowsType> aData)
         {
             var m = new MWindows();
@@ -136,6 +136,7 @@ namespace Editor.BLL.EditorDB
             {
                 Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
                 Numbered.Set(m, "Description" + (i + 1), aData[i]?.desc);
+                Numbered.Set(m, "Image" + (i + 1), aData[i]?.image);
                 Numbered.Set(m, "Url" + (i + 1), aData[i]?.url);
             }
             return m;

@@ -188,9 +188,16 @@ namespace Editor.BLL.Factory
         internal static Dictionary<string, PropertyInfo> Props(Type aType)
         {
             return _Props.GetOrAdd(aType, t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType))
+                .Where(IsColumn)
                 .GroupBy(p => p.Name, StringComparer.OrdinalIgnoreCase)
                 .ToDictionary(g => g.Key, g => g.OrderBy(p => p.DeclaringType == t ? 0 : 1).First(), StringComparer.OrdinalIgnoreCase));
+        }
+
+        /// <summary>A plain read/write value property; view-only ones whose type cannot load here (WPF images in tests) are not.</summary>
+        private static bool IsColumn(PropertyInfo p)
+        {
+            try { return p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType); }
+            catch (System.IO.FileNotFoundException) { return false; }
         }
 
         private static bool IsSimple(Type t)

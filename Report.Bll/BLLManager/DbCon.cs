@@ -47,6 +47,7 @@ namespace Report.Bll.BLLManager
         /// <summary>Database name of a key: rpt_{DBType}_{Key} (the type's number where its name is not plain ASCII).</summary>
         public static string DatabaseName(DBKey aKey)
         {
+            if (aKey == null || string.IsNullOrEmpty(aKey.Key)) throw new ArgumentException("A DBKey without a key names no database.");
             string type = aKey.DBType.ToString();
             if (!Regex.IsMatch(type, "^[A-Za-z0-9_]+$")) type = Convert.ToInt32(aKey.DBType).ToString();
             return ("rpt_" + type + "_" + Regex.Replace(aKey.Key ?? "", "[^A-Za-z0-9_]", "_")).ToLowerInvariant();

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using MySqlConnector;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.SQL.Enum;
@@ -80,14 +79,17 @@ namespace Report.Bll.BLLManager
             return aCommand.ExecuteScalar();
         }
 
-        /// <summary>The whole rows of these ids (in the ids' order) among the rows matching the wheres.</summary>
+        /// <summary>
+        /// The export's rows: the whole rows of these ids (picked in the filtered grid, so the filter is not applied again),
+        /// in the ids' order unless sorted. Whole rows, as the exported views read more fields than the show columns name.
+        /// </summary>
         public DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter aFilter, List<long> aIds, List<SqlWhere> aWheres,
             List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
         {
             return Select(aConn, aWheres, aSorts, aTop, null, aIds);
         }
 
-        /// <summary>The whole rows of these ids (in the ids' order) among the rows matching the wheres.</summary>
+        /// <summary>As the other GetSelectSingleCommand: the whole rows of these ids.</summary>
         public DbCommand GetSelectSingleCommand(DbConnection aConn, DateTime aStart, DateTime aEnd, DeviceType aDevice, List<long> aIds,
             List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
         {

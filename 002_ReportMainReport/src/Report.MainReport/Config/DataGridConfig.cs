@@ -14,7 +14,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MAccountRpt.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MAccountRpt.TableName}
                 
             };
             /// <summary>
@@ -55,7 +55,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =MAccountRegion.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =MAccountRegion.TableName}
                 
             };
             /// <summary>
@@ -96,7 +96,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MCityReport.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MCityReport.TableName}
                 
             };
             /// <summary>
@@ -138,7 +138,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MInvalidClick.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MInvalidClick.TableName}
                 
             };
             /// <summary>
@@ -176,7 +176,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MPlan.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MPlan.TableName}
                 
             };
             /// <summary>
@@ -214,7 +214,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MGroup.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MGroup.TableName}
                 
             };
             /// <summary>
@@ -253,7 +253,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MIdeaRpt.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MIdeaRpt.TableName}
                 
             };
             /// <summary>
@@ -292,7 +292,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MKeyword.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MKeyword.TableName}
                 
             };
             /// <summary>
@@ -332,7 +332,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MSublinkRpt.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MSublinkRpt.TableName}
                 
             };
             /// <summary>
@@ -370,7 +370,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MSingleQueryword.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MSingleQueryword.TableName}
                 
             };
             /// <summary>
@@ -404,7 +404,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "consume", Order = ESqlOrder.Descending, TableName =  MSingleQueryword.TableName}
+                new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending, TableName =  MSingleQueryword.TableName}
 
             };
             /// <summary>
@@ -447,7 +447,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static System.Collections.Generic.List<SqlSort> DefaultSort = new System.Collections.Generic.List<SqlSort>
             {
-                new SqlSort { ColumnName = "reg_date", Order = ESqlOrder.Descending, TableName =  MFengwuRpt.TableName}
+                new SqlSort { ColumnName = "RDate", Order = ESqlOrder.Descending, TableName =  MFengwuRpt.TableName}
             };
             /// <summary>
             /// 展示的列

@@ -46,7 +46,6 @@ namespace Report.MainReport.Command
     using System.Threading.Tasks;
     using Report.MainReport.View.BaseReportControls;
     using CsvHelper;
-    using Report.Bll.Export.Abstract;
     using Report.MainReport.Extend.Windows;
     using Report.Model.CommEnum;
     using Report.Model.Interface.Setting;
@@ -75,7 +74,7 @@ namespace Report.MainReport.Command
                 }
 
                 //查询报告列表
-                List<MReportFile> searchFiles = BReportClient.BReportFile.GetReportFile(aKey, filter);
+                List<MReportFile> searchFiles = Bll.BReportClient.BReportFile.GetReportFile(aKey, filter);
 
                 //执行回调
                 if (SearchCallBack != null)

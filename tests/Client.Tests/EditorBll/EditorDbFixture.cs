@@ -1,0 +1,33 @@
+using System;
+using Editor.BLL.Factory;
+using Editor.Domain.Common;
+using Editor.Domain.CommEnum;
+using MySqlConnector;
+
+namespace Client.Tests.EditorBll
+{
+    /// <summary>A fresh editor account database on the local MariaDB (unique key per run), dropped at the end.</summary>
+    public sealed class EditorDb : IDisposable
+    {
+        public EditorDb()
+        {
+            Key = new DBKey { DBType = EDBType.UserDB, Key = "t" + Guid.NewGuid().ToString("N").Substring(0, 12) };
+        }
+
+        public DBKey Key { get; private set; }
+
+        public object Scalar(string aSql)
+        {
+            using (var conn = DalFactory.DBManager.DBConn.GetConn(Key))
+            {
+                conn.Open();
+                using (var cmd = new MySqlCommand(aSql, conn)) return cmd.ExecuteScalar();
+            }
+        }
+
+        public void Dispose()
+        {
+            DalFactory.DBManager.DBConn.DropDatabase(Key);
+        }
+    }
+}
