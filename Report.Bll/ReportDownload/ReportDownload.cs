@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Pro.Common;
+using Pro.QH360API;
+using Report.Bll.BLLManager;
+using Report.Bll.ReportDownload;
+using Report.Model;
+using Report.Model.Common;
+using Report.Model.Log;
+using Report.Model.ReportDB;
+
+namespace Report.Bll.ReportDownload
+{
+    /// <summary>
+    /// Downloads one level's report rows of a date range (both devices) from the 360 platform into its table of the
+    /// account's report database (the command's DBKey), replacing the rows of those dates; reports its progress
+    /// (percent, 100, level) to the command and stops when the command is cancelled.
+    /// </summary>
+    public abstract class ReportDownload<TModel> where TModel : ReportRow, new()
+    {
+        private const int BatchSize = 200;
+        private readonly TaskCommand mCommand;
+        private readonly string mLevel;
+        private readonly ReportTable mTable;
+        private readonly string[][] mFields;
+
+        /// <param name="aFields">"Property=apiField" pairs copied from each platform row beside date, device and figures.</param>
+        protected ReportDownload(TaskCommand aCommand, string aLevel, ReportTable aTable, params string[] aFields)
+        {
+            mCommand = aCommand;
+            mLevel = aLevel;
+            mTable = aTable;
+            mFields = aFields.Select(f => f.Split('=')).ToArray();
+        }
+
+        /// <summary>Downloads and stores the rows of aStart..aEnd; false when cancelled or failed (logged).</summary>
+        public bool StartMission(DateTime aStart, DateTime aEnd)
+        {
+            try
+            {
+                if (mCommand.IsCancel) return false;
+                List<JObject> rows = QH360Client.Default.GetReport(MyConvert.ToLong(mCommand.Key.Key), mLevel, null, aStart.Date, aEnd.Date);
+                List<TModel> models = rows.Select(ToModel).ToList();
+                DbConnection conn = BLLFactory.DBManager.DbCon.GetConn(mCommand.Key);
+                mTable.Delete(conn, mTable.FilterWheres(aStart, aEnd, DeviceType.All, null));
+                for (int i = 0; i < models.Count; i += BatchSize)
+                {
+                    if (mCommand.IsCancel) return false;
+                    mTable.Insert(conn, models.Skip(i).Take(BatchSize));
+                    mCommand.ReportValue(Math.Min(i + BatchSize, models.Count) * 100.0 / models.Count, 100, mLevel);
+                }
+                mCommand.ReportValue(100, 100, mLevel);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                MyLog.Log.Print.Error("ReportDownload " + mLevel, ex);
+                return false;
+            }
+        }
+
+        private TModel ToModel(JObject aRow)
+        {
+            var m = new TModel
+            {
+                RDate = DateTime.Parse((string)aRow["date"]),
+                RType = (string)aRow["device"] == "mobile" ? DeviceType.Mobile : DeviceType.PC,
+                RImpression = (long)aRow["views"],
+                RClick = (long)aRow["clicks"],
+                RCost = (double)aRow["cost"],
+            };
+            foreach (string[] f in mFields)
+            {
+                var p = typeof(TModel).GetProperty(f[0]);
+                JToken v = aRow[f[1]];
+                if (v != null && v.Type != JTokenType.Null) p.SetValue(m, v.ToObject(p.PropertyType));
+            }
+            return m;
+        }
+    }
+}
+
+namespace Report.Bll.ReportDownload.Report
+{
+    public class AccountReportManager : ReportDownload<MAccountRpt>
+    {
+        public AccountReportManager(TaskCommand aCommand) : base(aCommand, "account", BLLFactory.AccountRpt) { }
+    }
+
+    public class PlanReportManager : ReportDownload<MPlan>
+    {
+        public PlanReportManager(TaskCommand aCommand) : base(aCommand, "campaign", BLLFactory.Plan, "PlanName=campaignName") { }
+    }
+
+    public class GroupReportDownload : ReportDownload<MGroup>
+    {
+        public GroupReportDownload(TaskCommand aCommand) : base(aCommand, "group", BLLFactory.Group, "PlanName=campaignName", "GroupName=groupName") { }
+    }
+
+    public class KeywordReportManager : ReportDownload<MKeyword>
+    {
+        public KeywordReportManager(TaskCommand aCommand)
+            : base(aCommand, "keyword", BLLFactory.Keyword, "PlanName=campaignName", "GroupName=groupName", "KeywordName=keyword", "AvgPosition=avgPosition") { }
+    }
+
+    public class CreativeReportManager : ReportDownload<MIdeaRpt>
+    {
+        public CreativeReportManager(TaskCommand aCommand)
+            : base(aCommand, "creative", BLLFactory.IdeaRpt, "PlanName=campaignName", "GroupName=groupName", "IdeaTitle=title") { }
+    }
+
+    public class SublinkReportDownload : ReportDownload<MSublinkRpt>
+    {
+        public SublinkReportDownload(TaskCommand aCommand) : base(aCommand, "sublink", BLLFactory.SublinkRpt, "PlanName=campaignName", "GroupName=groupName") { }
+    }
+
+    public class FengwuReportDownload : ReportDownload<MFengwuRpt>
+    {
+        public FengwuReportDownload(TaskCommand aCommand)
+            : base(aCommand, "fengwu", BLLFactory.FengwuRpt, "PlanName=campaignName", "GroupName=groupName", "FengwuType=fengwuType") { }
+    }
+
+    public class SingleQuerywordReportManager : ReportDownload<MSingleQueryword>
+    {
+        public SingleQuerywordReportManager(TaskCommand aCommand)
+            : base(aCommand, "queryword", BLLFactory.SingleQueryword, "PlanName=campaignName", "GroupName=groupName", "Keyword=keyword", "Queryword=queryword", "TriggerType=triggerType") { }
+    }
+
+    public class RegionReportDownload : ReportDownload<MAccountRegion>
+    {
+        public RegionReportDownload(TaskCommand aCommand) : base(aCommand, "region", BLLFactory.AccountRegion, "RegionID=provinceCode") { }
+    }
+
+    public class CityReportManager : ReportDownload<MCityReport>
+    {
+        public CityReportManager(TaskCommand aCommand) : base(aCommand, "city", BLLFactory.CityReport, "ProvinceName=provinceName", "CityName=cityName") { }
+    }
+
+    public class InvalidClickReportDownload : ReportDownload<MInvalidClick>
+    {
+        public InvalidClickReportDownload(TaskCommand aCommand)
+            : base(aCommand, "invalidClick", BLLFactory.InvalidClick, "PlanName=campaignName", "Clicks=clicks", "InvalidClicks=invalidClicks", "InvalidCost=invalidCost") { }
+    }
+}
