@@ -211,7 +211,7 @@ namespace Report.MainReport.Utils
             try
             {
                 if (this.mCommand.IsCancel) return new ActionResult { Status = ResultStatus.Failure, ErrorMessage = "任务被取消" };
-                var tAuthHeader = BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aTaskMate.TaskAccountID);
+                var tAuthHeader = Bll.BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aTaskMate.TaskAccountID);
                 if (tAuthHeader == null) return new ActionResult { Status = ResultStatus.Failure, ErrorMessage = "Auth认证错误，无法拉取得到报表数据" };
                 if (!(aTaskMate.TaskReportConfig is OptimizeReportConfig)) return new ActionResult { Status = ResultStatus.Failure, ErrorMessage = "报表配置有问题，无法拉取得到报表数据" };
                 Action download_acc = () => { new AccountReportManager(this.mCommand).StartMission(aStartData, aEndData); };

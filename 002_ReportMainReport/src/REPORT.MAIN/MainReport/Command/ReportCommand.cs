@@ -40,7 +40,6 @@ namespace Report.MainReport.Command
     using Report.Bll.ReportDownload;
     using Report.Bll.ReportDownload.Report;
     using Report.Bll.SingleQuerywordReport;
-    using Report.Bll.ToolService;
     using Report.MainReport.CustomProgressBar;
     using Report.ExControls.Windows;
     using System.Threading.Tasks;
@@ -1238,7 +1237,7 @@ namespace Report.MainReport.Command
                                             {
                                                 item.VDateRange = filter.StartDate.ToShortDateString() + "~" + filter.EndDate.ToShortDateString();
                                             }
-                                            RegionItem region = BReportFactory.RegionFactory.GetRegionByAreaCode(mAccountRegion.RegionID);
+                                            RegionItem region = Bll.BReportFactory.RegionFactory.GetRegionByAreaCode(mAccountRegion.RegionID);
                                             if (region != null)
                                             {
                                                 item.VProvinceName = region.areaname;
