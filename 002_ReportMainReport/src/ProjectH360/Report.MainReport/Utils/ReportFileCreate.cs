@@ -243,7 +243,7 @@ namespace Report.MainReport.Utils
 
                 DBKey ket = new DBKey();
                 ket.Key = aTaskMate.TaskAccountID.ToString();//账户ID
-                ket.DBType = Model.CommEnum.EDBType.Account;
+                ket.DBType = Report.Model.CommEnum.EDBType.Account;
 
                 OptimizeReportConfig tConfigs;
                 tConfigs = aTaskMate.TaskReportConfig as OptimizeReportConfig;
@@ -274,13 +274,13 @@ namespace Report.MainReport.Utils
                 string aPath = "";
                 switch (tConfigs.Extension)
                 {
-                    case Model.FileExtension.PPT:
+                    case Report.Model.FileExtension.PPT:
                         rResult = OptimizeReportPPT.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
                         break;
-                    case Model.FileExtension.Excel:
+                    case Report.Model.FileExtension.Excel:
                         rResult = OptimizeReportExcel.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
                         break;
-                    case Model.FileExtension.PDF:
+                    case Report.Model.FileExtension.PDF:
                         rResult = OptimizeReportPDF.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
                         break;
                 }
@@ -325,8 +325,8 @@ namespace Report.MainReport.Utils
 
                     SqlWhere tSql = new SqlWhere();
                     tSql.ColumnName = MReportTask.ColumnNames.TaskUuid;
-                    tSql.Search = Model.SQL.Enum.ESqlSearchSign.Equal;
-                    tSql.Connection = Model.SQL.Enum.ESqlConnectionSign.And;
+                    tSql.Search = Report.Model.SQL.Enum.ESqlSearchSign.Equal;
+                    tSql.Connection = Report.Model.SQL.Enum.ESqlConnectionSign.And;
                     tSql.Value = aTaskMate.TaskUuid;
 
                     BReportTask.Update(ket, new List<SqlWhere> { tSql }, new List<MReportTask> { mReportTask }, new string[] { MReportTask.ColumnNames.TaskStatus, MReportTask.ColumnNames.Remark });

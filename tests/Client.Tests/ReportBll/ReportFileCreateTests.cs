@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Jwsem.MainSDK.Api;
+using Report.Bll.BCommons;
+using Report.Bll.BLLManager;
+using Report.Bll.BReportClient;
+using Report.Bll.PlanReport;
+using Report.Bll.ReportDB;
+using Report.MainReport.Utils;
+using Report.Model;
+using Report.Model.MReportClient;
+using Xunit;
+
+namespace Client.Tests.ReportBll
+{
+    /// <summary>Making a report as CreateReportWindow's back task does: ReportFileCreate.Create downloads, writes the file, finishes the task, copies it to the cloud.</summary>
+    public class ReportFileCreateTests : PlatformReportTest
+    {
+        [Fact]
+        public void Create_DownloadsBothPeriods_WritesTheFile_FinishesTheTask_AndCopiesToTheCloud()
+        {
+            DateTime start = DateTime.Today.AddDays(-7), end = DateTime.Today.AddDays(-1);
+            var config = new OptimizeReportConfig
+            {
+                AccountID = AccountId, AccountName = "acc", FileName = "周报", Extension = FileExtension.Excel, IsCloud = true, CurrentStartDate = start,
+                CurrentEndDate = end, RelativeStartDate = start.AddDays(-7), RelativeEndDate = end.AddDays(-7), IsTotalView = true, IsTopData = true,
+            };
+            string uuid = Guid.NewGuid().ToString("N");
+            BReportTask.Insert(Key, new List<MReportTask> { new MReportTask { TaskUuid = uuid, AccountID = AccountId, TaskStatus = 2 } });
+            ReportTaskState state = ReportTaskState.Failed;
+            var mate = new TaskMate { TaskUuid = uuid, TaskAccountID = AccountId, TaskReportConfig = config, TaskStatusCallback = t => state = t.TaskState };
+            string file = Path.Combine(BGlobalConfig.ReportFileFolder, uuid + ".xlsx"), cloud = Path.Combine(AliyunService.ReportFolder, AccountId.ToString());
+            try
+            {
+                Assert.True(new ReportFileCreate(Command()).Create(mate));
+
+                Assert.Equal(ReportTaskState.Finished, state);
+                Assert.Equal((int)ReportTaskState.Finished, BReportTask.GetList(Key, null).Single().TaskStatus);
+                Assert.True(File.Exists(file));
+                Assert.True(File.Exists(Path.Combine(cloud, uuid + ".xlsx")));
+                Assert.NotEmpty(BAccountRpt.GetList(Key, BLLFactory.AccountRpt.FilterWheres(config.RelativeStartDate, config.RelativeEndDate, DeviceType.All, null)));
+                Assert.NotEmpty(BPlan.GetList(Key, null));
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(cloud)) Directory.Delete(cloud, true);
+            }
+        }
+    }
+}
