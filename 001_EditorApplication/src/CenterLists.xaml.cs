@@ -4,7 +4,6 @@ using Editor.Application.CustomControls.JwBusySign;
 using Editor.Application.Utilities;
 using System.Windows;
 using System.Windows.Controls;
-using Editor.BLL.ForUI;
 using Editor.Application.CustomControls.JwToolTip;
 using Editor.BLL;
 using Editor.Application.MessageWindows;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Editor.BLL.Validate;
 using Editor.Domain.Common;
+using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;
 using Editor.Domain.Error;
 using Pro.Common;
@@ -14,7 +15,29 @@ namespace Editor.BLL.EditorDB
 
     public class BGroup : BTable<MGroup> { }
 
-    public class BKeyword : BTable<MKeyword> { }
+    public class BKeyword : BTable<MKeyword>
+    {
+        /// <summary>
+        /// Stores a price check's results (by keyword UUID) in the keywords' PCLeftPrice / PCLeftThreePrice /
+        /// PCLowestPrice; the table keeps no rank, so a rank check stores nothing. These columns are the platform's
+        /// figures, not a local change. False when the task was cancelled.
+        /// </summary>
+        public static bool _EditRank(TaskCommand aTask, DBKey aKey, System.Collections.Concurrent.ConcurrentDictionary<long, CheckRank.QueryResult> aResults, EQueryType aType)
+        {
+            if (aType == EQueryType.Rank || aResults == null) return true;
+            var rows = GetList(aKey, aResults.Keys.ToList());
+            foreach (MKeyword k in rows)
+            {
+                CheckRank.QueryResult r = aResults[k.UUID];
+                k.PCLeftPrice = r.LeftPrice;
+                k.PCLeftThreePrice = r.LeftThreePrice;
+                k.PCLowestPrice = r.LowestPrice;
+            }
+            if (aTask != null && aTask.IsCancel) return false;
+            Dal.Update(Conn(aKey), rows.Cast<object>(), new[] { "PCLeftPrice", "PCLeftThreePrice", "PCLowestPrice" });
+            return true;
+        }
+    }
 
     public class BSublink : BTable<MSublink> { }
 
@@ -72,112 +95,42 @@ namespace Editor.BLL.EditorDB
     public class BGuides : BTable<MGuides>
     {
         /// <summary>Headings 1-3 into Title1-3, their links into Text{heading}{n} / Url{heading}{n} (n 1-10).</summary>
-        public static MGuides ConvertToDBModel(List<GuidesType> aData)
-        {
-            var m = new MGuides();
-            for (int i = 0; aData != null && i < aData.Count && i < 3; i++)
-            {
-                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
-                var links = aData[i]?.links ?? new List<LinksType>();
-                for (int j = 0; j < links.Count && j < 10; j++)
-                {
-                    Numbered.Set(m, "Text" + (i + 1) + (j + 1), links[j]?.text);
-                    Numbered.Set(m, "Url" + (i + 1) + (j + 1), links[j]?.url);
-                }
-            }
-            return m;
-        }
+        public static MGuides ConvertToDBModel(List<GuidesType> aData) { return FengWuConvert.ToModel<MGuides>(aData); }
     }
 
     public class BShortGuides : BTable<MShortGuides>
     {
         /// <summary>Headings 1-4 into Title1-4, their links into Text{heading}{n} / Url{heading}{n} (n 1-4).</summary>
-        public static MShortGuides ConvertToDBModel(List<ShortGuidesType> aData)
-        {
-            var m = new MShortGuides();
-            for (int i = 0; aData != null && i < aData.Count && i < 4; i++)
-            {
-                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
-                var links = aData[i]?.links ?? new List<LinksType>();
-                for (int j = 0; j < links.Count && j < 4; j++)
-                {
-                    Numbered.Set(m, "Text" + (i + 1) + (j + 1), links[j]?.text);
-                    Numbered.Set(m, "Url" + (i + 1) + (j + 1), links[j]?.url);
-                }
-            }
-            return m;
-        }
+        public static MShortGuides ConvertToDBModel(List<ShortGuidesType> aData) { return FengWuConvert.ToModel<MShortGuides>(aData); }
     }
 
     public class BLists : BTable<MLists>
     {
         /// <summary>Entries 1-6 into Title/Description/Text/Url 1-6.</summary>
-        public static MLists ConvertToDBModel(List<ListsType> aData)
-        {
-            var m = new MLists();
-            for (int i = 0; aData != null && i < aData.Count && i < 6; i++)
-            {
-                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
-                Numbered.Set(m, "Description" + (i + 1), aData[i]?.desc);
-                Numbered.Set(m, "Text" + (i + 1), aData[i]?.text);
-                Numbered.Set(m, "Url" + (i + 1), aData[i]?.url);
-            }
-            return m;
-        }
+        public static MLists ConvertToDBModel(List<ListsType> aData) { return FengWuConvert.ToModel<MLists>(aData); }
     }
 
     public class BWindows : BTable<MWindows>
     {
         /// <summary>Entries 1-4 into Title/Description/Image/Url 1-4.</summary>
-        public static MWindows ConvertToDBModel(List<WindowsType> aData)
-        {
-            var m = new MWindows();
-            for (int i = 0; aData != null && i < aData.Count && i < 4; i++)
-            {
-                Numbered.Set(m, "Title" + (i + 1), aData[i]?.title);
-                Numbered.Set(m, "Description" + (i + 1), aData[i]?.desc);
-                Numbered.Set(m, "Image" + (i + 1), aData[i]?.image);
-                Numbered.Set(m, "Url" + (i + 1), aData[i]?.url);
-            }
-            return m;
-        }
+        public static MWindows ConvertToDBModel(List<WindowsType> aData) { return FengWuConvert.ToModel<MWindows>(aData); }
     }
 
     public class BLinks : BTable<MLinks>
     {
         /// <summary>The links as a JSON list in Links; the first link's text names the row.</summary>
-        public static MLinks ConvertToDBModel(List<LinksType> aData)
-        {
-            aData = aData ?? new List<LinksType>();
-            return new MLinks { Name = aData.Select(l => l?.text).FirstOrDefault(), Links = MyJson.SerializeObject(aData) };
-        }
+        public static MLinks ConvertToDBModel(List<LinksType> aData) { return FengWuConvert.ToModel<MLinks>(aData); }
     }
 
     public class BPCShortSublinks : BTable<MPCShortSublinks>
     {
         /// <summary>The sublinks as a JSON list in Links.</summary>
-        public static MPCShortSublinks ConvertToDBModel(List<SublinksType> aData)
-        {
-            return new MPCShortSublinks { Links = MyJson.SerializeObject(aData ?? new List<SublinksType>()) };
-        }
+        public static MPCShortSublinks ConvertToDBModel(List<SublinksType> aData) { return FengWuConvert.ToModel<MPCShortSublinks>(aData); }
     }
 
     public class BMobileShortSublinks : BTable<MMobileShortSublinks>
     {
         /// <summary>The sublinks as a JSON list in Links.</summary>
-        public static MMobileShortSublinks ConvertToDBModel(List<SublinksType> aData)
-        {
-            return new MMobileShortSublinks { Links = MyJson.SerializeObject(aData ?? new List<SublinksType>()) };
-        }
-    }
-
-    /// <summary>Sets numbered columns (Title1, Text23, ...) by name.</summary>
-    internal static class Numbered
-    {
-        public static void Set(object aModel, string aProperty, string aValue)
-        {
-            System.Reflection.PropertyInfo p;
-            if (Factory.TableDal.Props(aModel.GetType()).TryGetValue(aProperty, out p)) p.SetValue(aModel, aValue);
-        }
+        public static MMobileShortSublinks ConvertToDBModel(List<SublinksType> aData) { return FengWuConvert.ToModel<MMobileShortSublinks>(aData); }
     }
 }

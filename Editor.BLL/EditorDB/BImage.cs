@@ -1,15 +1,26 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Editor.BLL.Factory;
 using Editor.Domain.Common;
+using Editor.Domain.Common.Upload;
+using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;
 using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
 using MySqlConnector;
+using Newtonsoft.Json.Linq;
+using Pro.Common;
+using Pro.QH360API;
+using Pro.QH360API.Common;
 
 namespace Editor.BLL.EditorDB
 {
-    /// <summary>The account's image library (JW_Image) and the images bound to groups (JW_Group.ImageIDs, a JSON list of image ids).</summary>
+    /// <summary>
+    /// The account's image library (JW_Image) and the images bound to groups (JW_Group.ImageIDs, a JSON list of image
+    /// ids), kept in step with the platform (stubs/Pro.QH360API: kind "image"; a group's "imageIds"). The platform
+    /// calls answer the rows it refused as UploadWorkErrorItems (an empty list: all done; null: the task was cancelled).
+    /// </summary>
     public class BImage
     {
         private static TableDal Dal { get { return DalFactory.EditorDB.Image; } }
@@ -50,6 +61,141 @@ namespace Editor.BLL.EditorDB
         public static int Delete(MySqlConnection aConn, List<SqlWhere> aWheres)
         {
             return Dal.Delete(aConn, aWheres);
+        }
+
+        /// <summary>Uploads local image files; the stored ones are added to the library (Type 0 PC, 1 mobile, 2 square).</summary>
+        public static UploadImageResult AddImages(DBKey aKey, TaskCommand aCommand, List<MImage> aImages, EDeviceType aType)
+        {
+            var result = new UploadImageResult();
+            long acc = long.Parse(aKey.Key);
+            var conn = DalFactory.DBManager.DBConn.GetConn(aKey);
+            foreach (MImage img in aImages ?? new List<MImage>())
+            {
+                if (aCommand != null && aCommand.IsCancel) break;
+                APIResult r = QH360Client.Default.UploadImage(acc, img.URL, img.Width, img.Height);
+                JObject item = r.Status == ResultStatus.Success ? r.Data as JObject : null;
+                if (item == null) { result.ErrorItems.Add(Error(img.URL, r)); continue; }
+                if (!string.IsNullOrEmpty(img.TagWord))
+                {
+                    item["tags"] = img.TagWord;
+                    QH360Client.Default.UploadItems(acc, "image", new List<JObject> { item });
+                }
+                MImage stored = FromPlatform(aKey, item);
+                stored.URL = img.URL;
+                stored.Type = aType == EDeviceType.Mobile ? 1 : aType == EDeviceType.Square ? 2 : 0;
+                Dal.Insert(conn, new object[] { stored });
+                img.ID = stored.ID;
+                img.UUID = stored.UUID;
+                img.OnlineURL = stored.OnlineURL;
+                img.Type = stored.Type;
+                img.AddTime = stored.AddTime;
+                result.SuccessImages.Add(img);
+            }
+            return result;
+        }
+
+        /// <summary>Sends the images' tags (TagWord) to the platform and keeps them locally.</summary>
+        public static List<UploadWorkErrorItem> UpdateTags(TaskCommand aCommand, List<MImage> aImages)
+        {
+            return EachImage(aCommand, aCommand.Key, (aImages ?? new List<MImage>()).Select(i => i.ID).ToList(), (acc, item, conn) =>
+            {
+                MImage img = aImages.First(i => i.ID == (long)item["id"]);
+                item["tags"] = img.TagWord;
+                APIResult r = QH360Client.Default.UploadItems(acc, "image", new List<JObject> { item });
+                if (r.Status == ResultStatus.Success)
+                    Dal.SetValue(conn, "TagWord", img.TagWord, new List<SqlWhere> { Dal.GetWhereEqual(ESqlConnectionSign.AND, "ID", img.ID) });
+                return r;
+            });
+        }
+
+        /// <summary>Binds the (uploaded) images to the groups, on the platform and in JW_Group.ImageIDs.</summary>
+        public static List<UploadWorkErrorItem> BindGroupAndPic(TaskCommand aCommand, EDeviceType aType, List<long> aGroupUuids, List<MImage> aImages)
+        {
+            var ids = (aImages ?? new List<MImage>()).Where(i => i.ID != 0).Select(i => i.ID).ToList();
+            return EachGroup(aCommand, aCommand.Key, aGroupUuids, bound => bound.Union(ids).ToList());
+        }
+
+        /// <summary>Takes the images (platform ids) off the groups, on the platform and in JW_Group.ImageIDs.</summary>
+        public static List<UploadWorkErrorItem> UnBindGroupAndPic(TaskCommand aCommand, DBKey aKey, List<long> aGroupUuids, List<long> aImageIds)
+        {
+            var ids = aImageIds ?? new List<long>();
+            return EachGroup(aCommand, aKey, aGroupUuids, bound => bound.Except(ids).ToList());
+        }
+
+        /// <summary>Deletes images (platform ids) from the platform's library and the local one.</summary>
+        public static List<UploadWorkErrorItem> DeleteImages(TaskCommand aCommand, DBKey aKey, List<long> aImageIds)
+        {
+            if (aCommand != null && aCommand.IsCancel) return null;
+            APIResult r = QH360Client.Default.DeleteItems(long.Parse(aKey.Key), "image", aImageIds ?? new List<long>());
+            if (r.Status != ResultStatus.Success) return new List<UploadWorkErrorItem> { Error("图片", r) };
+            Delete(DalFactory.DBManager.DBConn.GetConn(aKey), new List<SqlWhere> { Dal.GetWhereContain(ESqlConnectionSign.AND, "ID", aImageIds) });
+            return new List<UploadWorkErrorItem>();
+        }
+
+        /// <summary>Downloads the platform's image library into the local one (images already there are kept).</summary>
+        public static List<UploadWorkErrorItem> GetImages(TaskCommand aCommand, DBKey aKey)
+        {
+            if (aCommand != null && aCommand.IsCancel) return null;
+            var conn = DalFactory.DBManager.DBConn.GetConn(aKey);
+            var have = new HashSet<long>(GetListById(aKey, 0).Select(i => i.ID));
+            var items = QH360Client.Default.GetItems(long.Parse(aKey.Key), "image").Where(i => !have.Contains((long)i["id"]));
+            Dal.Insert(conn, items.Select(i => (object)FromPlatform(aKey, i)).ToList());
+            return new List<UploadWorkErrorItem>();
+        }
+
+        /// <summary>A library row from a platform image item (id, url, width, height, addTime, tags).</summary>
+        internal static MImage FromPlatform(DBKey aKey, JObject aItem)
+        {
+            DateTime added;
+            DateTime.TryParse((string)aItem["addTime"], out added);
+            return new MImage { ID = (long)aItem["id"], UUID = GuidFactory.GetGuid(aKey), OnlineURL = (string)aItem["url"], URL = (string)aItem["url"],
+                Width = (int?)aItem["width"] ?? 0, Height = (int?)aItem["height"] ?? 0, AddTime = added, TagWord = (string)aItem["tags"] };
+        }
+
+        private static List<UploadWorkErrorItem> EachImage(TaskCommand aCommand, DBKey aKey, List<long> aIds, Func<long, JObject, MySqlConnection, APIResult> aWork)
+        {
+            long acc = long.Parse(aKey.Key);
+            var conn = DalFactory.DBManager.DBConn.GetConn(aKey);
+            var items = QH360Client.Default.GetItems(acc, "image").ToDictionary(i => (long)i["id"]);
+            var errors = new List<UploadWorkErrorItem>();
+            foreach (long id in aIds)
+            {
+                if (aCommand != null && aCommand.IsCancel) return null;
+                JObject item;
+                APIResult r = items.TryGetValue(id, out item) ? aWork(acc, item, conn) : APIResult.Fail(404, "平台上没有该图片");
+                if (r.Status != ResultStatus.Success) errors.Add(Error(id.ToString(), r));
+            }
+            return errors;
+        }
+
+        /// <summary>Changes the image ids bound to each group: on the platform when the group is uploaded, then locally.</summary>
+        private static List<UploadWorkErrorItem> EachGroup(TaskCommand aCommand, DBKey aKey, List<long> aGroupUuids, Func<List<long>, List<long>> aChange)
+        {
+            long acc = long.Parse(aKey.Key);
+            var conn = DalFactory.DBManager.DBConn.GetConn(aKey);
+            var platform = QH360Client.Default.GetItems(acc, "group").ToDictionary(g => (long)g["id"]);
+            var errors = new List<UploadWorkErrorItem>();
+            foreach (MGroup g in BGroup.GetList(aKey, aGroupUuids ?? new List<long>()))
+            {
+                if (aCommand != null && aCommand.IsCancel) return null;
+                var ids = aChange(MyJson.Deserialize<List<long>>(g.ImageIDs) ?? new List<long>());
+                JObject item;
+                if (g.ID != 0 && platform.TryGetValue(g.ID, out item))
+                {
+                    item["imageIds"] = new JArray(ids);
+                    APIResult r = QH360Client.Default.UploadItems(acc, "group", new List<JObject> { item });
+                    if (r.Status != ResultStatus.Success) { errors.Add(Error(g.Name, r)); continue; }
+                }
+                g.ImageIDs = MyJson.SerializeObject(ids);
+                DalFactory.EditorDB.Group.Update(conn, new object[] { g }, new[] { "ImageIDs" });
+            }
+            return errors;
+        }
+
+        private static UploadWorkErrorItem Error(string aName, APIResult aResult)
+        {
+            var f = aResult.Failures != null && aResult.Failures.Count > 0 ? aResult.Failures[0] : new APIFailure { code = -1, message = "未知错误" };
+            return new UploadWorkErrorItem { Name = aName, ErrorCode = f.code, Message = f.message };
         }
 
         private static SqlColumn[] WithID(SqlColumn[] aColumns)

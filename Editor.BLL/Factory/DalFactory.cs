@@ -56,6 +56,9 @@ namespace Editor.BLL.Factory
         public TableDal Image { get; private set; }
         public TableDal Tabs { get; private set; }
 
+        /// <summary>Every table.</summary>
+        public IEnumerable<TableDal> All { get { return _ByName.Values; } }
+
         /// <summary>The table of an entity type (its TableName constant).</summary>
         public TableDal For(Type aEntity)
         {

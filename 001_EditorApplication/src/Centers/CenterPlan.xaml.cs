@@ -1,6 +1,4 @@
-using Editor.BLL.Universal;
 using Editor.Domain;
-using Editor.Factory.BLL;
 using Pro.Common;
 using Pro.ExControls.UserControls.Filter;
 using System.ComponentModel;
@@ -17,10 +15,7 @@ using Editor.Application.CustomControls.CustomDataGrid.Columns;
 using Editor.Application.Operate.BaseOperate;
 using Editor.Application.Operate.ActionPanel;
 using System.Collections.Concurrent;
-using Editor.BLL.AccountService;
 using Editor.DalInterface;
-using Editor.BLL.CustomizeLibrary;
-using Editor.BLL.Customize;
 using Editor.Application.ExportFile.CsvHelper;
 using Editor.Application.Lib.NewAccount;
 using Pro.ExControls.Controls;

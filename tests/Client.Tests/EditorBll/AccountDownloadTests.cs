@@ -5,6 +5,8 @@ using System.Linq;
 using Editor.BLL.EditorDB;
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
+using Editor.Domain.Config;
+using Editor.Domain.Setting;
 using Editor.Domain.EditorDB;
 using Editor.Domain.SQL.Model;
 using Newtonsoft.Json.Linq;
@@ -14,7 +16,8 @@ using Xunit;
 
 namespace Client.Tests.EditorBll
 {
-    /// <summary>Account download from the platform stand-in (a copy of its data file per test).</summary>
+    /// <summary>Account download, upload, images and rank checks through the platform stand-in (a copy of its data file per test).</summary>
+    [Collection("QH360Client.DataFilePath")]
     public class AccountDownloadTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "editorbll_" + Guid.NewGuid().ToString("N"));
@@ -25,10 +28,13 @@ namespace Client.Tests.EditorBll
         {
             Directory.CreateDirectory(_dir);
             string copy = Path.Combine(_dir, "qh360data.json");
-            // the first account under an id of its own, so that its database is this test's alone
+            // a copy of the first account under an id of its own, so that its database is this test's alone
+            // (the other accounts stay as they are, for any other test that reads the stand-in meanwhile)
             JObject data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "qh360data.json")));
             _acc = 900000000L + new Random().Next(99999999);
-            data["accounts"][0]["id"] = _acc;
+            JObject copyOfFirst = (JObject)data["accounts"][0].DeepClone();
+            copyOfFirst["id"] = _acc;
+            ((JArray)data["accounts"]).Add(copyOfFirst);
             File.WriteAllText(copy, data.ToString());
             QH360Client.DataFilePath = copy;
         }
@@ -79,6 +85,127 @@ namespace Client.Tests.EditorBll
 
                 Assert.Equal(ResultStatus.Success, BAccount.ResetQuota(key).Status);
                 Assert.Equal(90401, BAccount.ResetQuota(new DBKey { Key = "20180002" }).Failures[0].code);
+            }
+            finally
+            {
+                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(key);
+            }
+        }
+
+        [Fact]
+        public void Images_UploadRecordsRefusals_BindUnbindAndDelete()
+        {
+            var key = new DBKey { DBType = EDBType.UserDB, Key = _acc.ToString() };
+            try
+            {
+                Assert.True(BAccount.InitAccountData(key, _acc, "示例"));
+                var cmd = new TaskCommand(key, "test", null);
+                string file = Path.Combine(_dir, "a.png");
+                File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+                int before = BImage.GetListById(key, 0).Count;
+
+                var up = BImage.AddImages(key, cmd, new List<MImage> { new MImage { URL = file, Width = 160, Height = 100, TagWord = "课程" }, new MImage { URL = Path.Combine(_dir, "missing.png") } }, EDeviceType.Mobile);
+                MImage img = up.SuccessImages.Single();
+                Assert.Equal(2, up.ErrorItems.Single().ErrorCode);
+                Assert.Equal(before + 1, BImage.GetListById(key, 0).Count);
+                Assert.Equal(1, BImage.GetListById(key, img.ID).Single().Type);
+                Assert.Equal("课程", BImage.GetListByTags(key, new List<string> { "课" }).Single().TagWord);
+
+                MGroup group = BGroup.GetList(key, new List<SqlWhere>()).First(g => g.ID == 1011);
+                Assert.Empty(BImage.BindGroupAndPic(cmd, EDeviceType.Mobile, new List<long> { group.UUID }, up.SuccessImages));
+                Assert.Equal(img.ID, BImage.GetListByGroupUUid(key, new List<long> { group.UUID }).Single().ID);
+                Assert.Contains(img.ID, QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == 1011)["imageIds"].ToObject<List<long>>());
+                Assert.Empty(BImage.UnBindGroupAndPic(cmd, key, new List<long> { group.UUID }, new List<long> { img.ID }));
+                Assert.Empty(BImage.GetListByGroupUUid(key, new List<long> { group.UUID }));
+
+                Assert.Empty(BImage.DeleteImages(cmd, key, new List<long> { img.ID }));
+                Assert.Equal(before, BImage.GetListById(key, 0).Count);
+                Assert.DoesNotContain(QH360Client.Default.GetItems(_acc, "image"), i => (long)i["id"] == img.ID);
+            }
+            finally
+            {
+                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(key);
+            }
+        }
+
+        [Fact]
+        public void Upload_SendsTheChanges_ClearsWhatWasTaken_RecordsRefusals()
+        {
+            var key = new DBKey { DBType = EDBType.UserDB, Key = _acc.ToString() };
+            var stranger = new DBKey { DBType = EDBType.UserDB, Key = (_acc + 1).ToString() };
+            var sizes = OnlineConfig.Upload;
+            try
+            {
+                OnlineConfig.Upload = new UploadSetting { KeywordAddCount = 1 };
+                Assert.True(BAccount.InitAccountData(key, _acc, "示例"));
+                var none = new List<SqlWhere>();
+                MKeyword edited = BKeyword.GetList(key, none).Single(k => k.ID == 1023);
+                BKeyword.Edit(key, new List<long> { edited.UUID }, "Word", "新词");
+                MPlan plan = BPlan.GetList(key, none).Single(p => p.ID == 1001);
+                var group = new MGroup { Name = "新单元", PlanUUID = plan.UUID, Price = 1 };
+                BGroup.SetAddDefault(key, group);
+                BGroup.Add(key, new[] { group });
+                var words = new[] { "新词一", "新词二", "孤儿" }.Select(w => { var k = new MKeyword { Word = w, GroupUUID = w == "孤儿" ? 12345 : group.UUID, PlanUUID = plan.UUID }; BKeyword.SetAddDefault(key, k); return k; }).ToList();
+                BKeyword.Add(key, words);
+                MSublink sublink = BSublink.GetList(key, none).Single(x => x.ID == 1041);
+                BSublink.Delete(key, new List<long> { sublink.UUID });
+
+                var errors = BSync.Upload(new TaskCommand(key, "upload", null), key);
+
+                Assert.Equal("孤儿", errors.Single().Name);
+                Assert.Equal(EOperateStatus.Add, BKeyword.GetByIndex(key, words[2].UUID).OperateStatus);
+                MKeyword after = BKeyword.GetByIndex(key, edited.UUID);
+                Assert.Equal(EOperateStatus.None, after.OperateStatus);
+                Assert.Contains("新词", after.Bak);
+                Assert.Equal("新词", (string)QH360Client.Default.GetItems(_acc, "keyword").Single(k => (long)k["id"] == 1023)["word"]);
+                long groupId = BGroup.GetByIndex(key, group.UUID).ID;
+                Assert.NotEqual(0, groupId);
+                Assert.Equal(1001, (long)QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == groupId)["campaignId"]);
+                var sent = QH360Client.Default.GetItems(_acc, "keyword").Where(k => (long)k["groupId"] == groupId).Select(k => (string)k["word"]).OrderBy(w => w);
+                Assert.Equal(new[] { "新词一", "新词二" }, sent);
+                Assert.All(BKeyword.GetList(key, words.Take(2).Select(w => w.UUID).ToList()), k => Assert.Equal(EOperateStatus.None, k.OperateStatus));
+                Assert.Null(BSublink.GetByIndex(key, sublink.UUID));
+                Assert.DoesNotContain(QH360Client.Default.GetItems(_acc, "sublink"), x => (long)x["id"] == 1041);
+                Assert.DoesNotContain(BSync.Upload(null, key), e => e.Name != "孤儿");
+
+                // the platform refuses everything of an account it does not know: recorded on the row
+                var p2 = new MPlan { Name = "外" };
+                BPlan.SetAddDefault(stranger, p2);
+                BPlan.Add(stranger, new[] { p2 });
+                var refused = BSync.Upload(null, stranger).Single();
+                MPlan kept = BPlan.GetByIndex(stranger, p2.UUID);
+                Assert.Equal(EOperateStatus.Add, kept.OperateStatus);
+                Assert.Equal(refused.ErrorCode, JsonHelper.Deserialize<List<LocalStatusModel>>(kept.LocalStatus).Single().ErrorCode);
+            }
+            finally
+            {
+                OnlineConfig.Upload = sizes;
+                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(key);
+                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(stranger);
+            }
+        }
+
+        [Fact]
+        public void RankCheck_StoresPricesOnly_ForAPriceQuery()
+        {
+            var key = new DBKey { DBType = EDBType.UserDB, Key = _acc.ToString() };
+            try
+            {
+                Assert.True(BAccount.InitAccountData(key, _acc, "示例"));
+                var words = BKeyword.GetList(key, new List<SqlWhere>());
+                var ranks = words.Select(k => new Editor.BLL.CheckRank.MKeywordRank { DBkey = key, AccountId = _acc, UUID = k.UUID, KeywordId = k.ID, Keyword = k.Word, Region = "北京" }).ToList();
+                Editor.BLL.CheckRank.QueryActuality.ClearDictionary();
+                Assert.True(Editor.BLL.CheckRank.QueryActuality.QueryPriceRank(new TaskCommand(key, "rank", null), key, ranks, EQueryType.Rank));
+                var results = Editor.BLL.CheckRank.QueryActuality.IDResultRankDit;
+                Assert.Equal(words.Count, results.Count);
+
+                Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Rank));
+                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => Assert.Equal(0d, k.PCLeftPrice));
+                Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Price));
+                MKeyword first = BKeyword.GetByIndex(key, words[0].UUID);
+                Assert.Equal(results[first.UUID].LeftPrice, first.PCLeftPrice);
+                Assert.Equal(results[first.UUID].LowestPrice, first.PCLowestPrice);
+                Assert.Equal(EOperateStatus.None, first.OperateStatus);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Editor.BLL.EditorDB;
+using Editor.BLL.EditorReport;
 using Editor.BLL.Factory;
 using Editor.BLL.UpdateDB;
 using Editor.Domain.CommEnum;
@@ -21,13 +22,28 @@ namespace Client.Tests.EditorBll
             using (var db = new EditorDb())
             {
                 Assert.True(UpdateDBHelper.ToUpdateDB(db.Key));
-                Assert.Equal(16L, System.Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME LIKE 'JW\\_%'")));
+                Assert.Equal(17L, System.Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME LIKE 'JW\\_%'")));
                 string before = (string)db.Scalar(ColumnsSql);
                 BPlan.Add(db.Key, new[] { NewPlan(db, "p", EOperateStatus.None) });
 
                 Assert.True(UpdateDBHelper.ToUpdateDB(db.Key));
                 Assert.Equal(before, (string)db.Scalar(ColumnsSql));
                 Assert.Single(BPlan.GetList(db.Key, new List<SqlWhere>()));
+            }
+        }
+
+        [Fact]
+        public void LogRpt_OneRowPerDay()
+        {
+            using (var db = new EditorDb())
+            {
+                var today = new System.DateTime(2024, 5, 6, 15, 30, 0);
+                Assert.Null(BLogRpt.GetByIndex(DalFactory.DBManager.DBConn.GetConn(db.Key), today, new SqlColumn[] { }));
+                BLogRpt.SetStatus(DalFactory.DBManager.DBConn.GetConn(db.Key), today, 0);
+                BLogRpt.SetStatus(DalFactory.DBManager.DBConn.GetConn(db.Key), today.Date.AddHours(1), 1);
+                Assert.Equal(1, BLogRpt.GetByIndex(DalFactory.DBManager.DBConn.GetConn(db.Key), today, new SqlColumn[] { }).Status);
+                Assert.Null(BLogRpt.GetByIndex(DalFactory.DBManager.DBConn.GetConn(db.Key), today.AddDays(1), null));
+                Assert.Equal(1L, System.Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM JW_LogRpt")));
             }
         }
 
@@ -128,6 +144,47 @@ namespace Client.Tests.EditorBll
                 var ideas = Enumerable.Range(0, 3).Select(i => { var m = new MIdea { Title = "t" + i, GroupUUID = i < 2 ? 7 : 8 }; BIdea.SetAddDefault(db.Key, m); return m; }).ToList();
                 BIdea.Add(db.Key, ideas);
                 Assert.Equal(new List<long> { 7, 8 }, BIdea.GetGroupIDList(db.Key, ideas.Select(i => i.UUID).ToList()).OrderBy(x => x).ToList());
+            }
+        }
+
+        [Fact]
+        public void ExportCsv_WritesTheRowsWithTheirPlanAndGroup()
+        {
+            using (var db = new EditorDb())
+            {
+                MPlan plan = NewPlan(db, "品牌", EOperateStatus.None);
+                BPlan.Add(db.Key, new[] { plan });
+                var group = new MGroup { Name = "词组", PlanUUID = plan.UUID };
+                BGroup.SetAddDefault(db.Key, group);
+                BGroup.Add(db.Key, new[] { group });
+                var words = new[] { "a,b \"c\"", "普通", "已删" }.Select(w => { var k = new MKeyword { Word = w, Price = 1.5, PlanUUID = plan.UUID, GroupUUID = group.UUID }; BKeyword.SetAddDefault(db.Key, k); return k; }).ToList();
+                BKeyword.Add(db.Key, words);
+                BKeyword.Delete(db.Key, new List<long> { words[2].UUID });
+                string file = System.IO.Path.GetTempFileName();
+                try
+                {
+                    var data = new Editor.BLL.ImportExport.Export.ExportSelectModel { FilePath = file };
+                    Assert.True(new Editor.BLL.ImportExport.Export.KeywordExportCsv(null, db.Key, null, data).ToKeywordExport());
+                    string[] lines = System.IO.File.ReadAllLines(file);
+                    Assert.Equal(3, lines.Length);
+                    Assert.StartsWith("计划名称,单元名称,", lines[0]);
+                    Assert.Contains("关键词", lines[0]);
+                    Assert.StartsWith("品牌,词组,", lines[1]);
+                    Assert.Contains("\"a,b \"\"c\"\"\"", lines[1]);
+
+                    Assert.True(new Editor.BLL.ImportExport.Export.KeywordExportCsv(null, db.Key, new List<long> { words[1].UUID }, data).ToKeywordExport());
+                    Assert.Equal(2, System.IO.File.ReadAllLines(file).Length);
+
+                    Assert.True(new Editor.BLL.ImportExport.Export.AccountExport(null, db.Key, data).ToAccountExport());
+                    string all = System.IO.File.ReadAllText(file);
+                    Assert.Contains("[Plan]", all);
+                    Assert.Contains("[MobileShortSublinks]", all);
+                    Assert.Contains("普通", all);
+                }
+                finally
+                {
+                    System.IO.File.Delete(file);
+                }
             }
         }
 

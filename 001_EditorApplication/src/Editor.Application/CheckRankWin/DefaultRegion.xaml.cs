@@ -98,7 +98,7 @@ namespace Editor.Application.CheckRankWin
                 //查询所有状态的计划
                 List<SqlWhere> lstwhere = new List<SqlWhere>();
                 List<long> mStates = new List<long> { 0, 2 };//忽略删除的计划
-                SqlWhere swhere = DalFactory.EditorDB.Plan.GetWhereContain(ESqlConnectionSign.AND, "State", mStates);
+                SqlWhere swhere = DalFactory.EditorDB.Plan.GetWhereContain(ESqlConnectionSign.AND, "OperateStatus", mStates);
                 lstwhere.Add(swhere);
                 List<MPlan> listplan = BPlan.GetList(dbKey, lstwhere);//获取所有计划
                 List<MPlanDefRegion> listplanreg = new List<MPlanDefRegion>();

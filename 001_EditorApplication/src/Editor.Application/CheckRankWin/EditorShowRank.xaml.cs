@@ -684,7 +684,7 @@ namespace Editor.Application.CheckRankWin
                 
                     List<SqlWhere> listWhere = new List<SqlWhere>();
                     List<long> planST = new List<long> { 0, 2 };
-                    SqlWhere where = Editor.BLL.Factory.DalFactory.EditorDB.Plan.GetWhereContain(Domain.SQL.Enum.ESqlConnectionSign.OR,"Status", planST);
+                    SqlWhere where = Editor.BLL.Factory.DalFactory.EditorDB.Plan.GetWhereContain(Domain.SQL.Enum.ESqlConnectionSign.OR,"OperateStatus", planST);
                     listWhere.Add(where);
                     List<MPlan> _Plans = Editor.BLL.EditorDB.BPlan.GetList(dbKey, listWhere);
                     //默认

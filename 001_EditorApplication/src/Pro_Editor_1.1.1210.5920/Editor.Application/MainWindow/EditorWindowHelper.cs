@@ -11,7 +11,6 @@ using Editor.Application.Operate.ActionPanel;
 using Editor.Application.Operate.NavigateTree;
 using Editor.Application.Selector;
 using Editor.BLL.Factory;
-using Editor.BLL.ServermxPlan;
 using Editor.BLL.EditorDB;
 using Editor.BLL.UpdateDB;
 using Editor.Domain.Common;

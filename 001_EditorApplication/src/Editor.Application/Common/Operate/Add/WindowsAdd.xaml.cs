@@ -12,7 +12,6 @@ using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using Editor.Application.CustomControls.EditorTree.ModelVM;
-using Editor.BLL.Edit;
 using Editor.BLL.EditorDB;
 using Editor.Application.CustomControls.TreeViewControls.Helper;
 using Editor.Application.Common.Operate.Add.TemplateWindow;
@@ -22,7 +21,6 @@ using Editor.Application.Extend;
 using Editor.Application.MainWindow;
 using Editor.Application.CustomControls.EditorTreeHelper.ModelVM;
 using Editor.Domain.CommEnum;
-using Editor.BLL.History.Helper;
 
 namespace Editor.Application.Operate.Add
 {

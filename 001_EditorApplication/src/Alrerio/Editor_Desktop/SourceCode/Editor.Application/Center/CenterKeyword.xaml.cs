@@ -7,7 +7,6 @@ using Editor.Application.Operate.EditPanel;
 using Editor.Domain;
 using Editor.BLL;
 using Pro.Common;
-using Editor.BLL.MessageDetect;
 
 namespace Editor.Application.Center
 {

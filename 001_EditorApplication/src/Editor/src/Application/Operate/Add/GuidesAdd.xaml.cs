@@ -1,7 +1,6 @@
 using Editor.Application.MainWindow;
 using Editor.BLL;
 using Editor.BLL.EditorDB;
-using Editor.BLL.EditorRequest;
 using Editor.BLL.Validate;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
@@ -14,7 +13,6 @@ using System.Windows.Controls;
 using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 using Pro.QH360API.Model.Request.FengWuRequest;
-using Editor.BLL.EditorInterface;
 using Editor.Application.Command;
 using System.Windows.Threading;
 

@@ -1,7 +1,6 @@
 using Editor.Application.MainWindow;
 using Editor.BLL;
 using Editor.BLL.EditorDB;
-using Editor.BLL.EditorRequest;
 using Editor.BLL.Validate;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
@@ -17,7 +16,6 @@ using Report.ExControls.Windows;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using System.IO;
 using System.Collections.Concurrent;
-using Editor.BLL.EditorInterface;
 using Editor.Application.Command;
 using System.Windows.Threading;
 

@@ -1,4 +1,3 @@
-using Editor.BLL.Management.AppManagement.Cooperated;
 using Editor.Domain.Common;
 using Pro.QH360API.Model.Request.FengWuRequest;
 using System;
