@@ -42,7 +42,7 @@ namespace Report.MainReport.Manage
                     return null;
                 }
 
-                return JsonHelper.Deserialize<List<RemarkSetting>>(sValue);
+                return MyJson.Deserialize<List<RemarkSetting>>(sValue);
             }
             catch (Exception ex)
             {
@@ -71,7 +71,7 @@ namespace Report.MainReport.Manage
                     return;
                 }
 
-                string sValue = JsonHelper.SerializeObject(aValue);
+                string sValue = MyJson.SerializeObject(aValue);
                 aIni.WriteString("RemarkSetting", "ValueList", sValue);
             }
             catch (Exception ex)
@@ -108,7 +108,7 @@ namespace Report.MainReport.Manage
                     return null;
                 }
 
-                return JsonHelper.Deserialize<List<long>>(sValue);
+                return MyJson.Deserialize<List<long>>(sValue);
             }
             catch (Exception ex)
             {
@@ -137,7 +137,7 @@ namespace Report.MainReport.Manage
                     return;
                 }
 
-                string sValue = JsonHelper.SerializeObject(aValue);
+                string sValue = MyJson.SerializeObject(aValue);
                 aIni.WriteString("CommonSetting", "accid", sValue);
             }
             catch (Exception ex)
@@ -314,7 +314,7 @@ namespace Report.MainReport.Manage
                     return null;
                 }
 
-                return JsonHelper.Deserialize<HotkeySetting>(sValue);
+                return MyJson.Deserialize<HotkeySetting>(sValue);
             }
             catch (Exception ex)
             {
@@ -343,7 +343,7 @@ namespace Report.MainReport.Manage
                     return;
                 }
 
-                string sValue = JsonHelper.SerializeObject(aValue);
+                string sValue = MyJson.SerializeObject(aValue);
                 aIni.WriteString("HotkeySetting", "ValueList", sValue);
             }
             catch (Exception ex)

@@ -15,7 +15,6 @@ namespace Report.MainReport.View.BaseReportControls
     using Report.MainReport.Command;
     using Report.MainReport.Config;
     using Report.MainReport.CustomControls.CenterGrid;
-    using Report.MainReport.CustomControls.GridContentTemplate;
     using Report.MainReport.Model.Export;
     using Report.Model;
     using Report.Model.Common;

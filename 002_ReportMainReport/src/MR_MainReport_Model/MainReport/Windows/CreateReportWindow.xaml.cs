@@ -4,7 +4,6 @@ using Report.Bll.BReportClient;
 using Report.Bll.PlanReport;
 using Report.MainReport.Log;
 using Report.MainReport.Manage;
-using Report.MainReport.Models;
 using Report.MainReport.Utils;
 using Report.Model;
 using Report.Model.Common;
@@ -23,8 +22,6 @@ using System.Windows.Input;
 using Report.ExControls.Windows;
 using Report.Model.SQL.Model;
 using Report.Model.SQL.Enum;
-using Report.MainReport.Helper;
-using Report.Model.Manage;
 using Report.MainReport.Controls;
 using System.Threading;
 using Jwsem.Tracking;
@@ -32,7 +29,6 @@ using Pro.PlatformQH360;
 using Report.Bll.BReportFactory.OptimizeReport;
 using Report.Model.MReportClient;
 using Report.MainReport.Model;
-using Report.MainReport.Windows.ReportPublish;
 
 namespace Report.MainReport.Windows
 {

@@ -7,14 +7,12 @@ namespace Report.MainReport.View.BaseReportControls
 	using Report.MainReport.CustomControls;
 	using System.Windows.Media.Animation;
 	using Report.MainReport.View;
-	using Report.DataInterface.EnumType;
 	using Report.Model;
 	using System.Security.Cryptography;
 	using System.Linq.Expressions;
 	using Pro.Common;
 	using Report.MainReport.CustomControls.CenterGrid;
 	using Report.MainReport.Common;
-	using Report.Model.EnumData;
 	public partial class CenterAccount : UserControl
 	{
 		public CenterAccount()

@@ -1,5 +1,4 @@
 using Report.Bll.BReportFactory.DataFactory;
-using Report.MainReport.Main.Config.UserControlControl;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.Log;

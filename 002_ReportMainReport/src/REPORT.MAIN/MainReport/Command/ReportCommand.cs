@@ -12,7 +12,6 @@ namespace Report.MainReport.Command
     using Microsoft.Win32;
     using Report.Model;
     using Report.Model.Common;
-    using Report.Model.Interface.Report;
     using Report.Model.Log;
     using Report.Model.MReportClient;
     using Report.Model.ReportDB;
@@ -20,12 +19,8 @@ namespace Report.MainReport.Command
     using Report.MainReport;
     using Report.MainReport.Common;
     using Report.MainReport.Config;
-    using Report.MainReport.Extend;
     using Report.MainReport.Log;
     using Report.MainReport.Model;
-    using Report.MainReport.View.Download;
-    using Report.MainReport.View.OnlineReport;
-    using Report.MainReport.WindowFactory;
     using Report.Bll;
     using Report.Bll.BLLManager;
     using Report.Bll.Export;
@@ -40,15 +35,12 @@ namespace Report.MainReport.Command
     using Report.Bll.ReportDownload;
     using Report.Bll.ReportDownload.Report;
     using Report.Bll.SingleQuerywordReport;
-    using Report.Bll.ToolService;
     using Report.MainReport.CustomProgressBar;
     using Report.ExControls.Windows;
     using System.Threading.Tasks;
     using Report.MainReport.View.BaseReportControls;
     using CsvHelper;
-    using Report.MainReport.Extend.Windows;
     using Report.Model.CommEnum;
-    using Report.Model.Interface.Setting;
 
     public class ReportCommand
     {

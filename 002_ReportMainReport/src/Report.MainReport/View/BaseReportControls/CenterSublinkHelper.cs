@@ -400,8 +400,8 @@ namespace Report.MainReport.View.BaseReportControls
         {
             try
             {
-                Report.MainReport.Model.VSublinkRpt ORpt = b as Report.MainReport.Model.VSublinkRpt;
-                Report.MainReport.Model.VSublinkRpt u79v = d as Report.MainReport.Model.VSublinkRpt;
+                VSublinkRpt ORpt = b as VSublinkRpt;
+                VSublinkRpt u79v = d as VSublinkRpt;
                 ORpt.CopyDate(u79v);
             }
             catch (System.Exception ex)
@@ -446,7 +446,7 @@ namespace Report.MainReport.View.BaseReportControls
         {
             try
             {
-                (b as Report.MainReport.Model.VSublinkRpt).ProSelected = d;
+                (b as VSublinkRpt).ProSelected = d;
             }
             catch (System.Exception ex)
             {
@@ -591,7 +591,7 @@ namespace Report.MainReport.View.BaseReportControls
             OKey.DBType = Report.Model.CommEnum.EDBType.Account;
             return ReportCommand.ExportCommand(OKey, aTitleList, aUUIDList, fileFilter);
         }
-        public static List<string> GetContentData(Report.MainReport.Model.VSublinkRpt ORpt)
+        public static List<string> GetContentData(VSublinkRpt ORpt)
         {
             List<string> ORpt2 = new List<string>();
             try

@@ -41,7 +41,6 @@ using Report.ExControls.Controls.Date;
 using Pro.ExControls;
 using System.Windows.Threading;
 using Report.ExControls.Windows;
-using Report.MainReport.Model.Common;
 namespace Report.MainReport.View
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using Pro.Common;
-using Report.MainReport.CustomControls.LeftFilter;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -159,14 +159,14 @@ namespace Report.MainReport.ReportChart
         {
             try
             {
-                var cDict = new Dictionary<DateTime, Model.Report.ChartClickModel>();
+                var cDict = new Dictionary<DateTime, Report.Model.Report.ChartClickModel>();
 
                 DateTime sdate = startDate.Date;
                 DateTime edate = endDate.Date;
                 #region 将需要取得的日期预先赋值清零
                 for (DateTime i = sdate; i <= edate; i = i.AddDays(1))
                 {
-                    var vs = new Model.Report.ChartClickModel();
+                    var vs = new Report.Model.Report.ChartClickModel();
                     vs.RDate = i;
                     cDict[i] = vs;
                 }
@@ -232,7 +232,7 @@ namespace Report.MainReport.ReportChart
                     }
                 }
 
-                var chartData = new List<Model.Report.ChartClickModel>();
+                var chartData = new List<Report.Model.Report.ChartClickModel>();
                 if (cDict.Count > 0)
                 {
                     chartData = cDict.Values.ToList();
@@ -254,7 +254,7 @@ namespace Report.MainReport.ReportChart
         /// </summary>
         /// <param name="aData">点击数据展示主体</param>
         /// <param name="type">显示的设备类型</param>
-        private void LoadChartData(List<Model.Report.ChartClickModel> aData, DeviceType type)
+        private void LoadChartData(List<Report.Model.Report.ChartClickModel> aData, DeviceType type)
         {
             try
             {

@@ -11,7 +11,6 @@ using Report.Model;
 using Report.Model.SQL.Model;
 using Report.Model.SQL.Enum;
 using Report.Model.ReportDB;
-using Report.Model.ReportSource;
 using Report.Model.Common;
 using Report.Model.CommEnum;
 using Report.Model.Log;
@@ -19,7 +18,6 @@ using Report.Model.Log;
 using Report.MainReport.Model;
 using Report.MainReport.Model.Export;
 using Report.MainReport.Config;
-using Report.DataInterface.Interface.DBAccess;
 
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
@@ -27,11 +25,8 @@ using Report.Bll.FengwuReport;
 
 using Report.ExControls.Windows;
 
-using Report.MainReport.View.BaseReportControls.CenterFengwuParam;
 
-using Report.MainReport.Style.ColorCore;
 using Report.MainReport.CustomControls.CenterGrid;
-using Report.MainReport.Command.HotKeys;
 using Report.MainReport.Manage;
 using Report.MainReport.Command;
 using System.Data.Common;

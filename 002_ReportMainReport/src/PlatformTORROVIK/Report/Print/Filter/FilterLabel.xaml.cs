@@ -1,5 +1,3 @@
-using Report.Kit;
-using Report.Model.Analyze;
 using System;
 using System.Windows.Media;
 using System.Windows;

@@ -28,7 +28,6 @@ using String = System.String;
 using Report.Model.Log;
 using Report.MainReport.Config;
 using Report.MainReport.Model;
-using Report.MainReport.SysConfig;
 using DataGridHelper = Report.MainReport.CustomControls.CenterGrid.DataGridHelper;
 
 namespace Report.MainReport.View.BaseReportControls

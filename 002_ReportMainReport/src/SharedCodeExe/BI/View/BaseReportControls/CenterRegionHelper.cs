@@ -19,7 +19,6 @@ using Report.Model;
 using Report.Model.CommEnum;
 using Report.Model.ReportDB;
 using Report.Model.Log;
-using Report.Model.LogCenter;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
 using Report.Bll.BCommons;

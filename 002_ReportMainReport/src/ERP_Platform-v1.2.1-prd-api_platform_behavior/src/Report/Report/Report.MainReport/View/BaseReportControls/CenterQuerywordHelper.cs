@@ -430,8 +430,8 @@ namespace Report.MainReport.View.BaseReportControls
         {
             try
             {
-                Model.VQueryword source = refViewModel as Model.VQueryword;
-                Model.VQueryword target = aViewModel as Model.VQueryword;
+                Report.Model.ReportDB.VQueryword source = refViewModel as Report.Model.ReportDB.VQueryword;
+                Report.Model.ReportDB.VQueryword target = aViewModel as Report.Model.ReportDB.VQueryword;
                 source.CopyDate(target);
             }
             catch (Exception ex)
@@ -503,7 +503,7 @@ namespace Report.MainReport.View.BaseReportControls
         {
             try
             {
-                (refViewModel as Model.VQueryword).ProSelected = value;
+                (refViewModel as Report.Model.ReportDB.VQueryword).ProSelected = value;
             }
             catch (Exception ex)
             {
@@ -633,7 +633,7 @@ namespace Report.MainReport.View.BaseReportControls
             return ReportCommand.ExportCommand(new Report.Model.Common.DBKey() { Key = fileFilter.AccountId.ToString(), DBType = Report.Model.CommEnum.EDBType.关键词 }, cols2, longArray, fileFilter);
         }
 
-        public static List<string> GetContentData(Model.VQueryword ORpt)
+        public static List<string> GetContentData(Report.Model.ReportDB.VQueryword ORpt)
         {
             List<string> list = new List<string>();
             try

@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using Pro.Common;
 using Report.Model.Common;
 using Report.Model.Config;
-using Report.Model.DataSource;
 using System;
 using System.Collections.Concurrent;
 using System.Windows;
