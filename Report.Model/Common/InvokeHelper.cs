@@ -19,7 +19,7 @@ namespace Report.Model.Common
         }
 
         /// <summary>同步执行，等它结束。</summary>
-        public static void Invoke(object aTarget, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
+        public static void Invoke(this object aTarget, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
         {
             var dispatcher = GetDispatcher(aTarget);
             if (dispatcher == null || dispatcher.CheckAccess()) aAction();
@@ -27,13 +27,13 @@ namespace Report.Model.Common
         }
 
         /// <summary>已在界面线程时直接执行，否则同步转到界面线程。</summary>
-        public static void InvokeOnCheck(object aTarget, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
+        public static void InvokeOnCheck(this object aTarget, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
         {
             Invoke(aTarget, aAction, aPriority);
         }
 
         /// <summary>异步排到界面线程，不等待。</summary>
-        public static void BeginInvoke(object aTarget, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
+        public static void BeginInvoke(this object aTarget, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
         {
             var dispatcher = GetDispatcher(aTarget);
             if (dispatcher == null) aAction();

@@ -45,7 +45,7 @@ namespace Editor.Application.BackTaskBar
         }
 
         #region
-        private int mProgressInterval = Report.Model.Config.ReportConfig.ProgressBarReportDelay;
+        private int mProgressInterval = Report.MainReport.Config.ReportConfig.ProgressBarReportDelay;
         private Timer mProgressTimer = null;
         private double mPreValue = -1;
         private double mPreMax = -1;

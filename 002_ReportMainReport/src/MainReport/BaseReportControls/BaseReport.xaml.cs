@@ -369,7 +369,7 @@ namespace Report.MainReport.View.BaseReportControls
                 Window window = new FileTypeLimit(FileExtension.CX)
                 {
                     TextBlock_Desc = { Text = "基本报告功能已限制使用" },
-                    Owner = App.Current.MainWindow,
+                    Owner = Application.Current.MainWindow,
                     WindowStartupLocation = WindowStartupLocation.CenterOwner
                 };
                 window.Show();

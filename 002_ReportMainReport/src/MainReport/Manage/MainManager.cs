@@ -90,7 +90,7 @@ namespace Report.MainReport.Manage
 
         #endregion
 
-        public static bool ToLoadConfig(string aUserIndex)
+        public static bool ToLoadConfig(string aUserIndex = null)
         {
             try
             {

@@ -176,7 +176,7 @@ namespace Report.MainReport.Manage
                     return -1;
                 }
 
-                return sValue.ToLong();
+                return MyConvert.ToLong(sValue);
             }
             catch (Exception ex)
             {
@@ -274,7 +274,7 @@ namespace Report.MainReport.Manage
                     return -1;
                 }
 
-                return sValue.ToLong();
+                return MyConvert.ToLong(sValue);
             }
             catch (Exception ex)
             {

@@ -6,6 +6,7 @@ using Report.Model;
 using Report.Model.Common;
 using Report.Model.Log;
 using Report.Model.ReportDB;
+using Report.Model.Report;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
 using System;

@@ -190,23 +190,23 @@ namespace Report.MainReport.ReportChart
                 List<SqlWhere> where = new List<SqlWhere>();
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere tempWhere = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, ((int)AccountHourRptFiled.ReportDateType).ToString(),
-                                                                                                                        ((int)DateOrCountType.Date).ToString());
+                    SqlWhere tempWhere = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate,
+                                                                                                                        DateTime.Now.ToString("yyyy-MM-dd"));
                     where.Add(tempWhere);
                 }
                 else if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere tempWhere = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, ((int)AccountHourRptFiled.ReportDateType).ToString(),
-                                                                                                                        ((int)DateOrCountType.Date).ToString());
+                    SqlWhere tempWhere = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate,
+                                                                                                                        DateTime.Now.ToString("yyyy-MM-dd"));
                     where.Add(tempWhere);
 
-                    SqlWhere tempWhreBetween = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, ((int)AccountRptFiled.RDate).ToString(),
+                    SqlWhere tempWhreBetween = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, MAccountRpt.c_rDate,
                                                                                                   startDate, DateTime.Now.AddDays(-1));
                     where.Add(tempWhreBetween);
                 }
                 else
                 {
-                    SqlWhere tempWhre = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, ((int)AccountRptFiled.RDate).ToString(),
+                    SqlWhere tempWhre = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate,
                                                                                                   startDate, endDate);
                     where.Add(tempWhre);
                 }

@@ -137,13 +137,13 @@ namespace Report.MainReport.ReportChart
             {
                 #region aaa
 
-                List<ChartKeywordModel> datalist = new List<Model.Report.ChartKeywordModel>();
+                List<ChartKeywordModel> datalist = new List<ChartKeywordModel>();
                 DbConnection reportCon = BLLFactory.DBManager.DbCon.GetConn(aReportKey);
                 string wSql = "";
                 string sStartDate = GetFormatTime(aStartDate);
                 string sEndDate = GetFormatTime2(aEndDate);
 
-                if (aReportDeviceType != DeviceType.全部)
+                if (aReportDeviceType != DeviceType.All)
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
@@ -349,13 +349,13 @@ namespace Report.MainReport.ReportChart
             {
                 #region aaa
 
-                List<ChartKeywordModel> datalist = new List<Model.Report.ChartKeywordModel>();
+                List<ChartKeywordModel> datalist = new List<ChartKeywordModel>();
                 DbConnection reportCon = BLLFactory.DBManager.DbCon.GetConn(aReportKey);
                 string wSql = "";
                 string sStartDate = GetFormatTime(aStartDate);
                 string sEndDate = GetFormatTime2(aEndDate);
 
-                if (aReportDeviceType != DeviceType.全部)
+                if (aReportDeviceType != DeviceType.All)
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
@@ -518,15 +518,15 @@ namespace Report.MainReport.ReportChart
             {
                 #region aaa
 
-                List<ChartKeywordModel> datalist = new List<Model.Report.ChartKeywordModel>();
+                List<ChartKeywordModel> datalist = new List<ChartKeywordModel>();
                 DbConnection reportCon = BLLFactory.DBManager.DbCon.GetConn(aReportKey);
                 string wSql = "";
                 string sStartDate = GetFormatTime(aStartDate);
                 string sEndDate = GetFormatTime2(aEndDate);
 
-                if (aReportDeviceType != DeviceType.全部)
+                if (aReportDeviceType != DeviceType.All)
                 {
-                    if (aReportDeviceType == DeviceType.全部ERP || aReportDeviceType == DeviceType.置顶ERP)
+                    if (aReportDeviceType == DeviceType.PC || aReportDeviceType == DeviceType.Mobile)
                     {
                         if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                         {
@@ -689,11 +689,11 @@ namespace Report.MainReport.ReportChart
             {
                 #region aaa
 
-                List<ChartKeywordModel> datalist = new List<Model.Report.ChartKeywordModel>();
+                List<ChartKeywordModel> datalist = new List<ChartKeywordModel>();
                 DbConnection reportCon = BLLFactory.DBManager.DbCon.GetConn(aReportKey);
                 string wSql = "";
 
-                if (aReportDeviceType != DeviceType.全部)
+                if (aReportDeviceType != DeviceType.All)
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {

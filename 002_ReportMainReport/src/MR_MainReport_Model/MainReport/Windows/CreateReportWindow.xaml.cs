@@ -128,6 +128,17 @@ namespace Report.MainReport.Windows
         private bool IsCloud = false;
         #endregion
 
+        public CreateReportWindow(MoudleAccountViewModel aAccount, FileExtension aExtension, PermissionConfig aPermissionConfig)
+        {
+            InitializeComponent();
+            fociAccount = aAccount;
+            FileExtension = aExtension;
+            _PermissionConfig = aPermissionConfig;
+            InitControls();
+            InitAccount();
+            SwitchRedio();
+        }
+
         /// <summary>
         /// 窗体加载
         ///  Name（属性）: Window_Loaded
@@ -252,7 +263,7 @@ namespace Report.MainReport.Windows
         /// <param name="aTask"></param>
         private void StartBackTask(DBKey aKey, TaskMate aTask)
         {
-            _ReportCommand = CommandManager.CreateCommand(aKey, "制作报表", ReportWork, ETaskType.Report, false);
+            _ReportCommand = Manage.CommandManager.CreateCommand(aKey, "制作报表", ReportWork, ETaskType.Report, false);
             _ReportCommand.CancelEvent += ReportCancel;
             _ReportCommand.CompleteEvent += ReportComplate;
             _ReportCommand.HiddenEvent += ReportHidden;
@@ -505,7 +516,7 @@ namespace Report.MainReport.Windows
                 if (uuid == null) return;
                 string sUuid = uuid.ToString();
                 SqlWhere uuidSqlWhere = new SqlWhere();
-                uuidSqlWhere.ColumnName = StringHelper.Get(AppConst.FieldName_ReportTask.ReportUuid);
+                uuidSqlWhere.ColumnName = MReportTask.ColumnNames.TaskUuid;
                 uuidSqlWhere.Connection = ESqlConnectionSign.And;
                 uuidSqlWhere.Search = ESqlSearchSign.Equal;
                 uuidSqlWhere.Value = sUuid;
@@ -994,14 +1005,14 @@ namespace Report.MainReport.Windows
 
                 //计划数据固定判定
                 var listWhere = new List<SqlWhere>();
-                var inWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereBetweenAnd(ESqlConnectionSign.And, PlanTable.RDate, aStartDate, aEndDate);
+                var inWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereBetweenAnd(ESqlConnectionSign.And, nameof(Report.Model.ReportDB.MPlan.RDate), aStartDate, aEndDate);
                 listWhere.Add(inWhere);
-                var deviceTypeWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereEqual(ESqlConnectionSign.And, PlanTable.DeviceType, (short)deviceType);
+                var deviceTypeWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereEqual(ESqlConnectionSign.And, nameof(Report.Model.ReportDB.MPlan.RType), (short)deviceType);
                 listWhere.Add(deviceTypeWhere);
                 //进行查询
                 var listPlans = BPlan.GetList(aKey, listWhere, null, null, new SqlColumn()
                 {
-                    ColumnName = PlanTable.RDate,
+                    ColumnName = nameof(Report.Model.ReportDB.MPlan.RDate),
                 });
 
                 if (listPlans != null && listPlans.Count > 0)

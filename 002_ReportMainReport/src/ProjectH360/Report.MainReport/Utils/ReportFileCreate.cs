@@ -211,7 +211,7 @@ namespace Report.MainReport.Utils
             try
             {
                 if (this.mCommand.IsCancel) return new ActionResult { Status = ResultStatus.Failure, ErrorMessage = "任务被取消" };
-                var tAuthHeader = BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aTaskMate.TaskAccountID);
+                var tAuthHeader = Bll.BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aTaskMate.TaskAccountID);
                 if (tAuthHeader == null) return new ActionResult { Status = ResultStatus.Failure, ErrorMessage = "Auth认证错误，无法拉取得到报表数据" };
                 if (!(aTaskMate.TaskReportConfig is OptimizeReportConfig)) return new ActionResult { Status = ResultStatus.Failure, ErrorMessage = "报表配置有问题，无法拉取得到报表数据" };
                 Action download_acc = () => { new AccountReportManager(this.mCommand).StartMission(aStartData, aEndData); };
@@ -243,7 +243,7 @@ namespace Report.MainReport.Utils
 
                 DBKey ket = new DBKey();
                 ket.Key = aTaskMate.TaskAccountID.ToString();//账户ID
-                ket.DBType = Model.CommEnum.EDBType.Account;
+                ket.DBType = Report.Model.CommEnum.EDBType.Account;
 
                 OptimizeReportConfig tConfigs;
                 tConfigs = aTaskMate.TaskReportConfig as OptimizeReportConfig;
@@ -274,13 +274,13 @@ namespace Report.MainReport.Utils
                 string aPath = "";
                 switch (tConfigs.Extension)
                 {
-                    case Model.FileExtension.PPT:
+                    case Report.Model.FileExtension.PPT:
                         rResult = OptimizeReportPPT.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
                         break;
-                    case Model.FileExtension.Excel:
+                    case Report.Model.FileExtension.Excel:
                         rResult = OptimizeReportExcel.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
                         break;
-                    case Model.FileExtension.PDF:
+                    case Report.Model.FileExtension.PDF:
                         rResult = OptimizeReportPDF.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
                         break;
                 }
@@ -325,8 +325,8 @@ namespace Report.MainReport.Utils
 
                     SqlWhere tSql = new SqlWhere();
                     tSql.ColumnName = MReportTask.ColumnNames.TaskUuid;
-                    tSql.Search = Model.SQL.Enum.ESqlSearchSign.Equal;
-                    tSql.Connection = Model.SQL.Enum.ESqlConnectionSign.And;
+                    tSql.Search = Report.Model.SQL.Enum.ESqlSearchSign.Equal;
+                    tSql.Connection = Report.Model.SQL.Enum.ESqlConnectionSign.And;
                     tSql.Value = aTaskMate.TaskUuid;
 
                     BReportTask.Update(ket, new List<SqlWhere> { tSql }, new List<MReportTask> { mReportTask }, new string[] { MReportTask.ColumnNames.TaskStatus, MReportTask.ColumnNames.Remark });

@@ -96,7 +96,7 @@ namespace Report.MainReport.Command
                 //自动下载
                 TaskCommand taskCommand = new TaskCommand(new DBKey() { DBType = EDBType.Account, Key = reportFileFilter.AccountId.ToString() }, "后台下载中，点击查看进度", DownLoadOnlineReport, ETaskType.UnWork, true);
                 taskCommand.CompleteEvent += completeEvent;
-                TaskProgressBar window = new TaskProgressBar(taskCommand, isShowWindow: true, isParent: false);
+                TaskProgressBar window = new TaskProgressBar(taskCommand, aShowCancel: true, aShowSwitch: false);
                 window.ShowDialog(reportFileFilter, getBanner, getBody);
 
                 return true;
@@ -235,7 +235,7 @@ namespace Report.MainReport.Command
                 //自动下载
                 TaskCommand taskCommand = new TaskCommand(new DBKey() { DBType = EDBType.Account, Key = reportFileFilter.AccountId.ToString() }, "后台下载中，点击查看进度", DownLoadBaseReport, ETaskType.UnWork, true);
                 taskCommand.CompleteEvent += completeEvent;
-                TaskProgressBar window = new TaskProgressBar(taskCommand, isShowWindow: true, isParent: false);
+                TaskProgressBar window = new TaskProgressBar(taskCommand, aShowCancel: true, aShowSwitch: false);
                 window.ShowDialog(reportFileFilter);
 
                 return true;
@@ -374,7 +374,7 @@ namespace Report.MainReport.Command
                 dialog.RestoreDirectory = true;
                 if (dialog.ShowDialog() == true)
                 {
-                    TaskProgressBar window = new TaskProgressBar(new TaskCommand(aKey, "下载中，点击查看进度", ExportReportCommand, ETaskType.UnWork, true), isShowWindow: true, isParent: false);
+                    TaskProgressBar window = new TaskProgressBar(new TaskCommand(aKey, "下载中，点击查看进度", ExportReportCommand, ETaskType.UnWork, true), aShowCancel: true, aShowSwitch: false);
                     //参数：1，当前账户数据库配置，2，列标题，3，文件路径，4，ID列表，5，筛选条件
                     window.ShowDialog(aKey, aTitle, dialog.FileName, aIDs, fileFilter);
                     return true;
@@ -1230,7 +1230,7 @@ namespace Report.MainReport.Command
                                             {
                                                 item.VDateRange = filter.StartDate.ToShortDateString() + "~" + filter.EndDate.ToShortDateString();
                                             }
-                                            RegionItem region = BReportFactory.RegionFactory.GetRegionByAreaCode(mAccountRegion.RegionID);
+                                            var region = Bll.BReportFactory.RegionFactory.GetRegionByAreaCode(mAccountRegion.RegionID);
                                             if (region != null)
                                             {
                                                 item.VProvinceName = region.areaname;

@@ -217,7 +217,7 @@ namespace Report.MainReport.View
                 GaiLanReport report = cmd.Data as GaiLanReport;
                 MyAccountTotal.SetAccountTitle(_gailanAccount);
                 MyAccountTotal.SetAccountReport(report.R_Report);
-                MyAccountTotal.SetLastReport(report.L_Report);
+                MyAccountTotal.SetAccountData(report.L_Report);
                 LoadAccountCharts(filter);
                 LoadPlanTop(filter);
                 LoadKeywordTop(filter);

@@ -123,20 +123,20 @@ namespace Report.MainReport.ReportChart
 
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    var sqlDate = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, AccountRpt.Field_RecordTime, DateTime.Now.ToString("yyyy-MM-dd"));
+                    var sqlDate = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, DateTime.Now.ToString("yyyy-MM-dd"));
                     wheres.Add(sqlDate);
                 }
                 else if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    var sqlDate = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, AccountRpt.Field_RecordTime, DateTime.Now.ToString("yyyy-MM-dd"));
+                    var sqlDate = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, DateTime.Now.ToString("yyyy-MM-dd"));
                     wheres.Add(sqlDate);
 
-                    var sqlDate2 = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.AndNot, AccountRpt.Field_RecordTime, startDate, DateTime.Now.AddDays(-1));
+                    var sqlDate2 = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, MAccountRpt.c_rDate, startDate, DateTime.Now.AddDays(-1));
                     wheres.Add(sqlDate2);
                 }
                 else
                 {
-                    var sqlDate = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, AccountRpt.Field_RecordTime, startDate, endDate);
+                    var sqlDate = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate, startDate, endDate);
                     wheres.Add(sqlDate);
                 }
 

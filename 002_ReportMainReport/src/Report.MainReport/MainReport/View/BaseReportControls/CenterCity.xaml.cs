@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Report.MainReport.Common;
+using Jwsem.Tracking.PlatformTracking;
 
 namespace Report.MainReport.View.BaseReportControls
 {

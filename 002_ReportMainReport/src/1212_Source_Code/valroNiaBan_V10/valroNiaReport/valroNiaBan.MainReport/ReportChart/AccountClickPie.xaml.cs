@@ -153,7 +153,7 @@ namespace Report.MainReport.ReportChart
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     SqlWhere _where1 = BLLFactory.AccountRpt
-                        .GetWhereEqual(ESqlConnectionSign.And, Common.REPORT_ACCOUNT_COLUMNS.RDate
+                        .GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate
                         , DateTime.Now.ToString("yyyy-MM-dd"));
 
                     where.Add(_where1);
@@ -162,12 +162,12 @@ namespace Report.MainReport.ReportChart
                 // 是今天(組合兩個Where)
                 {
                     SqlWhere _where1 = BLLFactory.AccountRpt
-                        .GetWhereEqual(ESqlConnectionSign.And, Common.REPORT_ACCOUNT_COLUMNS.RDate, DateTime.Now.ToString("yyyy-MM-dd")); // 今天
+                        .GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, DateTime.Now.ToString("yyyy-MM-dd")); // 今天
 
                     where.Add(_where1);
 
                     SqlWhere _where2 = BLLFactory.AccountRpt
-                        .GetWhereBetweenAnd(ESqlConnectionSign.Or, Common.REPORT_ACCOUNT_COLUMNS.RDate
+                        .GetWhereBetweenAnd(ESqlConnectionSign.Or, MAccountRpt.c_rDate
                         , startDate, DateTime.Now.AddDays(-1)); // 大於幾天前
 
                     where.Add(_where2);
@@ -176,7 +176,7 @@ namespace Report.MainReport.ReportChart
                 // 都不是
                 {
                     SqlWhere _where1 = BLLFactory.AccountRpt
-                        .GetWhereBetweenAnd(ESqlConnectionSign.And, Common.REPORT_ACCOUNT_COLUMNS.RDate
+                        .GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate
                         , startDate, endDate);
                     where.Add(_where1);
                 }
@@ -189,13 +189,13 @@ namespace Report.MainReport.ReportChart
                     {
                         switch (model.RType)
                         {
-                            case DeviceType.網頁:
+                            case DeviceType.PC:
                                 {
                                     aData.PC_Click += model.RClick;
                                 }
                                 break;
 
-                            case DeviceType.手機:
+                            case DeviceType.Mobile:
                                 {
                                     aData.Mobile_Click += model.RClick;
                                 }
@@ -259,21 +259,21 @@ namespace Report.MainReport.ReportChart
         {
             switch (type)
             {
-                case DeviceType.全部:
+                case DeviceType.All:
                     {
                         this.pointPC.Visibility = Visibility.Visible;
                         this.pointMobile.Visibility = Visibility.Visible;
                     }
                     break;
 
-                case DeviceType.網頁:
+                case DeviceType.PC:
                     {
                         this.pointPC.Visibility = Visibility.Visible;
                         this.pointMobile.Visibility = Visibility.Hidden;
                     }
                     break;
 
-                case DeviceType.手機:
+                case DeviceType.Mobile:
                     {
                         this.pointPC.Visibility = Visibility.Hidden;
                         this.pointMobile.Visibility = Visibility.Visible;
