@@ -223,3 +223,4 @@ CREATE TABLE IF NOT EXISTS `summary` (
   `StatisticalDate` DATE NULL,
   KEY `ix_date` (`StatisticalDate`)
 );
+ALTER TABLE `RegionRpt` ADD COLUMN IF NOT EXISTS `PlanName` VARCHAR(255) NULL, ADD COLUMN IF NOT EXISTS `GroupName` VARCHAR(255) NULL;

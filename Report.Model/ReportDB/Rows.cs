@@ -156,6 +156,8 @@ namespace Report.Model.ReportDB
         public const string TableName = "RegionRpt";
         /// <summary>省的地区代码</summary>
         public long RegionID { get; set; }
+        public string PlanName { get; set; }
+        public string GroupName { get; set; }
     }
 
     /// <summary>无效点击报告</summary>
@@ -174,8 +176,8 @@ namespace Report.Model.ReportDB
         public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
-        public double VReportCtr { get { return Ctr; } }
-        public double VReportCpc { get { return Cpc; } }
+        public string VReportCtr { get { return (Ctr).ToString(); } }
+        public string VReportCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VPlan : MPlan
@@ -183,16 +185,17 @@ namespace Report.Model.ReportDB
         public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
-        public double VReportCtr { get { return Ctr; } }
-        public double VReportCpc { get { return Cpc; } }
+        public string VReportCtr { get { return (Ctr).ToString(); } }
+        public string VReportCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VGroup : MGroup
     {
+        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
-        public double VReportCtr { get { return Ctr; } }
-        public double VReportCpc { get { return Cpc; } }
+        public string VReportCtr { get { return (Ctr).ToString(); } }
+        public string VReportCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VKeyword : MKeyword
@@ -200,12 +203,12 @@ namespace Report.Model.ReportDB
         public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public double VReportCtr { get { return Ctr; } }
-        public double VReportCpc { get { return Cpc; } }
+        public string VReportCtr { get { return (Ctr).ToString(); } }
+        public string VReportCpc { get { return (Cpc).ToString(); } }
         /// <summary>平均排名</summary>
-        public double VAvgPosition { get { return AvgPosition; } }
+        public string VAvgPosition { get { return (AvgPosition).ToString(); } }
         /// <summary>移动平均排名（与平均排名同一列）</summary>
-        public double VMAvgPosition { get { return AvgPosition; } }
+        public string VMAvgPosition { get { return (AvgPosition).ToString(); } }
     }
 
     public class VCreative : MIdeaRpt
@@ -213,18 +216,19 @@ namespace Report.Model.ReportDB
         public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public double VRCtr { get { return Ctr; } }
-        public double VRCpc { get { return Cpc; } }
+        public string VRCtr { get { return (Ctr).ToString(); } }
+        public string VRCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VSublinkRpt : MSublinkRpt
     {
+        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         /// <summary>设备的文字</summary>
         public string VRType { get { return RType.GetAttachBinderData(); } }
-        public double VRCtr { get { return Ctr; } }
-        public double VRCpc { get { return Cpc; } }
+        public string VRCtr { get { return (Ctr).ToString(); } }
+        public string VRCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VFengwuRpt : MFengwuRpt
@@ -233,20 +237,21 @@ namespace Report.Model.ReportDB
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
         public string VFengwuType { get { return FengwuType; } }
-        public double VReportCtr { get { return Ctr; } }
-        public double VReportCpc { get { return Cpc; } }
+        public string VReportCtr { get { return (Ctr).ToString(); } }
+        public string VReportCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VQueryword : MSingleQueryword
     {
+        public bool ProSelected { get; set; }
         /// <summary>日期段列（排序时按开始、结束日期）</summary>
         public const string RDateRangeLongName = "RDate";
         public const string RStartDateName = "RDate";
         public const string REndDateName = "RDate";
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public double VRCtr { get { return Ctr; } }
-        public double VRCpc { get { return Cpc; } }
+        public string VRCtr { get { return (Ctr).ToString(); } }
+        public string VRCpc { get { return (Cpc).ToString(); } }
 
         /// <summary>把搜索词行的各列复制到这一行。</summary>
         public void CopySingleNew(MSingleQueryword aSource)
@@ -257,10 +262,11 @@ namespace Report.Model.ReportDB
 
     public class VCity : MCityReport
     {
+        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public double VRCtr { get { return Ctr; } }
-        public double VRCpc { get { return Cpc; } }
+        public string VRCtr { get { return (Ctr).ToString(); } }
+        public string VRCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VRegion : MAccountRegion
@@ -269,15 +275,16 @@ namespace Report.Model.ReportDB
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         public string VProvinceName { get; set; }
-        public double VRCtr { get { return Ctr; } }
-        public double VRCpc { get { return Cpc; } }
+        public string VRCtr { get { return (Ctr).ToString(); } }
+        public string VRCpc { get { return (Cpc).ToString(); } }
     }
 
     public class VInvalidateClick : MInvalidClick
     {
+        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         /// <summary>无效点击率（%）</summary>
-        public double VInvalidCtr { get { return Clicks == 0 ? 0 : Math.Round(InvalidClicks * 100.0 / Clicks, 2); } }
+        public string VInvalidCtr { get { return (Clicks == 0 ? 0 : Math.Round(InvalidClicks * 100.0 / Clicks, 2)).ToString(); } }
     }
 }

@@ -64,7 +64,7 @@ namespace Client.Tests.ReportBll
             Assert.Equal(new[] { 9.0, 5.0 }, page.Select(v => v.RCost));
             Assert.Equal(D2.ToShortDateString(), page[0].VDataRange);
             Assert.Equal("acc", page[0].VAccountName);
-            Assert.Equal(10.0, page[0].VReportCtr);
+            Assert.Equal("10", page[0].VReportCtr);
 
             var ascending = new List<SqlSort> { new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Ascending } };
             Assert.Equal(ids.AsEnumerable().Reverse(), ReadIds(BAccountRpt.GridSelectIndexCommand(Key, Filter(true), wheres, ascending, Id)));

@@ -52,7 +52,7 @@ namespace Report.MainReport.View.BaseReportControls
 
         private void Load()
         {
-            if (Singleton.Instance.LoginIn)
+            if ((BGlobalConfig.CurrentUser != null))
             {
                 try
                 {
@@ -82,7 +82,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                     HotkeyModel OneKeyModel = null;
 
-                    OneKeyModel = HotkeyManager.GetHotkey(HotkeyEnum.OneKeyClear.ToString());
+                    OneKeyModel = HotkeyManager.GetHotkey("OneKeyClear");
 
                     if (OneKeyModel != null)
                     {
@@ -193,7 +193,7 @@ namespace Report.MainReport.View.BaseReportControls
         /// </summary>
         private void LoadCenterRpt(LIFOTaskState b)
         {
-            if (Singleton.Instance.LoginIn == false)
+            if ((BGlobalConfig.CurrentUser != null) == false)
                 return;
 
             try
@@ -336,7 +336,7 @@ namespace Report.MainReport.View.BaseReportControls
 
         private void SelectAll()
         {
-            if (Singleton.Instance.LoginIn)
+            if ((BGlobalConfig.CurrentUser != null))
             {
                 try
                 {
@@ -451,7 +451,7 @@ namespace Report.MainReport.View.BaseReportControls
 
         private void GridSortBindingDataIndex(string columnName, ListSortDirection? sortDirection)
         {
-            if (Singleton.Instance.LoginIn == false)
+            if ((BGlobalConfig.CurrentUser != null) == false)
                 return;
 
             try
@@ -477,16 +477,16 @@ namespace Report.MainReport.View.BaseReportControls
                             break;
                     }
 
-                    if (columnName == CommonString.TextOrder)
+                    if (columnName == "TextOrder")
                     {
                         SqlSort OSqlSort1 = new SqlSort();
-                        OSqlSort1.ColumnName = CommonString.DelStatus;
+                        OSqlSort1.ColumnName = "DelStatus";
                         OSqlSort1.Order = order;
                         OSqlSort1.TableName = MKeyword.TableName;
                         this.DefaultSort.Add(OSqlSort1);
 
                         SqlSort OSqlSort2 = new SqlSort();
-                        OSqlSort2.ColumnName = CommonString.OrderNum;
+                        OSqlSort2.ColumnName = "OrderNum";
                         OSqlSort2.Order = order;
                         OSqlSort2.TableName = MKeyword.TableName;
                         this.DefaultSort.Add(OSqlSort2);
@@ -541,7 +541,7 @@ namespace Report.MainReport.View.BaseReportControls
         /// <param name="filter"></param>
         public void LoadDataByFilter(BaseReportFileFilter filter)
         {
-            if (Singleton.Instance.LoginIn == false)
+            if ((BGlobalConfig.CurrentUser != null) == false)
                 return;
             try
             {
@@ -557,7 +557,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//查询今天的数据
                 {
-                    SqlWhere dateWhere = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.And, CommonString.IsTempData, true);//取临时数据
+                    SqlWhere dateWhere = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.And, nameof(MKeyword.RDate), DateTime.Today);//取临时数据
                     this.mRecordReportWheres.Add(dateWhere);
                 }
                 else
@@ -565,17 +565,17 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endTime = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//如果结束时间为今天，则把临时数据去掉
                     {
-                        SqlWhere dateWhere2 = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.None, CommonString.IsTempData, false);
+                        SqlWhere dateWhere2 = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.None, nameof(MKeyword.RDate), DateTime.Today);
                         this.mRecordReportWheres.Add(dateWhere2);
                         endTime = endTime.AddDays(-1);
                     }
-                    SqlWhere dateWhere = BLLFactory.Keyword.GetWhereBetweenAnd(ESqlConnectionSign.None, CommonString.ReportDate, filter.StartDate, endTime);
+                    SqlWhere dateWhere = BLLFactory.Keyword.GetWhereBetweenAnd(ESqlConnectionSign.None, nameof(MKeyword.RDate), filter.StartDate, endTime);
                     this.mRecordReportWheres.Add(dateWhere);
                 }
                 
                 if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere deviceWhere = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.And, CommonString.DeviceType, filter.DeviceType);
+                    SqlWhere deviceWhere = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.And, nameof(MKeyword.RType), filter.DeviceType);
                     this.mRecordReportWheres.Add(deviceWhere);
                 }
                 this.ToDisplayCenter(Key);

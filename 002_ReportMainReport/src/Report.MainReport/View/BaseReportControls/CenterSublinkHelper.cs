@@ -73,7 +73,7 @@ namespace Report.MainReport.View.BaseReportControls
                 mGridHelper.IndexColumn = Report.MainReport.Config.DataGridConfig.Sublink.IndexColumn;
                 mGridHelper.InitControl();
                 Report.MainReport.Manage.HotkeyModel ORpt = null;
-                ORpt = Report.MainReport.Manage.HotkeyManager.GetHotkey((int)Report.MainReport.Config.StaticConfig.EHotKeyFunc.刷新列表);
+                ORpt = Report.MainReport.Manage.HotkeyManager.GetHotkey("刷新列表");
                 if (ORpt != null)
                 {
                     mControl.RefreshCommandBinding.Command = (System.Windows.Input.ICommand)mRefreshCommand;

@@ -625,7 +625,7 @@ namespace Report.MainReport.View.BaseReportControls
                 m_centerSubInfoWheres = new List<SqlWhere>();
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere where = BLLFactory.IdeaRpt.GetWhereEqual(ESqlConnectionSign.And, MIdeaRpt.StartDate, Utils.IdeaDBKeyHelper.REPORTTYPE_FLOW);
+                    SqlWhere where = BLLFactory.IdeaRpt.GetWhereEqual(ESqlConnectionSign.And, MIdeaRpt.StartDate, DateTime.Today);
                     m_centerSubInfoWheres.Add(where);
                 }
                 else
@@ -633,7 +633,7 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endDate = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere where = BLLFactory.IdeaRpt.GetWhereEqual(ESqlConnectionSign.Or, MIdeaRpt.EndDate, Utils.IdeaDBKeyHelper.REPORTTYPE_FLOW);
+                        SqlWhere where = BLLFactory.IdeaRpt.GetWhereEqual(ESqlConnectionSign.Or, MIdeaRpt.EndDate, DateTime.Today);
                         m_centerSubInfoWheres.Add(where);
                         endDate = endDate.AddDays(-1);
                     }

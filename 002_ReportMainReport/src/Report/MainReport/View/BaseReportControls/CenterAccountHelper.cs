@@ -93,7 +93,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 //注册导出结果快捷键事件
                 HotkeyModel hotkey = null;
-                hotkey = HotkeyManager.GetHotkey(HotkeyManager.mExportGridRowKey);
+                hotkey = HotkeyManager.GetHotkey("ExportGridRow");
                 if (hotkey != null)
                 {
                     _centerAccounts.ExportRow.Command = m_ExportRowCommand;
@@ -629,7 +629,7 @@ namespace Report.MainReport.View.BaseReportControls
                 {
                     //如果开始日期和结束日期都是今天,则只显示今天
                     var sWhere = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And,
-                       MAccountRpt.DataRange , Config.DataGridConfig.OTodayRptShow);
+                       MAccountRpt.DataRange , DateTime.Today);
                     mCurSqlWheres.Add(sWhere);
                 }
                 else
@@ -640,7 +640,7 @@ namespace Report.MainReport.View.BaseReportControls
                     {
                         //显示最后的Today
                         var sWhereTemp = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.Or,
-                        MAccountRpt.DataRange, Config.DataGridConfig.OTodayRptShow);
+                        MAccountRpt.DataRange, DateTime.Today);
 
                         mCurSqlWheres.Add(sWhereTemp);
 

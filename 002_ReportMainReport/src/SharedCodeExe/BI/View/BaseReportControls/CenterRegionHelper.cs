@@ -108,7 +108,7 @@ namespace Report.MainReport.View.BaseReportControls
                 mGridHelper.InitControl();
 
                 HotkeyModel kcModel = null;
-                kcModel = HotkeyManager.GetHotkey(HotkeyType.Find.ToString());
+                kcModel = HotkeyManager.GetHotkey("Find");
                 if (kcModel != null)
                 {
                     center.MySelectAllSwitchBtn.Command = findCommand;
@@ -231,7 +231,7 @@ namespace Report.MainReport.View.BaseReportControls
                     {
                         return;
                     }
-                    DBKey akey = aLockState.TaskParam[0] as DBKey;//
+                    DBKey akey = ((object[])aLockState.TaskParam)[0] as DBKey;//
                     bool reLoad = false;
                     if (mDisplayLoading)
                     {
@@ -594,16 +594,16 @@ namespace Report.MainReport.View.BaseReportControls
                             break;
                     }
 
-                    if (bindingDataIndex == DataGridConfig.AccountRegion.Province_DataIndex)
+                    if (bindingDataIndex == "Province")
                     {
                         SqlSort sort2 = new SqlSort();
-                        sort2.ColumnName = DataGridConfig.AccountRegion.City_DataIndex;
+                        sort2.ColumnName = "City";
                         sort2.Order = eorder;
                         sort2.TableName = MAccountRegion.TableName;
                         aSorts.Add(sort2);
 
                         SqlSort sort3 = new SqlSort();
-                        sort3.ColumnName = DataGridConfig.AccountRegion.County_DataIndex;
+                        sort3.ColumnName = "County";
                         sort3.Order = eorder;
                         sort3.TableName = MAccountRegion.TableName;
                         aSorts.Add(sort3);
@@ -677,7 +677,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//,如是当前日期
                 {
-                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.Or, DatabaseCommFiled.RDate, Oper.NowTime);
+                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.Or, nameof(MAccountRegion.RDate), DateTime.Today);
                     mWheres.Add(where);
                 }
                 else
@@ -685,19 +685,19 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endDate = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//,如是当前日期
                     {
-                        SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.And, DatabaseCommFiled.RDate, Oper.NowTime);
+                        SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.And, nameof(MAccountRegion.RDate), DateTime.Today);
                         mWheres.Add(where);
                         endDate = endDate.AddDays(-1);
                     }
 
-                    SqlWhere where2 = BLLFactory.AccountRegion.GetWhereBetweenAnd(ESqlConnectionSign.And, DatabaseCommFiled.RDate,
+                    SqlWhere where2 = BLLFactory.AccountRegion.GetWhereBetweenAnd(ESqlConnectionSign.And, nameof(MAccountRegion.RDate),
                                        filter.StartDate, endDate);
                     mWheres.Add(where2);
                 }
 
                 if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.Or, DatabaseCommFiled.RDevice, filter.DeviceType);
+                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.Or, nameof(MAccountRegion.RType), filter.DeviceType);
                     mWheres.Add(where);
                 }
 
@@ -726,15 +726,15 @@ namespace Report.MainReport.View.BaseReportControls
 
             List<string> columns = new List<string>();
             columns.AddRange(ExportColumnConfig.GroupRpt);
-            columns.Remove(ExportColumnConfig.GroupConvert);
+            columns.Remove("GroupConvert");
             if (fileFilter.ReportLevel == BaseReportLevel.Account)
             {
-                columns.Remove(ExportColumnConfig.GroupPlanName);
-                columns.Remove(ExportColumnConfig.GroupGroupName);
+                columns.Remove("GroupPlanName");
+                columns.Remove("GroupGroupName");
             }
             if (fileFilter.ReportLevel == BaseReportLevel.Plan)
             {
-                columns.Remove(ExportColumnConfig.GroupGroupName);
+                columns.Remove("GroupGroupName");
             }
 
 

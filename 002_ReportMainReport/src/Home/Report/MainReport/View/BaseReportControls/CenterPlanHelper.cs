@@ -213,18 +213,18 @@ namespace Report.MainReport.View.BaseReportControls
                                 #region 如果是按上线时间(创建时间)排序，结束时间作为第二排序
 
                                 if (aBindingName ==
-                                    DataGridConfig.Plan.CreateTimeColumnName)
+                                    nameof(MPlan.RDate))
                                 {
                                     SqlSort mSqlSort = new SqlSort();
                                     mSqlSort.ColumnName =
-                                        DataGridConfig.Plan.CreateTimeColumnName;
+                                        nameof(MPlan.RDate);
                                     mSqlSort.Order = order;
                                     mSqlSort.TableName = MPlan.TableName;
                                     mTempSorts.Add(mSqlSort);
 
                                     SqlSort mSqlSort1 = new SqlSort();
                                     mSqlSort1.ColumnName =
-                                        DataGridConfig.Plan.ExpireTimeColumnName;
+                                        nameof(MPlan.RDate);
                                     mSqlSort1.Order = order;
                                     mSqlSort1.TableName = MPlan.TableName;
                                     mTempSorts.Add(mSqlSort1);
@@ -276,7 +276,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 HotkeyModel tWordFileCKey =
                     HotkeyManager.GetHotkey(
-                        HotkeyConfigKey.GridSearchKeyV2.SelectPlanSearch);
+                        "SelectPlanSearch");
 
                 if (tWordFileCKey != null)
                 {
@@ -692,8 +692,8 @@ namespace Report.MainReport.View.BaseReportControls
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     SqlWhere tQueryBettweenAnd = BLLFactory.Plan.GetWhereEqual
-                        (ESqlConnectionSign.And, DataGridConfig.Plan.ExpireTimeColumnName
-                        , StartTime.Department.ToString());
+                        (ESqlConnectionSign.And, nameof(MPlan.RDate)
+                        , DateTime.Today);
 
                     //把查询条件加入条件列表
                     mSqlWheres.Add(tQueryBettweenAnd);
@@ -707,15 +707,15 @@ namespace Report.MainReport.View.BaseReportControls
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         SqlWhere tQueryEQ = BLLFactory.Plan.GetWhereEqual
-                            (ESqlConnectionSign.Or, DataGridConfig.Plan.ExpireTimeColumnName
-                            , EndTime.Department.ToString());
+                            (ESqlConnectionSign.Or, nameof(MPlan.RDate)
+                            , DateTime.Today);
                         //把查询条件加入条件列表
                         mSqlWheres.Add(tQueryEQ);
 
                         time = time.AddDays(-1);
                     }
                     SqlWhere tQueryBetween = BLLFactory.Plan.GetWhereBetweenAnd
-                        (ESqlConnectionSign.Or, DataGridConfig.Plan.CreateTimeColumnName
+                        (ESqlConnectionSign.Or, nameof(MPlan.RDate)
                         , filter.StartDate, time);
                     //把查询条件加入条件列表
                     mSqlWheres.Add(tQueryBetween);
@@ -727,10 +727,10 @@ namespace Report.MainReport.View.BaseReportControls
                 #region 推广渠道(设备类型)
 
                 //如果选择了推广渠道
-                if (filter.DeviceType != DeviceType.无)
+                if (filter.DeviceType != DeviceType.All)
                 {
                     SqlWhere tQueryAccoutEQ = BLLFactory.Plan.GetWhereEqual
-                        (ESqlConnectionSign.And, DataGridConfig.Plan.TerminalTypeColumnName
+                        (ESqlConnectionSign.And, nameof(MPlan.RType)
                         , filter.DeviceType);
                     //把查询条件加入条件列表
                     mSqlWheres.Add(tQueryAccoutEQ);

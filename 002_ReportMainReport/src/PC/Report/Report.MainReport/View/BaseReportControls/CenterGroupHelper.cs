@@ -102,7 +102,7 @@ namespace Report.MainReport.View.BaseReportControls
                 mCenterGridHelper.InitControl();
                 //绑定全选快捷键处理
                 HotkeyModel hotkey = null;
-                hotkey = HotkeyManager.GetHotkey(PugKeyboard.mGroupAll);
+                hotkey = HotkeyManager.GetHotkey("mGroupAll");
                 if (hotkey != null)
                 {
                     this.mCenterControl.stackGroupSelectAll.Command = mDelectHotKeyCommand;
@@ -527,16 +527,16 @@ namespace Report.MainReport.View.BaseReportControls
                             order = ESqlOrder.Ascending;
                             break;
                     }
-                    if (columnName == ReportColumns.ROImpression)
+                    if (columnName == "ROImpression")
                     {
                         SqlSort impressionSql = new SqlSort();
-                        impressionSql.ColumnName = ReportColumns.RImpression;
+                        impressionSql.ColumnName = nameof(MGroup.RImpression);
                         impressionSql.Order = order;
                         impressionSql.TableName = MGroup.TableName;
                         this.mWhereSorts.Add(impressionSql);
 
                         SqlSort clickSql = new SqlSort();
-                        clickSql.ColumnName = ReportColumns.RClick;
+                        clickSql.ColumnName = nameof(MGroup.RClick);
                         clickSql.Order = order;
                         clickSql.TableName = MGroup.TableName;
                         this.mWhereSorts.Add(clickSql);
@@ -608,7 +608,7 @@ namespace Report.MainReport.View.BaseReportControls
                 mOtherWheres = new List<SqlWhere>();
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere where = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.And, MGroup.HourNumber, DayInfo.GetCurrentHourNumber());
+                    SqlWhere where = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.And, MGroup.HourNumber, DateTime.Now.Hour);
                     mOtherWheres.Add(where);
                 }
                 else
@@ -616,7 +616,7 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endTime = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere where2 = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.Or, MGroup.HourNumber, DayInfo.GetCurrentHourNumber());
+                        SqlWhere where2 = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.Or, MGroup.HourNumber, DateTime.Now.Hour);
                         mOtherWheres.Add(where2);
                         endTime = endTime.AddDays(-1);
                     }

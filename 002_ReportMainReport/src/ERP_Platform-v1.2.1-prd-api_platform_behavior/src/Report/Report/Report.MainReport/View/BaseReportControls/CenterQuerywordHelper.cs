@@ -83,7 +83,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 //添加刷新快捷键
                 Manage.HotkeyModel hotkey = null;
-                hotkey = Manage.HotkeyManager.GetHotkey(Manage.Hotkeys.RefreshCenter);
+                hotkey = Manage.HotkeyManager.GetHotkey("RefreshCenter");
                 if (hotkey != null)
                 {
                     centerControl.RefreshCommandBinding.Command = openCommand;
@@ -594,7 +594,7 @@ namespace Report.MainReport.View.BaseReportControls
                 aDBKey.Key = filter.AccountId.ToString();
                 defaultWhere = new List<Report.Model.SQL.Model.SqlWhere>();
 
-                aDBKey.DBType = Report.Model.CommEnum.EDBType.关键词;
+                aDBKey.DBType = Report.Model.CommEnum.EDBType.Account;
 
                 Report.Model.SQL.Model.SqlWhere needWhere1 = new Report.Model.SQL.Model.SqlWhere();
 
@@ -630,7 +630,7 @@ namespace Report.MainReport.View.BaseReportControls
             {
                 cols2.Add(Model.Export.ExportColumnSource.QuerywordColumn[item].Title.ToString());
             }
-            return ReportCommand.ExportCommand(new Report.Model.Common.DBKey() { Key = fileFilter.AccountId.ToString(), DBType = Report.Model.CommEnum.EDBType.关键词 }, cols2, longArray, fileFilter);
+            return ReportCommand.ExportCommand(new Report.Model.Common.DBKey() { Key = fileFilter.AccountId.ToString(), DBType = Report.Model.CommEnum.EDBType.Account }, cols2, longArray, fileFilter);
         }
 
         public static List<string> GetContentData(Report.Model.ReportDB.VQueryword ORpt)
