@@ -548,6 +548,7 @@ namespace Report.MainReport.Windows
                     return false;
                 }
 
+                ReportStatus = new VReportFileNew(reportFile);
                 if (AddFileEvent != null)
                 {
                     AddFileEvent(reportFile);

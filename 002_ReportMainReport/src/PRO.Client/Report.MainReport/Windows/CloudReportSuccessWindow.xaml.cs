@@ -34,6 +34,8 @@ namespace Report.MainReport.Windows
 			InitializeComponent();
 
 			InitQRCode();
+			oStopwatch = System.Diagnostics.Stopwatch.StartNew();
+			oTimer = new Timer(CountdownTick, null, countdown_second_interval, Timeout.Infinite);
 		}
 
 		#region 倒计时

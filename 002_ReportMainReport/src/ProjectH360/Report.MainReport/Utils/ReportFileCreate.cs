@@ -302,7 +302,7 @@ namespace Report.MainReport.Utils
                         return rResult;
                     }
 
-                    BReportTask.Update(ket,new List<SqlWhere>(), new List<MReportTask> { mReportTask }, new string[] { MReportTask.ColumnNames.TaskStatus, MReportTask.ColumnNames.Remark });
+                    BReportTask.Update(ket,new List<SqlWhere> { new SqlWhere { ColumnName = MReportTask.ColumnNames.TaskUuid, Search = Report.Model.SQL.Enum.ESqlSearchSign.Equal, Connection = Report.Model.SQL.Enum.ESqlConnectionSign.And, Value = aTaskMate.TaskUuid } }, new List<MReportTask> { mReportTask }, new string[] { MReportTask.ColumnNames.TaskStatus, MReportTask.ColumnNames.Remark });
 
                     //上传到云端
                     if(tConfigs.IsCloud)

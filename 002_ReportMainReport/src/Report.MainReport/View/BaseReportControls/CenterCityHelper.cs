@@ -137,7 +137,7 @@ namespace Report.MainReport.View.BaseReportControls
                 {
                     if (null != akey)
                     {
-                        LIFOTaskState lifoState = new LIFOTaskState(akey);
+                        LIFOTaskState lifoState = new LIFOTaskState(new object[] { akey });
                         mTimer.AddTask(lifoState);
                     }
                     else

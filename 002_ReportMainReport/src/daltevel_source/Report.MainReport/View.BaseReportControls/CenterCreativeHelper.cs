@@ -150,7 +150,7 @@ namespace Report.MainReport.View.BaseReportControls
                     }
                     else
                     {
-                        LIFOTaskState taskState = new LIFOTaskState(akey);
+                        LIFOTaskState taskState = new LIFOTaskState(new object[] { akey });
                         control_TaskTimer.AddTask(taskState);
                     }
 

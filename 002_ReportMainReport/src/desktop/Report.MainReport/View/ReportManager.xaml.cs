@@ -51,6 +51,14 @@ namespace Report.MainReport.View
         public ReportListManage()
         {
             InitializeComponent();
+            _accountList = new ObservableCollection<MoudleAccountViewModel>();
+            _reportFiles = new ObservableCollection<VReportFileNew>();
+            MainManager.F_Editor_AddAccount_Click = AddAccount;
+            MainManager.F_Editor_DeleteAccount_Click = OnAccountsDeleted;
+            MainManager.F_ReportCenter_HideReportPanel_Click = HideRightAD;
+            MainManager.F_ReportCenter_PaymentComplate_Click = RefreshPermissionConfig;
+            BaseReport.GetPermission = GetPermissionConfig;
+            Loaded += ReportListManage_Loaded;
         }
 
         internal PermissionConfig PermissionConfig;
@@ -833,8 +841,10 @@ namespace Report.MainReport.View
                 if (!_isLoaded)
                 {
                     _isLoaded = true;
+                    InitReportList();
                     LoadAccountList_Start();
                     LoadPermission();
+                    ApplyPermissionVisibility();
                     RefreshReportList();
                     InitCreateReportTip();
                 }
@@ -1265,7 +1275,7 @@ namespace Report.MainReport.View
                     return;
                 }
                 VReportFileNew file = reportFile[0];
-                string fileName = file.FileName + "." + file.FileExtension;
+                string fileName = file.FileUuid + "." + file.FileExtension;
                 string filePath = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, fileName);
                 if (!File.Exists(filePath))
                 {
