@@ -4,7 +4,6 @@ using Report.Bll.BReportClient;
 using Report.Bll.PlanReport;
 using Report.MainReport.Log;
 using Report.MainReport.Manage;
-using Report.MainReport.Models;
 using Report.MainReport.Utils;
 using Report.Model;
 using Report.Model.Common;
@@ -23,8 +22,6 @@ using System.Windows.Input;
 using Report.ExControls.Windows;
 using Report.Model.SQL.Model;
 using Report.Model.SQL.Enum;
-using Report.MainReport.Helper;
-using Report.Model.Manage;
 using Report.MainReport.Controls;
 using System.Threading;
 using Jwsem.Tracking;
@@ -32,7 +29,6 @@ using Pro.PlatformQH360;
 using Report.Bll.BReportFactory.OptimizeReport;
 using Report.Model.MReportClient;
 using Report.MainReport.Model;
-using Report.MainReport.Windows.ReportPublish;
 
 namespace Report.MainReport.Windows
 {
@@ -131,6 +127,17 @@ namespace Report.MainReport.Windows
 
         private bool IsCloud = false;
         #endregion
+
+        public CreateReportWindow(MoudleAccountViewModel aAccount, FileExtension aExtension, PermissionConfig aPermissionConfig)
+        {
+            InitializeComponent();
+            fociAccount = aAccount;
+            FileExtension = aExtension;
+            _PermissionConfig = aPermissionConfig;
+            InitControls();
+            InitAccount();
+            SwitchRedio();
+        }
 
         /// <summary>
         /// 窗体加载
@@ -256,7 +263,7 @@ namespace Report.MainReport.Windows
         /// <param name="aTask"></param>
         private void StartBackTask(DBKey aKey, TaskMate aTask)
         {
-            _ReportCommand = CommandManager.CreateCommand(aKey, "制作报表", ReportWork, ETaskType.Report, false);
+            _ReportCommand = Manage.CommandManager.CreateCommand(aKey, "制作报表", ReportWork, ETaskType.Report, false);
             _ReportCommand.CancelEvent += ReportCancel;
             _ReportCommand.CompleteEvent += ReportComplate;
             _ReportCommand.HiddenEvent += ReportHidden;
@@ -509,7 +516,7 @@ namespace Report.MainReport.Windows
                 if (uuid == null) return;
                 string sUuid = uuid.ToString();
                 SqlWhere uuidSqlWhere = new SqlWhere();
-                uuidSqlWhere.ColumnName = StringHelper.Get(AppConst.FieldName_ReportTask.ReportUuid);
+                uuidSqlWhere.ColumnName = MReportTask.ColumnNames.TaskUuid;
                 uuidSqlWhere.Connection = ESqlConnectionSign.And;
                 uuidSqlWhere.Search = ESqlSearchSign.Equal;
                 uuidSqlWhere.Value = sUuid;
@@ -541,6 +548,7 @@ namespace Report.MainReport.Windows
                     return false;
                 }
 
+                ReportStatus = new VReportFileNew(reportFile);
                 if (AddFileEvent != null)
                 {
                     AddFileEvent(reportFile);
@@ -998,14 +1006,14 @@ namespace Report.MainReport.Windows
 
                 //计划数据固定判定
                 var listWhere = new List<SqlWhere>();
-                var inWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereBetweenAnd(ESqlConnectionSign.And, PlanTable.RDate, aStartDate, aEndDate);
+                var inWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereBetweenAnd(ESqlConnectionSign.And, nameof(Report.Model.ReportDB.MPlan.RDate), aStartDate, aEndDate);
                 listWhere.Add(inWhere);
-                var deviceTypeWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereEqual(ESqlConnectionSign.And, PlanTable.DeviceType, (short)deviceType);
+                var deviceTypeWhere = Bll.BLLManager.BLLFactory.Plan.GetWhereEqual(ESqlConnectionSign.And, nameof(Report.Model.ReportDB.MPlan.RType), (short)deviceType);
                 listWhere.Add(deviceTypeWhere);
                 //进行查询
                 var listPlans = BPlan.GetList(aKey, listWhere, null, null, new SqlColumn()
                 {
-                    ColumnName = PlanTable.RDate,
+                    ColumnName = nameof(Report.Model.ReportDB.MPlan.RDate),
                 });
 
                 if (listPlans != null && listPlans.Count > 0)

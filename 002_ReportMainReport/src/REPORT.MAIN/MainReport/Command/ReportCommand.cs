@@ -12,7 +12,6 @@ namespace Report.MainReport.Command
     using Microsoft.Win32;
     using Report.Model;
     using Report.Model.Common;
-    using Report.Model.Interface.Report;
     using Report.Model.Log;
     using Report.Model.MReportClient;
     using Report.Model.ReportDB;
@@ -20,12 +19,8 @@ namespace Report.MainReport.Command
     using Report.MainReport;
     using Report.MainReport.Common;
     using Report.MainReport.Config;
-    using Report.MainReport.Extend;
     using Report.MainReport.Log;
     using Report.MainReport.Model;
-    using Report.MainReport.View.Download;
-    using Report.MainReport.View.OnlineReport;
-    using Report.MainReport.WindowFactory;
     using Report.Bll;
     using Report.Bll.BLLManager;
     using Report.Bll.Export;
@@ -45,9 +40,7 @@ namespace Report.MainReport.Command
     using System.Threading.Tasks;
     using Report.MainReport.View.BaseReportControls;
     using CsvHelper;
-    using Report.MainReport.Extend.Windows;
     using Report.Model.CommEnum;
-    using Report.Model.Interface.Setting;
 
     public class ReportCommand
     {
@@ -103,7 +96,7 @@ namespace Report.MainReport.Command
                 //自动下载
                 TaskCommand taskCommand = new TaskCommand(new DBKey() { DBType = EDBType.Account, Key = reportFileFilter.AccountId.ToString() }, "后台下载中，点击查看进度", DownLoadOnlineReport, ETaskType.UnWork, true);
                 taskCommand.CompleteEvent += completeEvent;
-                TaskProgressBar window = new TaskProgressBar(taskCommand, isShowWindow: true, isParent: false);
+                TaskProgressBar window = new TaskProgressBar(taskCommand, aShowCancel: true, aShowSwitch: false);
                 window.ShowDialog(reportFileFilter, getBanner, getBody);
 
                 return true;
@@ -242,7 +235,7 @@ namespace Report.MainReport.Command
                 //自动下载
                 TaskCommand taskCommand = new TaskCommand(new DBKey() { DBType = EDBType.Account, Key = reportFileFilter.AccountId.ToString() }, "后台下载中，点击查看进度", DownLoadBaseReport, ETaskType.UnWork, true);
                 taskCommand.CompleteEvent += completeEvent;
-                TaskProgressBar window = new TaskProgressBar(taskCommand, isShowWindow: true, isParent: false);
+                TaskProgressBar window = new TaskProgressBar(taskCommand, aShowCancel: true, aShowSwitch: false);
                 window.ShowDialog(reportFileFilter);
 
                 return true;
@@ -381,7 +374,7 @@ namespace Report.MainReport.Command
                 dialog.RestoreDirectory = true;
                 if (dialog.ShowDialog() == true)
                 {
-                    TaskProgressBar window = new TaskProgressBar(new TaskCommand(aKey, "下载中，点击查看进度", ExportReportCommand, ETaskType.UnWork, true), isShowWindow: true, isParent: false);
+                    TaskProgressBar window = new TaskProgressBar(new TaskCommand(aKey, "下载中，点击查看进度", ExportReportCommand, ETaskType.UnWork, true), aShowCancel: true, aShowSwitch: false);
                     //参数：1，当前账户数据库配置，2，列标题，3，文件路径，4，ID列表，5，筛选条件
                     window.ShowDialog(aKey, aTitle, dialog.FileName, aIDs, fileFilter);
                     return true;

@@ -41,7 +41,6 @@ using Report.ExControls.Controls.Date;
 using Pro.ExControls;
 using System.Windows.Threading;
 using Report.ExControls.Windows;
-using Report.MainReport.Model.Common;
 namespace Report.MainReport.View
 {
     /// <summary>
@@ -52,6 +51,14 @@ namespace Report.MainReport.View
         public ReportListManage()
         {
             InitializeComponent();
+            _accountList = new ObservableCollection<MoudleAccountViewModel>();
+            _reportFiles = new ObservableCollection<VReportFileNew>();
+            MainManager.F_Editor_AddAccount_Click = AddAccount;
+            MainManager.F_Editor_DeleteAccount_Click = OnAccountsDeleted;
+            MainManager.F_ReportCenter_HideReportPanel_Click = HideRightAD;
+            MainManager.F_ReportCenter_PaymentComplate_Click = RefreshPermissionConfig;
+            BaseReport.GetPermission = GetPermissionConfig;
+            Loaded += ReportListManage_Loaded;
         }
 
         internal PermissionConfig PermissionConfig;
@@ -218,7 +225,7 @@ namespace Report.MainReport.View
                 GaiLanReport report = cmd.Data as GaiLanReport;
                 MyAccountTotal.SetAccountTitle(_gailanAccount);
                 MyAccountTotal.SetAccountReport(report.R_Report);
-                MyAccountTotal.SetLastReport(report.L_Report);
+                MyAccountTotal.SetAccountData(report.L_Report);
                 LoadAccountCharts(filter);
                 LoadPlanTop(filter);
                 LoadKeywordTop(filter);
@@ -834,8 +841,10 @@ namespace Report.MainReport.View
                 if (!_isLoaded)
                 {
                     _isLoaded = true;
+                    InitReportList();
                     LoadAccountList_Start();
                     LoadPermission();
+                    ApplyPermissionVisibility();
                     RefreshReportList();
                     InitCreateReportTip();
                 }
@@ -1266,7 +1275,7 @@ namespace Report.MainReport.View
                     return;
                 }
                 VReportFileNew file = reportFile[0];
-                string fileName = file.FileName + "." + file.FileExtension;
+                string fileName = file.FileUuid + "." + file.FileExtension;
                 string filePath = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, fileName);
                 if (!File.Exists(filePath))
                 {

@@ -83,7 +83,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 //添加刷新快捷键
                 Manage.HotkeyModel hotkey = null;
-                hotkey = Manage.HotkeyManager.GetHotkey(Manage.Hotkeys.RefreshCenter);
+                hotkey = Manage.HotkeyManager.GetHotkey("RefreshCenter");
                 if (hotkey != null)
                 {
                     centerControl.RefreshCommandBinding.Command = openCommand;
@@ -430,8 +430,8 @@ namespace Report.MainReport.View.BaseReportControls
         {
             try
             {
-                Model.VQueryword source = refViewModel as Model.VQueryword;
-                Model.VQueryword target = aViewModel as Model.VQueryword;
+                Report.Model.ReportDB.VQueryword source = refViewModel as Report.Model.ReportDB.VQueryword;
+                Report.Model.ReportDB.VQueryword target = aViewModel as Report.Model.ReportDB.VQueryword;
                 source.CopyDate(target);
             }
             catch (Exception ex)
@@ -503,7 +503,7 @@ namespace Report.MainReport.View.BaseReportControls
         {
             try
             {
-                (refViewModel as Model.VQueryword).ProSelected = value;
+                (refViewModel as Report.Model.ReportDB.VQueryword).ProSelected = value;
             }
             catch (Exception ex)
             {
@@ -594,7 +594,7 @@ namespace Report.MainReport.View.BaseReportControls
                 aDBKey.Key = filter.AccountId.ToString();
                 defaultWhere = new List<Report.Model.SQL.Model.SqlWhere>();
 
-                aDBKey.DBType = Report.Model.CommEnum.EDBType.关键词;
+                aDBKey.DBType = Report.Model.CommEnum.EDBType.Account;
 
                 Report.Model.SQL.Model.SqlWhere needWhere1 = new Report.Model.SQL.Model.SqlWhere();
 
@@ -630,10 +630,10 @@ namespace Report.MainReport.View.BaseReportControls
             {
                 cols2.Add(Model.Export.ExportColumnSource.QuerywordColumn[item].Title.ToString());
             }
-            return ReportCommand.ExportCommand(new Report.Model.Common.DBKey() { Key = fileFilter.AccountId.ToString(), DBType = Report.Model.CommEnum.EDBType.关键词 }, cols2, longArray, fileFilter);
+            return ReportCommand.ExportCommand(new Report.Model.Common.DBKey() { Key = fileFilter.AccountId.ToString(), DBType = Report.Model.CommEnum.EDBType.Account }, cols2, longArray, fileFilter);
         }
 
-        public static List<string> GetContentData(Model.VQueryword ORpt)
+        public static List<string> GetContentData(Report.Model.ReportDB.VQueryword ORpt)
         {
             List<string> list = new List<string>();
             try

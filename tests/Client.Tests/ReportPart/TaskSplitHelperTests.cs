@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-namespace Client.Tests.Report
+namespace Client.Tests.ReportPart
 {
     public class TaskSplitHelperTests
     {
