@@ -1,0 +1,57 @@
+using Jwsem.MainSDK;
+using Jwsem.MainSDK.Api;
+using Pro.Common.FileHelper;
+using Pro.QH360API;
+using System;
+using System.IO;
+using System.Windows.Media.Imaging;
+using ReportAccounts = Report.Bll.BLLManager.AccountManager;
+
+namespace Client
+{
+    /// <summary>
+    /// 宿主：读设置（db.ini 的 [Stubs] 节：QH360Data、Accounts、CloudFolder；数据库由各层自己读 [MariaDB]），
+    /// 建宿主 SDK 替身并交给两个模块期望宿主设置的委托。
+    /// </summary>
+    public static class Host
+    {
+        public static HostSdk Sdk { get; private set; }
+
+        public static void Start()
+        {
+            var ini = new IniFileHelper(Path.Combine(AppContext.BaseDirectory, "db.ini"));
+            string qh360 = ini.ReadString("Stubs", "QH360Data", "");
+            if (qh360 != "") QH360Client.DataFilePath = qh360;
+            string cloud = ini.ReadString("Stubs", "CloudFolder", "");
+            if (cloud != "") AliyunService.ReportFolder = cloud;
+            string accounts = ini.ReadString("Stubs", "Accounts", "");
+            Sdk = new HostSdk(accounts == "" ? null : accounts);
+
+            ReportAccounts.D_GetAccountList = Sdk.GetAccountList;
+            ReportAccounts.D_GetAccountByOID = Sdk.GetAccountByOID;
+            ReportAccounts.GetPermission = Sdk.GetPermission;
+            ReportAccounts.GetUserInfo = Sdk.GetUserInfo;
+            ReportAccounts.ShowPaymentWindow = () => Sdk.ShowPaymentWindow("report");
+            ReportAccounts.CheckClientLoginStatus = (id, relogin) => QH360Client.Default.CheckLogin(id);
+            ReportAccounts.GetWeixinCode = id => ToImage(QH360Client.Default.GetWeixinCode(id));
+        }
+
+        /// <summary>把二维码内容画成图片。</summary>
+        private static BitmapImage ToImage(string aText)
+        {
+            var writer = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.QR_CODE };
+            using (var bitmap = writer.Write(aText))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                stream.Position = 0;
+                var image = new BitmapImage();
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = stream;
+                image.EndInit();
+                return image;
+            }
+        }
+    }
+}
