@@ -10,6 +10,14 @@ namespace Editor.Application.NoticeWindow
     /// </summary>
     public partial class AccountEmpty
     {
+        public AccountEmpty()
+        {
+            InitializeComponent();
+            button_close.Click += button_close_Click;
+            button_cancel.Click += button_cancel_Click;
+            button_goto.Click += button_goto_Click;
+        }
+
         private void button_close_Click(object sender, RoutedEventArgs e)
         {
             Close();
