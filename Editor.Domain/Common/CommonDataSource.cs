@@ -9,7 +9,7 @@ using Pro.Common;
 namespace Editor.Domain.Common
 {
     /// <summary>The combo sources the edit panels, add windows and image library bind (DisplayMemberPath "Text", SelectedValuePath "Value").</summary>
-    public static class CommonDataSource
+    public static partial class CommonDataSource
     {
         /// <summary>One item per member, the member's AttachBinderData text shown.</summary>
         public static List<CommonControlItem> FromEnum<T>(params T[] members) where T : struct

@@ -347,7 +347,7 @@ namespace Editor.Application.Search
                 EAdSearchAll setType = EAdSearchAll.关键词;
                 switch (modelValue.TableName)
                 {
-                    case "Zfb_Campaigns":
+                    case "JW_Plan":
                         if (SelectedTab != EDataType.Plan)
                         {
                             return;
@@ -381,7 +381,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_AdGroup":
+                    case "JW_Group":
                         if (SelectedTab != EDataType.Group)
                         {
                             return;
@@ -430,7 +430,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_KeyWord":
+                    case "JW_Keyword":
                         if (SelectedTab != EDataType.Keyword)
                         {
                             return;
@@ -501,7 +501,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_Idea":
+                    case "JW_Idea":
                         if (SelectedTab != EDataType.Idea)
                         {
                             return;
@@ -561,7 +561,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraSublink":
+                    case "JW_Sublink":
                         if (SelectedTab != EDataType.Sublink)
                         {
                             return;
@@ -601,7 +601,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraSublinkMobile":
+                    case "JW_Phone":
                         if (SelectedTab != EDataType.Phone)
                         {
                             return;
@@ -641,7 +641,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_PcShortSublink":
+                    case "JW_PCShortSublinks":
                         if (SelectedTab != EDataType.PCShortSublinks)
                         {
                             return;
@@ -689,7 +689,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraWindows":
+                    case "JW_Windows":
                         if (SelectedTab != EDataType.Windows)
                         {
                             return;
@@ -729,7 +729,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraGuide":
+                    case "JW_Guides":
                         if (SelectedTab != EDataType.Guides)
                         {
                             return;
@@ -770,7 +770,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraImage":
+                    case "JW_Image":
                         if (SelectedTab != EDataType.Image)
                         {
                             return;
@@ -802,7 +802,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraLink":
+                    case "JW_Links":
                         if (SelectedTab != EDataType.Links)
                         {
                             return;
@@ -830,7 +830,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraList":
+                    case "JW_Lists":
                         if (SelectedTab != EDataType.Lists)
                         {
                             return;
@@ -874,7 +874,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Zfb_ExtraShortGuide":
+                    case "JW_ShortGuides":
                         if (SelectedTab != EDataType.ShortGuides)
                         {
                             return;
@@ -1348,7 +1348,7 @@ namespace Editor.Application.Search
                             t2.IsDigitalText = true;
 
                             if (MyColumn.AttachSearchColumnData().Name == "Price" &&
-                                MyColumn.AttachSearchColumnData().DType == "Zfb_KeyWord")
+                                MyColumn.AttachSearchColumnData().DType == "JW_Keyword")
                             {
                                 t2.DefaultText = "无门槛";
                             }

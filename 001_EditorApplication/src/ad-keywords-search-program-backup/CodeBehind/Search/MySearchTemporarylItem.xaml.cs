@@ -83,7 +83,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
             
         }
@@ -135,9 +135,9 @@ namespace Editor.Application.Search
                         MyTextBox digitalTextBox = new MyTextBox();
                         digitalTextBox.IsDigitalText = true;
 
-                        if(Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).Name == "Delivery" && Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).DType == EDataType.Keyword.ToString())
+                        if(Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).Name == "Delivery" && Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).DType == Editor.Domain.EditorDB.JW_Keyword.TableName)
                         {
-                            digitalTextBox.DefaultText = Common.KeywordImportScoreRequired;
+                            digitalTextBox.DefaultText = "无门槛";
                         }
 
                         digitalTextBox.Height = 25;
@@ -157,7 +157,7 @@ namespace Editor.Application.Search
             }
             catch (Exception ex)
             {
-                Editor.Domain.Common.Log.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -535,7 +535,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                Log.Error("初始化", e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("初始化", e);
             }
         }
 
@@ -598,7 +598,7 @@ namespace Editor.Application.Search
               
                 switch (modelValue.TableName)
                 {
-                    case "Panl":
+                    case "JW_Plan":
                         if (this.SelectedTab != EDataType.Plan)
                             return;
                         switch (modelValue.ColumnName)
@@ -626,7 +626,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Group":
+                    case "JW_Group":
                         if (this.SelectedTab != EDataType.Group)
                             return;
                         switch (modelValue.ColumnName)
@@ -648,7 +648,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Idea_CopyWriting":
+                    case "JW_Idea":
                         if (this.SelectedTab != EDataType.Idea)
                             return;
                         switch (modelValue.ColumnName)
@@ -688,7 +688,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Keywords":
+                    case "JW_Keyword":
                         if (this.SelectedTab != EDataType.Keyword)
                             return;
                         switch (modelValue.ColumnName)
@@ -722,7 +722,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Sublinks":
+                    case "JW_Sublink":
                         if (this.SelectedTab != EDataType.Sublink)
                             return;
                         switch (modelValue.ColumnName)
@@ -747,7 +747,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Picture":
+                    case "JW_Image":
                         if (this.SelectedTab != EDataType.Image)
                             return;
                         switch (modelValue.ColumnName)
@@ -769,7 +769,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Phone":
+                    case "JW_Phone":
                         if (this.SelectedTab != EDataType.Phone)
                             return;
                         switch (modelValue.ColumnName)
@@ -788,7 +788,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Ad_Windows":
+                    case "JW_Windows":
                         if (this.SelectedTab != EDataType.Windows)
                             return;
                         switch (modelValue.ColumnName)
@@ -843,7 +843,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "Guides":
+                    case "JW_Guides":
                         if (this.SelectedTab != EDataType.Guides)
                             return;
                         switch (modelValue.ColumnName)
@@ -1051,7 +1051,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "LinksInformation":
+                    case "JW_Links":
                         if (this.SelectedTab != EDataType.Links)
                             return;
                         switch (modelValue.ColumnName)
@@ -1160,7 +1160,7 @@ namespace Editor.Application.Search
                                 break;
                         }
                         break;
-                    case "ListPage":
+                    case "JW_Lists":
                         if (this.SelectedTab != EDataType.Lists)
                             return;
                         switch (modelValue.ColumnName)
@@ -1270,7 +1270,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "PcShortSublink":
+                    case "JW_PCShortSublinks":
                         if(this.SelectedTab != EDataType.PCShortSublinks)
                             return;
                         switch(modelValue.ColumnName)
@@ -1350,7 +1350,7 @@ namespace Editor.Application.Search
                         }
                         break;
 
-                    case "Stem":
+                    case "JW_ShortGuides":
                         if(this.SelectedTab != EDataType.ShortGuides)
                             return;
                         switch (modelValue.ColumnName)
@@ -1516,7 +1516,7 @@ namespace Editor.Application.Search
             }
             catch (Exception ex)
             {
-                Log.Error("SetSearchContorlItem", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("SetSearchContorlItem", ex);
             }
         }
 
@@ -1615,7 +1615,7 @@ namespace Editor.Application.Search
             }
             catch (Exception ex)
             {
-                Log.Error("SetSearchItemDataUi", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("SetSearchItemDataUi", ex);
             }
         }
 
@@ -1655,7 +1655,7 @@ namespace Editor.Application.Search
                                 {
                                     list.Add("null");
                                 }
-                                else if (textBox.DefaultText == Common.KeywordImportScoreRequired &&  textBox.Text == "")
+                                else if (textBox.DefaultText == "无门槛" &&  textBox.Text == "")
                                 {
                                     list.Add("不存在");
                                 }
@@ -1748,7 +1748,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                Log.Error(e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(e);
             }
 
             return list;
@@ -1890,7 +1890,7 @@ namespace Editor.Application.Search
             }
             catch (Exception e)
             {
-                Log.Error("GetValueString", e);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("GetValueString", e);
             }
 
             return strValueString;
