@@ -85,6 +85,9 @@ namespace Editor.Application.Operate.Add
 
             this.Record_PCPic.RecordCountTextStr = "当前选中：";
             this.Record_MobilePic.RecordCountTextStr = "当前选中：";
+            backgroundworkLoadPicHouse.DoWork += backgroundworkLoadPicHouse_DoWork;
+            backgroundworkLoadPicHouse.RunWorkerCompleted += backgroundworkLoadPicHouse_RunWorkerCompleted;
+            backgroundworkLoadPicHouse.RunWorkerAsync();
         }
 
         /// <summary>
@@ -333,7 +336,7 @@ namespace Editor.Application.Operate.Add
                     });
                 }
                 string strTag = JsonHelper.SerializeObject(listStr);
-                if (!model.TagWord.Equals(strTag))
+                if (!strTag.Equals(model.TagWord))
                     if (model.ID != 0)
                         PCTags[model.ID] = model;
                 model.TagWord = strTag;
@@ -396,7 +399,7 @@ namespace Editor.Application.Operate.Add
                     });
                 }
                 string strTag = JsonHelper.SerializeObject(listStr);
-                if (!model.TagWord.Equals(strTag))
+                if (!strTag.Equals(model.TagWord))
                     if (model.ID != 0)
                         MobileTags[model.ID] = model;
                 model.TagWord = strTag;

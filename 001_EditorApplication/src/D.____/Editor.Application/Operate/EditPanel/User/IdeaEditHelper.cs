@@ -2101,7 +2101,7 @@ namespace Editor.Application.Operate.EditPanel
                                                 new List<long>() { _image.ID } );
 
                 //结果显示
-                if( _deleteError == null )
+                if( _deleteError == null && aCommand.IsCancel == true )
                 {
                     aCommand.Complate( null, null, ResourceHelper.FindStringResource( ResourceDic.TaskComplate ), 0 );
                     return;

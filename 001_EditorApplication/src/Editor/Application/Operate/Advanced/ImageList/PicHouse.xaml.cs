@@ -19,7 +19,6 @@ using Editor.BLL;
 using Editor.BLL.EditorDB;
 using Editor.Application;
 using Editor.Application.Manager;
-using Editor.Application.CustomControls.Commands;
 using Editor.Domain.EditorDB;
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
@@ -84,7 +83,7 @@ namespace Editor.Application.Operate.Advanced.ImageList
                 comboBox_Order.SelectedValuePath = "Value";
                 comboBox_Order.DisplayMemberPath = "Name";
                 comboBox_Order.ItemsSource = CommonDataSource.ImageOrderSource;
-                comboBox_TypeSearch.SelectedIndex = 0;
+                comboBox_Order.SelectedIndex = 0;
 
 
 
@@ -532,10 +531,10 @@ namespace Editor.Application.Operate.Advanced.ImageList
                     }
                     else
                     {
-                        aTask.Complate(true, null, "数据处理异常", 0);
+                        aTask.Complate(true, null, "数据处理成功", 0);
                     }
                     _CurrentShowMImageList = BImage.GetListById(_Key, 0);
-                    Display();
+                    InvokeHelper.InvokeOnCheck(this, Display);
 
 
 
