@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Editor.BLL.EditorDB;
+using Editor.BLL.Factory;
+using Editor.Domain.Common;
+using Editor.Domain.Common.Upload;
+using Editor.Domain.CommEnum;
+using Editor.Domain.EditorDB;
+using Editor.Domain.SQL.Model;
+using Newtonsoft.Json.Linq;
+using Pro.Common;
+using Pro.QH360API;
+using Xunit;
+
+namespace Client.Tests.EditorPart
+{
+    /// <summary>The image jobs (import, unbind, library delete and refresh) through the BImage calls ImageAdd, PicHouse,
+    /// ImageActionHelper and IdeaEditHelper make, on a copy of the platform stand-in's data with an account of the test's own.</summary>
+    [Collection("QH360Client.DataFilePath")]
+    public class ImagesTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "e18_" + Guid.NewGuid().ToString("N"));
+        private readonly string _oldPath = QH360Client.DataFilePath;
+        private readonly long _acc = 910000000L + new Random().Next(9999999);
+        private readonly DBKey _key;
+        private readonly TaskCommand _cmd;
+
+        public ImagesTests()
+        {
+            Directory.CreateDirectory(_dir);
+            JObject data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "qh360data.json")));
+            JObject account = (JObject)data["accounts"][0].DeepClone();
+            account["id"] = _acc;
+            ((JArray)data["accounts"]).Add(account);
+            File.WriteAllText(Path.Combine(_dir, "qh360data.json"), data.ToString());
+            QH360Client.DataFilePath = Path.Combine(_dir, "qh360data.json");
+            _key = new DBKey { DBType = EDBType.UserDB, Key = _acc.ToString() };
+            _cmd = new TaskCommand(_key, "test", null);
+            Assert.True(BAccount.InitAccountData(_key, _acc, "示例"));
+        }
+
+        public void Dispose()
+        {
+            DalFactory.DBManager.DBConn.DropDatabase(_key);
+            QH360Client.DataFilePath = _oldPath;
+            Directory.Delete(_dir, true);
+        }
+
+        private MImage LocalCopy(string aTags)
+        {
+            // ImageAdd copies the chosen file to PictureHouseFilePath\account\guid before the upload
+            string copy = Path.Combine(_dir, _key.Key, MyTools.NewGuid());
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.WriteAllBytes(copy, new byte[] { 1, 2, 3 });
+            return new MImage { UUID = GuidFactory.GetGuid(_key), URL = copy, TagWord = MyJson.SerializeObject(new List<string> { aTags }) };
+        }
+
+        [Fact]
+        public void Import_TwoImages_UploadsTagsAndBinds_UnbindKeepsTheOther()
+        {
+            List<MGroup> groups = BGroup.GetList(_key, new List<SqlWhere>()).Take(2).ToList();
+            List<long> groupUuids = groups.Select(g => g.UUID).ToList();
+            MImage library = BImage.GetListById(_key, 0).First();
+            library.TagWord = MyJson.SerializeObject(new List<string> { "新标签" });
+
+            UploadImageResult added = BImage.AddImages(_key, _cmd, new List<MImage> { LocalCopy("课程"), LocalCopy("培训") }, EDeviceType.PC);
+            Assert.Empty(added.ErrorItems);
+            Assert.All(added.SuccessImages, i => Assert.False(string.IsNullOrEmpty(i.OnlineURL)));
+            Assert.Empty(BImage.UpdateTags(_cmd, new List<MImage> { library }));
+            var images = added.SuccessImages.Concat(new[] { library }).ToList();
+            Assert.Empty(BImage.BindGroupAndPic(_cmd, EDeviceType.PC, groupUuids, images));
+
+            Assert.Equal("[\"新标签\"]", BImage.GetListById(_key, library.ID).Single().TagWord);
+            Assert.Equal("[\"新标签\"]", (string)QH360Client.Default.GetItems(_acc, "image").Single(i => (long)i["id"] == library.ID)["tags"]);
+            Assert.Single(BImage.GetListByTags(_key, new List<string> { "培训" }));
+            Assert.Equal(3, BImage.GetListByGroupUUid(_key, new List<long> { groupUuids[1] }).Count);
+
+            // J38: unbinding one image from both groups leaves the others bound, locally and on the platform
+            Assert.Empty(BImage.UnBindGroupAndPic(_cmd, _key, groupUuids, new List<long> { library.ID }));
+            Assert.Equal(2, BImage.GetListByGroupUUid(_key, new List<long> { groupUuids[0] }).Count);
+            JObject online = QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == groups[0].ID);
+            Assert.Equal(added.SuccessImages.Select(i => i.ID).OrderBy(i => i), online["imageIds"].ToObject<List<long>>().OrderBy(i => i));
+        }
+
+        [Fact]
+        public void Import_TagsOfAnImageNotOnThePlatform_AreRefused()
+        {
+            var unknown = new MImage { ID = 1, TagWord = "[\"x\"]" };
+            UploadWorkErrorItem error = BImage.UpdateTags(_cmd, new List<MImage> { unknown }).Single();
+            Assert.Equal("1", error.Name);
+            Assert.Empty(BImage.GetListById(_key, 1));
+        }
+
+        [Fact]
+        public void Library_DeleteRefused_KeepsTheLocalImage_RefreshBringsTheLibraryBack()
+        {
+            int count = BImage.GetListById(_key, 0).Count;
+            long id = BImage.GetListById(_key, 0).First().ID;
+            var stranger = new DBKey { DBType = EDBType.UserDB, Key = (_acc + 1).ToString() };
+            Assert.Single(BImage.DeleteImages(_cmd, stranger, new List<long> { id }));
+            Assert.Single(BImage.GetListById(_key, id));
+
+            // J41: PicHouse's refresh wipes the local table and downloads the platform's library again
+            BImage.Delete(DalFactory.DBManager.DBConn.GetConn(_key), new List<SqlWhere> { DalFactory.EditorDB.Image.GetWhereEqual(Editor.Domain.SQL.Enum.ESqlConnectionSign.AND, "ID", id) });
+            Assert.Equal(count - 1, BImage.GetListById(_key, 0).Count);
+            BImage.Delete(DalFactory.DBManager.DBConn.GetConn(_key), null);
+            Assert.Empty(BImage.GetListById(_key, 0));
+            Assert.Empty(BImage.GetImages(_cmd, _key));
+            Assert.Equal(QH360Client.Default.GetItems(_acc, "image").Select(i => (long)i["id"]).OrderBy(i => i), BImage.GetListById(_key, 0).Select(i => i.ID).OrderBy(i => i));
+        }
+    }
+}
