@@ -156,7 +156,7 @@ namespace Editor.Application.Operate.Add
 
                 MLists model = GetAddData(_Key, data);
 
-                AddCommand.CreateAddListsRequest(_Key, _Parents, model, l =>
+                AddCommand.CommandAddEditorData(_Key, _Parents, model, l =>
                 {
                     try
                     {

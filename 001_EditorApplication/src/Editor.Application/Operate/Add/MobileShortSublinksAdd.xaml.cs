@@ -160,7 +160,7 @@ namespace Editor.Application.Operate.Add
 
                 MMobileShortSublinks model = GetAddData(_Key, data);
 
-                AddCommand.CreateAddMobileShortSublinksRequest(_Key, _Parents, model, l =>
+                AddCommand.CommandAddEditorData(_Key, _Parents, model, l =>
                 {
                     try
                     {

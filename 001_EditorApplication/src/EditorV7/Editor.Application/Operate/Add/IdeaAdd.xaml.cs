@@ -343,7 +343,7 @@ namespace Editor.Application.Operate.Add
                 var model = GetSetAddItemValue(miLevel);
                 if (ToValidation(model))
                 {
-                    Command.AddCommand.Add(miLevel, mcSelectGroup, model, ReceiveEvent_AddComplete);
+                    Command.AddCommand.CommandAddEditorData(miLevel, mcSelectGroup, model, ReceiveEvent_AddComplete);
                     Hide();
                 }
             }

@@ -179,7 +179,7 @@ namespace Editor.Application.Operate.Add
                 MPhone aModel = GetModel(Key);
                 if (ToValidation(aModel))
                 {
-                    AddCommand.SaveToTable(Key, Parents, aModel, add_Success);
+                    AddCommand.CommandAddEditorData(Key, Parents, aModel, add_Success);
                     Hide();
                 }
             }

@@ -174,7 +174,7 @@ namespace Editor.Application.Operate.Add
                     return;
                 }
                 var amGui = this.NewGuid(mKey, aFengWu);
-                AddCommand.AddData(mKey, mFindIndexs, amGui, this.ShowResult);
+                AddCommand.CommandAddEditorData(mKey, mFindIndexs, amGui, this.ShowResult);
             }
             catch (Exception ex)
             {

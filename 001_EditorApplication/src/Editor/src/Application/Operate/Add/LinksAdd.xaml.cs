@@ -177,7 +177,7 @@ namespace Editor.Application.Operate.Add
                     return;
                 }
                 var mLink = this.NewLinks(mKey, aFengWu);
-                AddCommand.AddData(mKey, mFindIndexs, mLink, this.ShowResult);
+                AddCommand.CommandAddEditorData(mKey, mFindIndexs, mLink, this.ShowResult);
             }
             catch (Exception ex)
             {

@@ -134,7 +134,7 @@ namespace Editor.Application.Operate.Add
      return;
     }
     MShortGuides model=this.ConvertToLocalDbModel(this.mKey, fengWuTypes);
-    AddCommand.AddShortGuides(this.mKey, this.parents, model,this.CallBack);
+    AddCommand.CommandAddEditorData(this.mKey, this.parents, model,this.CallBack);
    }catch(Exception ex){
     Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }

@@ -136,7 +136,7 @@ namespace Editor.Application.Operate.Add
      return;
     }
     MPCShortSublinks model=this.ConvertToLocalDbModel(this.mKey, fengWuTypes);
-    AddCommand.AddPCShortSublinks(this.mKey, this.parents, model,this.CallBack);
+    AddCommand.CommandAddEditorData(this.mKey, this.parents, model,this.CallBack);
    }catch(Exception ex){
     Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Editor.Application.Manager;
+using Editor.Domain.Common;
+using Editor.Domain.EditorDB;
+
+namespace Editor.Application.Command
+{
+    public static partial class AddCommand
+    {
+        /// <summary>Adds aModel under each group of aParents off the UI thread, refreshes the grid and tree, then runs aCallback with the new UUIDs.</summary>
+        public static void CommandAddEditorData<T>(DBKey aKey, List<long> aParents, T aModel, Action<List<long>> aCallback) where T : JW_Base, new()
+        {
+            ThreadPool.QueueUserWorkItem(state =>
+            {
+                List<long> added = new List<long>();
+                try
+                {
+                    added = AddToGroups(aKey, aParents, aModel);
+                    MainManager.ToDisplayCenter(aKey);
+                    MainManager.ToDisplayTree(aKey);
+                }
+                catch (Exception ex)
+                {
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                }
+                if (aCallback != null) aCallback(added);
+            });
+        }
+    }
+}
