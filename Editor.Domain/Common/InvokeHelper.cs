@@ -7,7 +7,7 @@ namespace Editor.Domain.Common
     /// <summary>Runs UI work on the dispatcher of a control (null: the application's), synchronously; directly when already on it or when there is no dispatcher.</summary>
     public static class InvokeHelper
     {
-        public static void Invoke(DispatcherObject aObject, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
+        public static void Invoke(this DispatcherObject aObject, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
         {
             if (aAction == null) return;
             Dispatcher dispatcher = aObject != null ? aObject.Dispatcher : (Application.Current != null ? Application.Current.Dispatcher : null);
@@ -17,9 +17,9 @@ namespace Editor.Domain.Common
                 dispatcher.Invoke(aAction, aPriority);
         }
 
-        public static void InvokeOnCheck(DispatcherObject aObject, Action aAction)
+        public static void InvokeOnCheck(this DispatcherObject aObject, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
         {
-            Invoke(aObject, aAction, DispatcherPriority.Normal);
+            Invoke(aObject, aAction, aPriority);
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -122,7 +122,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -164,13 +164,13 @@ namespace Editor.Application.Operate.Add
                     }
                     catch (Exception ex)
                     {
-                        Logger.Error(ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                     }
                 });
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         private void ListsAdd_Loaded(object sender, RoutedEventArgs e)
@@ -181,7 +181,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
 
             return mLists;

@@ -59,7 +59,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -93,7 +93,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -125,7 +125,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -168,13 +168,13 @@ namespace Editor.Application.Operate.Add
                     }
                     catch (Exception ex)
                     {
-                        Logger.Error(ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                     }
                 });
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -186,7 +186,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -201,7 +201,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                Logger.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
 
             return model;

@@ -11,15 +11,10 @@ using Editor.Application.Operate.Add.FengWu.ControlItem;
 using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 using Pro.QH360API.Model.Request.FengWuRequest;
-using Editor.Application.CustomControls.EditorTree.ModelVM;
 using Editor.BLL.EditorDB;
-using Editor.Application.CustomControls.TreeViewControls.Helper;
-using Editor.Application.Common.Operate.Add.TemplateWindow;
 using Editor.BLL.Validate;
 using Editor.Domain.Error;
-using Editor.Application.Extend;
 using Editor.Application.MainWindow;
-using Editor.Application.CustomControls.EditorTreeHelper.ModelVM;
 using Editor.Domain.CommEnum;
 
 namespace Editor.Application.Operate.Add
@@ -64,7 +59,7 @@ namespace Editor.Application.Operate.Add
 			}
 			catch (Exception ex)
 			{
-				App.Log.Error(ex);
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
 			}
 		}
 
@@ -107,7 +102,7 @@ namespace Editor.Application.Operate.Add
 			}
 			catch (Exception ex)
 			{
-				App.Log.Error(ex);
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
 			}
 		}
 
@@ -139,7 +134,7 @@ namespace Editor.Application.Operate.Add
 			}
 			catch (Exception ex)
 			{
-				App.Log.Error(ex);
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
 			}
 		}
 
@@ -174,7 +169,7 @@ namespace Editor.Application.Operate.Add
 			}
 			catch (Exception ex)
 			{
-				App.Log.Error(ex);
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
 			}
 		}
 
@@ -189,7 +184,7 @@ namespace Editor.Application.Operate.Add
 			}
 			catch (Exception ex)
 			{
-				App.Log.Error(ex);
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
 			}
 		}
 
@@ -201,7 +196,7 @@ namespace Editor.Application.Operate.Add
 			}
 			catch (Exception ex)
 			{
-				App.Log.Error(ex);
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
 			}
 		}
 
@@ -216,7 +211,7 @@ namespace Editor.Application.Operate.Add
 			}
 			catch (Exception ex)
 			{
-				App.Log.Error(ex);
+				Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
 			}
 			return lMWindows;
 		}

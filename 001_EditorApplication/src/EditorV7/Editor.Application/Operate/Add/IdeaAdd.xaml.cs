@@ -11,7 +11,6 @@ using Editor.Domain.Common;
 using Editor.Domain.Config;
 using Editor.Domain.EditorDB;
 using Editor.Domain.Error;
-using Editor.Transfer;
 using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 

@@ -65,7 +65,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -101,7 +101,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -129,7 +129,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
             return false;
         }
@@ -158,7 +158,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
             return result;
         }
@@ -185,7 +185,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
@@ -217,7 +217,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -230,7 +230,7 @@ namespace Editor.Application.Operate.Add
             }
             catch (Exception ex)
             {
-                LogHelper.Error(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         #endregion
