@@ -11,7 +11,6 @@ using Editor.Domain.Common;
 using Editor.Domain.Config;
 using Editor.Domain.EditorDB;
 using Editor.Domain.Error;
-using Editor.Transfer;
 using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 
@@ -343,7 +342,7 @@ namespace Editor.Application.Operate.Add
                 var model = GetSetAddItemValue(miLevel);
                 if (ToValidation(model))
                 {
-                    Command.AddCommand.Add(miLevel, mcSelectGroup, model, ReceiveEvent_AddComplete);
+                    Command.AddCommand.CommandAddEditorData(miLevel, mcSelectGroup, model, ReceiveEvent_AddComplete);
                     Hide();
                 }
             }

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.ComponentModel;
-using Editor.Application.Common;
 using Editor.BLL;
 using Editor.BLL.Validate;
 using Editor.BLL.EditorDB;
@@ -17,19 +16,12 @@ using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Error;
 using Editor.Domain.EditorDB;
-using Editor.Application.Common;
-using Editor.Application.Common.Dialog;
-using Editor.Application.Common.TreeViewShow;
 using Editor.Application.Command;
 using Editor.Application.Operate.Add.FengWu;
 using Editor.Application.MainWindow;
-using Editor.Application.MainWindow.TabMenu;
-using Editor.Application.Operate.Help.DataBackup;
-using Editor.Application.Operate.Transfer;
 using Pro.QH360API.Model.Request;
 using Pro.QH360API.Model.Response;
 using System.Collections.Concurrent;
-using Editor.Application.CustomControls.DataGridAssistant;
 using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 using System.Windows.Threading;
@@ -136,7 +128,7 @@ namespace Editor.Application.Operate.Add
      return;
     }
     MPCShortSublinks model=this.ConvertToLocalDbModel(this.mKey, fengWuTypes);
-    AddCommand.AddPCShortSublinks(this.mKey, this.parents, model,this.CallBack);
+    AddCommand.CommandAddEditorData(this.mKey, this.parents, model,this.CallBack);
    }catch(Exception ex){
     Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
    }
