@@ -70,7 +70,7 @@ namespace Editor.Application.CheckRankWin
                 BuildShow();
             }
             catch (Exception ex)
-            { App.Log.Error("DefaultRegion Init查排名-->城市界面初始化错误", ex); }
+            { Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion Init查排名-->城市界面初始化错误", ex); }
         }
         /// <summary>
         /// 禁止调用 UI操作,UI后台建立绑定关系
@@ -84,7 +84,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion BuildShow查排名-->判断城市界面初始化错误", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion BuildShow查排名-->判断城市界面初始化错误", ex);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion GetPlanData查排名-->获取数据失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion GetPlanData查排名-->获取数据失败", ex);
                 return null;
             }
         }
@@ -130,7 +130,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion Button_Edit_Click查排名-->操作失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion Button_Edit_Click查排名-->操作失败", ex);
             }
         }
 
@@ -147,7 +147,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion Button_Cancel_Click查排名-->保存退出操作失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion Button_Cancel_Click查排名-->保存退出操作失败", ex);
             }
         }
 
@@ -166,7 +166,7 @@ namespace Editor.Application.CheckRankWin
                     MessageDialog.Show("出错!", "城市检查设置保存失败!");
                 }
                 int count = planRegions.Count(p => p.IsCorrectRegion == false);
-                if (count < 0)
+                if (count > 0)
                 {
                     ReturnResult = false;
                 }
@@ -178,7 +178,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion Button_Save_Click查排名-->保存退出操作失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion Button_Save_Click查排名-->保存退出操作失败", ex);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Editor.Application.CheckRankWin
                     MessageDialog.Show("出错!", "城市检查设置保存失败!");
                 }
                 int count = planRegions.Count(p => p.IsCorrectRegion == false);
-                if (count < 0)
+                if (count > 0)
                 {
                     ReturnResult = false;
                 }
@@ -203,7 +203,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion DefaultRegion_Closed查排名-->保存退出操作失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion DefaultRegion_Closed查排名-->保存退出操作失败", ex);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion GetDefRegionPath查排名-->检查文件错误", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion GetDefRegionPath查排名-->检查文件错误", ex);
                 return null;
             }
         }
@@ -254,7 +254,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion CreateFile查排名-->城市文件创建失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion CreateFile查排名-->城市文件创建失败", ex);
                 return false;
             }
         }
@@ -321,7 +321,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion BuildIniData查排名-->城市设置文件构建失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion BuildIniData查排名-->城市设置文件构建失败", ex);
                 return null;
             }
         }
@@ -374,7 +374,7 @@ namespace Editor.Application.CheckRankWin
             }
             catch (Exception ex)
             {
-                App.Log.Error("DefaultRegion AI查排名-->设置城市检查设置失败", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("DefaultRegion AI查排名-->设置城市检查设置失败", ex);
                 return false;
             }
         }

@@ -406,6 +406,7 @@ namespace Editor.Application.CheckRankWin
         /// </summary>
         private void CheckData()
         {
+            ComboBox_Region.ItemsSource = null; ComboBox_Region.DisplayMemberPath = null;
             ComboBox_Region.Items.Add("编辑服务中未获取到地域可下载");
             ComboBox_Region.SelectedIndex = 0;
             ComboBox_Region.IsEnabled = false;
@@ -645,7 +646,7 @@ namespace Editor.Application.CheckRankWin
                     foreach (MPlan plan in _Plans)
                     {
                         Planuuid.Add(((JW_Plan)plan).UUID.ToString());
-                        defaultReg[((JW_Plan)plan).UUID.ToString()] = _ini.ReadString(((JW_Plan)plan).UUID.ToString(), "Value", string.Empty);
+                        defaultReg[((JW_Plan)plan).UUID.ToString()] = _ini.ReadString(((JW_Plan)plan).UUID.ToString(), "AreaName", string.Empty);
                     }
                 }
                 //获取ini文件的所有section

@@ -32,8 +32,8 @@ namespace Editor.Application.CheckRankWin
         {
             try
             {
-                ComboBox_Region.SelectedValuePath = "ProvinceItem.areacode";
-                ComboBox_Region.DisplayMemberPath = "ProvinceItem.areaname";
+                ComboBox_Region.SelectedValuePath = "areacode";
+                ComboBox_Region.DisplayMemberPath = "areaname";
                 ComboBox_RegionCity.SelectedValuePath = "areacode";
                 ComboBox_RegionCity.DisplayMemberPath = "areaname";
 
@@ -64,7 +64,7 @@ namespace Editor.Application.CheckRankWin
                     {
                         if (objItem == RegionBiddingManager.AllRegionItem) continue;
 
-                        if (objItem.arealevel == "1")
+                        if (objItem.arealevel == "省")
                         {
                             MRegionProvinceItem objProvinceItem = new MRegionProvinceItem();
                             objProvinceItem.ProvinceItem = objItem;
@@ -89,7 +89,7 @@ namespace Editor.Application.CheckRankWin
                         item = RegionBiddingManager.GetRegionItemByCode(areaCode.ToString());
 
                         //市
-                        if (item.arealevel == "2")
+                        if (item.arealevel == "市")
                         {
                             if (!_allRegionCodes.ContainsKey(item.parentareacode))
                             {
@@ -107,7 +107,7 @@ namespace Editor.Application.CheckRankWin
                             }
                         }
 
-                        if (item.arealevel == "1")
+                        if (item.arealevel == "省")
                         {
                             MRegionProvinceItem objProvinceItem = new MRegionProvinceItem();
                             objProvinceItem.ProvinceItem = item;

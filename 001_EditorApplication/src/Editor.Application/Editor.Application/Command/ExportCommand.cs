@@ -74,9 +74,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -143,9 +144,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -214,9 +216,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -286,9 +289,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -359,9 +363,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -434,9 +439,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -504,9 +510,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -577,9 +584,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -651,9 +659,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -724,9 +733,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -797,9 +807,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -870,9 +881,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -944,9 +956,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }
@@ -1017,9 +1030,10 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
+                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(_data.FilePath);
+                            Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
                         }
                     });
                 }

@@ -48,7 +48,7 @@ namespace Editor.Application.ImportExport.Batch
            }
            catch (Exception ex)
            {
-               EntLibLogger.LogManagement.Instance.Default.Error("BatchEdit.InitControl", ex);
+               Pro.Common.LogCenter.LogHelper.Instance.Print.Error("BatchEdit.InitControl", ex);
            }
        }
        #region UI交互事件
@@ -142,7 +142,7 @@ namespace Editor.Application.ImportExport.Batch
            }
            catch (Exception ex)
            {
-               EntLibLogger.LogManagement.Instance.Default.Error("BatchEdit.Button_Edit_Next_Click", ex);
+               Pro.Common.LogCenter.LogHelper.Instance.Print.Error("BatchEdit.Button_Edit_Next_Click", ex);
            }
        }
        private void mBooster360Window_Closing(object sender, CancelEventArgs e)
@@ -156,7 +156,7 @@ namespace Editor.Application.ImportExport.Batch
            }
            catch (Exception ex)
            {
-               EntLibLogger.LogManagement.Instance.Default.Error("BatchEdit.mBooster360Window_Closing", ex);
+               Pro.Common.LogCenter.LogHelper.Instance.Print.Error("BatchEdit.mBooster360Window_Closing", ex);
            }
        }
        private void Button_Edit_Cancel_Click(object sender, RoutedEventArgs e)
@@ -167,7 +167,7 @@ namespace Editor.Application.ImportExport.Batch
            }
            catch (Exception ex)
            {
-               EntLibLogger.LogManagement.Instance.Default.Error("BatchEdit.Button_Edit_Cancel_Click", ex);
+               Pro.Common.LogCenter.LogHelper.Instance.Print.Error("BatchEdit.Button_Edit_Cancel_Click", ex);
            }
        }
        #endregion

@@ -1,0 +1,61 @@
+using System.Windows.Controls;
+using Editor.Application.MainWindow;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
+using ICSharpCode.AvalonEdit;
+
+namespace Editor.Application.ImportExport.Batch
+{
+    /// <summary>Edit page tab "selected": the plan/group tree to pick the rows' parents, the lines, the replace option.</summary>
+    public class BatchEditSelect : UserControl
+    {
+        public readonly EditorSelectTree MySelectTree = new EditorSelectTree();
+        public readonly TextEditor MyTextEditor = new TextEditor();
+        public readonly CheckBox CheckBox_Replace = new CheckBox { Content = "整词替换" };
+        public EditorSelectTreeHelper mTreeHelper;
+
+        public BatchEditSelect()
+        {
+            Content = BatchEditContain.Layout(MySelectTree, MyTextEditor, CheckBox_Replace);
+        }
+
+        public void InitControl(DBKey aKey, EDataType aDataType, BatchWindow aWindow)
+        {
+            mTreeHelper = aDataType == EDataType.Plan ? new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Plan)
+                : new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Plan, EDataType.Group);
+        }
+    }
+
+    /// <summary>Edit page tab "containing": the lines and the replace option.</summary>
+    public class BatchEditContain : UserControl
+    {
+        public readonly TextEditor MyTextEditor = new TextEditor();
+        public readonly CheckBox CheckBox_Replace = new CheckBox { Content = "整词替换" };
+
+        public BatchEditContain()
+        {
+            Content = Layout(null, MyTextEditor, CheckBox_Replace);
+        }
+
+        public void InitControl(DBKey aKey, EDataType aDataType, BatchWindow aWindow) { }
+
+        /// <summary>Tree (if any) on the left; hint, lines and option on the right.</summary>
+        internal static Grid Layout(Control aTree, TextEditor aEditor, CheckBox aReplace)
+        {
+            var grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new System.Windows.GridLength(aTree == null ? 0 : 220) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            if (aTree != null) grid.Children.Add(aTree);
+            var right = new DockPanel();
+            var hint = new TextBlock { Text = "每行一条：原关键词,新关键词" };
+            DockPanel.SetDock(hint, Dock.Top);
+            DockPanel.SetDock(aReplace, Dock.Bottom);
+            right.Children.Add(hint);
+            right.Children.Add(aReplace);
+            right.Children.Add(aEditor);
+            Grid.SetColumn(right, 1);
+            grid.Children.Add(right);
+            return grid;
+        }
+    }
+}
