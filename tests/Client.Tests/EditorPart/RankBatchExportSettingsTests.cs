@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.Linq;
+using Client.Tests.EditorBll;
+using Editor.Application.ImportExport.Batch;
+using Editor.Application.Manager;
+using Editor.BLL.CheckRank;
+using Editor.BLL.EditorDB;
+using Editor.BLL.ImportExport.Export;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Config;
+using Editor.Domain.EditorDB;
+using Editor.Domain.Setting;
+using Xunit;
+
+namespace Client.Tests.EditorPart
+{
+    [Collection("QH360Client.DataFilePath")]
+    public class RankBatchExportSettingsTests
+    {
+        private static List<MKeyword> AddWords(EditorDb db, long aGroup, params string[] aWords)
+        {
+            var rows = aWords.Select(w => { var k = new MKeyword { Word = w, Price = 1, PlanUUID = 1, GroupUUID = aGroup }; BKeyword.SetAddDefault(db.Key, k); return k; }).ToList();
+            BKeyword.Add(db.Key, rows);
+            return rows;
+        }
+
+        [Fact]
+        public void PriceQuery_ThroughThePlatform_IsWrittenToTheKeywords()
+        {
+            using (var db = new EditorDb())
+            {
+                var k = AddWords(db, 7, "推广助手")[0];
+                var ranks = new List<MKeywordRank> { new MKeywordRank { DBkey = db.Key, AccountId = 20180001, UUID = k.UUID, KeywordId = k.ID, Keyword = k.Word, Region = "" } };
+                QueryActuality.ClearDictionary();
+                Assert.True(QueryActuality.QueryPriceRank(null, db.Key, ranks, EQueryType.Price));
+                Assert.True(BKeyword._EditRank(null, db.Key, QueryActuality.IDResultRankDit, EQueryType.Price));
+                Assert.Equal(3.2, BKeyword.GetList(db.Key, new List<long> { k.UUID })[0].PCLeftPrice);
+            }
+        }
+
+        [Theory]
+        [InlineData(EBatchEditSelectType.Select, false, "新词,推广助手官网")]
+        [InlineData(EBatchEditSelectType.Contain, false, "新词,新词官网")]
+        [InlineData(EBatchEditSelectType.Contain, true, "新词,新词")]
+        public void BatchEdit_OnSelectedAndContainedRows(EBatchEditSelectType aType, bool aReplace, string aExpected)
+        {
+            using (var db = new EditorDb())
+            {
+                var rows = AddWords(db, 7, "推广助手", "推广助手官网").Concat(AddWords(db, 8, "其他")).ToList();
+                var info = new BatchEditSelectInfo { DataType = EDataType.Keyword, BatchType = aType, SelectParent = new List<long> { 7 }, Replace = aReplace, Document = new[] { "推广助手,新词", "无此词,x" } };
+                var changes = info.GetChanges(db.Key);
+                foreach (var c in changes.GroupBy(x => x.Value)) BKeyword.Edit(db.Key, c.Select(x => x.Key).ToList(), "Word", c.Key);
+                var words = BKeyword.GetList(db.Key, rows.Select(r => r.UUID).ToList()).OrderBy(r => r.UUID).Select(r => r.Word).ToList();
+                Assert.Equal(aExpected + ",其他", string.Join(",", words));
+            }
+        }
+
+        [Theory]
+        [InlineData("Plan", "名称")]
+        [InlineData("Idea", "计划名称,单元名称,")]
+        public void Export_HeaderAndSelectedRows(string aKind, string aHeaderStart)
+        {
+            using (var db = new EditorDb())
+            {
+                var plan = new MPlan { Name = "p" }; BPlan.SetAddDefault(db.Key, plan); BPlan.Add(db.Key, new[] { plan });
+                var idea = new MIdea { Title = "t", PlanUUID = plan.UUID, GroupUUID = 1 }; BIdea.SetAddDefault(db.Key, idea); BIdea.Add(db.Key, new[] { idea });
+                var data = new ExportSelectModel { FilePath = System.IO.Path.GetTempFileName() };
+                try
+                {
+                    bool ok = aKind == "Plan" ? new PlanExportCsv(null, db.Key, new List<long> { plan.UUID }, data).ToPlanExport() : new IdeaExportCsv(null, db.Key, new List<long> { idea.UUID }, data).ToIdeaExport();
+                    Assert.True(ok);
+                    string[] lines = System.IO.File.ReadAllLines(data.FilePath);
+                    Assert.Equal(2, lines.Length);
+                    Assert.StartsWith(aHeaderStart, lines[0]);
+                }
+                finally { System.IO.File.Delete(data.FilePath); }
+            }
+        }
+
+        [Fact]
+        public void Settings_SavedAndLoadedAgain()
+        {
+            string old = EditorConfig.EditorSettingFilePath;
+            EditorConfig.EditorSettingFilePath = System.IO.Path.GetTempFileName();
+            try
+            {
+                EditorSettingManager.SaveUploadSetting(new UploadSetting { GroupAddCount = 100, FengWuUpdateCount = 1 });
+                EditorSettingManager.SaveEditorConfigSetting(new EditorConfigSetting { ChosedAccount = 5, IgnoreValidate = 1 });
+                Assert.Equal(100, EditorSettingManager.LoadUploadSetting().GroupAddCount);
+                Assert.Equal(1, EditorSettingManager.LoadUploadSetting().FengWuUpdateCount);
+                Assert.Equal(5, EditorSettingManager.LoadEditorConfigSetting().ChosedAccount);
+                EditorSettingManager.DeleteSetting(EditorConfig.EditorSettingFilePath, EditorConfig.EditorSettingIni, EditorConfig.ThisUploadSetting);
+                Assert.Null(EditorSettingManager.LoadUploadSetting());
+            }
+            finally { System.IO.File.Delete(EditorConfig.EditorSettingFilePath); EditorConfig.EditorSettingFilePath = old; }
+        }
+    }
+}
