@@ -58,7 +58,7 @@ namespace Editor.Application.ImportExport.Batch
        {
            try
            {
-               if (!CheckManager.Permission_BatchEditCount(this.MyBatchEditSelect.MyTextEditor.Document.Lines.Count, null, true)) //检查批量修改个数的权限
+               if (!CheckManager.Permission_BatchEditCount((TabItem_Select.IsSelected ? this.MyBatchEditSelect.MyTextEditor : this.MyBatchEditContain.MyTextEditor).Document.Lines.Count, null, true)) //检查批量修改个数的权限
                {
                    return;
                }
