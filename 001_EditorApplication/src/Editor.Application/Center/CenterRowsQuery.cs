@@ -1,0 +1,85 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Editor.BLL.EditorDB;
+using Editor.BLL.Factory;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
+using Editor.Domain.EditorDB;
+using Editor.Domain.SQL.Enum;
+using Editor.Domain.SQL.Model;
+
+namespace Editor.Application.Center
+{
+    /// <summary>
+    /// The rows a list screen shows (no WPF): the kind's rows below the tree's selection (groups, else plans, else the
+    /// whole account), narrowed by the quick search text and the filter's conditions, sorted and cut into pages. Also
+    /// the one way the shared commands reach a kind's BTable (delete, restore, add).
+    /// </summary>
+    public static class CenterRowsQuery
+    {
+        private static readonly Dictionary<EDataType, Type> Rows = new Dictionary<EDataType, Type>
+        {
+            { EDataType.Plan, typeof(MPlan) }, { EDataType.Group, typeof(MGroup) }, { EDataType.Keyword, typeof(MKeyword) },
+            { EDataType.Idea, typeof(MIdea) }, { EDataType.Sublink, typeof(MSublink) }, { EDataType.Phone, typeof(MPhone) },
+            { EDataType.Windows, typeof(MWindows) }, { EDataType.Guides, typeof(MGuides) }, { EDataType.Links, typeof(MLinks) },
+            { EDataType.Lists, typeof(MLists) }, { EDataType.ShortGuides, typeof(MShortGuides) },
+            { EDataType.PCShortSublinks, typeof(MPCShortSublinks) }, { EDataType.MobileShortSublinks, typeof(MMobileShortSublinks) },
+        };
+
+        public static Type RowType(EDataType aType) { return Rows[aType]; }
+
+        public static TableDal Dal(EDataType aType) { return DalFactory.EditorDB.For(Rows[aType]); }
+
+        /// <summary>Calls a static method of BTable&lt;row type of aType&gt;.</summary>
+        public static object Call(EDataType aType, string aMethod, params object[] aArgs)
+        {
+            var m = typeof(BTable<>).MakeGenericType(Rows[aType]).GetMethods()
+                .First(x => x.Name == aMethod && x.GetParameters().Length == aArgs.Length
+                    && (aArgs.Length < 2 || x.GetParameters()[1].ParameterType.IsInstanceOfType(aArgs[1]) || aArgs[1] == null));
+            try { return m.Invoke(null, aArgs); }
+            catch (System.Reflection.TargetInvocationException ex) { throw ex.InnerException; }
+        }
+
+        /// <summary>The rows with these UUIDs.</summary>
+        public static List<JW_Base> GetByUuids(DBKey aKey, EDataType aType, List<long> aUuids)
+        {
+            return ((IEnumerable)Call(aType, "GetList", aKey, aUuids, new SqlColumn[0])).Cast<JW_Base>().ToList();
+        }
+
+        /// <summary>The conditions of the tree's selection, the quick search text (on the kind's name column) and the filter.</summary>
+        public static List<SqlWhere> GetWheres(EDataType aType, List<long> aPlans, List<long> aGroups, string aQuickText, List<SqlWhere> aFilter)
+        {
+            TableDal dal = Dal(aType);
+            var wheres = new List<SqlWhere>();
+            bool groups = aGroups != null && aGroups.Count > 0, plans = aPlans != null && aPlans.Count > 0;
+            if (aType == EDataType.Plan) { if (plans) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", aPlans)); }
+            else if (aType == EDataType.Group)
+            {
+                if (groups) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", aGroups));
+                else if (plans) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "PlanUUID", aPlans));
+            }
+            else if (groups) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "GroupUUID", aGroups));
+            else if (plans) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "PlanUUID", aPlans));
+            if (!string.IsNullOrWhiteSpace(aQuickText)) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, dal.GetName.Name, aQuickText.Trim()));
+            if (aFilter != null) wheres.AddRange(aFilter);
+            return wheres;
+        }
+
+        /// <summary>All rows of the selection (see GetWheres), sorted on a property when one is named.</summary>
+        public static List<JW_Base> GetRows(DBKey aKey, EDataType aType, List<long> aPlans, List<long> aGroups, string aQuickText, List<SqlWhere> aFilter, string aSortColumn = null, bool aDescending = false)
+        {
+            var rows = ((IEnumerable)Call(aType, "GetList", aKey, GetWheres(aType, aPlans, aGroups, aQuickText, aFilter), new SqlColumn[0])).Cast<JW_Base>().ToList();
+            var p = string.IsNullOrEmpty(aSortColumn) ? null : Rows[aType].GetProperty(aSortColumn);
+            if (p == null) return rows;
+            return (aDescending ? rows.OrderByDescending(r => p.GetValue(r)) : rows.OrderBy(r => p.GetValue(r))).ToList();
+        }
+
+        /// <summary>Page aPage (from 0) of aSize rows; all rows when aSize is 0.</summary>
+        public static List<JW_Base> GetPage(List<JW_Base> aRows, int aPage, int aSize)
+        {
+            return aSize <= 0 ? aRows : aRows.Skip(Math.Max(aPage, 0) * aSize).Take(aSize).ToList();
+        }
+    }
+}

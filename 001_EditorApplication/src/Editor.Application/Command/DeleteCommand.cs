@@ -1,0 +1,66 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Editor.Application.Center;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
+using Editor.Domain.EditorDB;
+
+namespace Editor.Application.Command
+{
+    /// <summary>The list screens' delete, "delete and re-add" and restore (no WPF): local changes marked for the next upload.</summary>
+    public static class DeleteCommand
+    {
+        /// <summary>Rows never uploaded go at once, the others are marked Delete. Answers the rows touched.</summary>
+        public static int Delete(DBKey aKey, EDataType aType, List<long> aUuids)
+        {
+            if (aKey == null || aUuids == null || aUuids.Count == 0) return 0;
+            return (int)CenterRowsQuery.Call(aType, "Delete", aKey, aUuids);
+        }
+
+        /// <summary>Deletes the rows and adds them again as new rows (new UUID, no platform id) in the same plan/group.</summary>
+        public static List<long> DeleteReAdd(DBKey aKey, EDataType aType, List<long> aUuids)
+        {
+            var rows = CenterRowsQuery.GetByUuids(aKey, aType, aUuids).Where(r => r.OperateStatus != EOperateStatus.Delete).ToList();
+            Delete(aKey, aType, rows.Select(r => r.UUID).ToList());
+            return AddCopies(aKey, aType, rows, null);
+        }
+
+        /// <summary>Puts the rows back to their backup values (Bak) and clears their local change.</summary>
+        public static int Restore(DBKey aKey, EDataType aType, List<long> aUuids)
+        {
+            if (aKey == null || aUuids == null || aUuids.Count == 0) return 0;
+            return (int)CenterRowsQuery.Call(aType, "Restore", aKey, aUuids);
+        }
+
+        /// <summary>
+        /// Adds copies of the rows to aKey's database as new rows; with aParents (plans for groups, groups for the
+        /// kinds below groups) one copy per row and parent, else in the rows' own parents. Answers the new UUIDs.
+        /// </summary>
+        internal static List<long> AddCopies(DBKey aKey, EDataType aType, List<JW_Base> aRows, List<long> aParents)
+        {
+            var type = CenterRowsQuery.RowType(aType);
+            var copies = (IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+            Dictionary<long, long> planOfGroup = aParents == null || aType == EDataType.Group || aType == EDataType.Plan ? null
+                : CenterRowsQuery.GetByUuids(aKey, EDataType.Group, aParents).ToDictionary(g => g.UUID, g => ((JW_Group)g).PlanUUID);
+            foreach (JW_Base row in aRows)
+                foreach (long parent in aParents == null ? new List<long> { 0 } : aParents)
+                {
+                    var copy = (JW_Base)Newtonsoft.Json.JsonConvert.DeserializeObject(Newtonsoft.Json.JsonConvert.SerializeObject(row), type);
+                    CenterRowsQuery.Call(aType, "SetAddDefault", aKey, copy);
+                    copy.Bak = null;
+                    if (aParents != null && aType == EDataType.Group) type.GetProperty("PlanUUID").SetValue(copy, parent);
+                    else if (aParents != null && planOfGroup != null && planOfGroup.ContainsKey(parent))
+                    {
+                        type.GetProperty("GroupUUID").SetValue(copy, parent);
+                        type.GetProperty("PlanUUID").SetValue(copy, planOfGroup[parent]);
+                    }
+                    else if (aParents != null && aType != EDataType.Plan) continue;
+                    CenterRowsQuery.Call(aType, "UpdateRepeat", copy);
+                    copies.Add(copy);
+                }
+            if (copies.Count > 0) CenterRowsQuery.Call(aType, "Add", aKey, copies);
+            return copies.Cast<JW_Base>().Select(c => c.UUID).ToList();
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Linq;
+using Editor.Application.Command;
+using Editor.Application.Center;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
+using Editor.Domain.EditorDB;
+
+namespace Editor.Application.Manager
+{
+    /// <summary>
+    /// Copy, cut and paste of list rows (no WPF): copy keeps the rows as they are now; paste adds them as new rows
+    /// below the tree's selected plans (groups) or groups (the kinds below groups); after a paste of cut rows the
+    /// originals are deleted and the clipboard is emptied. Cleared when another account is loaded.
+    /// </summary>
+    public static class CopyCutPasteHelper
+    {
+        private static DBKey _Key;
+        private static EDataType _Type;
+        private static List<JW_Base> _Rows = new List<JW_Base>();
+        private static bool _IsCut;
+
+        public static bool HasData(EDataType aType) { return _Rows.Count > 0 && _Type == aType; }
+
+        public static int Copy(DBKey aKey, EDataType aType, List<long> aUuids) { return Keep(aKey, aType, aUuids, false); }
+
+        public static int Cut(DBKey aKey, EDataType aType, List<long> aUuids) { return Keep(aKey, aType, aUuids, true); }
+
+        private static int Keep(DBKey aKey, EDataType aType, List<long> aUuids, bool aIsCut)
+        {
+            if (aKey == null || aUuids == null || aUuids.Count == 0) return 0;
+            _Key = aKey; _Type = aType; _IsCut = aIsCut;
+            _Rows = CenterRowsQuery.GetByUuids(aKey, aType, aUuids).Where(r => r.OperateStatus != EOperateStatus.Delete).ToList();
+            return _Rows.Count;
+        }
+
+        /// <summary>Adds the kept rows below aParents (plans have none). Answers the new rows' UUIDs.</summary>
+        public static List<long> Paste(DBKey aKey, EDataType aType, List<long> aParents)
+        {
+            if (aKey == null || !HasData(aType) || (aType != EDataType.Plan && (aParents == null || aParents.Count == 0))) return new List<long>();
+            var added = DeleteCommand.AddCopies(aKey, aType, _Rows, aType == EDataType.Plan ? null : aParents);
+            if (_IsCut)
+            {
+                DeleteCommand.Delete(_Key, _Type, _Rows.Select(r => r.UUID).ToList());
+                Clear();
+            }
+            return added;
+        }
+
+        public static void Clear()
+        {
+            _Key = null;
+            _Rows = new List<JW_Base>();
+            _IsCut = false;
+        }
+    }
+}
