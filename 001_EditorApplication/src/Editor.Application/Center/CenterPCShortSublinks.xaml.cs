@@ -1,8 +1,5 @@
 using Editor.Application.CustomControls.CustomDataGrid;
-using Editor.Application.Dialog;
 using Editor.Application.Operate.EditPanel;
-using Editor.Application.Operate.FilterPanel;
-using Editor.Application.Properties;
 using UserControl=System.Windows.Controls.UserControl;
 
 namespace Editor.Application.Center {

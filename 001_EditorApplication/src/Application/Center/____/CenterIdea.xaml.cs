@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using Editor.Application.CustomControls.CustomDataGrid;
 using Editor.Application.CustomControls.JwBusySign;
 using Editor.Application.CustomControls.JwComboBox;
-using Editor.Application.CustomControls.JwMenuButton;
-using Editor.Application.CustomControls.JwProgressBar;
 using Editor.Application.Operate.ActionPanel;
 using Editor.Application.Operate.EditPanel;
 using Editor.BLL;

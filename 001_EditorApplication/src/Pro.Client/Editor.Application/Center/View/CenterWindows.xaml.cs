@@ -2,8 +2,6 @@
 
 using Editor.Application.CustomControls.CustomDataGrid;
 using Editor.Application.Operate.EditPanel;
-using Editor.Application.Windows;
-using Editor.Application.WpfControlEx;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

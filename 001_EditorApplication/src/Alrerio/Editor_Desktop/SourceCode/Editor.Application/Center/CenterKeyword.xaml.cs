@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Editor.Application.CustomControls.CService;
-using Editor.Application.CustomPanels;
 using System.ComponentModel;
 using Editor.Application.Operate.EditPanel;
 using Editor.Domain;

@@ -1,0 +1,145 @@
+using Editor.Application.Operate.EditPanel;
+using Editor.Domain.CommEnum;
+
+namespace Editor.Application.Center
+{
+    /// <summary>The Plan list (CenterListHelper) with its edit panel.</summary>
+    public class CenterPlanHelper : CenterListHelper
+    {
+        public CenterPlanHelper(CenterPlan aControl) : base(aControl, EDataType.Plan, aControl.CenterPlanGrid)
+        {
+            var edit = new PlanEditHelper(aControl.Edit_Plan);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+        }
+    }
+
+    /// <summary>The Group list (CenterListHelper) with its edit panel.</summary>
+    public class CenterGroupHelper : CenterListHelper
+    {
+        public CenterGroupHelper(CenterGroup aControl) : base(aControl, EDataType.Group, aControl.CenterGroupGrid)
+        {
+            var edit = new GroupEditHelper(aControl.Edit_Group);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+        }
+    }
+
+    /// <summary>The Keyword list (CenterListHelper) with its edit panel.</summary>
+    public class CenterKeywordHelper : CenterListHelper
+    {
+        public CenterKeywordHelper(CenterKeyword aControl) : base(aControl, EDataType.Keyword, aControl.CenterKeywordGrid)
+        {
+            var edit = new KeywordEditHelper(aControl.Edit_Keyword);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+        }
+    }
+
+    /// <summary>The Idea list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterIdeaHelper : CenterListHelper
+    {
+        public CenterIdeaHelper(CenterIdea aControl) : base(aControl, EDataType.Idea, aControl.CenterIdeaGrid)
+        {
+            var edit = new IdeaEditHelper(aControl.Edit_Idea);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.IdeaAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>The Sublink list (CenterListHelper) with its edit panel.</summary>
+    public class CenterSublinkHelper : CenterListHelper
+    {
+        public CenterSublinkHelper(CenterSublink aControl) : base(aControl, EDataType.Sublink, aControl.CenterSublinkGrid)
+        {
+            var edit = new SublinkEditHelper(aControl.Edit_Sublink);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+        }
+    }
+
+    /// <summary>The MobileShortSublinks list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterMobileShortSublinksHelper : CenterListHelper
+    {
+        public CenterMobileShortSublinksHelper(CenterMobileShortSublinks aControl) : base(aControl, EDataType.MobileShortSublinks, aControl.CenterMobileShortSublinksGrid)
+        {
+            var edit = new MobileShortSublinksEditHelper(aControl.Edit_MobileShortSublinks);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.MobileShortSublinksAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>The PCShortSublinks list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterPCShortSublinksHelper : CenterListHelper
+    {
+        public CenterPCShortSublinksHelper(CenterPCShortSublinks aControl) : base(aControl, EDataType.PCShortSublinks, aControl.CenterPCShortSublinksGrid)
+        {
+            var edit = new PCShortSublinksEditHelper(aControl.Edit_PCShortSublinks);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.PCShortSublinksAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>The ShortGuides list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterShortGuidesHelper : CenterListHelper
+    {
+        public CenterShortGuidesHelper(CenterShortGuides aControl) : base(aControl, EDataType.ShortGuides, aControl.CenterShortGuidesGrid)
+        {
+            var edit = new ShortGuidesEditHelper(aControl.Edit_ShortGuides);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.ShortGuidesAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>The Guides list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterGuidesHelper : CenterListHelper
+    {
+        public CenterGuidesHelper(CenterGuides aControl) : base(aControl, EDataType.Guides, aControl.CenterGuidesGrid)
+        {
+            var edit = new GuidesEditHelper(aControl.Edit_Guides);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.GuidesAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>The Links list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterLinksHelper : CenterListHelper
+    {
+        public CenterLinksHelper(CenterLinks aControl) : base(aControl, EDataType.Links, aControl.CenterLinksGrid)
+        {
+            var edit = new LinksEditHelper(aControl.Edit_Links);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.LinksAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>The Lists list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterListsHelper : CenterListHelper
+    {
+        public CenterListsHelper(CenterLists aControl) : base(aControl, EDataType.Lists, aControl.CenterListsGrid)
+        {
+            var edit = new ListsEditHelper(aControl.Edit_Lists);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.ListsAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>The Windows list (CenterListHelper) with its edit panel and add window.</summary>
+    public class CenterWindowsHelper : CenterListHelper
+    {
+        public CenterWindowsHelper(CenterWindows aControl) : base(aControl, EDataType.Windows, aControl.CenterWindowsGrid)
+        {
+            var edit = new WindowsEditHelper(aControl.Edit_Windows);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.WindowsAdd(key, parents).ShowDialog();
+        }
+    }
+}
