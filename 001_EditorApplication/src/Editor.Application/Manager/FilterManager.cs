@@ -41,7 +41,7 @@ namespace Editor.Application.Manager
                 case EDataType.Links:
                     var linksWhereNotEqual = DalFactory.EditorDB.Links.GetWhereNotEqual(ESqlConnectionSign.AND, DalFactory.EditorDB.Links.GetName.Name, "");
                     SqlWhere.Wheres.Add(linksWhereNotEqual);
-                    var linksWhereNotEqual2 = DalFactory.EditorDB.Links.GetWhereNotEqual(ESqlConnectionSign.AND, DalFactory.EditorDB.Lists.GetLevel.Name, 0);
+                    var linksWhereNotEqual2 = DalFactory.EditorDB.Links.GetWhereNotEqual(ESqlConnectionSign.AND, DalFactory.EditorDB.Links.GetLevel.Name, 0);
                     SqlWhere.Wheres.Add(linksWhereNotEqual2);
                     break;
                 case EDataType.Plan:
