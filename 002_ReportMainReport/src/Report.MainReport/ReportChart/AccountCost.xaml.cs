@@ -194,15 +194,15 @@ namespace Report.MainReport.ReportChart
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     //全是实时数据
-                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.None, "RType", null);
+                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.None, "RDate", DateTime.Today);
                     whereList.Add(where);
                 }
                 else if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     //部分实时，部分统计数据
-                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.None, "RType", null);
+                    var where = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.None, "RDate", DateTime.Today);
                     whereList.Add(where);
-                    var where2 = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", startDate, DateTime.Now.AddDays(-1));
+                    var where2 = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, "RDate", startDate, DateTime.Now.AddDays(-1));
                     whereList.Add(where2);
                 }
                 else//全是统计数据

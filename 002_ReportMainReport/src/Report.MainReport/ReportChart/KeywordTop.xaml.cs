@@ -147,10 +147,10 @@ namespace Report.MainReport.ReportChart
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT planname N'计划名'," +
-                            "groupname N'分组名'," +
-                            "keyword N'关键词'," +
-                             " 0 money N'消费',totalcount N'点击',0 N'今日展现', " +
+                        wSql = "SELECT planname," +
+                            "groupname," +
+                            "keyword," +
+                             " 0 money,totalcount,0 point, " +
                             "false deltaflag  " +
                             "FROM `kt_keyword_index_table` where devicetype=" + (short)aReportDeviceType +
                             " and clickloghour = " + sStartDate +
@@ -161,28 +161,28 @@ namespace Report.MainReport.ReportChart
                     }
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = " (SELECT planname N'计划名'," +
-                            "groupname N'分组名',keyword N'关键词'," +
-                            "0 money N'消费',cc totalcount " +
-                            "N'点击',0 N'今日展现',  " +
+                        wSql = " (SELECT planname," +
+                            "groupname,keyword," +
+                            "0 money,cc totalcount " +
+                            ",0 point,  " +
                             "false deltaflag  FROM  `kt_keyword_statistics_table` where deviceType= " + (short)aReportDeviceType +
-                            " and clickDate>='" + sEndDate + "' " +
-                            "and clickDate<='" + sStartDate + "' " +
+                            " and clickDate>='" + sStartDate + "' " +
+                            "and clickDate<='" + sEndDate + "' " +
                             "and clickDate<='" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
                             "and packuserid=0 GROUP BY planname,groupname, keyword ) " +
-                            "union ALL ( SELECT planname N'计划名',groupname N'分组名',keyword N'关键词'," +
-                            "0 money N'消费',pp totalcount N'点击',0 N'今日展现',  " +
+                            "union ALL ( SELECT planname,groupname,keyword," +
+                            "0 money,pp totalcount,0 point,  " +
                             "false deltaflag  FROM `kt_keyword_index_table` where devicetype=" + (short)aReportDeviceType +
                             " and clickLoghour <= '" + sEndDate + "' " +
                             "and clickLoghour >= '" + sStartDate + "' " +
                             "and clickLoghour >= '" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
                             "and packuserid=0 GROUP BY planname,groupname ,keyword ) " +
-                            "order by 点击 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                            "order by totalcount desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else
                     {
-                        wSql = "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',cc totalcount N'点击', " +
-                            "0 N'今日展现', false deltaflag  " +
+                        wSql = "(SELECT planname,groupname,keyword,0 money,cc totalcount, " +
+                            "0 point, false deltaflag  " +
                             "FROM `kt_keyword_statistics_table` where deviceType=" + (short)aReportDeviceType +
                             " and clickDate>='" + sStartDate + "' " +
                             "and clickDate<='" + sEndDate + "' " +
@@ -190,17 +190,17 @@ namespace Report.MainReport.ReportChart
                             " and clickDate>='" + sStartDate + "' " +
                             "and clickDate<='" + sEndDate + "' " +
                             "and packuserid=0 GROUP BY planname,groupname ,keyword ) " +
-                            "order by 点击 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                            "order by totalcount desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                 }
                 else
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT planname N'计划名'," +
-                               "groupname N'分组名'," +
-                               "keyword N'关键词'," +
-                               "0 money N'消费',totalcount N'点击',0 N'今日展现', " +
+                        wSql = "SELECT planname," +
+                               "groupname," +
+                               "keyword," +
+                               "0 money,totalcount,0 point, " +
                                "false deltaflag  " +
                                "FROM `kt_keyword_index_table` where  clickloghour = " +
                                sStartDate + " and packuserid=0 and clickloghour=" + sStartDate +
@@ -208,21 +208,21 @@ namespace Report.MainReport.ReportChart
                     }
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',cc totalcount N'点击',0 N'今日展现',  " +
+                        wSql = "(SELECT planname,groupname,keyword,0 money,cc totalcount,0 point,  " +
                                "false deltaflag  FROM  `kt_keyword_statistics_table` where clickDate<='" + sEndDate + "' " +
                                "and clickDate>='" + sStartDate + "' " +
                                "and clickDate<='" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
                                "and packuserid=0 ORDER BY cc desc limit 0, " + ReportConfig.Report_KeywordTopNum + ")" +
                                "union all" +
-                               "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',originalclick N'点击',0 N'今日展现',  " +
+                               "(SELECT planname,groupname,keyword,0 money,originalclick totalcount,0 point,  " +
                                "false deltaflag  FROM `kt_keyword_index_table` where clickLoghour <= '" + sEndDate + "' " +
                                "and clickLoghour >= '" + sStartDate + "' " +
                                "and clickLoghour >= '" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
-                               " and packuserid=0) order by 点击 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                               " and packuserid=0) order by totalcount desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else
                     {
-                        wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',cc totalcount N'点击',0 N'今日展现',  " +
+                        wSql = "SELECT planname,groupname,keyword,0 money,cc totalcount,0 point,  " +
                                "false deltaflag  FROM  `kt_keyword_statistics_table` where clickDate>='" + sStartDate + "' " +
                                "and clickDate<='" + sEndDate + "' " +
                                "and packuserid=0 and clickDate>='" + sStartDate + "' " +
@@ -266,18 +266,19 @@ namespace Report.MainReport.ReportChart
         {
             try
             {
+                object F(string n) { for (int i = 0; i < reader.FieldCount; i++) if (reader.GetName(i) == n) return reader[i]; return null; }
                 ChartKeywordModel model = new ChartKeywordModel
                 {
-                    AllCost = MyConvert.ToDouble(reader["sumcoat"]),
-                    AllViews = MyConvert.ToLong(reader["allim"]),
-                    AllClick = MyConvert.ToLong(reader["allpoint"]),
-                    Click = MyConvert.ToLong(reader["totalcount"]),
-                    Cost = MyConvert.ToDouble(reader["money"]),
-                    Views = MyConvert.ToLong(reader["point"]),
-                    Cpc = Math.Round(MyConvert.ToDouble(reader["cost"]), 2),
-                    PlanName = (reader["planname"]).ToString(),
-                    GroupName = (reader["groupname"]).ToString(),
-                    KeywordName = (reader["keyword"]).ToString()
+                    AllCost = MyConvert.ToDouble(F("sumcoat")),
+                    AllViews = MyConvert.ToLong(F("allim")),
+                    AllClick = MyConvert.ToLong(F("allpoint")),
+                    Click = MyConvert.ToLong(F("totalcount")),
+                    Cost = MyConvert.ToDouble(F("money")),
+                    Views = MyConvert.ToLong(F("point")),
+                    Cpc = Math.Round(MyConvert.ToDouble(F("cost")), 2),
+                    PlanName = (F("planname")).ToString(),
+                    GroupName = (F("groupname")).ToString(),
+                    KeywordName = (F("keyword")).ToString()
                 };
                 return model;
             }
@@ -359,8 +360,8 @@ namespace Report.MainReport.ReportChart
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT planname N'计划名'," +
-                            "groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                        wSql = "SELECT planname," +
+                            "groupname,keyword,0 money,0 totalcount,pp point,  " +
                             "false deltaflag  FROM `kt_keyword_index_table` where devicetype=" + (short)aReportDeviceType +
                             " and clickLoghour=" + sStartDate + " and packuserid=0 " +
                             "and devicetype=" + (short)aReportDeviceType +
@@ -369,27 +370,27 @@ namespace Report.MainReport.ReportChart
                     }
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                        wSql = "(SELECT planname,groupname,keyword,0 money,0 totalcount,pp point,  " +
                             "false deltaflag  " +
                             "FROM  `kt_keyword_statistics_table` where devicetype=" + (short)aReportDeviceType + " " +
-                            "and clickDate <= '" + sStartDate + "' " +
+                            "and clickDate <= '" + sEndDate + "' " +
                             "and clickDate >= '" + sStartDate + "' " +
                             "and clickDate <= '" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
                             "and packuserid=0 " +
                             "GROUP BY planname,groupname,keyword ) " +
                             "union ALL" +
-                            "( SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                            "( SELECT planname,groupname,keyword,0 money,0 totalcount,pp point,  " +
                             "false deltaflag" +
                             "  FROM  `kt_keyword_index_table` where devicetype=" + (short)aReportDeviceType + " " +
                             "and clickLoghour <= '" + sEndDate + "' " +
                             "and clickLoghour >= '" + sStartDate + "' " +
                             "and clickLoghour >= '" + GetFormatTime2(aEndDate.AddDays(-1)) + "'  " +
                             "and packuserid=0 GROUP BY planname,groupname,keyword ) " +
-                            "order by 展现 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                            "order by point desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else
                     {
-                        wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                        wSql = "SELECT planname,groupname,keyword,0 money,0 totalcount,pp point,  " +
                                "false deltaflag  FROM  `kt_keyword_statistics_table` where devicetype=" + (short)aReportDeviceType + " " +
                                "and clickDate >= '" + sStartDate + "' " +
                                "and clickDate <= '" + sEndDate + "' " +
@@ -397,36 +398,36 @@ namespace Report.MainReport.ReportChart
                                "and clickDate >= '" + sStartDate + "' " +
                                "and clickDate <= '" + sEndDate + "' " +
                             " GROUP BY planname,groupname ,keyword " +
-                               "order by 展现 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                               "order by point desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                 }
                 else
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                        wSql = "SELECT planname,groupname,keyword,0 money,0 totalcount,pp point,  " +
                                "false deltaflag  FROM `kt_keyword_index_table` where clickLoghour=" + sStartDate + " " +
                                "and packuserid=0 " +
                                "and clickLoghour=" + sStartDate + "  ORDER BY pp desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                        wSql = "(SELECT planname,groupname,keyword,0 money,0 totalcount,pp point,  " +
                                "false deltaflag  FROM  `kt_keyword_statistics_table` where clickDate <= '" + sEndDate + "' " +
                                "and clickDate >= '" + sStartDate + "' " +
                                "and clickDate <= '" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
                                "and packuserid=0 ORDER BY point desc limit 0, " + ReportConfig.Report_KeywordTopNum + ")" +
                                "union all" +
-                               "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                               "(SELECT planname,groupname,keyword,0 money,0 totalcount,pp point,  " +
                                "false deltaflag  FROM `kt_keyword_index_table` where clickLoghour <= '" + sEndDate + "' " +
                                "and clickLoghour >= '" + sStartDate + "' " +
                                "and clickLoghour >= '" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
                                "and packuserid=0)" +
-                               "order by 展现 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                               "order by point desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else
                     {
-                        wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',0 money N'消费',0 N'点击',pp N'今日展现',  " +
+                        wSql = "SELECT planname,groupname,keyword,0 money,0 totalcount,pp point,  " +
                                "false deltaflag  FROM  `kt_keyword_statistics_table` where clickDate>='" + sStartDate + "' and clickDate<='" + sEndDate + "' " +
                                "and packuserid=0 and clickDate>='" + sStartDate + "' and clickDate<='" + sEndDate + "' " +
                                " ORDER BY pp desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
@@ -530,8 +531,8 @@ namespace Report.MainReport.ReportChart
                     {
                         if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                         {
-                            wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',money N'消费'," +
-                                   "0 N'点击',0 N'今日展现',  " +
+                            wSql = "SELECT planname,groupname,keyword,money," +
+                                   "0 totalcount,0 point,  " +
                                    "false deltaflag  FROM `kt_keyword_index_table` where devicetype=" + (short)aReportDeviceType + " " +
                                    "and clickLoghour=" + sStartDate + " " +
                                    "and packuserid=0 and devicetype=" + (short)aReportDeviceType + "  " +
@@ -540,24 +541,24 @@ namespace Report.MainReport.ReportChart
                         else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                         {
                             string endbf1 = GetFormatTime2(aEndDate.AddDays(-1));
-                            wSql = "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',sumcoat N'消费',0 N'点击',0 N'今日展现',  " +
+                            wSql = "(SELECT planname,groupname,keyword,sumcoat money,0 totalcount,0 point,  " +
                                    "false deltaflag  FROM `kt_keyword_statistics_table` where devicetype=" + (short)aReportDeviceType + " " +
                                    "and clickDate <= '" + sEndDate + "' " +
                                    "and clickDate >= '" + sStartDate + "' " +
                                    "and clickDate <= '" + endbf1 + "' " +
                                    "and packuserid=0 GROUP BY planname,groupname,keyword )" +
                                    "union all" +
-                                   "( SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',money N'消费',0 N'点击',0 N'今日展现',  " +
+                                   "( SELECT planname,groupname,keyword,money,0 totalcount,0 point,  " +
                                    "false deltaflag  FROM  `kt_keyword_index_table` where devicetype=" + (short)aReportDeviceType + " " +
                                    "and clickLoghour <= '" + sEndDate + "' " +
                                    "and clickLoghour >= '" + sStartDate + "' " +
                                    "and clickLoghour >= '" + endbf1 + "' " +
                                    "and packuserid=0 GROUP BY planname,groupname,keyword ) " +
-                                   "order by 消费 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                                   "order by money desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                         }
                         else
                         {
-                            wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',sumcoat N'消费',0 N'点击',0 N'今日展现',  " +
+                            wSql = "SELECT planname,groupname,keyword,sumcoat money,0 totalcount,0 point,  " +
                                    "false deltaflag  FROM  `kt_keyword_statistics_table` where devicetype=" + (short)aReportDeviceType + " " +
                                    "and clickDate>='" + sStartDate + "' " +
                                    "and clickDate<='" + sEndDate + "' " +
@@ -571,7 +572,7 @@ namespace Report.MainReport.ReportChart
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',money N'消费',0 N'点击',0 N'今日展现',  " +
+                        wSql = "SELECT planname,groupname,keyword,money,0 totalcount,0 point,  " +
                                "false deltaflag  FROM `kt_keyword_index_table` where clickLoghour=" + sStartDate + " " +
                                "and packuserid=0 and clickLoghour=" + sStartDate +
                                " ORDER BY money desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
@@ -579,22 +580,22 @@ namespace Report.MainReport.ReportChart
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         string endbf1 = GetFormatTime2(aEndDate.AddDays(-1));
-                        wSql = "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',sumcoat N'消费',0 N'点击',0 N'今日展现',  " +
+                        wSql = "(SELECT planname,groupname,keyword,sumcoat money,0 totalcount,0 point,  " +
                                "false deltaflag  FROM  `kt_keyword_statistics_table` where clickDate <= '" + sEndDate + "' " +
                                "and clickDate >= '" + sStartDate + "' " +
                                "and clickDate <= '" + endbf1 + "' " +
                                "and packuserid=0 ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ")" +
                                "union all" +
-                               "(SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',money N'消费',0 N'点击',0 N'今日展现',  " +
+                               "(SELECT planname,groupname,keyword,money,0 totalcount,0 point,  " +
                                "false deltaflag  FROM `kt_keyword_index_table` where clickLoghour <= '" + sEndDate + "' " +
                                "and clickLoghour >= '" + sStartDate + "' " +
                                "and clickLoghour >= '" + endbf1 + "' " +
                                "and packuserid=0)" +
-                               "order by 消费 desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                               "order by money desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else
                     {
-                        wSql = "SELECT planname N'计划名',groupname N'分组名',keyword N'关键词',sumcoat N'消费',0 N'点击',0 N'今日展现',  " +
+                        wSql = "SELECT planname,groupname,keyword,sumcoat money,0 totalcount,0 point,  " +
                                "false deltaflag  FROM  `kt_keyword_statistics_table` " +
                                "where clickDate>='" + sStartDate + "' and clickDate<='" + sEndDate + "'" +
                                " and packuserid=0 and clickDate>='" + sStartDate + "' and clickDate<='" + sEndDate + "'" +
@@ -697,30 +698,30 @@ namespace Report.MainReport.ReportChart
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) N'平均CPC',if(ccost=0,sumcoat, ccost) N'昨日消费',if(pcost=0,99999,pcost) N'消费差值',false deltaflag  from kt_keyword_statistics_table where devicetype=" + (short)aReportDeviceType + " and clickDate =" + GetFormatTime(aStartDate) + " and packuserid=0 ORDER BY avgcost desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) '平均CPC',if(ccost=0,sumcoat, ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where devicetype=" + (short)aReportDeviceType + " and clickDate =" + GetFormatTime(aStartDate) + " and packuserid=0 ORDER BY avgcost desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) N'平均CPC',if(ccost=0,sumcoat,ccost) N'昨日消费',if(pcost=0,99999,pcost) N'消费差值',false deltaflag  from kt_keyword_statistics_table where devicetype=" + (short)aReportDeviceType + " and clickDate <= " + GetFormatTime2(aEndDate) + " and clickDate >= " + GetFormatTime(aStartDate) + " and clickDate <= " + GetFormatTime2(aEndDate.AddDays(-1)) + " and packuserid=0  ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) '平均CPC',if(ccost=0,sumcoat,ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where devicetype=" + (short)aReportDeviceType + " and clickDate <= " + GetFormatTime2(aEndDate) + " and clickDate >= " + GetFormatTime(aStartDate) + " and clickDate <= " + GetFormatTime2(aEndDate.AddDays(-1)) + " and packuserid=0  ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else
                     {
-                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) N'平均CPC',if(ccost=0,sumcoat, ccost) N'昨日消费',if(pcost=0,99999,pcost) N'消费差值',false deltaflag  from kt_keyword_statistics_table where devicetype=" + (short)aReportDeviceType + " and clickDate >= " + GetFormatTime(aStartDate) + " and clickDate <= " + GetFormatTime2(aEndDate) + " and packuserid=0 ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) '平均CPC',if(ccost=0,sumcoat, ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where devicetype=" + (short)aReportDeviceType + " and clickDate >= " + GetFormatTime(aStartDate) + " and clickDate <= " + GetFormatTime2(aEndDate) + " and packuserid=0 ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                 }
                 else
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT *,if(avgcost=0,99999, avgcost) N'平均CPC',if(ccost=0,sumcoat,ccost) N'昨日消费',if(pcost=0,99999,pcost) N'消费差值',false deltaflag  from kt_keyword_statistics_table where clickDate =" + GetFormatTime(aStartDate) + " ORDER BY avgcost desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                        wSql = "SELECT *,if(avgcost=0,99999, avgcost) '平均CPC',if(ccost=0,sumcoat,ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where clickDate =" + GetFormatTime(aStartDate) + " ORDER BY avgcost desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT *,if(avgcost=0,99999, avgcost) N'平均CPC',if(ccost=0,sumcoat,ccost) N'昨日消费',if(pcost=0,99999,pcost) N'消费差值',false deltaflag  from kt_keyword_statistics_table where packuserid=0 and clickDate<= " + GetFormatTime2(aEndDate) + " and clickDate>= " + GetFormatTime(aStartDate) + " and clickDate<= " + GetFormatTime2(aEndDate.AddDays(-1)) + " ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                        wSql = "SELECT *,if(avgcost=0,99999, avgcost) '平均CPC',if(ccost=0,sumcoat,ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where packuserid=0 and clickDate<= " + GetFormatTime2(aEndDate) + " and clickDate>= " + GetFormatTime(aStartDate) + " and clickDate<= " + GetFormatTime2(aEndDate.AddDays(-1)) + " ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else
                     {
-                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) N'平均CPC',if(ccost=0,sumcoat,ccost) N'昨日消费',if(pcost=0,99999,pcost) N'消费差值',false deltaflag  from kt_keyword_statistics_table where packuserid=0 and clickDate>= " + GetFormatTime(aStartDate) + " and clickDate <= " + GetFormatTime2(aEndDate) + " ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                        wSql = "SELECT *,if(avgcost=0,99999,avgcost) '平均CPC',if(ccost=0,sumcoat,ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where packuserid=0 and clickDate>= " + GetFormatTime(aStartDate) + " and clickDate <= " + GetFormatTime2(aEndDate) + " ORDER BY sumcoat desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                 }
 
@@ -763,7 +764,7 @@ namespace Report.MainReport.ReportChart
             if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
                 //如果为今天，取最新的那一个
-                return "max(clickLoghour)";
+                return "(SELECT max(clickLoghour) FROM kt_keyword_index_table)";
             }
             else
             {
@@ -781,7 +782,7 @@ namespace Report.MainReport.ReportChart
             if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
                 //如果为今天，取最新的那一个
-                return "max(clickLoghour)";
+                return DateTime.Now.ToString("yyyyMMddHHmmss");
             }
             else
             {

@@ -112,7 +112,7 @@ namespace Report.MainReport.ReportChart
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         //单日查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE UpdateDate >= CURDATE() AND UpdateDate <= " + GetEndTime(etime) + @"
  GROUP BY PlanName
@@ -122,16 +122,16 @@ namespace Report.MainReport.ReportChart
                     else if (etime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         string lateTime = GetEndTime(etime.AddDays(-1));
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(RType) AS RType,SUM(RCost) AS RCost FROM (SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE UpdateDate >= CURDATE() AND UpdateDate <= " + GetEndTime(etime) + @"
  GROUP BY PlanName
- UNION 
- SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+ UNION ALL
+ SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + lateTime + @"
- GROUP BY PlanName
+ GROUP BY PlanName) t GROUP BY PlanName
  ORDER BY RCost DESC
  LIMIT " + topNum;
 
@@ -139,7 +139,7 @@ namespace Report.MainReport.ReportChart
                     else
                     {
                         //历史查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + GetEndTime(etime) + @"
@@ -161,7 +161,7 @@ namespace Report.MainReport.ReportChart
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         //单日查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE Type = " + ((Int16)type) + @" AND UpdateDate >= CURDATE() AND UpdateDate <= "
                             + GetEndTime(etime) + @"
@@ -172,17 +172,17 @@ namespace Report.MainReport.ReportChart
                     else if (etime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         string lateTime = GetEndTime(etime.AddDays(-1));
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(RType) AS RType,SUM(RCost) AS RCost FROM (SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE Type = " + ((Int16)type) + @" AND UpdateDate >= CURDATE() AND UpdateDate <= "
                             + GetEndTime(etime) + @"
  GROUP BY PlanName
- UNION 
- SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+ UNION ALL
+ SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE Type = " + ((Int16)type) + @" AND UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + lateTime + @"
- GROUP BY PlanName
+ GROUP BY PlanName) t GROUP BY PlanName
  ORDER BY RCost DESC
  LIMIT " + topNum;
 
@@ -190,7 +190,7 @@ namespace Report.MainReport.ReportChart
                     else
                     {
                         //历史查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE Type = " + ((Int16)type) + @" AND UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + GetEndTime(etime) + @"
@@ -234,24 +234,24 @@ namespace Report.MainReport.ReportChart
                 string sqlSum = string.Empty;
                 if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    sqlSum = @"SELECT IFNULL((SELECT SUM (HandPrice)+SUM (ServPrice)
+                    sqlSum = @"SELECT IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE_Local
 WHERE UpdateDate >= " + GetCurTime(stime) + @"), 0) AS SumRCost";
                 }
                 else if (etime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    sqlSum = @"SELECT IFNULL((SELECT SUM (HandPrice)+SUM (ServPrice)
+                    sqlSum = @"SELECT IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE_Local
 WHERE UpdateDate >= CURDATE()
       AND UpdateDate <= " + GetEndTime(etime) +
-@"), 0) + IFNULL((SELECT SUM (HandPrice)+SUM (ServPrice)
+@"), 0) + IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE
 WHERE UpdateDate >= " + GetCurTime(stime) + @"
       AND UpdateDate <= " + GetEndTime(etime.AddDays(-1)) + @"), 0) AS SumRCost";
                 }
                 else
                 {
-                    sqlSum = @"SELECT IFNULL((SELECT SUM (HandPrice)+SUM (ServPrice)
+                    sqlSum = @"SELECT IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE
 WHERE UpdateDate >= " + GetCurTime(stime) + @"
       AND UpdateDate <= " + GetEndTime(etime) + @"), 0) AS SumRCost";
@@ -393,7 +393,7 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         //单日查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE PlanName like @query AND UpdateDate >= CURDATE() AND UpdateDate <= NOW()
  GROUP BY PlanName
@@ -403,16 +403,16 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                     else if (etime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         string lateTime = GetEndTime(etime.AddDays(-1));
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(RType) AS RType,SUM(RCost) AS RCost FROM (SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE PlanName like @query AND UpdateDate >= CURDATE() AND UpdateDate <= NOW()
  GROUP BY PlanName
- UNION 
- SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+ UNION ALL
+ SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE PlanName like @query AND UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + lateTime + @"
- GROUP BY PlanName
+ GROUP BY PlanName) t GROUP BY PlanName
  ORDER BY RCost DESC
  LIMIT " + topnum;
 
@@ -420,7 +420,7 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                     else
                     {
                         //历史查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE PlanName like @query AND UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + GetEndTime(etime) + @"
@@ -442,7 +442,7 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         //单日查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE PlanName like @query AND Type = " + ((Int16)type) + @" AND UpdateDate >= CURDATE() AND UpdateDate <= NOW()
  GROUP BY PlanName
@@ -452,16 +452,16 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                     else if (etime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
                         string lateTime = GetEndTime(etime.AddDays(-1));
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(RType) AS RType,SUM(RCost) AS RCost FROM (SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE_Local
   WHERE PlanName like @query AND Type = " + ((Int16)type) + @" AND UpdateDate >= CURDATE() AND UpdateDate <= NOW()
  GROUP BY PlanName
- UNION 
- SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+ UNION ALL
+ SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE PlanName like @query AND Type = " + ((Int16)type) + @" AND UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + lateTime + @"
- GROUP BY PlanName
+ GROUP BY PlanName) t GROUP BY PlanName
  ORDER BY RCost DESC
  LIMIT " + topnum;
 
@@ -469,7 +469,7 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                     else
                     {
                         //历史查询
-                        sql = @"SELECT PlanName,SUM (C_RT) AS RType,SUM (HandPrice)+SUM (ServPrice) AS RCost
+                        sql = @"SELECT PlanName,SUM(C_RT) AS RType,SUM(HandPrice)+SUM(ServPrice) AS RCost
    FROM R_BASE
   WHERE PlanName like @query AND Type = " + ((Int16)type) + @" AND UpdateDate >= " + GetCurTime(stime) + @" AND UpdateDate <= "
                             + GetEndTime(etime) + @"

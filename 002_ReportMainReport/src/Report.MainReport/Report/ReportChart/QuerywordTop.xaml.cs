@@ -190,7 +190,7 @@ limit 0," + topNum;
                             while (reader.Read())
                             {
                                 ChartQuerywordModel model = new ChartQuerywordModel();
-                                model.Click = (long)reader["click"];
+                                model.Click = Pro.Common.MyConvert.ToLong(reader["click"]);
                                 model.Word = reader["word"].ToString();
 
                                 models.Add(model);
@@ -318,7 +318,7 @@ limit 0," + loadLimitNum;
                             while (reader.Read())
                             {
                                 ChartQuerywordModel model = new ChartQuerywordModel();
-                                model.Click = (long)reader["click"];
+                                model.Click = Pro.Common.MyConvert.ToLong(reader["click"]);
                                 model.Word = reader["word"].ToString();
 
                                 models.Add(model);
@@ -351,10 +351,10 @@ limit 0," + loadLimitNum;
 
             if (time.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
-                return "1970-01-01";
+                return "19700101";
             }
 
-            return time.ToString("yyyy-MM-dd");
+            return time.ToString("yyyyMMdd");
         }
 
         private string GetEndDateString(DateTime time)
@@ -362,10 +362,10 @@ limit 0," + loadLimitNum;
 
             if (time.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
-                return "2099-12-31";
+                return "20991231";
             }
 
-            return time.ToString("yyyy-MM-dd");
+            return time.ToString("yyyyMMdd");
         }
         
     }

@@ -183,12 +183,12 @@ namespace Report.MainReport.ReportChart
                 List<SqlWhere> _where = new List<SqlWhere>();
                 if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere _w = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rType, (int)type);
+                    SqlWhere _w = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, DateTime.Today);
                     _where.Add(_w);
                 }
                 else if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere _w = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rType, (int)type);
+                    SqlWhere _w = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, DateTime.Today);
                     _where.Add(_w);
                     SqlWhere _c = BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, MAccountRpt.c_rDate, startDate, DateTime.Now.AddDays(-1));
                     _where.Add(_c);

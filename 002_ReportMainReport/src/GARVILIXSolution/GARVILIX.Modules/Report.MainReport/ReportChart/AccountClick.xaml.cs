@@ -179,7 +179,7 @@ namespace Report.MainReport.ReportChart
                     //开始时间包含今天
                     var ws = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And,
                         "RDate",
-                        "'1900-01-01'");
+                        DateTime.Today);
                     wlist.Add(ws);
                 }
                 else if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
@@ -187,7 +187,7 @@ namespace Report.MainReport.ReportChart
                     //结束时间包含今天
                     var ws = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And,
                         "RDate",
-                        "'1900-01-01'");
+                        DateTime.Today);
                     wlist.Add(ws);
 
                     var yd = Bll.BLLManager.BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or,
