@@ -7,137 +7,134 @@ namespace Report.MainReport.Model.Export
         public static readonly List<string> AccountRpt =
        new List<string>()
             {
-                "QIHU_COST",
-                "PPC_ROI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG",
-                "QIHU_RANK"
+                "VDataRange",
+                "VAccountName",
+                "RImpression",
+                "RClick",
+                "VReportCtr",
+                "RCost",
+                "VReportCpc"
             };
 
         public static readonly List<string> PlanRpt =
 
             new List<string>()
             {
-                "PPC_DATES",
-                "PPC_COST",
-                "QIHU_BUDGET",
-                "PPC_ROI",
-                "QIHU_ONLINE",
-                "MOBILE_EXPOSURE_DISCOUNT",
-                "PPC_CVR",
-                "QIHU_RANK"
+                "VDataRange",
+                "VAccountName",
+                "PlanName",
+                "RImpression",
+                "RClick",
+                "VReportCtr",
+                "RCost",
+                "VReportCpc"
             };
 
         public static readonly List<string> GroupRpt =
         new List<string>()
             {
-                "PPC_DATES",
-                "PPC_COST",
-                "PPC_ROI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG",
-                "QIHU_NEGATIVE_SITE",
-                "QIHU_COST_PRPV"
+                "VDataRange",
+                "VAccountName",
+                "PlanName",
+                "GroupName",
+                "RImpression",
+                "RClick",
+                "VReportCtr",
+                "RCost",
+                "VReportCpc"
             };
 
         public static readonly List<string> InvalidateRpt =
          new List<string>()
             {
-                "PPC_COST",
-                "PPC_ROI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG"
+                "VDateRange",
+                "VAccountName",
+                "PlanName",
+                "GroupName",
+                "Clicks",
+                "InvalidClicks",
+                "VInvalidCtr",
+                "InvalidCost"
             };
 
         public static readonly List<string> KeywordRpt =
            new List<string>()
             {
-                "PPC_PC_AVG_PRICE",
-                "QIHU_COST",
-                "PPC_ROI",
-                "QIHU_MULTI_ZHANSHI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG",
-                "QIHU_COST_PRPV",
-                "QIHU_COST_PRCLK"
+                "VDateRange",
+                "VAccountName",
+                "PlanName",
+                "GroupName",
+                "KeywordName",
+                "RImpression",
+                "RClick",
+                "VReportCtr",
+                "RCost",
+                "VReportCpc",
+                "VAvgPosition",
+                "VMAvgPosition"
             };
 
         public static readonly List<string> CreativeRpt =
           new List<string>()
             {
-                "PPC_DATES",
-                "PPC_COST",
-                "PPC_ROI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG",
-                "QIHU_NEGATIVE_SITE"
+                "VDateRange",
+                "VAccountName",
+                "PlanName",
+                "GroupName",
+                "IdeaTitle",
+                "RImpression",
+                "RClick",
+                "VRCtr",
+                "RCost",
+                "VRCpc"
             }; 
         public static readonly List<string> SublinkRpt =
              new List<string>()
             {
-                "PPC_DATES",
-                "PPC_COST",
-                "PPC_ROI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG",
-                "QIHU_COST_PRPV"
+                "VDateRange",
+                "VAccountName",
+                "PlanName",
+                "GroupName",
+                "VRType",
+                "RImpression",
+                "RClick",
+                "VRCtr",
+                "RCost",
+                "VRCpc"
             };
         public static readonly List<string> QuerywordRpt =
             new List<string>()
             {
-                "PPC_PC_AVG_PRICE",
-                "QIHU_COST",
-                "PPC_ROI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG",
-                "QIHU_DSPLY",
-                "QIHU_COST_PRPV",
-                "QIHU_COST_PRCLK",
-                "QIHU_RANK"
+                "VDateRange",
+                "VAccountName",
+                "PlanName",
+                "GroupName",
+                "IdeaName",
+                "TriggerType",
+                "Keyword",
+                "Queryword",
+                "RImpression",
+                "RClick",
+                "VRCtr",
+                "RCost",
+                "VRCpc"
             };
 
          public static readonly List<string> FengwuRpt =
             new List<string>()
             {
-                "PPC_DATES",
-                "PPC_COST",
-                "PPC_ROI",
-                "PPC_CVR",
-                "PPC_PV_CLK_RATE",
-                "PPC_CVR_AVG",
-                "PPC_ROI_AVG",
-                "PPC_CPA_AVG",
-                "PPC_CPC_AVG",
-                "QIHU_NEGATIVE_SITE"
-            }; 
+                "VDataRange",
+                "VAccountName",
+                "PlanName",
+                "GroupName",
+                "RImpression",
+                "RClick",
+                "VReportCtr",
+                "RCost",
+                "VReportCpc"
+            };
+        public static readonly List<string> CityRpt = new List<string>() { "VDataRange", "VAccountName", "PlanName", "GroupName", "ProvinceName", "CityName", "RImpression", "RClick", "VReportCtr", "RCost", "VReportCpc" };
+        public static readonly List<string> RegionRpt = new List<string>() { "VDataRange", "VAccountName", "PlanName", "GroupName", "ProvinceName", "RImpression", "RClick", "VReportCtr", "RCost", "VReportCpc" };
 
     }
 }

@@ -614,15 +614,15 @@ namespace Report.MainReport.View.BaseReportControls
             }
 
             var tGroupNames = new List<string>();
-            tGroupNames.AddRange(ExportColumnConfig.GroupRpt);
+            tGroupNames.AddRange(ExportColumnConfig.CityRpt);
             if (fileFilter.ReportLevel == BaseReportLevel.Account)
             {
-                tGroupNames.Remove("Campaign");
-                tGroupNames.Remove("Group");
+                tGroupNames.Remove("PlanName");
+                tGroupNames.Remove("GroupName");
             }
             if (fileFilter.ReportLevel == BaseReportLevel.Plan)
             {
-                tGroupNames.Remove("Group");
+                tGroupNames.Remove("GroupName");
             }
             var tTitleNames = new List<string>();
             for (int i = 0; i < tGroupNames.Count; i++)

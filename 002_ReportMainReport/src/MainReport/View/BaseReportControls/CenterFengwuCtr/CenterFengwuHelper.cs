@@ -772,6 +772,7 @@ namespace Report.MainReport.View.BaseReportControls
             // 第二步：获取要导出的栏目信息
             List<string> ShowColumns = new List<string>();
             ShowColumns.AddRange(ExportColumnConfig.FengwuRpt);
+            if (fileFilter.ReportMold == ReportMold.CreativeTypeReport) ShowColumns.Insert(4, "VFengwuType");
             //去掉API账户名.
             if (fileFilter.ReportMold == ReportMold.Api)
             {

@@ -725,16 +725,16 @@ namespace Report.MainReport.View.BaseReportControls
             }
 
             List<string> columns = new List<string>();
-            columns.AddRange(ExportColumnConfig.GroupRpt);
+            columns.AddRange(ExportColumnConfig.RegionRpt);
             columns.Remove("GroupConvert");
             if (fileFilter.ReportLevel == BaseReportLevel.Account)
             {
-                columns.Remove("GroupPlanName");
-                columns.Remove("GroupGroupName");
+                columns.Remove("PlanName");
+                columns.Remove("GroupName");
             }
             if (fileFilter.ReportLevel == BaseReportLevel.Plan)
             {
-                columns.Remove("GroupGroupName");
+                columns.Remove("GroupName");
             }
 
 
