@@ -31,7 +31,8 @@ namespace Client.Tests.ReportBll
             BReportTask.Insert(Key, new List<MReportTask> { new MReportTask { TaskUuid = uuid, AccountID = AccountId, TaskStatus = 2 } });
             ReportTaskState state = ReportTaskState.Failed;
             var mate = new TaskMate { TaskUuid = uuid, TaskAccountID = AccountId, TaskReportConfig = config, TaskStatusCallback = t => state = t.TaskState };
-            string file = Path.Combine(BGlobalConfig.ReportFileFolder, uuid + ".xlsx"), cloud = Path.Combine(AliyunService.ReportFolder, AccountId.ToString());
+            // the name ReportListManage opens/shows/deletes: the file row CreateReportWindow inserts (FileUuid = TaskUuid, FileExtension = the extension's AttachBinderData)
+            string file = Path.Combine(BGlobalConfig.ReportFileFolder, uuid + "." + Pro.Common.EnumExtensions.GetAttachBinderData(config.Extension)), cloud = Path.Combine(AliyunService.ReportFolder, AccountId.ToString());
             try
             {
                 Assert.True(new ReportFileCreate(Command()).Create(mate));

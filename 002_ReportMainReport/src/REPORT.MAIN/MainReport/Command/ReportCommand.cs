@@ -483,7 +483,7 @@ namespace Report.MainReport.Command
                     {
                         if (MessageDialog.Show("是否立即打开文件？", "下载成功", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            Process.Start(FilePath);
+                            Process.Start(new ProcessStartInfo(FilePath) { UseShellExecute = true });
                         }
                     }, DispatcherPriority.Normal);
                 }

@@ -1282,7 +1282,7 @@ namespace Report.MainReport.View
                     MessageDialog.Show("报告文件不存在.", "提示");
                     return;
                 }
-                Process.Start(filePath);
+                Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
             }
             catch (Exception E)
             {
