@@ -7,18 +7,12 @@ using System.Windows.Input;
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using log4net;
-using Editor.Application.CustomControls.CustomDataGrid;
-using Editor.Application.CustomControls.CommDataGrid;
-using Editor.Application.CustomControls.JwComboBox;
 using System.ComponentModel;
 using Pro.ExControls.UserControls.Filter;
-using Editor.Application.Center.SyncConfig;
-using Editor.Application.Common;
 using Editor.Domain.Common.TaskQueue;
 using Editor.Application.Operate.ActionPanel;
 using Editor.Application.Operate.EditPanel;
 using System.Windows.Controls.Primitives;
-using Editor.Application.UI.Component;
 
 
 namespace Editor.Application.Center

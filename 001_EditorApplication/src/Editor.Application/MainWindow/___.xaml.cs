@@ -23,7 +23,7 @@ namespace Editor.Application.MainWindow
             }
             catch (Exception ex)
             {
-                Common.Logging.LogUtility.Error("主程序加载数据出错", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("主程序加载数据出错", ex);
             }
         }
 

@@ -4,9 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using Editor.Application.BackTaskBar;
 using Editor.Application.CustomControls.CustomTreeView;
-using Editor.Application.ICService;
 using Editor.Application.Manager;
-using Editor.Application.MainWindow.CenterGrid;
 using Editor.Application.Operate.ActionPanel;
 using Editor.Application.Operate.NavigateTree;
 using Editor.Application.Selector;
@@ -19,7 +17,6 @@ using Editor.Domain.Common.Filter;
 using Editor.Domain.Common.TaskQueue;
 using Editor.Domain.SQL.Model;
 using Jwsem.MainSDK.Models;
-using Editor.DalInterface;
 using Jwsem.AdSDK;
 using Jwsem.AdSDK.Model.Response;
 using Jwsem.AdSDK.MyEnum;
@@ -102,7 +99,7 @@ namespace Editor.Application.MainWindow
 
                     InvokeHelper.InvokeOnCheck(editorWindow, () =>
                     {
-                        this.editorWindow.MyAccountTitle.ToSetTile(aUser.AccName);
+                        this.accountTitleHelper.ToSetTile(aUser.AccName);
                     }, System.Windows.Threading.DispatcherPriority.Normal);
 
                     // 加载树形结构
@@ -200,6 +197,7 @@ namespace Editor.Application.MainWindow
         {
             try
             {
+                this.accountTitleHelper = new AccountTitleHelper(this.editorWindow.MyAccountTitle.Title);
                 this.navigateTreeHelper = new NavigateTreeHelper(this.editorWindow.MyNavigationTree);
                 this.centerGridHelper = new CenterGridHelper(this.editorWindow.MyCenterGrid);
                 this.quickActionHelper = new QuickActionHelper(this.editorWindow.MyQuickAction);
@@ -378,7 +376,7 @@ namespace Editor.Application.MainWindow
             {
                 InvokeHelper.Invoke(this.editorWindow, () =>
                 {
-                    editorWindow.MyAccountTitle.ToClear();
+                    this.accountTitleHelper.ToClear();
                 }, System.Windows.Threading.DispatcherPriority.Normal);
 
                 this.navigateTreeHelper.ToClearTree();

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using Editor.Domain.CommEnum;
+
+namespace Editor.Application.CustomControls.CustomTreeView
+{
+    /// <summary>One node of the account → plan → group tree; Index is the row's local UUID (the account node: the account id).</summary>
+    public class TreeViewNode : INotifyPropertyChanged
+    {
+        private string _Name;
+        private EPause _Pause;
+        private bool _IsChecked, _IsSelected, _IsExpanded;
+
+        public long Index { get; set; }
+        public long ID { get; set; }
+        public EDataType ItemType { get; set; }
+        public EOnlineStatus OnlineStatus { get; set; }
+        public TreeViewNode Parent { get; set; }
+        public ObservableCollection<TreeViewNode> Children { get; } = new ObservableCollection<TreeViewNode>();
+
+        public string Name { get { return _Name; } set { _Name = value; Changed("Name"); Changed("Title"); } }
+        public EPause Pause { get { return _Pause; } set { _Pause = value; Changed("Pause"); Changed("Title"); } }
+        /// <summary>What the tree shows: the name, marked when paused.</summary>
+        public string Title { get { return _Pause == EPause.Pause ? _Name + " (暂停)" : _Name; } }
+        public bool IsChecked { get { return _IsChecked; } set { _IsChecked = value; Changed("IsChecked"); } }
+        public bool IsSelected { get { return _IsSelected; } set { _IsSelected = value; Changed("IsSelected"); } }
+        public bool IsExpanded { get { return _IsExpanded; } set { _IsExpanded = value; Changed("IsExpanded"); } }
+
+        /// <summary>This node and every node below it.</summary>
+        public IEnumerable<TreeViewNode> All()
+        {
+            yield return this;
+            foreach (var c in Children) foreach (var n in c.All()) yield return n;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+        private void Changed(string aName) { var h = PropertyChanged; if (h != null) h(this, new PropertyChangedEventArgs(aName)); }
+    }
+
+    public enum TreeViewSelectType { Single = 0, Multi = 1 }
+
+    public enum TreeViewClickType { Select = 0, Checkbox = 1 }
+
+    /// <summary>A tree load: the account, the nodes to select afterwards, and the filters (Text: string, Exist: TreeViewSearchExist, OnlineStatus: EOnlineStatus, Pause: EPause).</summary>
+    public class TreeViewSearchTask
+    {
+        public Editor.Domain.Common.DBKey Key { get; set; }
+        public List<long> SelectIndex { get; set; }
+        public Dictionary<TreeViewSearchType, object> Search { get; } = new Dictionary<TreeViewSearchType, object>();
+    }
+
+    /// <summary>Filter: groups that have (Exist) or lack (NoExist) rows of Type.</summary>
+    public class TreeViewSearchExist
+    {
+        public enum ExistType { NoExist = 0, Exist = 1 }
+        public int ExistStatus { get; set; }
+        public EDataType Type { get; set; }
+    }
+
+    public class TreeUpdateNameModel { public long Index { get; set; } public string Name { get; set; } }
+
+    public class TreeUpdatePauseModel { public long Index { get; set; } public EPause Pause { get; set; } }
+
+    public class TreeFactoryAddModel
+    {
+        public long ParentIndex { get; set; }
+        public EDataType ItemType { get; set; }
+        public long UUID { get; set; }
+        public long ID { get; set; }
+        public string Name { get; set; }
+        public EPause Pause { get; set; }
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using Editor.Application.MainWindow;
+using Editor.BLL.Factory;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
+using Jwsem.MainSDK.Models;
+
+namespace Editor.Application.Manager
+{
+    /// <summary>The editor's hub: the window, the current account and the calls into the window's tree, grid and task bar.</summary>
+    public static class MainManager
+    {
+        private static EditorWindowHelper _Helper;
+
+        /// <summary>The editor window (the dispatcher for UI work of the managers).</summary>
+        public static EditorWindow Main { get; private set; }
+        public static ResGetAccList CurrentUser { get; private set; }
+        public static DBKey CurrentDBKey { get; private set; }
+
+        /// <summary>Reads the editor's settings; aUserIndex: the host user's sub-folder (empty for none).</summary>
+        public static void ToLoadConfig(string aUserIndex)
+        {
+            DBKey.UserIndex = aUserIndex ?? string.Empty;
+        }
+
+        public static void ToInitControl(EditorWindow aWindow)
+        {
+            Main = aWindow;
+            _Helper = new EditorWindowHelper(aWindow);
+        }
+
+        /// <summary>Window loaded: fills the account list and opens the last chosen account.</summary>
+        public static void ToLoadControlData()
+        {
+            _Helper.LoadAllAccountSource();
+            long id = ChosedAccountSetting.Choose(AccountManager.GetAccountList().Select(a => a.AccID).ToList());
+            if (id > 0) ToSelectAccount(id);
+        }
+
+        public static void ToSelectAccount(long aAccountID)
+        {
+            var user = AccountManager.GetAccountByID(aAccountID);
+            if (user == null) return;
+            CurrentUser = user;
+            CurrentDBKey = new DBKey { DBType = EDBType.UserDB, Key = user.AccID.ToString() };
+            if (_Helper != null) _Helper.ToLoadAccountData(user, null);
+        }
+
+        /// <summary>Opens the host's account management; aSelectIndex: the account shown afterwards.</summary>
+        public static void ToShowAccountWindow(out long aSelectIndex)
+        {
+            if (AccountManager.GotoAccountManage != null) AccountManager.GotoAccountManage();
+            if (_Helper != null) _Helper.LoadAllAccountSource();
+            aSelectIndex = CurrentUser == null ? 0 : CurrentUser.AccID;
+        }
+
+        public static void ToSaveChosedAccount(long aCurrentAccountID, long aChosedAccountID)
+        {
+            ChosedAccountSetting.Save(aCurrentAccountID, aChosedAccountID);
+        }
+
+        public static void ToAccountLoadEditData(DBKey aKey) { if (_Helper != null) _Helper.ToAccountLoadEditData(aKey); }
+        public static void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { if (_Helper != null) _Helper.ToAccountSetStatus(aKey, aStatus); }
+        public static void ToDisplayCenter(DBKey aKey) { if (_Helper != null) _Helper.ToDisplayCenter(aKey); }
+
+        /// <summary>Reloads the tree when aKey is the account shown.</summary>
+        public static void ToDisplayTree(DBKey aKey)
+        {
+            if (_Helper != null && aKey != null && aKey.Equals(CurrentDBKey)) _Helper.ToUpdateTreeDisplay();
+        }
+
+        public static void AddBackTask(TaskCommand aComm) { if (_Helper != null) _Helper.AddBackTask(aComm); }
+        public static void RemoveBackTask(TaskCommand aComm) { if (_Helper != null) _Helper.RemoveBackTask(aComm); }
+        public static void ReturenBackTask(TaskCommand aComm) { if (_Helper != null) _Helper.ReturenBackTask(aComm); }
+    }
+}
