@@ -22,7 +22,7 @@ namespace Client.Tests.EditorBll
             using (var db = new EditorDb())
             {
                 Assert.True(UpdateDBHelper.ToUpdateDB(db.Key));
-                Assert.Equal(17L, System.Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME LIKE 'JW\\_%'")));
+                Assert.Equal(18L, System.Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME LIKE 'JW\\_%'")));
                 string before = (string)db.Scalar(ColumnsSql);
                 BPlan.Add(db.Key, new[] { NewPlan(db, "p", EOperateStatus.None) });
 
