@@ -21,7 +21,7 @@ namespace Editor.Application.Operate.Report
 
         public AccountReportHelper(AccountReport aControl) { _Control = aControl; }
 
-        /// <summary>Shows the cached 7 days of the current account; aReload: download them again first (in the background).</summary>
+        /// <summary>Shows the cached 7 days of the current account (read again each call; aReload as the callers pass it).</summary>
         public void LoadReportData(bool aReload)
         {
             var key = MainManager.CurrentDBKey;
