@@ -259,7 +259,7 @@ namespace Editor.Application.Operate.EditPanel
                     return;
                 }
 
-                if (state.TaskCancel)
+                if (state != null && state.TaskCancel)
                     return;
 
                 lock (_Seam)

@@ -239,7 +239,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 else
                 {
-                    if (aTaskState.TaskCancel)
+                    if (aTaskState != null && aTaskState.TaskCancel)
                     {
                         return;
                     }

@@ -530,7 +530,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 else
                 {
-                    if (a.TaskCancel)
+                    if (a != null && a.TaskCancel)
                     {
                         return;
                     }

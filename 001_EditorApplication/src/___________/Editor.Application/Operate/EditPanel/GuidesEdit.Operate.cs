@@ -297,7 +297,7 @@ namespace Editor.Application.Operate.EditPanel
                 else
                 {
 
-                    if (aState.TaskCancel)
+                    if (aState != null && aState.TaskCancel)
                     {
                         return;
                     }

@@ -1380,7 +1380,7 @@ namespace Editor.Application.Operate.EditPanel
                     return;
                 }
 
-                if( aState.TaskCancel )
+                if (aState != null && aState.TaskCancel )
                 {
                     return;
                 }

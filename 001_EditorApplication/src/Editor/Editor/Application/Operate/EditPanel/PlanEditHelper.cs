@@ -89,7 +89,7 @@ namespace Editor.Application.Operate.EditPanel
                 else
                 {
                     //验证是否取消
-                    if (aState.TaskCancel) return;
+                    if (aState != null && aState.TaskCancel) return;
                     //清除选中状态
                     lock (_Sync)
                     {

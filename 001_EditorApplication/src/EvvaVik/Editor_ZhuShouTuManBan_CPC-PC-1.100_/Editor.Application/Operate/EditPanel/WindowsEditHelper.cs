@@ -272,7 +272,7 @@ namespace Editor.Application.Operate.EditPanel
                 else
                 {
 
-                    if (aTaskState.TaskCancel)
+                    if (aTaskState != null && aTaskState.TaskCancel)
                         return;
                     lock (_LockObj)
                     {

@@ -316,7 +316,7 @@ namespace Editor.Application.Operate.EditPanel
                         }
                         else
                         {
-                            tmpNewValue = Pro.Common.MyConvert.ToDouble(Pro.Common.MyConvert.ToDouble(tmpValue).ToString("0.0000"));
+                            tmpNewValue = Pro.Common.MyConvert.ToDouble(Pro.Common.MyConvert.ToDouble(tmpValue).ToString("0.00"));
                         }
 
                         if (this._MultiGroup.Price != tmpNewValue)
@@ -401,7 +401,7 @@ namespace Editor.Application.Operate.EditPanel
                 else
                 {
                     //数据过滤
-                    if (aObj.TaskCancel)
+                    if (aObj != null && aObj.TaskCancel)
                     {
                         return;
                     }

@@ -415,7 +415,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 else
                 {
-                    if (key.TaskCancel == true)
+                    if (key != null && key.TaskCancel == true)
                         return;
 
                     lock (this.obj)
