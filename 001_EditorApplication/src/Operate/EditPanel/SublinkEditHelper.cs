@@ -90,7 +90,7 @@ namespace Editor.Application.Operate.EditPanel
                 _Control.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(Control_MouseLeftButtonDown);
                 _Control.Label_DeviceType.Content = "";
                 _Control.ComboBox_Pause.SelectedValuePath = "Value";
-                _Control.ComboBox_Pause.DisplayMemberPath = "Desc";
+                _Control.ComboBox_Pause.DisplayMemberPath = "Text";
                 _Control.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 _Control.ComboBox_Pause.SelectedItem = null;
                 _Control.ComboBox_Pause.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(ComboBox_Pause_SelectionChanged);

@@ -119,7 +119,7 @@ namespace Editor.Application.Operate.EditPanel
 
                 };
                 inpControl.ComboBox_Pause.SelectedValuePath = "Value";
-                inpControl.ComboBox_Pause.DisplayMemberPath = "Display";
+                inpControl.ComboBox_Pause.DisplayMemberPath = "Text";
                 //设置区域字段类型数据源
                 inpControl.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 inpControl.ComboBox_Pause.SelectedItem = null;

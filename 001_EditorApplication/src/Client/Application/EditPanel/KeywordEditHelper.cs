@@ -121,12 +121,12 @@ namespace Editor.Application.Operate.EditPanel
                 #region 设置下拉列表项初始化选定
 
                 mKeywordEditItem.ComboBox_MatchType.SelectedValuePath = "Value";
-                mKeywordEditItem.ComboBox_MatchType.DisplayMemberPath = "Description";
+                mKeywordEditItem.ComboBox_MatchType.DisplayMemberPath = "Text";
                 mKeywordEditItem.ComboBox_MatchType.ItemsSource = CommonDataSource.MatchTypeSource;
                 mKeywordEditItem.ComboBox_MatchType.SelectedItem = null;
                 mKeywordEditItem.ComboBox_MatchType.SelectionChanged += MatchType_SelectionChanged;
                 mKeywordEditItem.ComboBox_Pause.SelectedValuePath = "Value";
-                mKeywordEditItem.ComboBox_Pause.DisplayMemberPath = "Description";
+                mKeywordEditItem.ComboBox_Pause.DisplayMemberPath = "Text";
                 mKeywordEditItem.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 mKeywordEditItem.ComboBox_Pause.SelectedItem = null;
                 mKeywordEditItem.ComboBox_Pause.SelectionChanged += Pause_SelectionChanged;

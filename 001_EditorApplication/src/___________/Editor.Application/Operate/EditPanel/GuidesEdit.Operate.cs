@@ -187,7 +187,7 @@ namespace Editor.Application.Operate.EditPanel
 
                 mControl.MouseLeftButtonDown += Control_MouseLeftButtonDown;
                 mControl.ComboBox_Pause.SelectedValuePath = "\u0056\u0061\u006c\u0075\u0065";//Value
-                mControl.ComboBox_Pause.DisplayMemberPath = "\u004e\u0061\u006d\u0065";//Name
+                mControl.ComboBox_Pause.DisplayMemberPath = "Text";//Name
                 mControl.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 mControl.ComboBox_Pause.SelectedItem = null;
                 mControl.ComboBox_Pause.SelectionChanged += ComboBox_Pause_SelectionChanged;

@@ -132,7 +132,7 @@ namespace Editor.Application.Operate.EditPanel
                     _Control.Button_Delete4.Click += Button_Delete4_Click;
 
                     _Control.ComboBox_Pause.SelectedValuePath = "Value";
-                    _Control.ComboBox_Pause.DisplayMemberPath = "Name";
+                    _Control.ComboBox_Pause.DisplayMemberPath = "Text";
                     _Control.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                     _Control.ComboBox_Pause.SelectedItem = null;
                     _Control.ComboBox_Pause.SelectionChanged += ComboBox_Pause_SelectionChanged;

@@ -106,7 +106,7 @@ namespace Editor.Application.Operate.EditPanel
 
 
                 this.EditControl.ComboBox_Pause.SelectedValuePath = "Value";
-                this.EditControl.ComboBox_Pause.DisplayMemberPath = "Content";
+                this.EditControl.ComboBox_Pause.DisplayMemberPath = "Text";
                 this.EditControl.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 this.EditControl.ComboBox_Pause.SelectedItem = null;
                 this.EditControl.ComboBox_Pause.SelectionChanged += ComboBox_Pause_SelectionChanged;

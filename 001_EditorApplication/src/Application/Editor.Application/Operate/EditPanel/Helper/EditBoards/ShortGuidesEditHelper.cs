@@ -248,7 +248,7 @@ namespace Editor.Application.Operate.EditPanel
 
                 //绑定枚举数据对象的值. 
                 this.editControl.ComboBox_Pause.SelectedValuePath = "Value";
-                this.editControl.ComboBox_Pause.DisplayMemberPath = "Content";
+                this.editControl.ComboBox_Pause.DisplayMemberPath = "Text";
                 this.editControl.ComboBox_Pause.ItemsSource = Editor.Domain.Common.CommonDataSource.PauseSource;
                 this.editControl.ComboBox_Pause.SelectedItem = null;
                 this.editControl.ComboBox_Pause.SelectionChanged += this.ComboBox_Pause_SelectionChanged;
