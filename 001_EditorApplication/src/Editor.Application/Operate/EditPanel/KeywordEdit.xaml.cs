@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Editor.Application.Helper;
-using Editor.Application.Helper.PropertyChanged;
 using Editor.Domain;
 using Pro.ExControls.UserControls;
 namespace Editor.Application.Operate.EditPanel

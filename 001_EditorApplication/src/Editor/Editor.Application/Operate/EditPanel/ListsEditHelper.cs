@@ -1,5 +1,4 @@
 using Editor.Application.Command;
-using Editor.Application.View;
 using Editor.BLL.EditorDB;
 using Editor.Domain.Common;
 using Editor.Domain.Common.TaskQueue;

@@ -16,9 +16,7 @@ using Pro.Common;
 using Editor.Application.Command;
 
 using Editor.BLL;
-using Editor.Manager;
 using Editor.BLL.EditorDB;
-using Editor.Application.Controls;
 
 namespace Editor.Application.Operate.EditPanel
 {

@@ -1,6 +1,4 @@
-using Editor.Application.ViewModel;
 using Editor.BLL.EditorDB;
-using Editor.Application.Query;
 using Editor.Domain;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Controls;
-using Editor.Application.Business;
 
 namespace Editor.Application.Operate.EditPanel
 {
