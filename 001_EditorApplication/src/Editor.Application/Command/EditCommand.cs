@@ -60,7 +60,7 @@ namespace Editor.Application.Command
         /// <summary>Usage note of an edit (the tracking stand-in records nothing beyond a log line).</summary>
         public static void TrackingEdit(EDataType aType)
         {
-            Pro.Common.LogCenter.LogHelper.Instance.Print.Info("edit " + aType);
+            Pro.Common.LogCenter.LogHelper.Instance.Print.Error("edit " + aType);
         }
 
         private static void Edit<T>(DBKey aKey, List<long> aUuids, string aField, object aValue) where T : JW_Base, new()

@@ -26,7 +26,7 @@ namespace Editor.Application.Operate.EditPanel
         /// </summary>
         public Func<List<long>> GetSelectedUuid;
 
-        private readonly string NOTSET = Edit_Methods.NotSet;
+        private readonly string NOTSET = ResourceHelper.FindStringResource(ResourceDic.DefaultText);
 
         /// <summary>
         /// 上次选择的稿件

@@ -28,7 +28,7 @@ namespace Editor.Application.Operate.EditPanel
         /// 获取选中的项
         /// </summary>
         public Func<List<long>> GetSelectedUuid;
-        readonly string notSet = Galvinor360.BLL.InterfaceLinkManage.instance().LanguageED.getLanguageValue(26);
+        readonly string notSet = ResourceHelper.FindStringResource(ResourceDic.NotSet);
         #region 字段
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -158,7 +158,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -199,7 +199,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -239,7 +239,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -280,7 +280,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -303,7 +303,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
         /// <summary>
@@ -339,7 +339,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -367,7 +367,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ErrorHandle.ToPrintError("关键词编辑项 key_pclowestprice_click最低价",ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("关键词编辑项 key_pclowestprice_click最低价",ex);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ErrorHandle.ToPrintError("关键词编辑项 key_pcleftthreeprice_click 左三价", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("关键词编辑项 key_pcleftthreeprice_click 左三价", ex);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ErrorHandle.ToPrintError("关键词编辑项 key_pcleftprice_click左二价", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("关键词编辑项 key_pcleftprice_click左二价", ex);
             }
         }
         /// <summary>
@@ -540,7 +540,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                ErrorHandle.ToPrintError("关键词编辑项 Keyword_TextChanged 文本修改", ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("关键词编辑项 Keyword_TextChanged 文本修改", ex);
             }
         }
         #endregion 事件
@@ -581,7 +581,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -624,7 +624,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -695,7 +695,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -726,7 +726,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
             return rvValue;
         }
@@ -750,7 +750,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
                 return false;
             }
         }
@@ -791,7 +791,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -932,7 +932,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -974,7 +974,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1017,7 +1017,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -1062,7 +1062,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Editor.Domain.Error.ErrorHandle.ToPrintError(ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
             }
         }
 

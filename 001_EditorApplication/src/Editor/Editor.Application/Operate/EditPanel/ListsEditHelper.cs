@@ -73,7 +73,7 @@ namespace Editor.Application.Operate.EditPanel
 
         public ListsEditHelper(ListsEdit aControl)
         {
-            DefaultValue = LangRes.Instance.EditPanel_Input_DefaultValue;
+            DefaultValue = ResourceHelper.FindStringResource(ResourceDic.DefaultText);
 
             _Lists_RecentMultiHashCode = "";
             _UuidList = new List<long>();

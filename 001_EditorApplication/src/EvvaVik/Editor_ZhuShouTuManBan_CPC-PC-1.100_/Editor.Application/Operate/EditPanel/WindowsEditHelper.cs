@@ -29,7 +29,7 @@ namespace Editor.Application.Operate.EditPanel
         /// <summary>
         /// 默认文本条件： 保持现状
         /// </summary>
-        readonly string _DefaultText = Tips.T("KeepStatus");
+        readonly string _DefaultText = ResourceHelper.FindStringResource(ResourceDic.DefaultText);
         /// <summary>
         /// 委托： 获取当前选中项
         /// </summary>
@@ -163,7 +163,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(Tips.T("CheckThumbnailStatusFailed"), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("检查缩略图状态失败", ex);
             }
         }
 
@@ -938,7 +938,7 @@ namespace Editor.Application.Operate.EditPanel
                     }
                     catch (Exception ex)
                     {
-                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(Tips.T("LoadInformationFailure"), ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error("加载信息失败", ex);
                     }
                 });
             }

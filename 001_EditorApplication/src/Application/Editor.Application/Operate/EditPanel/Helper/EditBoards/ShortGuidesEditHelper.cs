@@ -1196,9 +1196,9 @@ namespace Editor.Application.Operate.EditPanel
                 }
 
                 List<string> errors = new List<string>();
-                if (aData.ConflictsStatus != Editor.Domain.CommEnum.EStatusSource.None)
+                if (aData.ConflictsStatus != Editor.Domain.CommEnum.EConflictsStatus.NoConflict)
                     errors.Add(Editor.Domain.Error.ErrorManager.GetValidationResult((long)aData.ConflictsStatus).Message);
-                if (aData.RepeatStatus != Editor.Domain.CommEnum.EStatusSource.None)
+                if (aData.RepeatStatus != Editor.Domain.CommEnum.ERepeatStatus.NoRepeat)
                     errors.Add(Editor.Domain.Error.ErrorManager.GetValidationResult((long)aData.RepeatStatus).Message);
 
                 List<Editor.Domain.Common.LocalStatusModel> lstErrors = Domain.Common.JsonHelper.Deserialize<List<Domain.Common.LocalStatusModel>>(aData.LocalStatus);
