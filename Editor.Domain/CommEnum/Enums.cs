@@ -88,16 +88,16 @@ namespace Editor.Domain.CommEnum
 
     public enum EDeviceType
     {
-        [AttachBinderData("电脑")] PC = 1,
-        [AttachBinderData("手机")] Mobile = 2,
-        [AttachBinderData("方图")] Square = 3,
+        [AttachBinderData("电脑")] PC = 0,
+        [AttachBinderData("手机")] Mobile = 1,
+        [AttachBinderData("方图")] Square = 2,
     }
 
     public enum EPlanDeviceType
     {
         [AttachBinderData("全部设备")] All = 0,
-        [AttachBinderData("电脑")] PC = 1,
-        [AttachBinderData("手机")] Mobile = 2,
+        [AttachBinderData("电脑")] PC = 0,
+        [AttachBinderData("手机")] Mobile = 1,
     }
 
     public enum EMatchType

@@ -1,5 +1,4 @@
 using Editor.Application.Command;
-using Editor.Application.CustomControls.JwComboBox;
 using Editor.Application.CustomControls.JwTextBox;
 using Editor.Domain;
 using Editor.Domain.Common;

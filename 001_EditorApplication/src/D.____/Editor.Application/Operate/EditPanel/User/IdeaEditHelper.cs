@@ -195,7 +195,7 @@ namespace Editor.Application.Operate.EditPanel
 
                 mControl.PicDeviceCombox.SelectedValuePath = "Value";
                 mControl.PicDeviceCombox.DisplayMemberPath = "Text";
-                mDeviceCombox = CommonDataSource.PicDeviceTypeSource;
+                mDeviceCombox = new ObservableCollection<CommonControlItem>( CommonDataSource.PicDeviceTypeSource );
                 mControl.PicDeviceCombox.ItemsSource = mDeviceCombox;
                 mControl.PicDeviceCombox.SelectedItem = null;
                 mControl.PicDeviceCombox.SelectionChanged += this.Event_Pic_DeviceSelectionChanged;
@@ -243,7 +243,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -290,7 +290,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -307,7 +307,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应隐藏预览失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应隐藏预览失败！", ex );
             }
         }
 
@@ -324,7 +324,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应显示预览失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应显示预览失败！", ex );
             }
         }
 
@@ -365,7 +365,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 catch( Exception ex )
                 {
-                    LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
                 }
             }
         }
@@ -385,7 +385,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -405,7 +405,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应预览关闭失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应预览关闭失败！", ex );
             }
         }
 
@@ -425,7 +425,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应预览打开失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应预览打开失败！", ex );
             }
         }
 
@@ -502,7 +502,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 catch( Exception ex )
                 {
-                    LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应配图选择失败！", ex );
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应配图选择失败！", ex );
                 }
             }
         }
@@ -549,7 +549,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应添加图片失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应添加图片失败！", ex );
             }
         }
 
@@ -588,7 +588,7 @@ namespace Editor.Application.Operate.EditPanel
 
                     if( _parents == null || _parents.Count == 0 )
                     {
-                        LogManager.Logger[GlobalConfig.EditPanelLogName].Error(
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(
                             ResourceHelper.FindStringResource( ResourceDic.SelectImageAndGroup ) );
                         return;
                     }
@@ -612,7 +612,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 catch( Exception ex )
                 {
-                    LogManager.Logger[GlobalConfig.EditPanelLogName].Error( 
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error( 
                         ResourceHelper.FindStringResource( ResourceDic.DeleteImageFailure ), ex );
                 }
             }
@@ -698,7 +698,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ResourceHelper.FindStringResource( 
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ResourceHelper.FindStringResource( 
                     ResourceDic.ExecuteImageChangeTagFailure ), ex );
             }
         }
@@ -789,7 +789,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( 
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( 
                     ResourceHelper.FindStringResource( ResourceDic.ExecuteImageAttributeChange ), ex );
             }
         }
@@ -835,7 +835,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应图片域操作失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应图片域操作失败！", ex );
             }
         }
 
@@ -854,7 +854,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
         /// <summary>
@@ -1053,7 +1053,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 catch( Exception ex )
                 {
-                    LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "响应文本编辑失败！", ex );
+                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "响应文本编辑失败！", ex );
                 }
             }
         }
@@ -1096,7 +1096,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1120,7 +1120,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
                 return false;
             }
         }
@@ -1163,7 +1163,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1212,7 +1212,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
         /// <summary>
@@ -1260,7 +1260,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1342,7 +1342,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
 
 
@@ -1393,7 +1393,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1449,7 +1449,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1489,7 +1489,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
             return result;
         }
@@ -1634,7 +1634,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1660,7 +1660,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
             finally
             {
@@ -1687,7 +1687,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1707,7 +1707,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
         /// <summary>
@@ -1725,7 +1725,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
 
         }
@@ -1744,7 +1744,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
         /// <summary>
@@ -1762,7 +1762,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -1826,7 +1826,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "刷新配图列表失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "刷新配图列表失败！", ex );
             }
         }
 
@@ -1855,7 +1855,7 @@ namespace Editor.Application.Operate.EditPanel
             catch( Exception ex )
             {
                 result = null;
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "获取当前编组失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "获取当前编组失败！", ex );
             }
             return result;
         }
@@ -1934,7 +1934,7 @@ namespace Editor.Application.Operate.EditPanel
             {
                 aCommand.Complate( false, null, ResourceHelper.FindStringResource( 
                     ResourceDic.ExecuteImageChangeTagFailure ), 0 );
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( 
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( 
                     ResourceHelper.FindStringResource( ResourceDic.ExecuteImageChangeTagFailure ), ex );
             }
             finally
@@ -2002,7 +2002,7 @@ namespace Editor.Application.Operate.EditPanel
             {
                 aCommand.Complate( false, null, ResourceHelper.FindStringResource( 
                     ResourceDic.ExecuteImageChangeTagFailure ), 0 );
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( 
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( 
                     ResourceHelper.FindStringResource( ResourceDic.ExecuteImageChangeTagFailure ), ex );
             }
             finally
@@ -2170,7 +2170,7 @@ namespace Editor.Application.Operate.EditPanel
             {
                 aCommand.Complate( false, null, ResourceHelper.FindStringResource( 
                     ResourceDic.ExecuteImageChangeTagFailure ), 0 );
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( 
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( 
                     ResourceHelper.FindStringResource( ResourceDic.ExecuteImageChangeTagFailure ), ex );
             }
 
@@ -2230,7 +2230,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( "刷新配图列表失败！", ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( "刷新配图列表失败！", ex );
             }
         }
         #endregion
@@ -2265,7 +2265,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
             finally
             {
@@ -2337,7 +2337,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
 
@@ -2357,7 +2357,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
         /// <summary>
@@ -2375,7 +2375,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
 
         }
@@ -2394,7 +2394,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
         /// <summary>
@@ -2412,7 +2412,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch( Exception ex )
             {
-                LogManager.Logger[GlobalConfig.EditPanelLogName].Error( ex );
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error( ex );
             }
         }
         #endregion
