@@ -17,9 +17,9 @@ namespace Editor.Domain.Common
                 dispatcher.Invoke(aAction, aPriority);
         }
 
-        public static void InvokeOnCheck(DispatcherObject aObject, Action aAction)
+        public static void InvokeOnCheck(DispatcherObject aObject, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)
         {
-            Invoke(aObject, aAction, DispatcherPriority.Normal);
+            Invoke(aObject, aAction, aPriority);
         }
     }
 }
