@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
 using Editor.Application.Command;
-using Editor.Application.Models;
-using Editor.Application.Operate.EditPanel.Command;
-using Editor.Application.Operate.EditPanel.EditorUI;
 using Editor.BLL.EditorDB;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
@@ -29,7 +26,7 @@ namespace Editor.Application.Operate.EditPanel
         /// </summary>
         public Func<List<long>> GetSelectedUuid;
 
-        private readonly string NOTSET = Edit_Methods.NotSet;
+        private readonly string NOTSET = ResourceHelper.FindStringResource(ResourceDic.DefaultText);
 
         /// <summary>
         /// 上次选择的稿件
@@ -90,7 +87,7 @@ namespace Editor.Application.Operate.EditPanel
                 _Control.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(Control_MouseLeftButtonDown);
                 _Control.Label_DeviceType.Content = "";
                 _Control.ComboBox_Pause.SelectedValuePath = "Value";
-                _Control.ComboBox_Pause.DisplayMemberPath = "Desc";
+                _Control.ComboBox_Pause.DisplayMemberPath = "Text";
                 _Control.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 _Control.ComboBox_Pause.SelectedItem = null;
                 _Control.ComboBox_Pause.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(ComboBox_Pause_SelectionChanged);
@@ -259,7 +256,7 @@ namespace Editor.Application.Operate.EditPanel
                     return;
                 }
 
-                if (state.TaskCancel)
+                if (state != null && state.TaskCancel)
                     return;
 
                 lock (_Seam)

@@ -1,5 +1,4 @@
 using Editor.Application.Command;
-using Editor.Application.CustomControls.JwComboBox;
 using Editor.Application.CustomControls.JwTextBox;
 using Editor.Domain;
 using Editor.Domain.Common;
@@ -119,7 +118,7 @@ namespace Editor.Application.Operate.EditPanel
 
                 };
                 inpControl.ComboBox_Pause.SelectedValuePath = "Value";
-                inpControl.ComboBox_Pause.DisplayMemberPath = "Display";
+                inpControl.ComboBox_Pause.DisplayMemberPath = "Text";
                 //设置区域字段类型数据源
                 inpControl.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 inpControl.ComboBox_Pause.SelectedItem = null;
@@ -239,7 +238,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 else
                 {
-                    if (aTaskState.TaskCancel)
+                    if (aTaskState != null && aTaskState.TaskCancel)
                     {
                         return;
                     }

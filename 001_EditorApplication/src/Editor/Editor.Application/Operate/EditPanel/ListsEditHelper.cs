@@ -1,5 +1,4 @@
 using Editor.Application.Command;
-using Editor.Application.View;
 using Editor.BLL.EditorDB;
 using Editor.Domain.Common;
 using Editor.Domain.Common.TaskQueue;
@@ -74,7 +73,7 @@ namespace Editor.Application.Operate.EditPanel
 
         public ListsEditHelper(ListsEdit aControl)
         {
-            DefaultValue = LangRes.Instance.EditPanel_Input_DefaultValue;
+            DefaultValue = ResourceHelper.FindStringResource(ResourceDic.DefaultText);
 
             _Lists_RecentMultiHashCode = "";
             _UuidList = new List<long>();
@@ -530,7 +529,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 else
                 {
-                    if (a.TaskCancel)
+                    if (a != null && a.TaskCancel)
                     {
                         return;
                     }

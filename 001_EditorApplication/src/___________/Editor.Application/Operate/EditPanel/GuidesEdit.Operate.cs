@@ -16,9 +16,7 @@ using Pro.Common;
 using Editor.Application.Command;
 
 using Editor.BLL;
-using Editor.Manager;
 using Editor.BLL.EditorDB;
-using Editor.Application.Controls;
 
 namespace Editor.Application.Operate.EditPanel
 {
@@ -187,7 +185,7 @@ namespace Editor.Application.Operate.EditPanel
 
                 mControl.MouseLeftButtonDown += Control_MouseLeftButtonDown;
                 mControl.ComboBox_Pause.SelectedValuePath = "\u0056\u0061\u006c\u0075\u0065";//Value
-                mControl.ComboBox_Pause.DisplayMemberPath = "\u004e\u0061\u006d\u0065";//Name
+                mControl.ComboBox_Pause.DisplayMemberPath = "Text";//Name
                 mControl.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 mControl.ComboBox_Pause.SelectedItem = null;
                 mControl.ComboBox_Pause.SelectionChanged += ComboBox_Pause_SelectionChanged;
@@ -297,7 +295,7 @@ namespace Editor.Application.Operate.EditPanel
                 else
                 {
 
-                    if (aState.TaskCancel)
+                    if (aState != null && aState.TaskCancel)
                     {
                         return;
                     }

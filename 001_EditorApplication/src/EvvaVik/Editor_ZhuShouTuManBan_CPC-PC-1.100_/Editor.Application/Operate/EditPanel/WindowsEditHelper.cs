@@ -1,6 +1,4 @@
-using Editor.Application.ViewModel;
 using Editor.BLL.EditorDB;
-using Editor.Application.Query;
 using Editor.Domain;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
@@ -31,7 +29,7 @@ namespace Editor.Application.Operate.EditPanel
         /// <summary>
         /// 默认文本条件： 保持现状
         /// </summary>
-        readonly string _DefaultText = Tips.T("KeepStatus");
+        readonly string _DefaultText = ResourceHelper.FindStringResource(ResourceDic.DefaultText);
         /// <summary>
         /// 委托： 获取当前选中项
         /// </summary>
@@ -132,7 +130,7 @@ namespace Editor.Application.Operate.EditPanel
                     _Control.Button_Delete4.Click += Button_Delete4_Click;
 
                     _Control.ComboBox_Pause.SelectedValuePath = "Value";
-                    _Control.ComboBox_Pause.DisplayMemberPath = "Name";
+                    _Control.ComboBox_Pause.DisplayMemberPath = "Text";
                     _Control.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                     _Control.ComboBox_Pause.SelectedItem = null;
                     _Control.ComboBox_Pause.SelectionChanged += ComboBox_Pause_SelectionChanged;
@@ -165,7 +163,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(Tips.T("CheckThumbnailStatusFailed"), ex);
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("检查缩略图状态失败", ex);
             }
         }
 
@@ -272,7 +270,7 @@ namespace Editor.Application.Operate.EditPanel
                 else
                 {
 
-                    if (aTaskState.TaskCancel)
+                    if (aTaskState != null && aTaskState.TaskCancel)
                         return;
                     lock (_LockObj)
                     {
@@ -940,7 +938,7 @@ namespace Editor.Application.Operate.EditPanel
                     }
                     catch (Exception ex)
                     {
-                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error(Tips.T("LoadInformationFailure"), ex);
+                        Pro.Common.LogCenter.LogHelper.Instance.Print.Error("加载信息失败", ex);
                     }
                 });
             }

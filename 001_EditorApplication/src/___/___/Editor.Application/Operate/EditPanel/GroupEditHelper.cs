@@ -106,7 +106,7 @@ namespace Editor.Application.Operate.EditPanel
 
 
                 this.EditControl.ComboBox_Pause.SelectedValuePath = "Value";
-                this.EditControl.ComboBox_Pause.DisplayMemberPath = "Content";
+                this.EditControl.ComboBox_Pause.DisplayMemberPath = "Text";
                 this.EditControl.ComboBox_Pause.ItemsSource = CommonDataSource.PauseSource;
                 this.EditControl.ComboBox_Pause.SelectedItem = null;
                 this.EditControl.ComboBox_Pause.SelectionChanged += ComboBox_Pause_SelectionChanged;
@@ -316,7 +316,7 @@ namespace Editor.Application.Operate.EditPanel
                         }
                         else
                         {
-                            tmpNewValue = Pro.Common.MyConvert.ToDouble(Pro.Common.MyConvert.ToDouble(tmpValue).ToString("0.0000"));
+                            tmpNewValue = Pro.Common.MyConvert.ToDouble(Pro.Common.MyConvert.ToDouble(tmpValue).ToString("0.00"));
                         }
 
                         if (this._MultiGroup.Price != tmpNewValue)
@@ -401,7 +401,7 @@ namespace Editor.Application.Operate.EditPanel
                 else
                 {
                     //数据过滤
-                    if (aObj.TaskCancel)
+                    if (aObj != null && aObj.TaskCancel)
                     {
                         return;
                     }

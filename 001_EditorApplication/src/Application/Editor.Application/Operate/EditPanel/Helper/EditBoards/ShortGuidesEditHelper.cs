@@ -248,7 +248,7 @@ namespace Editor.Application.Operate.EditPanel
 
                 //绑定枚举数据对象的值. 
                 this.editControl.ComboBox_Pause.SelectedValuePath = "Value";
-                this.editControl.ComboBox_Pause.DisplayMemberPath = "Content";
+                this.editControl.ComboBox_Pause.DisplayMemberPath = "Text";
                 this.editControl.ComboBox_Pause.ItemsSource = Editor.Domain.Common.CommonDataSource.PauseSource;
                 this.editControl.ComboBox_Pause.SelectedItem = null;
                 this.editControl.ComboBox_Pause.SelectionChanged += this.ComboBox_Pause_SelectionChanged;
@@ -415,7 +415,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
                 else
                 {
-                    if (key.TaskCancel == true)
+                    if (key != null && key.TaskCancel == true)
                         return;
 
                     lock (this.obj)
@@ -1196,9 +1196,9 @@ namespace Editor.Application.Operate.EditPanel
                 }
 
                 List<string> errors = new List<string>();
-                if (aData.ConflictsStatus != Editor.Domain.CommEnum.EStatusSource.None)
+                if (aData.ConflictsStatus != Editor.Domain.CommEnum.EConflictsStatus.NoConflict)
                     errors.Add(Editor.Domain.Error.ErrorManager.GetValidationResult((long)aData.ConflictsStatus).Message);
-                if (aData.RepeatStatus != Editor.Domain.CommEnum.EStatusSource.None)
+                if (aData.RepeatStatus != Editor.Domain.CommEnum.ERepeatStatus.NoRepeat)
                     errors.Add(Editor.Domain.Error.ErrorManager.GetValidationResult((long)aData.RepeatStatus).Message);
 
                 List<Editor.Domain.Common.LocalStatusModel> lstErrors = Domain.Common.JsonHelper.Deserialize<List<Domain.Common.LocalStatusModel>>(aData.LocalStatus);
