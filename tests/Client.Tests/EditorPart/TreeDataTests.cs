@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Client.Tests.EditorBll;
 using Editor.Application.CustomControls.CustomTreeView;
+using Editor.Application.MainWindow;
 using Editor.BLL.EditorDB;
 using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;

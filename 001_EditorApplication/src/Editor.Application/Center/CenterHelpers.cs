@@ -64,9 +64,6 @@ namespace Editor.Application.Center
     {
         public CenterMobileShortSublinksHelper(CenterMobileShortSublinks aControl) : base(aControl, EDataType.MobileShortSublinks, aControl.CenterMobileShortSublinksGrid)
         {
-            var edit = new MobileShortSublinksEditHelper(aControl.Edit_MobileShortSublinks);
-            edit.GetSelectedUuid = GetSelectedUuid;
-            LoadEdit = edit.ToLoadData;
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.MobileShortSublinksAdd(key, parents).ShowDialog();
         }
     }
@@ -76,9 +73,6 @@ namespace Editor.Application.Center
     {
         public CenterPCShortSublinksHelper(CenterPCShortSublinks aControl) : base(aControl, EDataType.PCShortSublinks, aControl.CenterPCShortSublinksGrid)
         {
-            var edit = new PCShortSublinksEditHelper(aControl.Edit_PCShortSublinks);
-            edit.GetSelectedUuid = GetSelectedUuid;
-            LoadEdit = edit.ToLoadData;
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.PCShortSublinksAdd(key, parents).ShowDialog();
         }
     }
@@ -112,9 +106,6 @@ namespace Editor.Application.Center
     {
         public CenterLinksHelper(CenterLinks aControl) : base(aControl, EDataType.Links, aControl.CenterLinksGrid)
         {
-            var edit = new LinksEditHelper(aControl.Edit_Links);
-            edit.GetSelectedUuid = GetSelectedUuid;
-            LoadEdit = edit.ToLoadData;
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.LinksAdd(key, parents).ShowDialog();
         }
     }

@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Editor.Application.Center;
+using Jwsem.Tracking;
+using Jwsem.Tracking.model;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 using Editor.Domain.EditorDB;
@@ -11,6 +13,11 @@ namespace Editor.Application.Command
     /// <summary>The list screens' delete, "delete and re-add" and restore (no WPF): local changes marked for the next upload.</summary>
     public static class DeleteCommand
     {
+        public static void TrackingDelete(EDataType eDataType)
+        {
+            TrackingManager.Click(EModuleCode.Home, 168, Pro.Common.EnumExtensions.GetAttachBinderData(eDataType));
+        }
+
         /// <summary>Rows never uploaded go at once, the others are marked Delete. Answers the rows touched.</summary>
         public static int Delete(DBKey aKey, EDataType aType, List<long> aUuids)
         {

@@ -46,6 +46,10 @@ namespace Editor.Application.CustomControls.JwBusySign
             get { return Visibility == Visibility.Visible; }
             set { Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
         }
+
+        public void Begin() { IsBusy = true; }
+
+        public void End() { IsBusy = false; }
     }
 }
 

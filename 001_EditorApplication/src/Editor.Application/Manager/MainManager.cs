@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Linq;
 using Editor.Application.MainWindow;
@@ -63,6 +64,8 @@ namespace Editor.Application.Manager
         public static void ToAccountLoadEditData(DBKey aKey) { if (_Helper != null) _Helper.ToAccountLoadEditData(aKey); }
         public static void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { if (_Helper != null) _Helper.ToAccountSetStatus(aKey, aStatus); }
         public static void ToDisplayCenter(DBKey aKey) { if (_Helper != null) _Helper.ToDisplayCenter(aKey); }
+        public static List<long> GetTreeSelectPlanIndex() { return _Helper != null ? _Helper.GetTreeSelectPlanIndex() : new List<long>(); }
+        public static List<long> GetTreeSelectGroupIndex() { return _Helper != null ? _Helper.GetTreeSelectGroupIndex() : new List<long>(); }
 
         /// <summary>Reloads the tree when aKey is the account shown.</summary>
         public static void ToDisplayTree(DBKey aKey)

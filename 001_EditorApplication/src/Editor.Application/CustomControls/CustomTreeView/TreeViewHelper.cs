@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
+using Editor.Application.MainWindow;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 

@@ -42,22 +42,6 @@ namespace Editor.Application.CustomControls.CustomTreeView
 
     public enum TreeViewClickType { Select = 0, Checkbox = 1 }
 
-    /// <summary>A tree load: the account, the nodes to select afterwards, and the filters (Text: string, Exist: TreeViewSearchExist, OnlineStatus: EOnlineStatus, Pause: EPause).</summary>
-    public class TreeViewSearchTask
-    {
-        public Editor.Domain.Common.DBKey Key { get; set; }
-        public List<long> SelectIndex { get; set; }
-        public Dictionary<TreeViewSearchType, object> Search { get; } = new Dictionary<TreeViewSearchType, object>();
-    }
-
-    /// <summary>Filter: groups that have (Exist) or lack (NoExist) rows of Type.</summary>
-    public class TreeViewSearchExist
-    {
-        public enum ExistType { NoExist = 0, Exist = 1 }
-        public int ExistStatus { get; set; }
-        public EDataType Type { get; set; }
-    }
-
     public class TreeUpdateNameModel { public long Index { get; set; } public string Name { get; set; } }
 
     public class TreeUpdatePauseModel { public long Index { get; set; } public EPause Pause { get; set; } }

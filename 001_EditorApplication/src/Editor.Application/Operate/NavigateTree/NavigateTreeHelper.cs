@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Input;
 using Editor.Application.CustomControls.CustomTreeView;
 using Editor.Application.Manager;
+using Editor.Application.MainWindow;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 

@@ -112,7 +112,7 @@ namespace Editor.Application.Operate.ActionPanel
                     return;
                 }
 
-                MessageBoxResult _result = Report.ExControls.Windows.MessageDialog.Show("确定要解除选中的素材和箭头所在的分组之间的关系吗？", "", MessageBoxButton.YesNo);
+                MessageBoxResult _result = global::Report.ExControls.Windows.MessageDialog.Show("确定要解除选中的素材和箭头所在的分组之间的关系吗？", "", MessageBoxButton.YesNo);
                 if (_result == MessageBoxResult.Yes)
                 {
                     TaskCommand _tc = new TaskCommand(_Key, "解除绑定", DeleteFrCenter, ETaskType.Normal, false);

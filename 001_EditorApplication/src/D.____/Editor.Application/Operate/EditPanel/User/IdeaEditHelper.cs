@@ -5,7 +5,6 @@ using Editor.Application.Online.Upload;
 using Editor.Application.Operate.Add;
 using Editor.Application.Operate.Advanced;
 using Editor.Application.Operate.Advanced.ImageList;
-using Editor.Application.Operate.Edit;
 using Editor.BLL.EditorDB;
 using Editor.Domain;
 using Editor.Domain.Common;

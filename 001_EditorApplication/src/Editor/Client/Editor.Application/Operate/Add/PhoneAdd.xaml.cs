@@ -122,7 +122,7 @@ namespace Editor.Application.Operate.Add
                 List<ValidResult> validResults = BPhone.ToValid(Key, aModel, null, false);
                 if (validResults != null && validResults.Count > 0)
                 {
-                    Report.ExControls.Windows.MessageDialog.Show(validResults[0].Message);
+                    global::Report.ExControls.Windows.MessageDialog.Show(validResults[0].Message);
                     return false;
                 }
                 return true;

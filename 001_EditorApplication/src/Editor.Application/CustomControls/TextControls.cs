@@ -1,0 +1,106 @@
+using Editor.Domain.Common;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace Editor.Application.CustomControls.JwTextBox
+{
+    /// <summary>
+    /// 编辑面板的输入框：失去焦点或回车时，值变了就发 ValueChanged(字段名, 值)；每次输入发 TextChanged(字段名, 值)。
+    /// 字段名 = x:Name 去掉 "TextBox_" 前缀（ToString）。空且未获焦点时以灰字显示 DefaultText（此时 Text == DefaultText）。
+    /// </summary>
+    public class EditorTextBox : TextBox
+    {
+        public Func<DBKey> GetDBKey;
+        public Func<Window> GetOwner;
+        public Action<object, string> ValueChanged;
+        public new Action<object, string> TextChanged;
+
+        private string _defaultText = "";
+        private string _startValue = "";
+        private bool _showingDefault;
+
+        public string DefaultText
+        {
+            get { return _defaultText; }
+            set { _defaultText = value ?? ""; ShowDefault(); }
+        }
+
+        public EditorTextBox()
+        {
+            base.TextChanged += (s, e) => { if (!_showingDefault && TextChanged != null) TextChanged(this, GetTextTrim()); };
+            GotKeyboardFocus += (s, e) => { HideDefault(); _startValue = Text; };
+            LostKeyboardFocus += (s, e) => { Commit(); ShowDefault(); };
+            KeyDown += (s, e) => { if (e.Key == Key.Enter && !AcceptsReturn) Commit(); };
+        }
+
+        /// <summary>去掉首尾空白的输入值（显示默认字时为空）。</summary>
+        public string GetTextTrim()
+        {
+            return _showingDefault ? "" : (Text ?? "").Trim();
+        }
+
+        private void Commit()
+        {
+            string value = GetTextTrim();
+            if (value == (_startValue ?? "").Trim()) return;
+            _startValue = value;
+            if (ValueChanged != null) ValueChanged(this, value);
+        }
+
+        private void ShowDefault()
+        {
+            if (_showingDefault || IsKeyboardFocused || !string.IsNullOrEmpty(Text) || _defaultText == "") return;
+            _showingDefault = true;
+            Text = _defaultText;
+            Foreground = Brushes.Gray;
+        }
+
+        private void HideDefault()
+        {
+            if (!_showingDefault) return;
+            _showingDefault = false;
+            Text = "";
+            ClearValue(ForegroundProperty);
+        }
+
+        public override string ToString()
+        {
+            string name = Name ?? "";
+            return name.StartsWith("TextBox_") ? name.Substring("TextBox_".Length) : name;
+        }
+    }
+}
+
+namespace Editor.Application.CustomControls.JwSearchTextBox
+{
+    /// <summary>选择树上方的搜索框：回车发 SearchEvent(去空白的文字)。</summary>
+    public class SearchTextBox : TextBox
+    {
+        public Action<string> SearchEvent;
+
+        public SearchTextBox()
+        {
+            KeyDown += (s, e) => { if (e.Key == Key.Enter && SearchEvent != null) SearchEvent(GetSearchTextTrim()); };
+        }
+
+        public string GetSearchTextTrim()
+        {
+            return (Text ?? "").Trim();
+        }
+    }
+}
+
+namespace Editor.Application.CustomControls.JwPicTextBlock
+{
+    /// <summary>图片创意的预览块。</summary>
+    public class PicTextBlock : TextBlock
+    {
+        public void LoadIdea(PicIdeaPreviewModel aModel)
+        {
+            PreviewHelper.PreviewIdea(aModel, this);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace Editor.Application.Operate.ActionPanel
+{
+    public partial class ImageAction : UserControl
+    {
+        public ImageAction()
+        {
+            InitializeComponent();
+        }
+    }
+}
