@@ -5,7 +5,9 @@ using Pro.QH360API;
 using System;
 using System.IO;
 using System.Windows.Media.Imaging;
+using EditorAccounts = Editor.BLL.Factory.AccountManager;
 using ReportAccounts = Report.Bll.BLLManager.AccountManager;
+using ReportHost = Report.MainReport.Manage.MainManager;
 
 namespace Client
 {
@@ -34,6 +36,33 @@ namespace Client
             ReportAccounts.ShowPaymentWindow = () => Sdk.ShowPaymentWindow("report");
             ReportAccounts.CheckClientLoginStatus = (id, relogin) => QH360Client.Default.CheckLogin(id);
             ReportAccounts.GetWeixinCode = id => ToImage(QH360Client.Default.GetWeixinCode(id));
+
+            EditorAccounts.D_GetAccountList = Sdk.GetAccountList;
+            EditorAccounts.D_GetAccountByOID = Sdk.GetAccountByOID;
+            EditorAccounts.GetPermission = () => Sdk.GetPermission(EProduct.QH360Edit);
+            EditorAccounts.ShowPaymentWindow = PaymentWindow;
+            EditorAccounts.ShowPermissionDenied = Sdk.ShowPermissionDenied;
+            EditorAccounts.ShowExpiredWindow = Sdk.ShowExpiredWindow;
+            EditorAccounts.ShowLeft7DaysWindow = Sdk.ShowLeft7DaysWindow;
+            EditorAccounts.CheckClientLoginStatus = (id, show) => QH360Client.Default.CheckLogin(id);
+            EditorAccounts.CheckClientBanedStatus = (id, show) => QH360Client.Default.CheckLogin(id);
+            EditorAccounts.AccountRelogin = Relogin;
+        }
+
+        /// <summary>编辑器打开的支付窗口；付款完成时通知报告中心刷新权限。</summary>
+        private static bool PaymentWindow(string aSource)
+        {
+            bool paid = Sdk.ShowPaymentWindow(aSource);
+            if (paid) ReportHost.F_ReportCenter_PaymentComplate();
+            return paid;
+        }
+
+        /// <summary>编辑器重新登录账户后，把新令牌告诉报告中心。</summary>
+        private static Jwsem.MainSDK.Models.ResGetAccList Relogin(long aAccID)
+        {
+            var account = Sdk.GetAccountByOID(aAccID);
+            if (account != null) ReportHost.F_Editor_RefreshToken(aAccID, account.AccessToken);
+            return account;
         }
 
         /// <summary>把二维码内容画成图片。</summary>
