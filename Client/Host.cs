@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using System.Windows.Media.Imaging;
 using ReportAccounts = Report.Bll.BLLManager.AccountManager;
+using EditorAccounts = Editor.BLL.Factory.AccountManager;
 
 namespace Client
 {
@@ -34,6 +35,17 @@ namespace Client
             ReportAccounts.ShowPaymentWindow = () => Sdk.ShowPaymentWindow("report");
             ReportAccounts.CheckClientLoginStatus = (id, relogin) => QH360Client.Default.CheckLogin(id);
             ReportAccounts.GetWeixinCode = id => ToImage(QH360Client.Default.GetWeixinCode(id));
+
+            EditorAccounts.D_GetAccountList = Sdk.GetAccountList;
+            EditorAccounts.D_GetAccountByOID = Sdk.GetAccountByOID;
+            EditorAccounts.GetPermission = () => Sdk.GetPermission(EProduct.QH360Edit);
+            EditorAccounts.ShowPaymentWindow = Sdk.ShowPaymentWindow;
+            EditorAccounts.ShowPermissionDenied = Sdk.ShowPermissionDenied;
+            EditorAccounts.ShowExpiredWindow = Sdk.ShowExpiredWindow;
+            EditorAccounts.ShowLeft7DaysWindow = Sdk.ShowLeft7DaysWindow;
+            EditorAccounts.CheckClientLoginStatus = (id, relogin) => QH360Client.Default.CheckLogin(id);
+            EditorAccounts.CheckClientBanedStatus = (id, show) => QH360Client.Default.CheckLogin(id);
+            EditorAccounts.AccountRelogin = Sdk.GetAccountByOID;
         }
 
         /// <summary>把二维码内容画成图片。</summary>

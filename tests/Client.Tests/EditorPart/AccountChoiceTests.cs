@@ -8,6 +8,7 @@ using Xunit;
 namespace Client.Tests.EditorPart
 {
     /// <summary>The account switch records the chosen account (EditorWindowHelper → MainManager.ToSaveChosedAccount) and the next start opens it.</summary>
+    [Collection("QH360Client.DataFilePath")] // EditorConfig's settings file and counts are shared with the settings test
     public class AccountChoiceTests : IDisposable
     {
         private readonly string _oldPath = EditorConfig.EditorSettingFilePath;

@@ -81,18 +81,26 @@ namespace Client.Tests.EditorPart
         public void Settings_SavedAndLoadedAgain()
         {
             string old = EditorConfig.EditorSettingFilePath;
+            var sizes = OnlineConfig.Upload;
+            int count = EditorConfig.ChosedAccountCount, ignore = EditorConfig.IgnoreValidate;
             EditorConfig.EditorSettingFilePath = System.IO.Path.GetTempFileName();
             try
             {
                 EditorSettingManager.SaveUploadSetting(new UploadSetting { GroupAddCount = 100, FengWuUpdateCount = 1 });
-                EditorSettingManager.SaveEditorConfigSetting(new EditorConfigSetting { ChosedAccount = 5, IgnoreValidate = 1 });
-                Assert.Equal(100, EditorSettingManager.LoadUploadSetting().GroupAddCount);
-                Assert.Equal(1, EditorSettingManager.LoadUploadSetting().FengWuUpdateCount);
-                Assert.Equal(5, EditorSettingManager.LoadEditorConfigSetting().ChosedAccount);
+                EditorSettingManager.SaveEditorConfigSetting(new EditorConfigSetting { ChosedAccount = 3, IgnoreValidate = 1 });
+                MainManager.ToLoadConfig(""); // the editor's start reads them
+                Assert.Equal(100, OnlineConfig.Upload.GroupAddCount);
+                Assert.Equal(1, OnlineConfig.Upload.FengWuUpdateCount);
+                Assert.Equal(3, EditorConfig.ChosedAccountCount);
+                Assert.Equal(1, EditorConfig.IgnoreValidate);
                 EditorSettingManager.DeleteSetting(EditorConfig.EditorSettingFilePath, EditorConfig.EditorSettingIni, EditorConfig.ThisUploadSetting);
                 Assert.Null(EditorSettingManager.LoadUploadSetting());
             }
-            finally { System.IO.File.Delete(EditorConfig.EditorSettingFilePath); EditorConfig.EditorSettingFilePath = old; }
+            finally
+            {
+                System.IO.File.Delete(EditorConfig.EditorSettingFilePath); EditorConfig.EditorSettingFilePath = old;
+                OnlineConfig.Upload = sizes; EditorConfig.ChosedAccountCount = count; EditorConfig.IgnoreRepeatCheck = EditorConfig.IgnoreValidate = ignore;
+            }
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Editor.Application.Operate.EditPanel;
 using Editor.Domain.CommEnum;
 
@@ -33,6 +35,19 @@ namespace Editor.Application.Center
             var edit = new KeywordEditHelper(aControl.Edit_Keyword);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
+            aControl.Menu_LookingRank.Click += (s, e) => ShowRank(false);
+            aControl.Menu_QueryPrice.Click += (s, e) => { if (Manager.CheckManager.Permission_QueryPrice()) ShowRank(true); };
+        }
+
+        /// <summary>查排名 / 查询价格: the rank window for the selected keywords (price ticked for 查询价格).</summary>
+        private void ShowRank(bool aPrice)
+        {
+            var key = Manager.MainManager.CurrentDBKey;
+            var uuids = GetSelectedUuid();
+            if (key == null || !Manager.CheckManager.SelectCheck(uuids)) return;
+            var window = new CheckRankWin.EditorShowRank(key, new Dictionary<string, List<long>> { { key.Key, uuids } }) { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner };
+            window.RdBtn_QueryPrice.IsChecked = aPrice;
+            window.ShowDialog();
         }
     }
 
@@ -44,6 +59,15 @@ namespace Editor.Application.Center
             var edit = new IdeaEditHelper(aControl.Edit_Idea);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
+            new Operate.ActionPanel.ImageActionHelper(aControl.ImageAction_Idea)
+            {
+                GetKey = () => Manager.MainManager.CurrentDBKey,
+                // the groups of the selected ideas (as the idea panel's images), else the tree's selected groups
+                GetGroupIds = () => { var ids = GetSelectedUuid(); return ids.Count > 0 ? Editor.BLL.EditorDB.BIdea.GetGroupIDList(Manager.MainManager.CurrentDBKey, ids) : Manager.MainManager.GetTreeSelectGroupIndex(); },
+                GetSelectedUuid = () => aControl.Edit_Idea.ImageListView.SelectedItems.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
+                GetAllUuid = () => aControl.Edit_Idea.ImageListView.Items.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
+                DisplayImageList = () => edit.ToLoadData(Manager.MainManager.CurrentDBKey),
+            };
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.IdeaAdd(key, parents).ShowDialog();
         }
     }

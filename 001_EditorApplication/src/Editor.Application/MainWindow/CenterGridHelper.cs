@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Controls;
 using Editor.Application.Center;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
@@ -9,33 +10,70 @@ using Editor.Domain.SQL.Model;
 namespace Editor.Application.MainWindow
 {
     /// <summary>
-    /// Drives the centre of the editor window. It shows the account screen (CenterAccount); the list screens of plans, groups,
-    /// keywords, ideas, ... (Center&lt;X&gt;Helper, issue 16) are not hooked in yet, so their calls here do nothing.
+    /// Drives the centre of the editor window: a tab per screen, the account screen (CenterAccount) and the list screens
+    /// (Center&lt;X&gt;Helper); the shown tab's screen loads the rows of the tree's selection.
     /// </summary>
     public class CenterGridHelper
     {
         private readonly CenterGrid _Control;
         private readonly CenterAccountHelper _Account;
+        private readonly Dictionary<EDataType, CenterListHelper> _Lists;
+        private readonly Dictionary<object, EDataType> _Screens;
+        private DBKey _Key;
 
         public CenterGridHelper(CenterGrid aControl)
         {
             _Control = aControl;
             _Account = new CenterAccountHelper(aControl.MyCenterAccount);
+            _Lists = new Dictionary<EDataType, CenterListHelper>
+            {
+                { EDataType.Plan, new CenterPlanHelper(aControl.MyCenterPlan) }, { EDataType.Group, new CenterGroupHelper(aControl.MyCenterGroup) },
+                { EDataType.Keyword, new CenterKeywordHelper(aControl.MyCenterKeyword) }, { EDataType.Idea, new CenterIdeaHelper(aControl.MyCenterIdea) },
+                { EDataType.Sublink, new CenterSublinkHelper(aControl.MyCenterSublink) },
+                { EDataType.MobileShortSublinks, new CenterMobileShortSublinksHelper(aControl.MyCenterMobileShortSublinks) },
+                { EDataType.PCShortSublinks, new CenterPCShortSublinksHelper(aControl.MyCenterPCShortSublinks) },
+                { EDataType.ShortGuides, new CenterShortGuidesHelper(aControl.MyCenterShortGuides) }, { EDataType.Guides, new CenterGuidesHelper(aControl.MyCenterGuides) },
+                { EDataType.Links, new CenterLinksHelper(aControl.MyCenterLinks) }, { EDataType.Lists, new CenterListsHelper(aControl.MyCenterLists) },
+                { EDataType.Windows, new CenterWindowsHelper(aControl.MyCenterWindows) },
+            };
+            _Screens = new Dictionary<object, EDataType>
+            {
+                { aControl.MyCenterPlan, EDataType.Plan }, { aControl.MyCenterGroup, EDataType.Group }, { aControl.MyCenterKeyword, EDataType.Keyword },
+                { aControl.MyCenterIdea, EDataType.Idea }, { aControl.MyCenterSublink, EDataType.Sublink },
+                { aControl.MyCenterMobileShortSublinks, EDataType.MobileShortSublinks }, { aControl.MyCenterPCShortSublinks, EDataType.PCShortSublinks },
+                { aControl.MyCenterShortGuides, EDataType.ShortGuides }, { aControl.MyCenterGuides, EDataType.Guides }, { aControl.MyCenterLinks, EDataType.Links },
+                { aControl.MyCenterLists, EDataType.Lists }, { aControl.MyCenterWindows, EDataType.Windows },
+            };
+            aControl.MainTab.SelectionChanged += (s, e) => { if (e.OriginalSource == aControl.MainTab) SetNeedReloadAll(); };
         }
 
-        public void ToDisplayCenter(DBKey aKey) { _Account.ToDisplayCenter(aKey); }
-        public void ToClearCenter() { _Account.ToClearCenter(); }
+        /// <summary>The shown list screen (null: the account tab).</summary>
+        private CenterListHelper Shown()
+        {
+            EDataType type = EDataType.Account;
+            InvokeHelper.Invoke(_Control, () => { var tab = _Control.MainTab.SelectedItem as TabItem; if (tab == null || !_Screens.TryGetValue(tab.Content, out type)) type = EDataType.Account; });
+            return type == EDataType.Account ? null : _Lists[type];
+        }
+
+        public void ToDisplayCenter(DBKey aKey) { _Key = aKey; _Account.ToDisplayCenter(aKey); SetNeedReloadAll(); }
+        public void ToClearCenter() { _Key = null; _Account.ToClearCenter(); InvokeHelper.Invoke(_Control, () => { foreach (var l in _Lists.Values) l.ToClearCenter(); }); }
         public void ToAccountLoadEditData(DBKey aKey) { _Account.ToLoadEditData(aKey); }
         public void ToAccountLoadReportData(DBKey aKey, bool aIsJump) { _Account.ToLoadReportData(true); }
         public void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { _Account.ToSetStatus(aKey, aStatus); }
         public void SetCenterDisplay(bool aIsDisplay) { InvokeHelper.Invoke(_Control, () => _Control.Visibility = aIsDisplay ? Visibility.Visible : Visibility.Collapsed); }
 
-        public void SetNeedReload(EDataType aType) { }
-        public void SetNeedReloadAll() { }
-        public void ToDisplayKeywordCenter(DBKey aKey, List<SqlWhere> aWhere) { }
+        /// <summary>Reloads the shown list screen when it is of aType (the others load when their tab is shown).</summary>
+        public void SetNeedReload(EDataType aType) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l) && l == Shown() && _Key != null) l.ToDisplayCenter(_Key); }
+        public void SetNeedReloadAll() { var l = Shown(); if (l != null && _Key != null) l.ToDisplayCenter(_Key); }
+        public void ToDisplayKeywordCenter(DBKey aKey, List<SqlWhere> aWhere)
+        {
+            _Key = aKey;
+            InvokeHelper.Invoke(_Control, () => _Control.MainTab.SelectedItem = _Control.MyCenterKeyword.Parent);
+            _Lists[EDataType.Keyword].ToDisplayCenter(aKey, aWhere);
+        }
         public void SetCenterAdDisplay(bool aIsDisplay) { }
-        public void ToUpdateItems(DBKey aKey, EDataType aType, List<long> aUuids) { }
-        public void ToRemoveItems(DBKey aKey, EDataType aType, List<long> aUuids) { }
+        public void ToUpdateItems(DBKey aKey, EDataType aType, List<long> aUuids) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l)) l.ToUpdateItems(aKey, aUuids); }
+        public void ToRemoveItems(DBKey aKey, EDataType aType, List<long> aUuids) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l)) l.ToRemoveItems(aKey, aUuids); }
         public void SetHeaderSearchDesc(EDataType aType, string aIndexFlag, string aDesc) { }
         public void SetHeaderSearchVisibility(EDataType aType, string aIndexFlag, Visibility aVisibility) { }
         public void SetTemplateSearchDesc(EDataType aType, MTemplateSearch aSearch) { }

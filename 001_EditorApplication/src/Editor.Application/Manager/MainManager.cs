@@ -19,10 +19,16 @@ namespace Editor.Application.Manager
         public static ResGetAccList CurrentUser { get; private set; }
         public static DBKey CurrentDBKey { get; private set; }
 
-        /// <summary>Reads the editor's settings; aUserIndex: the host user's sub-folder (empty for none).</summary>
+        /// <summary>Reads the editor's settings (the upload batch sizes and the editor settings EditorSetting saved); aUserIndex: the host user's sub-folder (empty for none).</summary>
         public static void ToLoadConfig(string aUserIndex)
         {
             DBKey.UserIndex = aUserIndex ?? string.Empty;
+            var upload = EditorSettingManager.LoadUploadSetting();
+            if (upload != null) Editor.Domain.Config.OnlineConfig.Upload = upload;
+            var editor = EditorSettingManager.LoadEditorConfigSetting();
+            if (editor == null) return;
+            Editor.Domain.Config.EditorConfig.IgnoreRepeatCheck = Editor.Domain.Config.EditorConfig.IgnoreValidate = editor.IgnoreValidate;
+            if (editor.ChosedAccount > 0) Editor.Domain.Config.EditorConfig.ChosedAccountCount = editor.ChosedAccount;
         }
 
         public static void ToInitControl(EditorWindow aWindow)
