@@ -31,6 +31,8 @@ namespace Editor.Domain.Common.Filter
     public class MTemplateSearch
     {
         public ETemplateSearch SearchType { get; set; }
+        /// <summary>Its conditions (FilterManager converts each like an advanced search condition).</summary>
+        public List<MSearchItem> SearchItems { get; set; } = new List<MSearchItem>();
     }
 
     /// <summary>The quick text search in use on the list screen.</summary>

@@ -14,7 +14,7 @@ namespace Editor.Application.Center
 
     public partial class CenterKeyword
     {
-        /// <summary>Joins the duplicate-keyword filter: its button (after the RK permission) opens the popup with the saved settings; OK saves them.</summary>
+        /// <summary>Joins the duplicate-keyword filter: its button (after the RK permission) opens the popup with the saved settings; OK saves them and shows only the duplicated keywords (FilterManager).</summary>
         private void CenterKeyword_Loaded(object sender, RoutedEventArgs e)
         {
             Loaded -= CenterKeyword_Loaded;
@@ -28,6 +28,9 @@ namespace Editor.Application.Center
             {
                 EditorSettingManager.SaveDelRepeatKeywordSetting(setting);
                 pop.IsOpen = false;
+                FilterManager.SetRepeatKeyword(true);
+                Filter_LabelControl.FilterTextVisibility = Visibility.Visible;
+                MainManager.ToDisplayCenter(MainManager.CurrentDBKey);
             };
         }
     }

@@ -5,6 +5,8 @@ using Editor.Application.MainWindow;
 using Editor.BLL.Factory;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
+using Editor.Domain.Common.Filter;
+using System.Windows;
 using Jwsem.MainSDK.Models;
 
 namespace Editor.Application.Manager
@@ -68,6 +70,11 @@ namespace Editor.Application.Manager
         public static List<long> GetTreeSelectGroupIndex() { return _Helper != null ? _Helper.GetTreeSelectGroupIndex() : new List<long>(); }
 
         /// <summary>Reloads the tree when aKey is the account shown.</summary>
+        /// <summary>The list screen's captions of the filter's template / advanced (senior) / text search (null or empty: hidden).</summary>
+        public static void SetTemplateSearch(EDataType aType, MTemplateSearch aSearch) { if (_Helper != null) { _Helper.SetTemplateSearchDesc(aType, aSearch); _Helper.SetTemplateSearchVisibility(aType, aSearch == null ? Visibility.Collapsed : Visibility.Visible); } }
+        public static void SetSeniorTemplateSearch(EDataType aType, string aDesc) { if (_Helper != null) { _Helper.SetSeniorTemplateSearchDesc(aType, aDesc); _Helper.SetSeniorTemplateSearchVisibility(aType, string.IsNullOrEmpty(aDesc) ? Visibility.Collapsed : Visibility.Visible); } }
+        public static void SetTextSearch(EDataType aType, MTextSearch aSearch) { if (_Helper != null) { _Helper.SetTextSearchDesc(aType, aSearch); _Helper.SetTextSearchVisibility(aType, aSearch == null ? Visibility.Collapsed : Visibility.Visible); } }
+
         public static void ToDisplayTree(DBKey aKey)
         {
             if (_Helper != null && aKey != null && aKey.Equals(CurrentDBKey)) _Helper.ToUpdateTreeDisplay();

@@ -101,21 +101,21 @@ namespace Editor.Application.Manager
                             }
                             break;
                         case ETemplateSearch.MultiCommStr:
-                            var multicommstrwhere = getMultiCommStr(dataType, EDataType.Link);
+                            var multicommstrwhere = getMultiCommStr(dataType, EDataType.Links);
                             if (multicommstrwhere != null && multicommstrwhere.Count > 0)
                             {
                                 list.AddRange(multicommstrwhere);
                             }
                             break;
                         case ETemplateSearch.MultiColumn:
-                            var multicolumn = getMultiCommStr(dataType, EDataType.Domain);
+                            var multicolumn = getMultiCommStr(dataType, null);
                             if (multicolumn != null && multicolumn.Count > 0)
                             {
                                 list.AddRange(multicolumn);
                             }
                             break;
                         case ETemplateSearch.MultiIPColumn:
-                            var multiipcolumn = getMultiCommStr(dataType, EDataType.IP);
+                            var multiipcolumn = getMultiCommStr(dataType, null);
                             if (multiipcolumn != null && multiipcolumn.Count > 0)
                             {
                                 list.AddRange(multiipcolumn);

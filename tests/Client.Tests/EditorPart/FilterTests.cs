@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using Client.Tests.EditorBll;
+using Editor.Application.Center;
+using Editor.Application.Manager;
+using Editor.BLL.EditorDB;
+using Editor.Domain.CommEnum;
+using Editor.Domain.Common.Filter;
+using Editor.Domain.EditorDB;
+using Editor.Domain.SQL.Enum;
+using Pro.Common;
+using Xunit;
+
+namespace Client.Tests.EditorPart
+{
+    /// <summary>The list screens' filter (FilterManager.GetFilterWhere): advanced search conditions and the duplicate-keyword filter.</summary>
+    public class FilterTests
+    {
+        private static string Words(EditorDb db)
+        {
+            var rows = CenterRowsQuery.GetRows(db.Key, EDataType.Keyword, null, null, null, FilterManager.GetFilterWhere(EDataType.Keyword), "UUID");
+            return string.Join(",", rows.Cast<MKeyword>().Select(k => k.Word));
+        }
+
+        [Fact]
+        public void AdvancedSearch_TextNumberAndCollection_NarrowTheRows()
+        {
+            using (var db = new EditorDb())
+            {
+                BKeyword.Add(db.Key, new[]
+                {
+                    new MKeyword { UUID = 1, Word = "鲜花速递", Price = 3, Pause = EPause.Pause },
+                    new MKeyword { UUID = 2, Word = "鲜花", Price = 1, Pause = EPause.Pause },
+                    new MKeyword { UUID = 3, Word = "蛋糕", Price = 5, Pause = EPause.Pause },
+                    new MKeyword { UUID = 4, Word = "鲜花店", Price = 0, Pause = EPause.Pause },
+                    new MKeyword { UUID = 5, Word = "鲜花园", Price = 4, Pause = EPause.Unpause },
+                });
+                FilterManager.SelecedMadSearch[EDataType.Keyword] = new MAdSearch
+                {
+                    SearchsItems = new List<MSearchItem>
+                    {
+                        new MSearchItem { TableName = JW_Keyword.TableName, ColumnName = "Word", ValueType = SearchColumnValueType.String, Sign = ESqlSearchSign.Like, ValueList = { "鲜花" } },
+                        new MSearchItem { TableName = JW_Keyword.TableName, ColumnName = "Price", ValueType = SearchColumnValueType.Digital, Sign = ESqlSearchSign.GreaterThan, ValueList = { "2" } },
+                        new MSearchItem { TableName = JW_Keyword.TableName, ColumnName = "Pause", ValueType = SearchColumnValueType.Collection, Sign = ESqlSearchSign.IN, ValueList = { "1" } },
+                    },
+                };
+                try
+                {
+                    Assert.Equal(3, FilterManager.GetFilterWhere(EDataType.Keyword).Count);
+                    // a price of 0 (none of its own) passes "greater than", as ConvertNumberSql rules
+                    Assert.Equal("鲜花速递,鲜花店", Words(db));
+                }
+                finally { FilterManager.SelecedMadSearch.Remove(EDataType.Keyword); }
+            }
+        }
+
+        [Fact]
+        public void RepeatKeywordFilter_ShowsOnlyTheDuplicatedWords()
+        {
+            using (var db = new EditorDb())
+            {
+                BKeyword.Add(db.Key, new[]
+                {
+                    new MKeyword { UUID = 1, Word = "a", GroupUUID = 10 }, new MKeyword { UUID = 2, Word = "b", GroupUUID = 10 },
+                    new MKeyword { UUID = 3, Word = "a", GroupUUID = 20 }, new MKeyword { UUID = 4, Word = "c", GroupUUID = 20 },
+                    new MKeyword { UUID = 5, Word = "c", GroupUUID = 20 },
+                });
+                FilterManager.SetRepeatKeyword(true);
+                try { Assert.Equal("a,a,c,c", Words(db)); }
+                finally { FilterManager.SetRepeatKeyword(false); }
+                Assert.Equal("a,b,a,c,c", Words(db));
+            }
+        }
+    }
+}
