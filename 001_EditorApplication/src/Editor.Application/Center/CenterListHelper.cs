@@ -101,6 +101,21 @@ namespace Editor.Application.Center
             ToDisplayCenter(aKey);
         }
 
+        private readonly Dictionary<string, string> _Captions = new Dictionary<string, string>();
+        private readonly HashSet<string> _CaptionsShown = new HashSet<string>();
+
+        /// <summary>A part of the filter caption (template / advanced / text / header search): its text (aDesc, null: kept) and whether it
+        /// shows (aShow, null: kept); Filter_LabelControl shows the shown parts (and stays shown for the keyword filter / duplicate filter).</summary>
+        public void SetCaption(string aPart, string aDesc, bool? aShow)
+        {
+            if (aDesc != null) _Captions[aPart] = aDesc;
+            if (aShow == true) _CaptionsShown.Add(aPart); else if (aShow == false) _CaptionsShown.Remove(aPart);
+            var label = Part<FilterControl>("Filter_LabelControl");
+            if (label == null) return;
+            label.FilterTextContext = string.Join("  ", _CaptionsShown.Where(p => _Captions.ContainsKey(p) && _Captions[p] != "").Select(p => _Captions[p]));
+            label.FilterTextVisibility = label.FilterTextContext != "" || (_Filter != null && _Filter.Count > 0) || (_Type == EDataType.Keyword && FilterManager.MainFilter.RepeatKeyword) ? Visibility.Visible : Visibility.Collapsed;
+        }
+
         public void ToClearDisplayCenter() { _LIFOTaskTimer.AddTask(new LIFOTaskState(null)); }
 
         public void ToClearCenter()

@@ -21,9 +21,12 @@ namespace Editor.Application.MainWindow
         private readonly Dictionary<object, EDataType> _Screens;
         private DBKey _Key;
 
+        /// <summary>The window's centre (the quick-action strip's 高级搜索 asks it for the shown screen).</summary>
+        public static CenterGridHelper Current { get; private set; }
+
         public CenterGridHelper(CenterGrid aControl)
         {
-            _Control = aControl;
+            _Control = aControl; Current = this;
             _Account = new CenterAccountHelper(aControl.MyCenterAccount);
             _Lists = new Dictionary<EDataType, CenterListHelper>
             {
@@ -47,13 +50,16 @@ namespace Editor.Application.MainWindow
             aControl.MainTab.SelectionChanged += (s, e) => { if (e.OriginalSource == aControl.MainTab) SetNeedReloadAll(); };
         }
 
-        /// <summary>The shown list screen (null: the account tab).</summary>
-        private CenterListHelper Shown()
+        /// <summary>The kind of the shown list screen (Account: the account tab).</summary>
+        public EDataType ShownType()
         {
             EDataType type = EDataType.Account;
             InvokeHelper.Invoke(_Control, () => { var tab = _Control.MainTab.SelectedItem as TabItem; if (tab == null || !_Screens.TryGetValue(tab.Content, out type)) type = EDataType.Account; });
-            return type == EDataType.Account ? null : _Lists[type];
+            return type;
         }
+
+        /// <summary>The shown list screen (null: the account tab).</summary>
+        private CenterListHelper Shown() { var type = ShownType(); return type == EDataType.Account ? null : _Lists[type]; }
 
         public void ToDisplayCenter(DBKey aKey) { _Key = aKey; _Account.ToDisplayCenter(aKey); SetNeedReloadAll(); }
         public void ToClearCenter() { _Key = null; _Account.ToClearCenter(); InvokeHelper.Invoke(_Control, () => { foreach (var l in _Lists.Values) l.ToClearCenter(); }); }
@@ -74,13 +80,23 @@ namespace Editor.Application.MainWindow
         public void SetCenterAdDisplay(bool aIsDisplay) { }
         public void ToUpdateItems(DBKey aKey, EDataType aType, List<long> aUuids) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l)) l.ToUpdateItems(aKey, aUuids); }
         public void ToRemoveItems(DBKey aKey, EDataType aType, List<long> aUuids) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l)) l.ToRemoveItems(aKey, aUuids); }
-        public void SetHeaderSearchDesc(EDataType aType, string aIndexFlag, string aDesc) { }
-        public void SetHeaderSearchVisibility(EDataType aType, string aIndexFlag, Visibility aVisibility) { }
-        public void SetTemplateSearchDesc(EDataType aType, MTemplateSearch aSearch) { }
-        public void SetTemplateSearchVisibility(EDataType aType, Visibility aVisibility) { }
-        public void SetSeniorTemplateSearchDesc(EDataType aType, string aSearch) { }
-        public void SetSeniorTemplateSearchVisibility(EDataType aType, Visibility aVisibility) { }
-        public void SetTextSearchDesc(EDataType aType, MTextSearch aSearch) { }
-        public void SetTextSearchVisibility(EDataType aType, Visibility aVisibility) { }
+        // The search captions: one part each (header / template / advanced / text search) on the screen's Filter_LabelControl;
+        // showing or hiding a part reloads the screen with the filter's conditions.
+        public void SetHeaderSearchDesc(EDataType aType, string aIndexFlag, string aDesc) { Caption(aType, "Header" + aIndexFlag, aDesc ?? "", null); }
+        public void SetHeaderSearchVisibility(EDataType aType, string aIndexFlag, Visibility aVisibility) { Caption(aType, "Header" + aIndexFlag, null, aVisibility == Visibility.Visible); }
+        public void SetTemplateSearchDesc(EDataType aType, MTemplateSearch aSearch) { Caption(aType, "Template", aSearch == null ? "" : "模板搜索：" + Editor.Application.Manager.FilterManager.Describe(aSearch.SearchItems), null); }
+        public void SetTemplateSearchVisibility(EDataType aType, Visibility aVisibility) { Caption(aType, "Template", null, aVisibility == Visibility.Visible); }
+        public void SetSeniorTemplateSearchDesc(EDataType aType, string aSearch) { Caption(aType, "Senior", string.IsNullOrEmpty(aSearch) ? "" : "高级搜索：" + aSearch, null); }
+        public void SetSeniorTemplateSearchVisibility(EDataType aType, Visibility aVisibility) { Caption(aType, "Senior", null, aVisibility == Visibility.Visible); }
+        public void SetTextSearchDesc(EDataType aType, MTextSearch aSearch) { Caption(aType, "Text", aSearch == null ? "" : "搜索：" + aSearch.Text, null); }
+        public void SetTextSearchVisibility(EDataType aType, Visibility aVisibility) { Caption(aType, "Text", null, aVisibility == Visibility.Visible); }
+
+        private void Caption(EDataType aType, string aPart, string aDesc, bool? aShow)
+        {
+            CenterListHelper l;
+            if (!_Lists.TryGetValue(aType, out l)) return;
+            InvokeHelper.Invoke(_Control, () => l.SetCaption(aPart, aDesc, aShow));
+            if (aShow != null) SetNeedReload(aType);
+        }
     }
 }

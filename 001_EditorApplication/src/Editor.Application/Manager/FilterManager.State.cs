@@ -65,7 +65,13 @@ namespace Editor.Application.Manager
         {
             var items = (aItems ?? new MSearchItem[0]).Where(i => i != null).ToList();
             if (items.Count == 0) SelecedMadSearch.Remove(aType); else SelecedMadSearch[aType] = new MAdSearch { SearchsItems = items };
-            MainManager.SetSeniorTemplateSearch(aType, string.Join("；", items.Select(i => i.ColumnName + " " + i.Sign.GetAttachBinderData() + " " + string.Join(",", i.ValueList))));
+            MainManager.SetSeniorTemplateSearch(aType, Describe(items));
+        }
+
+        /// <summary>Conditions as caption text: "column sign values；...".</summary>
+        public static string Describe(IEnumerable<MSearchItem> aItems)
+        {
+            return string.Join("；", (aItems ?? new MSearchItem[0]).Where(i => i != null).Select(i => i.ColumnName + " " + i.Sign.GetAttachBinderData() + " " + string.Join(",", i.ValueList)));
         }
 
         /// <summary>Turns the duplicate-keyword filter of the keyword screen on or off.</summary>

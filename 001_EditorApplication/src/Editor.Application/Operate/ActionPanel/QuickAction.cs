@@ -9,10 +9,11 @@ namespace Editor.Application.Operate.ActionPanel
         public Button Button_BatchKeyword { get; } = new Button { Content = "批量修改关键词", Margin = new System.Windows.Thickness(2) };
         public Button Button_BatchIndustry { get; } = new Button { Content = "批量修改行业", Margin = new System.Windows.Thickness(2) };
         public Button Button_BatchAccount { get; } = new Button { Content = "批量修改账户", Margin = new System.Windows.Thickness(2) };
+        public Button Button_AdSearch { get; } = new Button { Content = "高级搜索", Margin = new System.Windows.Thickness(2) };
 
         public QuickAction()
         {
-            Panel_Actions.Children.Add(Button_BatchKeyword); Panel_Actions.Children.Add(Button_BatchIndustry); Panel_Actions.Children.Add(Button_BatchAccount);
+            Panel_Actions.Children.Add(Button_BatchKeyword); Panel_Actions.Children.Add(Button_BatchIndustry); Panel_Actions.Children.Add(Button_BatchAccount); Panel_Actions.Children.Add(Button_AdSearch);
             Content = Panel_Actions;
         }
     }
@@ -27,6 +28,14 @@ namespace Editor.Application.Operate.ActionPanel
             Batch(aControl.Button_BatchKeyword, Editor.Application.Command.BatchCommand.OpenBatchWindowByKeyword);
             Batch(aControl.Button_BatchIndustry, Editor.Application.Command.BatchCommand.OpenBatchWindowByIndustry);
             Batch(aControl.Button_BatchAccount, Editor.Application.Command.BatchCommand.OpenBatchWindowByAccount);
+            // 高级搜索: the search panel of the shown list screen (after the template-search licence, TS).
+            aControl.Button_AdSearch.Click += (s, e) =>
+            {
+                var type = Editor.Application.MainWindow.CenterGridHelper.Current?.ShownType() ?? Editor.Domain.CommEnum.EDataType.Account;
+                if (type == Editor.Domain.CommEnum.EDataType.Account) { global::Report.ExControls.Windows.MessageDialog.Show("请先打开要搜索的列表页。"); return; }
+                if (Editor.Application.Manager.MainManager.CurrentDBKey != null && Editor.Application.Manager.CheckManager.Permission_TemplateSearch())
+                    new Editor.Application.Search.MySearchPanel(type) { Owner = System.Windows.Window.GetWindow(aControl) }.ShowDialog();
+            };
         }
 
         /// <summary>The button opens the batch window on the current account (after the batch-edit licence, BE).</summary>
