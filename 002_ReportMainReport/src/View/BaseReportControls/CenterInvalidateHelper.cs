@@ -493,21 +493,21 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endDate = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere where = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.Or, "Date", DateTime.Today);
+                        SqlWhere where = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.Or, "RDate", DateTime.Today);
                         this.mTimeWhere.Add(where);
                         endDate = endDate.AddDays(-1.0);
                     }
-                    SqlWhere item = BLLFactory.InvalidClick.GetWhereBetweenAnd(ESqlConnectionSign.Or, "Date", filter.StartDate, endDate);
+                    SqlWhere item = BLLFactory.InvalidClick.GetWhereBetweenAnd(ESqlConnectionSign.Or, "RDate", filter.StartDate, endDate);
                     this.mTimeWhere.Add(item);
                 }
                 else
                 {
-                    SqlWhere where3 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "Date", "1900/1/1");
+                    SqlWhere where3 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Today);
                     this.mTimeWhere.Add(where3);
                 }
                 if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere where4 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "DeviceType", filter.DeviceType);
+                    SqlWhere where4 = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "RType", filter.DeviceType);
                     this.mTimeWhere.Add(where4);
                 }
                 this.ToDisplayCenter(akey);

@@ -107,7 +107,7 @@ namespace Report.MainReport.ReportChart
                 topnum = topNum;
                 List<ChartPlanModel> mylist = new List<ChartPlanModel>();
                 string sql = "";
-                if (type == DeviceType.Mobile)
+                if (type == DeviceType.All)
                 {
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
@@ -388,7 +388,7 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
 
                 string sql = "";
 
-                if (type == DeviceType.Mobile)
+                if (type == DeviceType.All)
                 {
                     if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {

@@ -155,7 +155,7 @@ namespace Report.MainReport.ReportChart
                 }
 
                 string strSql = "";
-                if (type == DeviceType.PC)
+                if (type == DeviceType.All)
                 {
                     strSql = @"select word as word,sum(click) as click
 from summary
@@ -277,7 +277,7 @@ limit 0," + topNum;
                     loadEndDate = loadEndDate.AddDays(-1);
                 }
 
-                if (loadType == DeviceType.PC)
+                if (loadType == DeviceType.All)
                 {
                     strSql = @"select word as word,sum(click) as click
 from summary

@@ -564,7 +564,7 @@ namespace Report.MainReport.View.BaseReportControls
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     //查询截至到昨天的数据
-                    SqlWhere tWhere1 = BLLFactory.CityReport.GetWhereEqual(ESqlConnectionSign.And, "Adate", "tffseufeas");
+                    SqlWhere tWhere1 = BLLFactory.CityReport.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Today);
                     AllWheres.Add(tWhere1);
                 }
                 else
@@ -573,14 +573,14 @@ namespace Report.MainReport.View.BaseReportControls
 
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere tWhere1 = BLLFactory.CityReport.GetWhereEqual(ESqlConnectionSign.Or, "Adate", "tffseufeas");
+                        SqlWhere tWhere1 = BLLFactory.CityReport.GetWhereEqual(ESqlConnectionSign.Or, "RDate", DateTime.Today);
                         AllWheres.Add(tWhere1);
                         //查询时间要去除当天时间
                         sDaTime = sDaTime.AddDays(-1);
                     }
 
                     //查询日期
-                    SqlWhere tWhere = BLLFactory.CityReport.GetWhereBetweenAnd(ESqlConnectionSign.Or, "Adate", filter.StartDate, sDaTime);
+                    SqlWhere tWhere = BLLFactory.CityReport.GetWhereBetweenAnd(ESqlConnectionSign.Or, "RDate", filter.StartDate, sDaTime);
                     AllWheres.Add(tWhere);
                 }
 
@@ -588,7 +588,7 @@ namespace Report.MainReport.View.BaseReportControls
                 //设备筛选条件
                 if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere tWhere = BLLFactory.CityReport.GetWhereEqual(ESqlConnectionSign.And, "Odevice", filter.DeviceType);
+                    SqlWhere tWhere = BLLFactory.CityReport.GetWhereEqual(ESqlConnectionSign.And, "RType", filter.DeviceType);
                     AllWheres.Add(tWhere);
                 }
 

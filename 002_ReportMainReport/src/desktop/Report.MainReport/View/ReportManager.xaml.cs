@@ -411,7 +411,7 @@ namespace Report.MainReport.View
             {
                 return new ReportFileFilter()
                 {
-                    AccountId = _gailanAccount.VAccountID,
+                    AccountId = _reportAccount.VAccountID,
                     DeviceType = (DeviceType)(int)cbDeviceType.SelectedValue,
                     StartDate = dp_ReportDateRange.SelectedStartDate,
                     EndDate = dp_ReportDateRange.SelectedEndDate,
@@ -714,7 +714,7 @@ namespace Report.MainReport.View
                 {
                     return;
                 }
-                if (MessageDialog.Show("确定要下载选择的报告吗?", "提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                if (MessageDialog.Show("确定要删除选择的报告吗?", "提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     foreach (var file in reportFile)
                     {
@@ -1022,7 +1022,7 @@ namespace Report.MainReport.View
                     var existItem = _accountList.FirstOrDefault(b => b.VAccountID == aId);
                     if (existItem == null)
                     {
-                        return;
+                        continue;
                     }
                     InvokeHelper.InvokeOnCheck(cbAccountList, () =>
                      {

@@ -720,7 +720,7 @@ namespace Report.MainReport.View.BaseReportControls
 
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere tNow = BLLFactory.FengwuRpt.GetWhereEqual(ESqlConnectionSign.Or, "RRecordDate", "RRecordDate>=:RRecordDate");
+                    SqlWhere tNow = BLLFactory.FengwuRpt.GetWhereEqual(ESqlConnectionSign.Or, "RDate", DateTime.Today);
                     mCenterFilterWheres.Add(tNow);
                 }
                 else
@@ -729,18 +729,18 @@ namespace Report.MainReport.View.BaseReportControls
 
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere tNow = BLLFactory.FengwuRpt.GetWhereEqual(ESqlConnectionSign.And, "RRecordDate", "RRecordDate<:RRecordDate");
+                        SqlWhere tNow = BLLFactory.FengwuRpt.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Today);
                         mCenterFilterWheres.Add(tNow);
                         tEndDate = tEndDate.AddDays(-1);
                     }
 
-                    SqlWhere tWhere = BLLFactory.FengwuRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, "RRecordDate", filter.StartDate, tEndDate);
+                    SqlWhere tWhere = BLLFactory.FengwuRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, "RDate", filter.StartDate, tEndDate);
                     mCenterFilterWheres.Add(tWhere);
                 }
 
                 if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere tWhere = BLLFactory.FengwuRpt.GetWhereEqual(ESqlConnectionSign.Or, "RDevice", filter.DeviceType);
+                    SqlWhere tWhere = BLLFactory.FengwuRpt.GetWhereEqual(ESqlConnectionSign.And, "RType", filter.DeviceType);
                     mCenterFilterWheres.Add(tWhere);
                 }
 

@@ -690,14 +690,14 @@ namespace Report.MainReport.View.BaseReportControls
                         endDate = endDate.AddDays(-1);
                     }
 
-                    SqlWhere where2 = BLLFactory.AccountRegion.GetWhereBetweenAnd(ESqlConnectionSign.And, nameof(MAccountRegion.RDate),
+                    SqlWhere where2 = BLLFactory.AccountRegion.GetWhereBetweenAnd(ESqlConnectionSign.Or, nameof(MAccountRegion.RDate),
                                        filter.StartDate, endDate);
                     mWheres.Add(where2);
                 }
 
                 if (filter.DeviceType != DeviceType.All)
                 {
-                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.Or, nameof(MAccountRegion.RType), filter.DeviceType);
+                    SqlWhere where = BLLFactory.AccountRegion.GetWhereEqual(ESqlConnectionSign.And, nameof(MAccountRegion.RType), filter.DeviceType);
                     mWheres.Add(where);
                 }
 
