@@ -145,7 +145,7 @@ namespace Editor.Application.Operate.Add
 				this.mParents = mSelectTreeHelper.GetSelectGroupIndex();
 				if (this.mParents == null || this.mParents.Count == 0)
 				{
-					MessageDialog.Show("World.NotSelectGroup", "提示", MessageBoxButton.OK);
+					MessageDialog.Show("请选择分组", "提示", MessageBoxButton.OK);
 					return;
 				}
 				else
