@@ -67,7 +67,7 @@ namespace Jwsem.MainSDK
                 CDate = DateTime.Now,
                 BDate = DateTime.MaxValue,
                 EDate = DateTime.MaxValue,
-                Details = aProduct == EProduct.QH360Report ? (object)new PermissionQH360Report() : new PermissionQH360Edit()
+                Details = aProduct == EProduct.QH360Report ? (object)new PermissionQH360Report { ISB = false } : new PermissionQH360Edit()
             };
         }
 
