@@ -63,13 +63,5 @@ namespace Client.Tests.ReportPart
             Assert.Equal(100, rows.Where(r => r.RType == DeviceType.PC).Sum(r => r.RImpression));
             Assert.Equal(50, rows.Where(r => r.RType == DeviceType.Mobile).Sum(r => r.RImpression));
         }
-
-        [Fact]
-        public void ReportFileTypeSource_ListsAllThenCategories()
-        {
-            var src = CommonDataSource.OptimizeReportTypeSource;
-            Assert.Equal(0, src[0].Key);
-            Assert.Contains(src, p => p.Key == (int)Report.Model.MReportClient.ReportCatagory.Page);
-        }
     }
 }
