@@ -8,7 +8,6 @@ using Report.Bll.BLLManager;
 using Report.Bll.Export;
 using Report.Bll.ReportDB;
 using Report.MainReport.Manage;
-using Report.MainReport.Model;
 using Report.Model;
 using Report.Model.Config;
 using Report.Model.ReportDB;
