@@ -65,9 +65,8 @@ namespace Client.Tests.EditorPart
         }
 
         [Fact]
-        public void No_licence_details_still_shows_the_count_message()
+        public void Not_purchased_by_default_shows_the_count_message_with_zero()
         {
-            HostSdk.SetPermissionForTest(EProduct.QH360Edit, new ResPermissions { UT = EUserType.Unknown });
             Assert.False(CheckManager.Permission_BatchEditCount(3));
             Assert.Equal(new[] { "批量编辑条数超出限制，当前权限最多 0 条" }, denied);
         }

@@ -1,4 +1,3 @@
-using Report.ExControls.Windows;
 namespace Editor.Application.Manager
 {
     using System;
@@ -12,6 +11,7 @@ namespace Editor.Application.Manager
     using Editor.BLL.BllPermissions;
     using Pro.Common;
     using Pro.ExControls.Windows;
+    using Report.ExControls.Windows;
     using Editor.Domain.Common;
     using Editor.Application.NoticeWindow;
 
@@ -218,7 +218,7 @@ namespace Editor.Application.Manager
                 {
                     if (aShowDlg)
                     {
-                        string _Caption = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76868), _QHPermission?.IFZ ?? 0);
+                        string _Caption = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76868), _QHPermission.IFZ);
                         return ShowPermissionDenied(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76894), _Caption, U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(76912));
                     }
 
@@ -379,14 +379,14 @@ namespace Editor.Application.Manager
                 {
                     if (aShowDlg)
                     {
-                        string _Content = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77104), _QHPermission?.CC ?? 0);
+                        string _Content = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77104), _QHPermission.CC);
                         bool _IsContinue = ShowPermissionDenied(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77128), _Content, U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(77142));
 
                         //取消
                         if (!_IsContinue)
                         {
                             //只取剩余个数
-                            aUuidList = aUuidList.GetRange(0, _QHPermission?.CC ?? 0);
+                            aUuidList = aUuidList.GetRange(0, _QHPermission.CC);
                         }
 
                         return _IsContinue;
@@ -394,7 +394,7 @@ namespace Editor.Application.Manager
                     else
                     {
                         //只取剩余个数
-                        aUuidList = aUuidList.GetRange(0, _QHPermission?.CC ?? 0);
+                        aUuidList = aUuidList.GetRange(0, _QHPermission.CC);
                     }
 
                     return false;
@@ -1261,7 +1261,7 @@ namespace Editor.Application.Manager
                 {
                     if (aShowDlg)
                     {
-                        string _Caption = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78308), _QHPermission?.BEC ?? 0);
+                        string _Caption = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78308), _QHPermission.BEC);
                         return ShowPermissionDenied(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78336), _Caption, U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78354));
                     }
 
@@ -1315,7 +1315,7 @@ namespace Editor.Application.Manager
                 {
                     if (aShowDlg)
                     {
-                        string _Caption = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78406), _QHPermission?.AEC ?? 0);
+                        string _Caption = string.Format(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78406), _QHPermission.AEC);
                         return ShowPermissionDenied(U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78434), _Caption, U4AaApWbpqF63l1tfm.iAQCEmoKx8LIx7coVW.Dg4X7O1r8DS(78452));
                     }
 
