@@ -48,7 +48,8 @@ namespace Editor.BLL.CheckRank
                     if (aTask != null && aTask.IsCancel) return false;
                     MKeywordRank k = aRanks[i];
                     JObject r = QH360Client.Default.GetRank(k.AccountId != 0 ? k.AccountId : long.Parse(aKey.Key), k.Keyword, k.Region);
-                    _Results[k.UUID] = new QueryResult
+                    //平台没有该词的排名：不记结果，价格查询也不写入
+                    if (r != null) _Results[k.UUID] = new QueryResult
                     {
                         KeywordId = k.KeywordId, UUID = k.UUID, Keyword = k.Keyword, Region = k.Region,
                         Rank = (int?)r["rank"] ?? 0, LeftPrice = (double?)r["leftPrice"] ?? 0, LeftThreePrice = (double?)r["leftThreePrice"] ?? 0, LowestPrice = (double?)r["lowestPrice"] ?? 0,

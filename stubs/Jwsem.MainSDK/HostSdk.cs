@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows;
 using Jwsem.MainSDK.Models;
 using Jwsem.MainSDK.Models.DetailPermission;
-using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Jwsem.MainSDK
 {
@@ -19,14 +19,15 @@ namespace Jwsem.MainSDK
     {
         private static readonly ConcurrentDictionary<EProduct, ResPermissions> testPermissions = new ConcurrentDictionary<EProduct, ResPermissions>();
         private readonly List<ResGetAccList> accounts;
+        private readonly string mobile;
 
-        /// <summary>Loads the accounts (all signed in) from a JSON array of ResGetAccList; default accounts.json beside the program.</summary>
+        /// <summary>读取账户文件（默认程序旁的 accounts.json）：用户手机号 "Mobile"，账户列表 "Accounts"（ResGetAccList 数组，均已登录）。</summary>
         public HostSdk(string aAccountsFile = null)
         {
             string file = aAccountsFile ?? Path.Combine(AppContext.BaseDirectory, "accounts.json");
-            accounts = File.Exists(file)
-                ? JsonConvert.DeserializeObject<List<ResGetAccList>>(File.ReadAllText(file)) ?? new List<ResGetAccList>()
-                : new List<ResGetAccList>();
+            JObject data = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+            accounts = data["Accounts"]?.ToObject<List<ResGetAccList>>() ?? new List<ResGetAccList>();
+            mobile = (string)data["Mobile"] ?? "";
         }
 
         /// <summary>Sets the licence answer for one product; for tests only. Null restores "not purchased, unpaid".</summary>
@@ -50,7 +51,7 @@ namespace Jwsem.MainSDK
 
         public ResGetInfo GetUserInfo()
         {
-            return new ResGetInfo { Mobile = "" };
+            return new ResGetInfo { Mobile = mobile };
         }
 
         /// <summary>

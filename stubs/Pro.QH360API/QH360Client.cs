@@ -26,9 +26,6 @@ namespace Pro.QH360API
         /// <summary>Path of the data file; defaults to qh360data.json beside the program.</summary>
         public static string DataFilePath { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "qh360data.json");
 
-        /// <summary>Address that uploaded images are served under; null: the image folder beside the data file.</summary>
-        public static string ImageUrlBase { get; set; }
-
         /// <summary>The service over DataFilePath (reopened when the path changes).</summary>
         public static QH360Client Default
         {
@@ -67,12 +64,6 @@ namespace Pro.QH360API
 
         #region read
 
-        /// <summary>All accounts (id, name, company, balance, budget, quota, quotaTotal, excludeIps, loginStatus), without their items.</summary>
-        public List<JObject> GetAccounts()
-        {
-            lock (_lock) return Accounts().Select(StripAccount).ToList();
-        }
-
         /// <summary>One account without its items, or null.</summary>
         public JObject GetAccount(long accountId)
         {
@@ -97,8 +88,8 @@ namespace Pro.QH360API
             }
         }
 
-        /// <summary>Rank and prices of a keyword in a region: a stored "ranks" entry of the account (its "region" empty = any),
-        /// else generated. Shape: keyword, region, rank (0 = not shown), leftPrice, leftThreePrice, lowestPrice.</summary>
+        /// <summary>关键词在某地区的排名和价格：账户 "ranks" 中的条目（其 "region" 为空 = 任意地区）；没有条目时为 null（无排名、无价格）。
+        /// 形如：keyword、region、rank（0 = 未展示）、leftPrice、leftThreePrice、lowestPrice。</summary>
         public JObject GetRank(long accountId, string keyword, string region)
         {
             lock (_lock)
@@ -106,11 +97,8 @@ namespace Pro.QH360API
                 JObject a = FindAccount(accountId);
                 JObject hit = (a?["ranks"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(r =>
                     (string)r["keyword"] == keyword && (string.IsNullOrEmpty((string)r["region"]) || (string)r["region"] == region));
-                if (hit != null) { JObject r = (JObject)hit.DeepClone(); r["region"] = region; return r; }
-                uint h = Hash("rank", keyword, region);
-                decimal low = 0.3m + h % 200 / 100m;
-                return new JObject { ["keyword"] = keyword, ["region"] = region, ["rank"] = (int)(h % 11),
-                    ["leftPrice"] = low * 3, ["leftThreePrice"] = low * 2, ["lowestPrice"] = low };
+                if (hit == null) return null;
+                JObject r = (JObject)hit.DeepClone(); r["region"] = region; return r;
             }
         }
 
@@ -289,7 +277,7 @@ namespace Pro.QH360API
                 long id = NextId();
                 string name = id + Path.GetExtension(filePath);
                 File.Copy(filePath, Path.Combine(dir, name), true);
-                string baseUrl = ImageUrlBase ?? new Uri(dir + Path.DirectorySeparatorChar).AbsoluteUri;
+                string baseUrl = new Uri(dir + Path.DirectorySeparatorChar).AbsoluteUri;
                 JObject img = new JObject { ["id"] = id, ["url"] = baseUrl.TrimEnd('/') + "/" + name, ["fileName"] = Path.GetFileName(filePath),
                     ["width"] = width, ["height"] = height, ["addTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
                 ItemArray(a, "image").Add(img);

@@ -88,7 +88,7 @@ namespace Client.Tests.EditorBll
             }
             finally
             {
-                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(key);
+                EditorDb.Drop(key);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Client.Tests.EditorBll
             }
             finally
             {
-                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(key);
+                EditorDb.Drop(key);
             }
         }
 
@@ -175,13 +175,13 @@ namespace Client.Tests.EditorBll
                 var refused = BSync.Upload(null, stranger).Single();
                 MPlan kept = BPlan.GetByIndex(stranger, p2.UUID);
                 Assert.Equal(EOperateStatus.Add, kept.OperateStatus);
-                Assert.Equal(refused.ErrorCode, JsonHelper.Deserialize<List<LocalStatusModel>>(kept.LocalStatus).Single().ErrorCode);
+                Assert.Equal(refused.ErrorCode, Pro.Common.MyJson.Deserialize<List<LocalStatusModel>>(kept.LocalStatus).Single().ErrorCode);
             }
             finally
             {
                 OnlineConfig.Upload = sizes;
-                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(key);
-                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(stranger);
+                EditorDb.Drop(key);
+                EditorDb.Drop(stranger);
             }
         }
 
@@ -197,19 +197,22 @@ namespace Client.Tests.EditorBll
                 Editor.BLL.CheckRank.QueryActuality.ClearDictionary();
                 Assert.True(Editor.BLL.CheckRank.QueryActuality.QueryPriceRank(new TaskCommand(key, "rank", null), key, ranks, EQueryType.Rank));
                 var results = Editor.BLL.CheckRank.QueryActuality.IDResultRankDit;
-                Assert.Equal(words.Count, results.Count);
+                // only the word the platform's data ranks has a result; the others have no rank and no prices
+                long ranked = words.Single(k => k.Word == "推广助手").UUID;
+                Assert.Equal(new[] { ranked }, results.Keys);
+                Assert.Equal(1, results[ranked].Rank);
 
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Rank));
                 Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => Assert.Equal(0d, k.PCLeftPrice));
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Price));
-                MKeyword first = BKeyword.GetByIndex(key, words[0].UUID);
-                Assert.Equal(results[first.UUID].LeftPrice, first.PCLeftPrice);
-                Assert.Equal(results[first.UUID].LowestPrice, first.PCLowestPrice);
+                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => Assert.Equal(k.UUID == ranked ? 3.2 : 0d, k.PCLeftPrice));
+                MKeyword first = BKeyword.GetByIndex(key, ranked);
+                Assert.Equal(0.9, first.PCLowestPrice);
                 Assert.Equal(EOperateStatus.None, first.OperateStatus);
             }
             finally
             {
-                Editor.BLL.Factory.DalFactory.DBManager.DBConn.DropDatabase(key);
+                EditorDb.Drop(key);
             }
         }
     }
