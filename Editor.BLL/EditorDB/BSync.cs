@@ -176,7 +176,7 @@ namespace Editor.BLL.EditorDB
             var f = aResult.Failures != null && aResult.Failures.Count > 0 ? aResult.Failures[0] : new APIFailure { code = -1, message = "平台未接受" };
             foreach (JW_Base row in aRows)
             {
-                row.LocalStatus = JsonHelper.SerializeObject(new List<LocalStatusModel> { new LocalStatusModel { ErrorCode = f.code } });
+                row.LocalStatus = Pro.Common.MyJson.SerializeObject(new List<LocalStatusModel> { new LocalStatusModel { ErrorCode = f.code } });
                 aErrors.Add(new UploadWorkErrorItem { Name = NameOf(k, row), ErrorCode = f.code, Message = f.message });
             }
             Dal(k).Update(aConn, aRows.Cast<object>(), new[] { "LocalStatus" });

@@ -85,16 +85,6 @@ namespace Editor.BLL.Factory
             else _Ready.TryRemove(aDBName, out _);
         }
 
-        /// <summary>Drops the database of a key (account removed; tests).</summary>
-        public void DropDatabase(DBKey aKey)
-        {
-            string name = GetDBName(aKey);
-            using (var conn = Open(null, true))
-            using (var cmd = new MySqlCommand("DROP DATABASE IF EXISTS `" + name + "`", conn))
-                cmd.ExecuteNonQuery();
-            SetReady(name, false);
-        }
-
         private static string DBTypeName(DBKey aKey)
         {
             return aKey.DBType.ToString().ToLowerInvariant();

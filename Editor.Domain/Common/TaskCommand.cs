@@ -14,7 +14,6 @@ namespace Editor.Domain.Common
         public delegate void WorkEventHandler(TaskCommand aCommand, object[] aParams);
         public delegate void TaskEventHandler(TaskCommand aCommand);
         public delegate void CompleteEventHandler(TaskCommand aCommand, bool? aResult, string aMessage, object aData);
-        public delegate void ReportMessageEventHandler(TaskCommand aCommand, object aMessage);
         public delegate void ReportValueEventHandler(TaskCommand aCommand, double aValue, double aMaxValue, object aData);
 
         private readonly object _lock = new object();
@@ -45,14 +44,11 @@ namespace Editor.Domain.Common
         public object Data { get; private set; }
         public double CurrrentValue { get; private set; }
         public double MaxValue { get; private set; }
-        /// <summary>From Complate: ms the progress window waits before closing, -1 its default.</summary>
-        public int CloseDelay { get; private set; } = -1;
 
         public event TaskEventHandler CancelEvent;
         public event CompleteEventHandler CompleteEvent;
         public event TaskEventHandler ShowEvent;
         public event TaskEventHandler HiddenEvent;
-        public event ReportMessageEventHandler ReportMessageEvent;
         public event ReportValueEventHandler ReportValueEvent;
 
         /// <summary>Starts the work on the thread pool; a second call does nothing. An exception in the work completes the task as failed.</summary>
@@ -62,14 +58,6 @@ namespace Editor.Domain.Common
             IsExcute = true;
             ThreadPool.QueueUserWorkItem(o => Run(aParams));
             return true;
-        }
-
-        /// <summary>Runs the work on the calling thread (used where the caller is already a worker).</summary>
-        public void Excute(params object[] aParams)
-        {
-            if (Interlocked.Exchange(ref _started, 1) == 1) return;
-            IsExcute = true;
-            Run(aParams);
         }
 
         private void Run(object[] aParams)
@@ -104,7 +92,7 @@ namespace Editor.Domain.Common
             Complate(aResult, aData, aMessage, -1);
         }
 
-        /// <summary>As Complate; aCloseDelay: how long (ms) the progress window stays before it closes, -1 its own default.</summary>
+        /// <summary>同 Complate；进度窗自行决定何时关闭，aCloseDelay 不用。</summary>
         public void Complate(bool? aResult, object aData, string aMessage, int aCloseDelay)
         {
             lock (_lock)
@@ -114,7 +102,6 @@ namespace Editor.Domain.Common
                 Result = aResult;
                 Data = aData;
                 Message = aMessage;
-                CloseDelay = aCloseDelay;
             }
             var h = CompleteEvent;
             if (h != null) h(this, aResult, aMessage, aData);
@@ -126,12 +113,6 @@ namespace Editor.Domain.Common
             MaxValue = aMaxValue;
             var h = ReportValueEvent;
             if (h != null) h(this, aValue, aMaxValue, aData);
-        }
-
-        public void ReportMessage(object aMessage)
-        {
-            var h = ReportMessageEvent;
-            if (h != null) h(this, aMessage);
         }
 
         public void Show()

@@ -162,9 +162,6 @@ namespace Report.Bll.BReportFactory.OptimizeReport
     /// <summary>The report as a PDF (PDFsharp): A4 pages, each section a title and a table.</summary>
     public static class OptimizeReportPDF
     {
-        /// <summary>Whether content streams are compressed (tests read the text, so they switch it off).</summary>
-        public static bool CompressContent = true;
-
         public static ActionResult CreateReportWork(TaskMate aTask, OptimizeReportConfig aConfig, ref string aPath)
         {
             return OptimizeReportWriter.Run(aTask, aConfig, ref aPath, "pdf", Write);
@@ -178,7 +175,6 @@ namespace Report.Bll.BReportFactory.OptimizeReport
             var bold = new XFont(ReportFontResolver.Family, 13, XFontStyleEx.Regular);
             using (var doc = new PdfDocument())
             {
-                doc.Options.CompressContentStreams = CompressContent;
                 XGraphics g = null;
                 double y = 0, width = 0;
                 Action newPage = () =>

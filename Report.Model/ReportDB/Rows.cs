@@ -53,7 +53,6 @@ namespace Report.Model.ReportDB
         public const string TableName = "AccountRpt";
         public const string c_rDate = "RDate";
         public const string DataRange = "RDate";
-        public const string c_rType = "RType";
         public const string DeviceType = "RType";
     }
 

@@ -32,7 +32,5 @@ namespace Jwsem.MainSDK
     public class Result<T>
     {
         public EResutStatus Status { get; set; }
-        public T Data { get; set; }
-        public string Message { get; set; }
     }
 }

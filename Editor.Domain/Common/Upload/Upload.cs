@@ -22,7 +22,6 @@ namespace Editor.Domain.Common.Upload
     /// <summary>Outcome of the checks before an image upload (ImageAdd.UploadCheck_Upload).</summary>
     public class UploadCheckResult
     {
-        public bool IsPass { get; set; }
         public string Message { get; set; }
     }
 }

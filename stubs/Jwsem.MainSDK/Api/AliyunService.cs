@@ -11,22 +11,22 @@ namespace Jwsem.MainSDK.Api
         /// <summary>Folder that stands in for the cloud store (a setting; default "CloudReports" beside the program).</summary>
         public static string ReportFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "CloudReports");
 
-        /// <summary>Copies the report file to ReportFolder\AId\; Data is the stored path.</summary>
+        /// <summary>Copies the report file to ReportFolder\AId\.</summary>
         public Result<object> putReportFile(EBaiduBosType aType, BosFile_Report aReq, FileInfo aFile)
         {
             try
             {
                 if (aReq == null || aFile == null || !aFile.Exists)
-                    return new Result<object> { Status = EResutStatus.Fail, Message = "no report file" };
+                    return new Result<object> { Status = EResutStatus.Fail };
                 string folder = Path.Combine(ReportFolder, aReq.AId.ToString());
                 Directory.CreateDirectory(folder);
                 string target = Path.Combine(folder, aFile.Name);
                 aFile.CopyTo(target, true);
-                return new Result<object> { Status = EResutStatus.Ok, Data = target };
+                return new Result<object> { Status = EResutStatus.Ok };
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return new Result<object> { Status = EResutStatus.Fail, Message = ex.Message };
+                return new Result<object> { Status = EResutStatus.Fail };
             }
         }
     }

@@ -27,7 +27,17 @@ namespace Client.Tests.EditorBll
 
         public void Dispose()
         {
-            DalFactory.DBManager.DBConn.DropDatabase(Key);
+            Drop(Key);
+        }
+
+        /// <summary>Drops the database of a key (each test uses keys of its own).</summary>
+        public static void Drop(DBKey aKey)
+        {
+            using (var conn = new MySqlConnection(DalFactory.DBManager.DBConn.ServerConnectionString))
+            {
+                conn.Open();
+                using (var cmd = new MySqlCommand("DROP DATABASE IF EXISTS `" + DalFactory.DBManager.DBConn.GetDBName(aKey) + "`", conn)) cmd.ExecuteNonQuery();
+            }
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Client.Tests.EditorPart
 
         public void Dispose()
         {
-            DalFactory.DBManager.DBConn.DropDatabase(_key);
+            EditorBll.EditorDb.Drop(_key);
             QH360Client.DataFilePath = _oldPath;
             Directory.Delete(_dir, true);
         }

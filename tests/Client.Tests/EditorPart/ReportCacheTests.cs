@@ -58,7 +58,7 @@ namespace Client.Tests.EditorPart
             }
             finally
             {
-                DalFactory.DBManager.DBConn.DropDatabase(key);
+                EditorBll.EditorDb.Drop(key);
             }
         }
     }

@@ -37,7 +37,6 @@ namespace Client.Tests.ReportBll
             new KeywordReportManager(Command()).StartMission(start, end);
             var task = new TaskMate { TaskUuid = Guid.NewGuid().ToString("N"), TaskAccountID = AccountId, TaskReportConfig = config };
             string path = "";
-            OptimizeReportPDF.CompressContent = false;
 
             ActionResult result = aExtension == FileExtension.PPT ? OptimizeReportPPT.CreateReportWork(task, config, ref path)
                 : aExtension == FileExtension.Excel ? OptimizeReportExcel.CreateReportWork(task, config, ref path)

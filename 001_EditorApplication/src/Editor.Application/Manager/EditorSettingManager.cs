@@ -37,7 +37,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<List<RemarkSetting>>(_tempStr);
+                return MyJson.Deserialize<List<RemarkSetting>>(_tempStr);
             }
             catch (Exception e)
             {
@@ -64,7 +64,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.ThisIniName, EditorConfig.AppSettingRemark, _tempStr);
 
             }
@@ -97,7 +97,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<List<long>>(_tempStr);
+                return MyJson.Deserialize<List<long>>(_tempStr);
             }
             catch (Exception e)
             {
@@ -124,7 +124,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.ThisIniName, EditorConfig.AppSettingIsCommon, _tempStr);
 
             }
@@ -158,11 +158,11 @@ namespace Editor.Application.Manager
                 string _tempStringLagel = _fileHelp.ReadString(EditorConfig.ThisIniName, EditorConfig.AppSettingIsLagel, string.Empty);
                 if (!string.IsNullOrEmpty(_tempStringPrograms))
                 {
-                    _SettingValuesPrograms = JsonHelper.Deserialize<bool>(_tempStringPrograms);
+                    _SettingValuesPrograms = MyJson.Deserialize<bool>(_tempStringPrograms);
                 }
                 if (!string.IsNullOrEmpty(_tempStringLagel))
                 {
-                    _SettingValuesLagel = JsonHelper.Deserialize<bool>(_tempStringLagel);
+                    _SettingValuesLagel = MyJson.Deserialize<bool>(_tempStringLagel);
                 }
             }
             catch (Exception e)
@@ -189,7 +189,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.ThisIniName, RedPointtype, _tempStr);
             }
             catch (Exception e)
@@ -271,7 +271,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<HotkeySetting>(_tempStr);
+                return MyJson.Deserialize<HotkeySetting>(_tempStr);
             }
             catch (Exception e)
             {
@@ -295,7 +295,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.EditorSettingIni, EditorConfig.ThisHotkeySetting, _tempStr);
             }
             catch (Exception e)
@@ -324,7 +324,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<UploadSetting>(_tempStr);
+                return MyJson.Deserialize<UploadSetting>(_tempStr);
             }
             catch (Exception e)
             {
@@ -348,7 +348,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.EditorSettingIni, EditorConfig.ThisUploadSetting, _tempStr);
             }
             catch (Exception e)
@@ -376,7 +376,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<EditorConfigSetting>(_tempStr);
+                return MyJson.Deserialize<EditorConfigSetting>(_tempStr);
             }
             catch (Exception e)
             {
@@ -400,7 +400,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.EditorSettingIni, EditorConfig.ThisSettingEditorConfig, _tempStr);
             }
             catch (Exception e)
@@ -429,7 +429,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<DownloadSelectSetting>(_tempStr);
+                return MyJson.Deserialize<DownloadSelectSetting>(_tempStr);
             }
             catch (Exception e)
             {
@@ -453,7 +453,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.EditorSettingIni, EditorConfig.ThisSettingDownloadSelect, _tempStr);
             }
             catch (Exception e)
@@ -482,7 +482,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<DelRepeatKeywordSetting>(_tempStr);
+                return MyJson.Deserialize<DelRepeatKeywordSetting>(_tempStr);
             }
             catch (Exception e)
             {
@@ -506,7 +506,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.EditorSettingIni, EditorConfig.ThisSettingDelRepeatKeyword, _tempStr);
             }
             catch (Exception e)
@@ -535,7 +535,7 @@ namespace Editor.Application.Manager
                 {
                     return null;
                 }
-                return JsonHelper.Deserialize<List<ClosedLoginAccounts>>(_tempStr);
+                return MyJson.Deserialize<List<ClosedLoginAccounts>>(_tempStr);
             }
             catch (Exception e)
             {
@@ -559,7 +559,7 @@ namespace Editor.Application.Manager
                 }
                 var _fileHelp = new IniFileHelper(aPath);
                 if (_fileHelp == null) { return; }
-                string _tempStr = JsonHelper.SerializeObject(aValue);
+                string _tempStr = MyJson.SerializeObject(aValue);
                 _fileHelp.WriteString(EditorConfig.EditorSettingIni, EditorConfig.ThisSettingClosedLoginAccount, _tempStr);
             }
             catch (Exception e)

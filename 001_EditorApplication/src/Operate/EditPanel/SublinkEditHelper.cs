@@ -437,7 +437,7 @@ namespace Editor.Application.Operate.EditPanel
                 {
                     errors.Add(ErrorManager.GetValidationResult(((long)model.RepeatStatus)).Message);
                 }
-                var localStatus = JsonHelper.Deserialize<List<LocalStatusModel>>(model.LocalStatus);
+                var localStatus = MyJson.Deserialize<List<LocalStatusModel>>(model.LocalStatus);
                 if (localStatus != null && localStatus.Count > 0)
                 {
                     foreach (var item in localStatus)

@@ -424,7 +424,7 @@ namespace Editor.Application.Operate.EditPanel
                 {
                     errors.Add(ErrorManager.GetValidationResult(a.RepeatStatus).Message);
                 }
-                var errInfo = JsonHelper.Deserialize<List<LocalStatusModel>>(a.LocalStatus);
+                var errInfo = MyJson.Deserialize<List<LocalStatusModel>>(a.LocalStatus);
                 if (errInfo != null && errInfo.Count > 0)
                 {
                     foreach (var err in errInfo)

@@ -958,7 +958,7 @@ namespace Editor.Application.Operate.EditPanel
 
                     if (aKeyword.RepeatStatus != 0) errors.Add(ErrorManager.GetValidationResult(aKeyword.RepeatStatus).Message);
 
-                    List<Editor.Domain.Common.LocalStatusModel> status = Editor.Domain.Common.JsonHelper.Deserialize<List<Editor.Domain.Common.LocalStatusModel>>(aKeyword.LocalStatus);
+                    List<Editor.Domain.Common.LocalStatusModel> status = MyJson.Deserialize<List<Editor.Domain.Common.LocalStatusModel>>(aKeyword.LocalStatus);
                     if (status != null && status.Count > 0)
                     {
                         foreach (var item in status)

@@ -168,7 +168,7 @@ namespace Editor.Application.Operate.Advanced
             VInitializeBackgroundWorker.WorkerReportsProgress = true;
             VInitializeBackgroundWorker.RunWorkerAsync();
 
-            mReturnData = JsonHelper.Deserialize<List<string>>(_mImage.TagWord);
+            mReturnData = MyJson.Deserialize<List<string>>(_mImage.TagWord);
         }
 
         private void enableImageTagEditUI()

@@ -90,7 +90,7 @@ namespace Editor.Application.Operate.EditPanel
                                     AccEditControl.Button_Budget.Content = CurrentData.Budget.ToString("#,##0.00");
 
 
-                                var excludeips = JsonHelper.Deserialize<List<string>>(CurrentData.ExcludeIps);
+                                var excludeips = MyJson.Deserialize<List<string>>(CurrentData.ExcludeIps);
                                 if (excludeips == null || excludeips.Count == 0)
                                 {
                                     AccEditControl.Button_ExcludeIps.Content = "排除IP";

@@ -1096,7 +1096,7 @@ namespace Editor.Application.Operate.EditPanel
                             errors.Add(
                                ErrorManager.GetValidationResult((long)aLists.RepeatStatus).Message);
                         }
-                        List<LocalStatusModel> model = JsonHelper.Deserialize<List<LocalStatusModel>>(aLists.LocalStatus);
+                        List<LocalStatusModel> model = Pro.Common.MyJson.Deserialize<List<LocalStatusModel>>(aLists.LocalStatus);
                         if (model != null && model.Count > 0)
                         {
                             foreach (var item in model)

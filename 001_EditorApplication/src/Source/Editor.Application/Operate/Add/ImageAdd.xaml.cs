@@ -335,7 +335,7 @@ namespace Editor.Application.Operate.Add
                             Label_PCError.Visibility = Visibility.Collapsed;
                     });
                 }
-                string strTag = JsonHelper.SerializeObject(listStr);
+                string strTag = MyJson.SerializeObject(listStr);
                 if (!strTag.Equals(model.TagWord))
                     if (model.ID != 0)
                         PCTags[model.ID] = model;
@@ -398,7 +398,7 @@ namespace Editor.Application.Operate.Add
                             Label_MobileError.Visibility = Visibility.Collapsed;
                     });
                 }
-                string strTag = JsonHelper.SerializeObject(listStr);
+                string strTag = MyJson.SerializeObject(listStr);
                 if (!strTag.Equals(model.TagWord))
                     if (model.ID != 0)
                         MobileTags[model.ID] = model;

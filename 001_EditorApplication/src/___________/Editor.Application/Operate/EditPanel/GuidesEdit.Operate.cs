@@ -1401,7 +1401,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         errors.Add(ErrorManager.GetValidationResult(aGuides.RepeatStatus).Message);
                     }
-                    var localStatus = JsonHelper.Deserialize<List<LocalStatusModel>>(aGuides.LocalStatus);
+                    var localStatus = MyJson.Deserialize<List<LocalStatusModel>>(aGuides.LocalStatus);
                     if (localStatus != null && localStatus.Count > 0)
                     {
                         foreach (var item in localStatus)

@@ -673,7 +673,7 @@ namespace Editor.Application.Operate.EditPanel
                        },
                        DispatcherPriority.Normal );
 
-                string _newTags = JsonHelper.SerializeObject( _Tags );
+                string _newTags = MyJson.SerializeObject( _Tags );
                 if( _newTags.Equals( _image.TagWord ) )
                 {
                     FreshImages();
@@ -1196,7 +1196,7 @@ namespace Editor.Application.Operate.EditPanel
                     }
 
 
-                    List<LocalStatusModel> list = JsonHelper.Deserialize<List<LocalStatusModel>>( ( aIdea as JW_Idea ).LocalStatus );
+                    List<LocalStatusModel> list = MyJson.Deserialize<List<LocalStatusModel>>( ( aIdea as JW_Idea ).LocalStatus );
                     if( list != null && list.Count > 0 )
                     {
                         foreach( LocalStatusModel item in list )
@@ -1572,7 +1572,7 @@ namespace Editor.Application.Operate.EditPanel
                         List<long> _ids = null;
                         if( _group != null )
                         {
-                            _ids = JsonHelper.Deserialize<List<long>>( _group.ImageIDs );
+                            _ids = MyJson.Deserialize<List<long>>( _group.ImageIDs );
                         }
 
                         if( _group == null || _ids == null || _ids.Count == 0 )

@@ -479,8 +479,8 @@ namespace Editor.Application.Operate.EditPanel
                 {
                     if (tValue.EditType == PlanEditType.Edit)
                     {
-                        var neg = JsonHelper.SerializeObject(tValue.ReplaceNegative);
-                        var eneg = JsonHelper.SerializeObject(tValue.ReplaceExactNegative);
+                        var neg = MyJson.SerializeObject(tValue.ReplaceNegative);
+                        var eneg = MyJson.SerializeObject(tValue.ReplaceExactNegative);
                         if (this._Plan.Negative != neg || this._Plan.ExactNegative != eneg)
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.Negative, tValue);
                     }
@@ -579,7 +579,7 @@ namespace Editor.Application.Operate.EditPanel
                 {
                     if (tValue.EditType == PlanEditType.Edit)
                     {
-                        var schedule = JsonHelper.SerializeObject(tValue.ReplaceSchedule);
+                        var schedule = MyJson.SerializeObject(tValue.ReplaceSchedule);
                         if (this._Plan.Schedule != schedule)
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.Schedule, tValue);
                     }
@@ -1083,7 +1083,7 @@ namespace Editor.Application.Operate.EditPanel
                     if (msg.RepeatStatus != 0)
                         errors.Add(ErrorManager.GetValidationResult(msg.RepeatStatus).Message);
                     //加载创意的错误信息
-                    var tCode = JsonHelper.Deserialize<List<LocalStatusModel>>(msg.LocalStatus);
+                    var tCode = MyJson.Deserialize<List<LocalStatusModel>>(msg.LocalStatus);
                     if (tCode != null && tCode.Count > 0)
                     {
                         foreach (var t in tCode)
@@ -1295,8 +1295,8 @@ namespace Editor.Application.Operate.EditPanel
                     #region 否词
 
                     {
-                        var tNegative = JsonHelper.Deserialize<List<string>>(aTarget.Negative);
-                        var tExactNegative = JsonHelper.Deserialize<List<string>>(aTarget.ExactNegative);
+                        var tNegative = MyJson.Deserialize<List<string>>(aTarget.Negative);
+                        var tExactNegative = MyJson.Deserialize<List<string>>(aTarget.ExactNegative);
                         if ((tNegative == null || tNegative.Count == 0) && (tExactNegative == null || tExactNegative.Count == 0))
                         {
                             this._Control.Button_NegativeWord.Content = LanguageHelper.UndefinedNegativeWord;

@@ -725,7 +725,7 @@ namespace Editor.Application.Operate.EditPanel
                 {
                     errors.Add(ErrorManager.GetValidationResult(aItem.RepeatStatus).Message);
                 }
-                List<LocalStatusModel> rows = JsonHelper.Deserialize<List<LocalStatusModel>>(aItem.LocalStatus);
+                List<LocalStatusModel> rows = MyJson.Deserialize<List<LocalStatusModel>>(aItem.LocalStatus);
                 if (rows != null&&rows.Count>0)
                 {
                     foreach (var r in rows)

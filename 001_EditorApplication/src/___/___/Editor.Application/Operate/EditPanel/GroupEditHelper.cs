@@ -212,8 +212,8 @@ namespace Editor.Application.Operate.EditPanel
                 {
                     if (tmpData.EditType == PlanEditType.Merge_Less)
                     {
-                        string tmpNegativeValue = JsonHelper.SerializeObject(tmpData.ReplaceNegative);
-                        string tmpExactNegativeValue = JsonHelper.SerializeObject(tmpData.ReplaceExactNegative);
+                        string tmpNegativeValue = Pro.Common.MyJson.SerializeObject(tmpData.ReplaceNegative);
+                        string tmpExactNegativeValue = Pro.Common.MyJson.SerializeObject(tmpData.ReplaceExactNegative);
 
                         if (this._CurrentGroup.Negative != tmpNegativeValue || this._CurrentGroup.ExactNegative != tmpExactNegativeValue)
                         {
@@ -635,7 +635,7 @@ namespace Editor.Application.Operate.EditPanel
                 }
 
                 //上传状态
-                List<LocalStatusModel> statusList = JsonHelper.Deserialize<List<LocalStatusModel>>(aData.LocalStatus);
+                List<LocalStatusModel> statusList = Pro.Common.MyJson.Deserialize<List<LocalStatusModel>>(aData.LocalStatus);
                 if (statusList != null && statusList.Count > 0)
                 {
                     foreach (var status in statusList)
@@ -747,8 +747,8 @@ namespace Editor.Application.Operate.EditPanel
                 this.EditControl.TextBox_Price.Text = aTarget.Price.ToString("0.00");
             }
 
-            List<string> tmpNegative = JsonHelper.Deserialize<List<string>>(aTarget.Negative);
-            List<string> tmpExactNegative = JsonHelper.Deserialize<List<string>>(aTarget.ExactNegative);
+            List<string> tmpNegative = Pro.Common.MyJson.Deserialize<List<string>>(aTarget.Negative);
+            List<string> tmpExactNegative = Pro.Common.MyJson.Deserialize<List<string>>(aTarget.ExactNegative);
 
             if ((tmpNegative == null || tmpNegative.Count == 0) && (tmpExactNegative == null || tmpExactNegative.Count == 0))
             {

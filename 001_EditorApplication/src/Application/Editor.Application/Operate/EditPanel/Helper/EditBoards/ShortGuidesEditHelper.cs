@@ -1201,7 +1201,7 @@ namespace Editor.Application.Operate.EditPanel
                 if (aData.RepeatStatus != Editor.Domain.CommEnum.ERepeatStatus.NoRepeat)
                     errors.Add(Editor.Domain.Error.ErrorManager.GetValidationResult((long)aData.RepeatStatus).Message);
 
-                List<Editor.Domain.Common.LocalStatusModel> lstErrors = Domain.Common.JsonHelper.Deserialize<List<Domain.Common.LocalStatusModel>>(aData.LocalStatus);
+                List<Editor.Domain.Common.LocalStatusModel> lstErrors = Pro.Common.MyJson.Deserialize<List<Domain.Common.LocalStatusModel>>(aData.LocalStatus);
                 if (lstErrors != null && lstErrors.Count > 0)
                 {
                     foreach (var item in lstErrors)
