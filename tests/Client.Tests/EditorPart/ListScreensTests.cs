@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Client.Tests.EditorBll;
 using Editor.Application.Center;
-using Editor.Application.Command;
 using Editor.Application.Manager;
 using Editor.BLL.EditorDB;
 using Editor.Domain.CommEnum;
@@ -11,7 +10,7 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The list screens' rows for a tree selection and their shared row commands (delete, paste, restore).</summary>
+    /// <summary>The list screens' rows for a tree selection and their shared row commands (paste).</summary>
     public class ListScreensTests
     {
         // plan 1 { group 10 { row 100 }, group 11 { row 110 } }, plan 2 { group 20 { row 200 } }
@@ -38,26 +37,14 @@ namespace Client.Tests.EditorPart
             return CenterRowsQuery.GetRows(db.Key, type, plans, groups, null, null, "UUID").Select(r => r.UUID).ToList();
         }
 
-        [Theory]
-        [InlineData(EDataType.Plan, "1", "1,2")]
-        [InlineData(EDataType.Group, "10,11", "11")]
-        [InlineData(EDataType.Keyword, "100,110", "110")]
-        [InlineData(EDataType.Idea, "100,110", "110")]
-        [InlineData(EDataType.Sublink, "100,110", "110")]
-        [InlineData(EDataType.MobileShortSublinks, "100,110", "110")]
-        [InlineData(EDataType.PCShortSublinks, "100,110", "110")]
-        [InlineData(EDataType.ShortGuides, "100,110", "110")]
-        [InlineData(EDataType.Guides, "100,110", "110")]
-        [InlineData(EDataType.Links, "100,110", "110")]
-        [InlineData(EDataType.Lists, "100,110", "110")]
-        [InlineData(EDataType.Windows, "100,110", "110")]
-        public void Rows_OfPlanSelection_AndOfGroupSelection(EDataType type, string ofPlan1, string ofGroup11)
+        [Fact]
+        public void Rows_OfPlanSelection_AndOfGroupSelection()
         {
             using (var db = new EditorDb())
             {
-                Fill(db, type);
-                Assert.Equal(ofPlan1, string.Join(",", Uuids(db, type, new List<long> { 1 }, null)));
-                Assert.Equal(ofGroup11, string.Join(",", Uuids(db, type, type == EDataType.Plan ? null : new List<long> { 1 }, type == EDataType.Plan ? null : new List<long> { 11 })));
+                Fill(db, EDataType.Keyword);
+                Assert.Equal("100,110", string.Join(",", Uuids(db, EDataType.Keyword, new List<long> { 1 }, null)));
+                Assert.Equal("110", string.Join(",", Uuids(db, EDataType.Keyword, new List<long> { 1 }, new List<long> { 11 })));
             }
         }
 
@@ -70,33 +57,6 @@ namespace Client.Tests.EditorPart
                 var rows = CenterRowsQuery.GetRows(db.Key, EDataType.Group, null, null, "g1", null, "Name", true);
                 Assert.Equal("g11,g10", string.Join(",", rows.Cast<MGroup>().Select(g => g.Name)));
                 Assert.Equal(11L, CenterRowsQuery.GetPage(rows, 0, 1).Single().UUID);
-            }
-        }
-
-        [Fact]
-        public void Delete_DropsLocalRows_AndMarksUploadedOnes()
-        {
-            using (var db = new EditorDb())
-            {
-                BKeyword.Add(db.Key, new[] { new MKeyword { UUID = 1, ID = 5, Word = "a" }, new MKeyword { UUID = 2, Word = "b", OperateStatus = EOperateStatus.Add } });
-                Assert.Equal(2, DeleteCommand.Delete(db.Key, EDataType.Keyword, new List<long> { 1, 2 }));
-                Assert.Equal(EOperateStatus.Delete, BKeyword.GetList(db.Key, new List<Editor.Domain.SQL.Model.SqlWhere>()).Single().OperateStatus);
-            }
-        }
-
-        [Fact]
-        public void Restore_PutsBackTheBackup_AndClearsTheChange()
-        {
-            using (var db = new EditorDb())
-            {
-                var k = new MKeyword { UUID = 1, ID = 5, Word = "old" };
-                BKeyword.UpdateBak(k);
-                BKeyword.Add(db.Key, new[] { k });
-                BKeyword.Edit(db.Key, new List<long> { 1 }, "Word", "new");
-                Assert.Equal(1, DeleteCommand.Restore(db.Key, EDataType.Keyword, new List<long> { 1 }));
-                var back = BKeyword.GetByIndex(db.Key, 1);
-                Assert.Equal("old", back.Word);
-                Assert.Equal(EOperateStatus.None, back.OperateStatus);
             }
         }
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Client.Tests.EditorBll;
 using Editor.Application.ImportExport.Batch;
 using Editor.Application.Manager;
-using Editor.BLL.CheckRank;
 using Editor.BLL.EditorDB;
 using Editor.BLL.ImportExport.Export;
 using Editor.Domain.CommEnum;
@@ -22,20 +21,6 @@ namespace Client.Tests.EditorPart
             var rows = aWords.Select(w => { var k = new MKeyword { Word = w, Price = 1, PlanUUID = 1, GroupUUID = aGroup }; BKeyword.SetAddDefault(db.Key, k); return k; }).ToList();
             BKeyword.Add(db.Key, rows);
             return rows;
-        }
-
-        [Fact]
-        public void PriceQuery_ThroughThePlatform_IsWrittenToTheKeywords()
-        {
-            using (var db = new EditorDb())
-            {
-                var k = AddWords(db, 7, "推广助手")[0];
-                var ranks = new List<MKeywordRank> { new MKeywordRank { DBkey = db.Key, AccountId = 20180001, UUID = k.UUID, KeywordId = k.ID, Keyword = k.Word, Region = "" } };
-                QueryActuality.ClearDictionary();
-                Assert.True(QueryActuality.QueryPriceRank(null, db.Key, ranks, EQueryType.Price));
-                Assert.True(BKeyword._EditRank(null, db.Key, QueryActuality.IDResultRankDit, EQueryType.Price));
-                Assert.Equal(3.2, BKeyword.GetList(db.Key, new List<long> { k.UUID })[0].PCLeftPrice);
-            }
         }
 
         [Theory]

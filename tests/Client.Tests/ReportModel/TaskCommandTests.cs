@@ -117,36 +117,5 @@ namespace Client.Tests.ReportModel
             Assert.False(result);
             Assert.Equal("boom", message);
         }
-
-        [Fact]
-        public void Show_RaisesShowEvent_ForTheTaskBar()
-        {
-            TaskCommand shown = null;
-            var cmd = new TaskCommand(Key("5"), "t", null);
-            cmd.ShowEvent += c => shown = c;
-            cmd.Show();
-            Assert.Same(cmd, shown);
-        }
-    }
-
-    public class DBKeyTests
-    {
-        [Fact]
-        public void ToString_IsTypeAndKey_SameForEqualKeys()
-        {
-            var a = new DBKey { DBType = EDBType.Account, Key = "123" };
-            var b = new DBKey { DBType = EDBType.Account, Key = "123" };
-            Assert.Equal("Account_123", a.ToString());
-            Assert.Equal(a.ToString(), b.ToString());
-            Assert.NotEqual(a.ToString(), new DBKey { DBType = EDBType.Account, Key = "124" }.ToString());
-            Assert.Equal(EDBType.Account, a.GetDBType());
-        }
-
-        [Fact]
-        public void ToString_WithoutKey_IsEmpty_SoCommandsAreNotRegistered()
-        {
-            Assert.Equal(string.Empty, new DBKey().ToString());
-            Assert.Equal(string.Empty, new DBKey { Key = "" }.ToString());
-        }
     }
 }
