@@ -61,6 +61,8 @@ namespace Report.MainReport.View.BaseReportControls
             baseReport_Date.SelectedStartDate = DateTime.Now.AddDays(-7);
             baseReport_Date.SelectedEndDate = DateTime.Now.AddDays(-1);
             baseReport_Date.EndDate = DateTime.Now;
+            //默认选中账户层级：放在界面建好之后，Radio_Checked 才能读到后面声明的报告类型等控件
+            AccountLevel.IsChecked = true;
         }
 
         #region 指标等级设置

@@ -1470,10 +1470,11 @@ namespace Report.MainReport.View
             cbDeviceType.SelectedIndex = 0;
             cbReportType.SelectedIndex = 0;
             cbDeviceType_GaiLan.ItemsSource = CommonDataSource.DeviceTypeSource;
-            cbDeviceType_GaiLan.SelectedIndex = 0;
             dp_Gailan_Date.SelectedStartDate = DateTime.Now.AddDays(-30);
             dp_Gailan_Date.SelectedEndDate = DateTime.Now.AddDays(-1);
             dp_Gailan_Date.EndDate = DateTime.Now;
+            //先定日期再选设备：选设备即按所选日期查询（账户此时已选好）
+            cbDeviceType_GaiLan.SelectedIndex = 0;
             dp_ReportDateRange.SelectedEndDate = DateTime.Now;
         }
 
