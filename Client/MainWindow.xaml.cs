@@ -8,6 +8,12 @@ namespace Client
         {
             InitializeComponent();
             Button_SaveEditorSetting.Click += (s, e) => MyEditorSetting.SaveConfig();
+            //选中的页签对应的部分显示，其余隐藏（界面建好之后才挂上）
+            Tabs.SelectionChanged += (s, e) =>
+            {
+                for (int i = 0; i < Pages.Children.Count; i++)
+                    Pages.Children[i].Visibility = i == Tabs.SelectedIndex ? Visibility.Visible : Visibility.Collapsed;
+            };
         }
 
         /// <summary>The editor's settings page (its LoadConfig/SaveConfig are the host's to call): shows the current values.</summary>
