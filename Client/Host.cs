@@ -17,7 +17,7 @@ namespace Client
     /// </summary>
     public static class Host
     {
-        public static HostSdk Sdk { get; private set; }
+        public static HostSdk Sdk { get; internal set; }
 
         public static void Start()
         {
@@ -33,7 +33,7 @@ namespace Client
             ReportAccounts.D_GetAccountByOID = Sdk.GetAccountByOID;
             ReportAccounts.GetPermission = Sdk.GetPermission;
             ReportAccounts.GetUserInfo = Sdk.GetUserInfo;
-            ReportAccounts.ShowPaymentWindow = () => Sdk.ShowPaymentWindow("report");
+            ReportAccounts.ShowPaymentWindow = () => PaymentWindow("report");
             ReportAccounts.CheckClientLoginStatus = (id, relogin) => QH360Client.Default.CheckLogin(id);
             ReportAccounts.GetWeixinCode = id => ToImage(QH360Client.Default.GetWeixinCode(id));
 
@@ -47,9 +47,10 @@ namespace Client
             EditorAccounts.CheckClientLoginStatus = (id, show) => QH360Client.Default.CheckLogin(id);
             EditorAccounts.CheckClientBanedStatus = (id, show) => QH360Client.Default.CheckLogin(id);
             EditorAccounts.AccountRelogin = Relogin;
+            EditorAccounts.GotoAccountManage = Sdk.GotoAccountManage;
         }
 
-        /// <summary>编辑器打开的支付窗口；付款完成时通知报告中心刷新权限。</summary>
+        /// <summary>两个模块打开的支付窗口；付款完成时通知报告中心刷新权限。</summary>
         private static bool PaymentWindow(string aSource)
         {
             bool paid = Sdk.ShowPaymentWindow(aSource);
@@ -58,10 +59,10 @@ namespace Client
         }
 
         /// <summary>编辑器重新登录账户后，把新令牌告诉报告中心。</summary>
-        private static Jwsem.MainSDK.Models.ResGetAccList Relogin(long aAccID)
+        internal static Jwsem.MainSDK.Models.ResGetAccList Relogin(long aAccID)
         {
             var account = Sdk.GetAccountByOID(aAccID);
-            if (account != null) ReportHost.F_Editor_RefreshToken(aAccID, account.AccessToken);
+            if (account != null) ReportHost.F_Editor_RefreshToken(account.Id, account.AccessToken);
             return account;
         }
 

@@ -19,11 +19,12 @@ namespace Jwsem.MainSDK
     {
         private static readonly ConcurrentDictionary<EProduct, ResPermissions> testPermissions = new ConcurrentDictionary<EProduct, ResPermissions>();
         private readonly List<ResGetAccList> accounts;
+        private readonly string accountsFile;
 
         /// <summary>Loads the accounts (all signed in) from a JSON array of ResGetAccList; default accounts.json beside the program.</summary>
         public HostSdk(string aAccountsFile = null)
         {
-            string file = aAccountsFile ?? Path.Combine(AppContext.BaseDirectory, "accounts.json");
+            string file = accountsFile = aAccountsFile ?? Path.Combine(AppContext.BaseDirectory, "accounts.json");
             accounts = File.Exists(file)
                 ? JsonConvert.DeserializeObject<List<ResGetAccList>>(File.ReadAllText(file)) ?? new List<ResGetAccList>()
                 : new List<ResGetAccList>();
@@ -46,6 +47,12 @@ namespace Jwsem.MainSDK
         public ResGetAccList GetAccountByOID(long aAccID)
         {
             return accounts.FirstOrDefault(a => a.AccID == aAccID);
+        }
+
+        /// <summary>宿主的账户管理不在此重建：只告诉用户账户读自哪个文件。</summary>
+        public void GotoAccountManage()
+        {
+            MessageBox.Show("账户列表读自 " + accountsFile + "，请在该文件中增删账户后重新启动程序。", "账户管理");
         }
 
         public ResGetInfo GetUserInfo()

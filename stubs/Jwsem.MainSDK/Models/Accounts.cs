@@ -22,7 +22,7 @@ namespace Jwsem.MainSDK.Models
         public string CompanyName { get; set; }
         /// <summary>1: cloud account, 0: local.</summary>
         public int IsCloud { get; set; }
-        /// <summary>1: signed in.</summary>
+        /// <summary>编辑器读作 EOnlineStatus：4 在线（已登录）。</summary>
         public int OnlineStatus { get; set; }
     }
 

@@ -79,6 +79,8 @@ namespace Editor.Application.Manager
                 {
                     BAccount.GetAccountInfo(accountID, true);
                     MainManager.ToAccountLoadEditData(pout);
+                    //登录检查通过：面板显示在线和重新登录
+                    MainManager.ToAccountSetStatus(pout, EOnlineStatus.在线);
                 }
                 else
                 {
