@@ -247,7 +247,7 @@ namespace Editor.Application.MainWindow
                             else
                             {
                                 // Web打开二维码
-                                System.Diagnostics.Process.Start("https://pay.example/qrcode");
+                                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("https://pay.example/qrcode") { UseShellExecute = true });
                             }
                             break;
                         }

@@ -60,16 +60,16 @@ namespace Report.MainReport.Controls
                 switch (filePermission)
                 {
                     case Report.Model.CommEnum.EDateType.MonthDate:
-                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        Process.Start(new ProcessStartInfo(string.Format("{0}", "https://shop.example/buy.html")) { UseShellExecute = true });
                         break;
                     case Report.Model.CommEnum.EDateType.CustomDate:
-                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        Process.Start(new ProcessStartInfo(string.Format("{0}", "https://shop.example/buy.html")) { UseShellExecute = true });
                         break;
                     case Report.Model.CommEnum.EDateType.WeekDate:
-                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        Process.Start(new ProcessStartInfo(string.Format("{0}", "https://shop.example/buy.html")) { UseShellExecute = true });
                         break;
                     default:
-                        Process.Start(string.Format("{0}", "https://shop.example/buy.html"));
+                        Process.Start(new ProcessStartInfo(string.Format("{0}", "https://shop.example/buy.html")) { UseShellExecute = true });
                         break;
                 }
             }

@@ -98,7 +98,7 @@ namespace Report.MainReport.Controls
                 }
                 else
                 {
-                    Process.Start(ApiUrl1);
+                    Process.Start(new ProcessStartInfo(ApiUrl1) { UseShellExecute = true });
                 }
             }
             catch (Exception ee)

@@ -350,13 +350,13 @@ namespace Editor.Application.Operate.Advanced.ImageList
 
                     if (URLBuilder.ToLower().StartsWith("http"))
                     {
-                        System.Diagnostics.Process.Start(URLBuilder);
+                        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(URLBuilder) { UseShellExecute = true });
                     }
                     else
                     {
                         if (File.Exists(URLBuilder))
                         {
-                            System.Diagnostics.Process.Start(URLBuilder);
+                            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(URLBuilder) { UseShellExecute = true });
                         }
                     }
                     InvokeHelper.Invoke(System.Windows.Application.Current, (() =>

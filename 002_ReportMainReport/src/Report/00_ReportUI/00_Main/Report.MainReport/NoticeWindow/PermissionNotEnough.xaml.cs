@@ -194,7 +194,7 @@ namespace Report.MainReport.NoticeWindow
                 }
                 else
                 {
-                    System.Diagnostics.Process.Start(gouri);                    
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(gouri) { UseShellExecute = true });                    
                 }
             }
             catch (Exception ex)

@@ -65,7 +65,7 @@ namespace Report.MainReport.NoticeWindow
             {
                 TrackingManager.Click(EModuleCode.ReportCommon, 204, "支付功能预览-立即升级", EDepth.Active, "");
 
-                Process.Start(@"http://print.example/");
+                Process.Start(new ProcessStartInfo(@"http://print.example/") { UseShellExecute = true });
             }
             catch (Exception ex)
             {
