@@ -267,6 +267,7 @@ namespace Report.MainReport.Windows
             _ReportCommand.CancelEvent += ReportCancel;
             _ReportCommand.CompleteEvent += ReportComplate;
             _ReportCommand.HiddenEvent += ReportHidden;
+            _ReportCommand.ShowEvent += ReportShow;
             _ReportCommand.ReportValueEvent += ReportAction;
             _ReportCommand.AsynExcute(new object[] { aKey, aTask });
             MainManager.AddBackTask(_ReportCommand);

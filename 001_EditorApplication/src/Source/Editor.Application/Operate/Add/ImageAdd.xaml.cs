@@ -86,6 +86,7 @@ namespace Editor.Application.Operate.Add
             this.Record_PCPic.RecordCountTextStr = "当前选中：";
             this.Record_MobilePic.RecordCountTextStr = "当前选中：";
             backgroundworkLoadPicHouse.DoWork += backgroundworkLoadPicHouse_DoWork;
+            backgroundworkLoadPicHouse.ProgressChanged += backgroundworkLoadPicHouse_ProgressChanged;
             backgroundworkLoadPicHouse.RunWorkerCompleted += backgroundworkLoadPicHouse_RunWorkerCompleted;
             backgroundworkLoadPicHouse.RunWorkerAsync();
         }
