@@ -20,11 +20,12 @@ namespace Jwsem.MainSDK
         private static readonly ConcurrentDictionary<EProduct, ResPermissions> testPermissions = new ConcurrentDictionary<EProduct, ResPermissions>();
         private readonly List<ResGetAccList> accounts;
         private readonly string mobile;
+        private readonly string accountsFile;
 
         /// <summary>读取账户文件（默认程序旁的 accounts.json）：用户手机号 "Mobile"，账户列表 "Accounts"（ResGetAccList 数组，均已登录）。</summary>
         public HostSdk(string aAccountsFile = null)
         {
-            string file = aAccountsFile ?? Path.Combine(AppContext.BaseDirectory, "accounts.json");
+            string file = accountsFile = aAccountsFile ?? Path.Combine(AppContext.BaseDirectory, "accounts.json");
             JObject data = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
             accounts = data["Accounts"]?.ToObject<List<ResGetAccList>>() ?? new List<ResGetAccList>();
             mobile = (string)data["Mobile"] ?? "";
@@ -47,6 +48,12 @@ namespace Jwsem.MainSDK
         public ResGetAccList GetAccountByOID(long aAccID)
         {
             return accounts.FirstOrDefault(a => a.AccID == aAccID);
+        }
+
+        /// <summary>宿主的账户管理不在此重建：只告诉用户账户读自哪个文件。</summary>
+        public void GotoAccountManage()
+        {
+            MessageBox.Show("账户列表读自 " + accountsFile + "，请在该文件中增删账户后重新启动程序。", "账户管理");
         }
 
         public ResGetInfo GetUserInfo()
