@@ -119,22 +119,15 @@ namespace Report.MainReport.Command
                 bool getBanner = (bool)param[1];
                 bool getBody = (bool)param[2];
 
-                //并行
-                Parallel.Invoke(
-                     () =>
-                     {
-                         if (getBanner)
-                         {
-                             SaveAccountInfoToDB(taskCommand, reportFileFilter);
-                         }
-                     },
-                     () =>
-                     {
-                         if (getBody)
-                         {
-                             GetAllReportParallel(taskCommand, reportFileFilter);
-                         }
-                     });
+                //先下载（替换账户报告行），下载结束后再汇总概况，否则汇总读到的是替换前的行
+                if (getBody)
+                {
+                    GetAllReportParallel(taskCommand, reportFileFilter);
+                }
+                if (getBanner)
+                {
+                    SaveAccountInfoToDB(taskCommand, reportFileFilter);
+                }
             }
             catch (Exception ex)
             {
