@@ -27,6 +27,9 @@ namespace Report.Bll.ReportDownload
         private readonly ReportTable mTable;
         private readonly string[][] mFields;
 
+        /// <summary>概况 Top 图表自己的 SQL 读取的表，每项 {表, 日期列, 列, 取自本表的值, 附加条件}：下载后删去其日期范围内的行，再从本表写入。</summary>
+        protected string[][] TopTables = new string[0][];
+
         /// <param name="aFields">"Property=apiField" pairs copied from each platform row beside date, device and figures.</param>
         protected ReportDownload(TaskCommand aCommand, string aLevel, ReportTable aTable, params string[] aFields)
         {
@@ -52,6 +55,10 @@ namespace Report.Bll.ReportDownload
                     mTable.Insert(conn, models.Skip(i).Take(BatchSize));
                     mCommand.ReportValue(Math.Min(i + BatchSize, models.Count) * 100.0 / models.Count, 100, mLevel);
                 }
+                string dates = string.Format(" BETWEEN '{0:yyyy-MM-dd}' AND '{1:yyyy-MM-dd}'", aStart, aEnd);
+                foreach (string[] t in TopTables)
+                    mTable.GetCustomCommand(conn, "DELETE FROM `" + t[0] + "` WHERE DATE(`" + t[1] + "`)" + dates + "; INSERT INTO `" + t[0] + "` (" + t[2]
+                        + ") SELECT " + t[3] + " FROM `" + mTable.TableName + "` WHERE `RDate`" + dates + t[4]).ExecuteNonQuery();
                 mCommand.ReportValue(100, 100, mLevel);
                 return true;
             }
@@ -92,7 +99,12 @@ namespace Report.Bll.ReportDownload.Report
 
     public class PlanReportManager : ReportDownload<MPlan>
     {
-        public PlanReportManager(TaskCommand aCommand) : base(aCommand, "campaign", BLLFactory.Plan, "PlanName=campaignName") { }
+        public PlanReportManager(TaskCommand aCommand) : base(aCommand, "campaign", BLLFactory.Plan, "PlanName=campaignName")
+        {
+            //PlanTop：R_BASE 历史各天、R_BASE_Local 当天；消费记在 HandPrice（ServPrice 为 0），Type 为设备
+            string[] rBase = { "R_BASE", "UpdateDate", "PlanName,HandPrice,Type,UpdateDate", "PlanName,RCost,RType,RDate", "" };
+            TopTables = new[] { rBase, new[] { "R_BASE_Local", rBase[1], rBase[2], rBase[3], " AND `RDate` = CURDATE()" } };
+        }
     }
 
     public class GroupReportDownload : ReportDownload<MGroup>
@@ -103,7 +115,15 @@ namespace Report.Bll.ReportDownload.Report
     public class KeywordReportManager : ReportDownload<MKeyword>
     {
         public KeywordReportManager(TaskCommand aCommand)
-            : base(aCommand, "keyword", BLLFactory.Keyword, "PlanName=campaignName", "GroupName=groupName", "KeywordName=keyword", "AvgPosition=avgPosition") { }
+            : base(aCommand, "keyword", BLLFactory.Keyword, "PlanName=campaignName", "GroupName=groupName", "KeywordName=keyword", "AvgPosition=avgPosition")
+        {
+            //KeywordTop：统计表按天（cc 点击、pp 展现、sumcoat 消费、avgcost/cost 平均CPC），索引表为当天（totalcount/originalclick 点击、pp 展现、money 消费）
+            TopTables = new[] {
+                new[] { "kt_keyword_statistics_table", "clickDate", "planname,groupname,keyword,devicetype,clickDate,cc,pp,sumcoat,avgcost,cost",
+                    "PlanName,GroupName,KeywordName,RType,RDate,RClick,RImpression,RCost,IF(RClick=0,0,RCost/RClick),IF(RClick=0,0,RCost/RClick)", "" },
+                new[] { "kt_keyword_index_table", "clickloghour", "planname,groupname,keyword,devicetype,clickloghour,totalcount,originalclick,pp,money",
+                    "PlanName,GroupName,KeywordName,RType,RDate,RClick,RClick,RImpression,RCost", " AND `RDate` = CURDATE()" } };
+        }
     }
 
     public class CreativeReportManager : ReportDownload<MIdeaRpt>
@@ -126,7 +146,11 @@ namespace Report.Bll.ReportDownload.Report
     public class SingleQuerywordReportManager : ReportDownload<MSingleQueryword>
     {
         public SingleQuerywordReportManager(TaskCommand aCommand)
-            : base(aCommand, "queryword", BLLFactory.SingleQueryword, "PlanName=campaignName", "GroupName=groupName", "Keyword=keyword", "Queryword=queryword", "TriggerType=triggerType") { }
+            : base(aCommand, "queryword", BLLFactory.SingleQueryword, "PlanName=campaignName", "GroupName=groupName", "Keyword=keyword", "Queryword=queryword", "TriggerType=triggerType")
+        {
+            //QuerywordTop：summary 每行一个搜索词一天一设备的点击
+            TopTables = new[] { new[] { "summary", "StatisticalDate", "word,click,type,StatisticalDate", "Queryword,RClick,RType,RDate", "" } };
+        }
     }
 
     public class RegionReportDownload : ReportDownload<MAccountRegion>

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Client.Tests.ReportPart
 {
-    /// <summary>O6 下载在线报告（ReportCommand.DownLoadOnlineReport 的后台任务）。</summary>
+    /// <summary>O6 下载在线报告（ReportCommand.DownLoadOnlineReport 的后台任务），以及它为 O3–O5 Top 图表写入的表。</summary>
     public class OnlineDownloadTests : PlatformReportTest
     {
         private static readonly DateTime Start = DateTime.Today.AddDays(-3);
@@ -38,6 +38,22 @@ namespace Client.Tests.ReportPart
             Assert.Equal(Sum("AccountRpt", "RClick"), report.R_Report.RClick);
             Assert.Equal(Math.Round(Sum("AccountRpt", "RCost"), 2), report.R_Report.RCost, 2);
             Assert.Equal(Sum("AccountRpt", "RImpression", " WHERE RDate < CURDATE()"), report.L_Report.RImpression);
+        }
+
+        [Fact]
+        public void DownLoadOnlineReport_FillsTheTopChartsTablesWithTheDownloadedFigures()
+        {
+            Download();
+            const string today = " WHERE RDate = CURDATE()";
+            Assert.True(Sum("PlanRpt", "RCost") > 0);
+            Assert.Equal(Sum("PlanRpt", "RCost"), Sum("R_BASE", "HandPrice") + Sum("R_BASE", "ServPrice"), 6);
+            Assert.Equal(Sum("PlanRpt", "RCost", today), Sum("R_BASE_Local", "HandPrice"), 6);
+            Assert.Equal(Sum("KeywordRpt", "RClick"), Sum("kt_keyword_statistics_table", "cc"));
+            Assert.Equal(Sum("KeywordRpt", "RImpression"), Sum("kt_keyword_statistics_table", "pp"));
+            Assert.Equal(Sum("KeywordRpt", "RCost"), Sum("kt_keyword_statistics_table", "sumcoat"), 6);
+            Assert.Equal(Sum("KeywordRpt", "RClick", today), Sum("kt_keyword_index_table", "totalcount"));
+            Assert.Equal(Sum("QuerywordRpt", "RClick"), Sum("summary", "click"));
+            Assert.Equal(Sum("QuerywordRpt", "RClick", " WHERE RType = 2"), Sum("summary", "click", " WHERE type = 2"));
         }
     }
 }
