@@ -1,14 +1,11 @@
 using LiveCharts;
 using LiveCharts.Wpf;
-using Report.Bll.BLLManager;
 using Report.Bll.ReportDB;
 using Report.Model;
 using Report.Model.Common;
 using Report.Model.Log;
 using Report.Model.ReportDB;
 using Report.Model.Report;
-using Report.Model.SQL.Enum;
-using Report.Model.SQL.Model;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -41,8 +38,7 @@ namespace Report.MainReport.ReportChart
             {
                 var data = new ChartCtrModel();
                 long pcView = 0, pcClick = 0, mView = 0, mClick = 0;
-                var wheres = new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate, startDate, endDate) };
-                foreach (var p in BAccountRpt.GetList(akey, wheres) ?? new List<MAccountRpt>())
+                foreach (var p in BAccountRpt.GetList(akey, AccountViewPie.GetWheres(startDate, endDate)) ?? new List<MAccountRpt>())
                 {
                     if (p.RType == DeviceType.PC) { pcView += p.RImpression; pcClick += p.RClick; }
                     else if (p.RType == DeviceType.Mobile) { mView += p.RImpression; mClick += p.RClick; }
@@ -54,6 +50,7 @@ namespace Report.MainReport.ReportChart
                     pcSeries.Values.Clear(); mobileSeries.Values.Clear();
                     pcSeries.Values.Add(data.PC_Ctr); mobileSeries.Values.Add(data.Mobile_Ctr);
                     pieChart.ToolTip = null;
+                    AccountViewPie.SetVisible(pcSeries, mobileSeries, type);
                 });
             }
             catch (Exception ex)

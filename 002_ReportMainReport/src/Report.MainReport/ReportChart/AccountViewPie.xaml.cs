@@ -11,6 +11,7 @@ using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
 using System;
 using System.Collections.Generic;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
@@ -40,8 +41,7 @@ namespace Report.MainReport.ReportChart
             try
             {
                 var data = new ChartImpressionModel();
-                var wheres = new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate, startDate, endDate) };
-                foreach (var p in BAccountRpt.GetList(akey, wheres) ?? new List<MAccountRpt>())
+                foreach (var p in BAccountRpt.GetList(akey, GetWheres(startDate, endDate)) ?? new List<MAccountRpt>())
                 {
                     if (p.RType == DeviceType.PC) data.PC_RImpression += p.RImpression;
                     else if (p.RType == DeviceType.Mobile) data.Mobile_RImpression += p.RImpression;
@@ -51,12 +51,32 @@ namespace Report.MainReport.ReportChart
                     pcSeries.Values.Clear(); mobileSeries.Values.Clear();
                     pcSeries.Values.Add(data.PC_RImpression); mobileSeries.Values.Add(data.Mobile_RImpression);
                     pieChart.ToolTip = null;
+                    SetVisible(pcSeries, mobileSeries, type);
                 });
             }
             catch (Exception ex)
             {
                 MyLog.Log.Print.Error(ex);
             }
+        }
+
+        /// <summary>同 AccountCostPie 的日期条件：开始为今天只取今天；结束为今天取今天或开始至昨天；否则取开始至结束。</summary>
+        internal static List<SqlWhere> GetWheres(DateTime startDate, DateTime endDate)
+        {
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
+                return new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, today) };
+            if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
+                return new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, today),
+                    BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, MAccountRpt.c_rDate, startDate, DateTime.Now.AddDays(-1)) };
+            return new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate, startDate, endDate) };
+        }
+
+        /// <summary>同 AccountCostPie：按所选设备只显示 PC 或手机，全部时都显示。</summary>
+        internal static void SetVisible(PieSeries aPc, PieSeries aMobile, DeviceType type)
+        {
+            aPc.Visibility = type == DeviceType.Mobile ? Visibility.Collapsed : Visibility.Visible;
+            aMobile.Visibility = type == DeviceType.PC ? Visibility.Collapsed : Visibility.Visible;
         }
     }
 }
