@@ -5,7 +5,8 @@ namespace Editor.Domain.Common.TaskQueue
 {
     /// <summary>
     /// Last in, first out: of the tasks added in quick succession only the newest runs. AddTask marks the pending task and the
-    /// running one cancelled; after a short delay the newest task runs on the thread pool, one at a time.
+    /// running one cancelled; after a short delay the newest task runs, one at a time (on the thread pool, handed to the
+    /// creating thread's synchronization context when it has one).
     /// </summary>
     public class LIFOTaskTimer
     {
@@ -16,6 +17,8 @@ namespace Editor.Domain.Common.TaskQueue
         private readonly int _delay;
         private readonly object _lock = new object();
         private readonly Timer _timer;
+        // 创建时所在线程的同步上下文（界面线程上即 WPF 的调度器）：回调交给它执行，面板在回调里读选中行、主窗口才合法
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
         private LIFOTaskState _pending;
         private LIFOTaskState _running;
 
@@ -54,7 +57,11 @@ namespace Editor.Domain.Common.TaskQueue
                 }
                 try
                 {
-                    if (!state.TaskCancel && _callback != null) _callback(state);
+                    if (!state.TaskCancel && _callback != null)
+                    {
+                        if (_context != null) _context.Send(o2 => _callback(state), null);
+                        else _callback(state);
+                    }
                 }
                 catch (Exception ex)
                 {

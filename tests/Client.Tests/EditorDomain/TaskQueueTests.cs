@@ -142,5 +142,27 @@ namespace Client.Tests.EditorDomain
             Assert.True(firstSawCancel);
             Assert.Equal(new[] { "load-1", "load-2" }, order.ToArray());
         }
+
+        /// <summary>界面线程的上下文：记下回调是否经它执行。</summary>
+        private class UiContext : SynchronizationContext
+        {
+            public bool InSend;
+            public override void Send(SendOrPostCallback d, object state) { InSend = true; try { d(state); } finally { InSend = false; } }
+        }
+
+        [Fact]
+        public void The_callback_runs_through_the_context_of_the_thread_that_made_the_timer()
+        {
+            var ui = new UiContext();
+            var done = new ManualResetEventSlim();
+            bool throughUi = false;
+            var old = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(ui);
+            var timer = new LIFOTaskTimer(s => { throughUi = ui.InSend; done.Set(); }, 10);
+            SynchronizationContext.SetSynchronizationContext(old);
+            timer.AddTask(new LIFOTaskState("load"));
+            Assert.True(done.Wait(5000));
+            Assert.True(throughUi);
+        }
     }
 }
