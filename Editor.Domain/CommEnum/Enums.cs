@@ -120,10 +120,11 @@ namespace Editor.Domain.CommEnum
     }
 
     /// <summary>Who made a row: the user's own word, a system (platform) one, a device tag.</summary>
+    // 关键词面板只在 Tag == System 时让关键词文字可改，而下载、添加、粘贴都不填 Tag：System 取 0，即每行的默认值
     public enum ETagType
     {
-        [AttachBinderData("关键词")] Word = 0,
-        [AttachBinderData("系统")] System = 1,
+        [AttachBinderData("系统")] System = 0,
+        [AttachBinderData("关键词")] Word = 1,
         [AttachBinderData("设备标签")] DeviceTag = 2,
     }
 

@@ -27,10 +27,11 @@ namespace Editor.Domain.Common
         public static List<CommonControlItem> PicDeviceTypeSource { get; } = FromEnum<EDeviceType>();
 
         /// <summary>List items' click title: whether clicking the title opens the item link (1) or not (0).</summary>
+        // 取值是字符串：列表面板按 (string)Value 读它、写入文本列 ClickTitle1–6
         public static List<CommonControlItem> ClickTitleSource { get; } = new List<CommonControlItem>
         {
-            new CommonControlItem("不可点击", 0),
-            new CommonControlItem("可点击", 1),
+            new CommonControlItem("不可点击", "0"),
+            new CommonControlItem("可点击", "1"),
         };
 
         /// <summary>Status filter for keywords' mobile status in the advanced search.</summary>

@@ -8,13 +8,14 @@ namespace Editor.Domain.EditorDB
     {
         public const string TableName = "JW_Keyword";
         /// <summary>Field names the keyword panel passes to EditCommand.Keyword_Edit; *_MULTI: the same field for several selected rows.</summary>
-        public const string C_WORD = "Word", C_WORD_MULTI = "Word_Multi";
-        public const string C_VISITURL = "VisitUrl", C_PC_VISITURL_MULTI = "VisitUrl_Multi";
-        public const string C_MOBILE_VISITURL = "MobileVisitUrl", C_MOBILE_VISITURL_MULTI = "MobileVisitUrl_Multi";
-        public const string C_PRICE = "Price", C_PRICE_MULTI = "Price_Multi";
-        public const string C_MATCH_TYPE = "MatchType", C_MATCH_TYPE_MULTI = "MatchType_Multi";
-        public const string C_PAUSE = "Pause", C_PAUSE_MULTI = "Pause_Multi";
-        public const string C_TAB = "Tab", C_TAB_MULTI = "Tab_Multi";
+        // 多选分支与单选分支比较的是同一个输入框的名字（EditorTextBox 去掉 "TextBox_" 的 x:Name），故 *_MULTI 与列名同名
+        public const string C_WORD = "Word", C_WORD_MULTI = "Word";
+        public const string C_VISITURL = "VisitUrl", C_PC_VISITURL_MULTI = "VisitUrl";
+        public const string C_MOBILE_VISITURL = "MobileVisitUrl", C_MOBILE_VISITURL_MULTI = "MobileVisitUrl";
+        public const string C_PRICE = "Price", C_PRICE_MULTI = "Price";
+        public const string C_MATCH_TYPE = "MatchType", C_MATCH_TYPE_MULTI = "MatchType";
+        public const string C_PAUSE = "Pause", C_PAUSE_MULTI = "Pause";
+        public const string C_TAB = "Tab", C_TAB_MULTI = "Tab";
         /// <summary>Price columns EditCommand.Keyword_UseLowestPrice copies into Price: the left-side first place and the left-side top three.</summary>
         public const string C_ONPRICEPIONEER = "PCLeftPrice", C_ONTHREEPRICEPIONEER = "PCLeftThreePrice";
 

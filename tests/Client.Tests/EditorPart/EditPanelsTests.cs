@@ -31,9 +31,9 @@ namespace Client.Tests.EditorPart
         }
 
         [Theory]
-        [InlineData("Plan", "TextBox_Name", "Name")]
+        [InlineData("Plan", Editor.Application.Operate.EditPanel.Configuration.TextBox_Name, "Name")]
         [InlineData("Group", JW_Group.UI_Name, "Name")]
-        [InlineData("Keyword", JW_Keyword.C_VISITURL, "VisitUrl")]
+        [InlineData("Keyword", JW_Keyword.C_PC_VISITURL_MULTI, "VisitUrl")]
         [InlineData("Idea", "Title", "Title")]
         [InlineData("Phone", "TextBox_Num", "Num")]
         [InlineData("Sublink", "Desc", "Desc")]

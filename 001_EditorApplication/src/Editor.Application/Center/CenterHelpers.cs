@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Editor.Application.CustomControls.JwTextBox;
 using Editor.Application.Operate.EditPanel;
 using Editor.Domain.CommEnum;
 
@@ -142,6 +143,8 @@ namespace Editor.Application.Center
             var edit = new ListsEditHelper(aControl.Edit_Lists);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
+            // 列表面板按 nameof(ListsController.Control_X) 即 "Control_X" 比较字段名
+            EditorTextBox.SetFieldPrefix(aControl.Edit_Lists, "Control_");
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.ListsAdd(key, parents).ShowDialog();
         }
     }
@@ -154,6 +157,8 @@ namespace Editor.Application.Center
             var edit = new WindowsEditHelper(aControl.Edit_Windows);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
+            // 橱窗面板按 "TextBox_Title1" 等完整的控件名比较字段名
+            EditorTextBox.SetFieldPrefix(aControl.Edit_Windows, "TextBox_");
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.WindowsAdd(key, parents).ShowDialog();
         }
     }

@@ -9,7 +9,7 @@ namespace Editor.Application.CustomControls.JwTextBox
 {
     /// <summary>
     /// 编辑面板的输入框：失去焦点或回车时，值变了就发 ValueChanged(字段名, 值)；每次输入发 TextChanged(字段名, 值)。
-    /// 字段名 = x:Name 去掉 "TextBox_" 前缀（ToString）。空且未获焦点时以灰字显示 DefaultText（此时 Text == DefaultText）。
+    /// 字段名 = FieldPrefix + x:Name 去掉 "TextBox_" 前缀（ToString）。空且未获焦点时以灰字显示 DefaultText（此时 Text == DefaultText）。
     /// </summary>
     public class EditorTextBox : TextBox
     {
@@ -25,8 +25,14 @@ namespace Editor.Application.CustomControls.JwTextBox
         public string DefaultText
         {
             get { return _defaultText; }
-            set { _defaultText = value ?? ""; ShowDefault(); }
+            // 先撤下正显示的旧占位字，否则随后写入的值仍被当作占位字（灰字、不发 TextChanged、获焦点时被清空）
+            set { HideDefault(); _defaultText = value ?? ""; ShowDefault(); }
         }
+
+        /// <summary>字段名前缀（沿元素树向下继承）：面板按 "TextBox_X"（橱窗、电话）或 "Control_X"（列表）比较字段名时设在面板上。</summary>
+        public static readonly DependencyProperty FieldPrefixProperty = DependencyProperty.RegisterAttached("FieldPrefix", typeof(string), typeof(EditorTextBox), new FrameworkPropertyMetadata("", FrameworkPropertyMetadataOptions.Inherits));
+        public static void SetFieldPrefix(DependencyObject aElement, string aPrefix) { aElement.SetValue(FieldPrefixProperty, aPrefix); }
+        public static string GetFieldPrefix(DependencyObject aElement) { return (string)aElement.GetValue(FieldPrefixProperty); }
 
         public EditorTextBox()
         {
@@ -69,7 +75,7 @@ namespace Editor.Application.CustomControls.JwTextBox
         public override string ToString()
         {
             string name = Name ?? "";
-            return name.StartsWith("TextBox_") ? name.Substring("TextBox_".Length) : name;
+            return GetFieldPrefix(this) + (name.StartsWith("TextBox_") ? name.Substring("TextBox_".Length) : name);
         }
     }
 }

@@ -4,7 +4,8 @@ namespace Editor.Application.Operate.EditPanel
     public static class Configuration
     {
         public const string Default = "";
-        public const string TextBox_Name = "TextBox_Name", TextBox_Budget = "TextBox_Budget", TextBox_Budget_Def = "TextBox_Budget_Def", TextBox_PriceRatio = "TextBox_PriceRatio";
+        // 输入框发来的字段名是去掉 "TextBox_" 的 x:Name（EditorTextBox），面板拿它与这些常量比较
+        public const string TextBox_Name = "Name", TextBox_Budget = "Budget", TextBox_Budget_Def = "Budget_Def", TextBox_PriceRatio = "PriceRatio";
         public const string ComBox_Pause = "ComBox_Pause", ComBox_Pause_Def = "ComBox_Pause_Def";
         public const string ComBox_Precise = "ComBox_Precise", ComBox_Precise_Def = "ComBox_Precise_Def";
         public const string ComBox_PlanDeviceType = "ComBox_PlanDeviceType", ComBox_PlanDeviceType_Def = "ComBox_PlanDeviceType_Def";
