@@ -15,11 +15,11 @@ namespace Client.Tests.EditorPart
     /// <summary>The edit panels' writes (EditCommand) on rows in a fresh account database.</summary>
     public class EditPanelsTests
     {
-        private readonly List<DBKey> _Refreshed = new List<DBKey>();
+        private readonly List<System.Tuple<DBKey, EDataType, List<long>>> _Refreshed = new List<System.Tuple<DBKey, EDataType, List<long>>>();
 
         public EditPanelsTests()
         {
-            EditCommand.ToRefresh = k => _Refreshed.Add(k);
+            EditCommand.ToRefresh = (k, t, u) => _Refreshed.Add(System.Tuple.Create(k, t, u));
         }
 
         /// <summary>Two downloaded rows (no local change, backup of their content) with these values.</summary>
@@ -62,7 +62,11 @@ namespace Client.Tests.EditorPart
                     Assert.Equal(chosen ? EOperateStatus.Update : EOperateStatus.None, r.OperateStatus);
                     Assert.Contains(chosen ? "\"old\"" : "\"other\"", r.Bak);
                 }
-                Assert.Equal(new[] { db.Key }, _Refreshed);
+                // 只刷新改过的这几行（列表保持选中）
+                var refreshed = Assert.Single(_Refreshed);
+                Assert.Equal(db.Key, refreshed.Item1);
+                Assert.Equal(aKind, refreshed.Item2.ToString());
+                Assert.Equal(uuids, refreshed.Item3);
             }
         }
 

@@ -128,7 +128,19 @@ namespace Editor.Application.Center
 
         public void ToBindingDataAddDelete(DBKey aKey, List<long> aAddDatas, List<long> aDeleteUuids) { ToDisplayCenter(aKey); }
 
-        public void ToUpdateItems(DBKey aKey, List<long> aUuids) { ToDisplayCenter(aKey); }
+        /// <summary>改过的行就地刷新：库里的新值抄到表格中的同一行对象上再刷新表格，选中的行和下方的编辑面板不变。</summary>
+        public void ToUpdateItems(DBKey aKey, List<long> aUuids)
+        {
+            if (_Key == null || !_Key.Equals(aKey) || aUuids == null) return;
+            var fresh = CenterRowsQuery.GetByUuids(aKey, _Type, aUuids).ToDictionary(r => r.UUID);
+            InvokeHelper.Invoke(_Grid, () =>
+            {
+                foreach (var row in _Rows.Where(r => fresh.ContainsKey(r.UUID)))
+                    foreach (var p in row.GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+                        p.SetValue(row, p.GetValue(fresh[row.UUID]));
+                _Grid.Items.Refresh();
+            });
+        }
 
         public void ToRemoveItems(DBKey aKey, List<long> aUuids) { ToDisplayCenter(aKey); }
 

@@ -30,6 +30,9 @@ namespace Editor.Application.Center
 
         public static Type RowType(EDataType aType) { return Rows[aType]; }
 
+        /// <summary>行类型所属的种类（RowType 的反查）。</summary>
+        public static EDataType DataType(Type aRow) { return Rows.First(r => r.Value == aRow).Key; }
+
         public static TableDal Dal(EDataType aType) { return DalFactory.EditorDB.For(Rows[aType]); }
 
         /// <summary>Calls a static method of BTable&lt;row type of aType&gt;.</summary>

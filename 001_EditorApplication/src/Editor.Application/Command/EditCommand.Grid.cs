@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Editor.Application.Manager;
+using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 
 namespace Editor.Application.Command
@@ -6,10 +8,10 @@ namespace Editor.Application.Command
     public static partial class EditCommand
     {
         /// <summary>The list and the tree show the edited rows again.</summary>
-        static partial void RefreshGrid(DBKey aKey)
+        // 只刷新改过的行，列表的选中和下方的编辑面板不变（整表重载会丢掉选中、清空面板）
+        static partial void RefreshGrid(DBKey aKey, EDataType aType, List<long> aUuids)
         {
-            MainManager.ToDisplayCenter(aKey);
-            MainManager.ToDisplayTree(aKey);
+            MainManager.ToUpdateItems(aKey, aType, aUuids);
         }
     }
 }

@@ -19,10 +19,10 @@ namespace Editor.Application.Command
     /// </summary>
     public static partial class EditCommand
     {
-        /// <summary>Shows the edited rows again in the list and the tree (MainManager, issue 15); a test may put its own.</summary>
-        public static Action<DBKey> ToRefresh = aKey => RefreshGrid(aKey);
+        /// <summary>Shows the edited rows (kind, UUIDs) again in the list and the tree (MainManager, issue 15); a test may put its own.</summary>
+        public static Action<DBKey, EDataType, List<long>> ToRefresh = (aKey, aType, aUuids) => RefreshGrid(aKey, aType, aUuids);
 
-        static partial void RefreshGrid(DBKey aKey);
+        static partial void RefreshGrid(DBKey aKey, EDataType aType, List<long> aUuids);
 
         public static void Plan_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MPlan>(aKey, aUuids, aField, aValue); }
         public static void Group_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MGroup>(aKey, aUuids, aField, aValue); }
@@ -54,7 +54,7 @@ namespace Editor.Application.Command
             string col = aColumns[0].ColumnName;
             foreach (var g in BKeyword.GetList(aKey, aUuids).GroupBy(k => col == JW_Keyword.C_ONTHREEPRICEPIONEER ? k.PCLeftThreePrice : col == JW_Keyword.C_ONPRICEPIONEER ? k.PCLeftPrice : k.PCLowestPrice))
                 if (g.Key > 0) BKeyword.Edit(aKey, g.Select(k => k.UUID).ToList(), JW_Keyword.C_PRICE, g.Key);
-            ToRefresh(aKey);
+            ToRefresh(aKey, EDataType.Keyword, aUuids);
         }
 
         /// <summary>Usage note of an edit (the tracking stand-in records nothing beyond a log line).</summary>
@@ -97,7 +97,7 @@ namespace Editor.Application.Command
                         BTable<T>.Edit(aKey, new List<long> { row.UUID }, column, MyJson.SerializeObject(MergeList(MyJson.Deserialize<List<long>>(Get<string>(row, column)), r.CommonRegionAdd, r.CommonRegionDelete, c => c)));
             }
             else BTable<T>.Edit(aKey, aUuids, column, aValue);
-            ToRefresh(aKey);
+            ToRefresh(aKey, Center.CenterRowsQuery.DataType(typeof(T)), aUuids);
         }
 
         /// <summary>Empties the fields whose names match the pattern on the rows.</summary>
@@ -106,7 +106,7 @@ namespace Editor.Application.Command
             if (aKey == null || aUuids == null || aUuids.Count == 0) return;
             foreach (var p in typeof(T).GetProperties().Where(p => Regex.IsMatch(p.Name, aPattern)))
                 BTable<T>.Edit(aKey, aUuids, p.Name, "");
-            ToRefresh(aKey);
+            ToRefresh(aKey, Center.CenterRowsQuery.DataType(typeof(T)), aUuids);
         }
 
         /// <summary>The column a panel's field name stands for: "_Multi"/"_Def"/"_Common" and a control prefix ("TextBox_") dropped.</summary>

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System;
 using System.Linq;
+using Editor.Application.CustomControls.CustomTreeView;
 using Editor.Application.MainWindow;
 using Editor.BLL.Factory;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
+using Editor.Domain.EditorDB;
 using Editor.Domain.Common.Filter;
 using System.Windows;
 using Jwsem.MainSDK.Models;
@@ -72,6 +74,19 @@ namespace Editor.Application.Manager
         public static void ToAccountLoadEditData(DBKey aKey) { if (_Helper != null) _Helper.ToAccountLoadEditData(aKey); }
         public static void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { if (_Helper != null) _Helper.ToAccountSetStatus(aKey, aStatus); }
         public static void ToDisplayCenter(DBKey aKey) { if (_Helper != null) _Helper.ToDisplayCenter(aKey); }
+
+        /// <summary>编辑之后：列表只刷新这些行（选中不变）；计划、分组的名称和暂停就地改到树节点上（重载树会重选节点、进而重载列表）。</summary>
+        public static void ToUpdateItems(DBKey aKey, EDataType aType, List<long> aUuids)
+        {
+            if (_Helper == null || aKey == null) return;
+            _Helper.ToUpdateItems(aKey, aType, aUuids);
+            if ((aType != EDataType.Plan && aType != EDataType.Group) || !aKey.Equals(CurrentDBKey)) return;
+            foreach (var row in Center.CenterRowsQuery.GetByUuids(aKey, aType, aUuids))
+            {
+                _Helper.ToUpdateName(new TreeUpdateNameModel { Index = row.UUID, Name = row is JW_Plan ? ((JW_Plan)row).Name : ((JW_Group)row).Name });
+                _Helper.ToUpdatePause(new TreeUpdatePauseModel { Index = row.UUID, Pause = row.Pause });
+            }
+        }
         public static List<long> GetTreeSelectPlanIndex() { return _Helper != null ? _Helper.GetTreeSelectPlanIndex() : new List<long>(); }
         public static List<long> GetTreeSelectGroupIndex() { return _Helper != null ? _Helper.GetTreeSelectGroupIndex() : new List<long>(); }
 
