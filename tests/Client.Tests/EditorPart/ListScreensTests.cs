@@ -44,6 +44,7 @@ namespace Client.Tests.EditorPart
         [InlineData(EDataType.Keyword, "100,110", "110")]
         [InlineData(EDataType.Idea, "100,110", "110")]
         [InlineData(EDataType.Sublink, "100,110", "110")]
+        [InlineData(EDataType.Phone, "100,110", "110")]
         [InlineData(EDataType.MobileShortSublinks, "100,110", "110")]
         [InlineData(EDataType.PCShortSublinks, "100,110", "110")]
         [InlineData(EDataType.ShortGuides, "100,110", "110")]

@@ -73,6 +73,20 @@ namespace Editor.Application.Center
         }
     }
 
+    /// <summary>电话列表（CenterListHelper）：下方的电话编辑面板，添加打开 PhoneAdd。</summary>
+    public class CenterPhoneHelper : CenterListHelper
+    {
+        public CenterPhoneHelper(CenterPhone aControl) : base(aControl, EDataType.Phone, aControl.CenterPhoneGrid)
+        {
+            var edit = new PhoneEditHelper(aControl.Edit_Phone);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            // 电话面板按 "TextBox_Num" 比较字段名
+            EditorTextBox.SetFieldPrefix(aControl.Edit_Phone, "TextBox_");
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.PhoneAdd(key, parents).ShowDialog();
+        }
+    }
+
     /// <summary>The Sublink list (CenterListHelper) with its edit panel.</summary>
     public class CenterSublinkHelper : CenterListHelper
     {

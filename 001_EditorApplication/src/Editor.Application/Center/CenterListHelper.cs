@@ -23,7 +23,7 @@ using Pro.ExControls.UserControls.Filter;
 namespace Editor.Application.Center
 {
     /// <summary>
-    /// What every list screen does (one implementation for the twelve Center&lt;X&gt;Helper): loads the rows of the
+    /// What every list screen does (one implementation for the thirteen Center&lt;X&gt;Helper): loads the rows of the
     /// tree's selection (CenterRowsQuery) a page at a time (MyScrollBar), sorts on a column header, narrows by the
     /// quick search / search box text and the filter, shows the record count, hands the selection to the edit panel
     /// (GetSelectedUuid), and runs the action panel's buttons, the context menu and the keys through the shared commands.

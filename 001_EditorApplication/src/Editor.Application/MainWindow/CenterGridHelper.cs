@@ -32,7 +32,7 @@ namespace Editor.Application.MainWindow
             {
                 { EDataType.Plan, new CenterPlanHelper(aControl.MyCenterPlan) }, { EDataType.Group, new CenterGroupHelper(aControl.MyCenterGroup) },
                 { EDataType.Keyword, new CenterKeywordHelper(aControl.MyCenterKeyword) }, { EDataType.Idea, new CenterIdeaHelper(aControl.MyCenterIdea) },
-                { EDataType.Sublink, new CenterSublinkHelper(aControl.MyCenterSublink) },
+                { EDataType.Sublink, new CenterSublinkHelper(aControl.MyCenterSublink) }, { EDataType.Phone, new CenterPhoneHelper(aControl.MyCenterPhone) },
                 { EDataType.MobileShortSublinks, new CenterMobileShortSublinksHelper(aControl.MyCenterMobileShortSublinks) },
                 { EDataType.PCShortSublinks, new CenterPCShortSublinksHelper(aControl.MyCenterPCShortSublinks) },
                 { EDataType.ShortGuides, new CenterShortGuidesHelper(aControl.MyCenterShortGuides) }, { EDataType.Guides, new CenterGuidesHelper(aControl.MyCenterGuides) },
@@ -42,7 +42,7 @@ namespace Editor.Application.MainWindow
             _Screens = new Dictionary<object, EDataType>
             {
                 { aControl.MyCenterPlan, EDataType.Plan }, { aControl.MyCenterGroup, EDataType.Group }, { aControl.MyCenterKeyword, EDataType.Keyword },
-                { aControl.MyCenterIdea, EDataType.Idea }, { aControl.MyCenterSublink, EDataType.Sublink },
+                { aControl.MyCenterIdea, EDataType.Idea }, { aControl.MyCenterSublink, EDataType.Sublink }, { aControl.MyCenterPhone, EDataType.Phone },
                 { aControl.MyCenterMobileShortSublinks, EDataType.MobileShortSublinks }, { aControl.MyCenterPCShortSublinks, EDataType.PCShortSublinks },
                 { aControl.MyCenterShortGuides, EDataType.ShortGuides }, { aControl.MyCenterGuides, EDataType.Guides }, { aControl.MyCenterLinks, EDataType.Links },
                 { aControl.MyCenterLists, EDataType.Lists }, { aControl.MyCenterWindows, EDataType.Windows },
