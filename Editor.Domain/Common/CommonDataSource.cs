@@ -39,18 +39,22 @@ namespace Editor.Domain.Common
         /// <summary>Status filter for ideas' mobile status in the advanced search.</summary>
         public static List<CommonControlItem> IdeaMobileOnlineStatus { get; } = FromEnum(EOnlineStatus.Idea_Valid, EOnlineStatus.Idea_Paused, EOnlineStatus.Idea_Rejected, EOnlineStatus.Idea_Reviewing, EOnlineStatus.Idea_Invalid);
 
-        /// <summary>What the image library's search box searches: 0 tags, 1 image id.</summary>
+        /// <summary>图库的宽高比筛选（PicHouse 类型下拉框的取值）：99 全部，0 为 16:10，1 为 1:1，3 其他；首项即打开时所示的全部。</summary>
         public static List<CommonControlItem> ImageSearchSource { get; } = new List<CommonControlItem>
         {
-            new CommonControlItem("标签", 0),
-            new CommonControlItem("图片ID", 1),
+            new CommonControlItem("全部", 99),
+            new CommonControlItem("16:10", 0),
+            new CommonControlItem("1:1", 1),
+            new CommonControlItem("其他", 3),
         };
 
-        /// <summary>Order of the image library: 0 newest first, 1 oldest first.</summary>
+        /// <summary>图库的排序：0 最新上传，1 最早上传，2 清晰度由高至低，3 清晰度由低至高（宽×高）。</summary>
         public static List<CommonControlItem> ImageOrderSource { get; } = new List<CommonControlItem>
         {
             new CommonControlItem("最新上传", 0),
             new CommonControlItem("最早上传", 1),
+            new CommonControlItem("清晰度由高至低", 2),
+            new CommonControlItem("清晰度由低至高", 3),
         };
 
         /// <summary>The keyword tabs of the current account; filled by whoever loads the account (Editor.BLL).</summary>

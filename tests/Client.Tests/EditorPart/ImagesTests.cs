@@ -48,12 +48,16 @@ namespace Client.Tests.EditorPart
             Directory.Delete(_dir, true);
         }
 
-        private MImage LocalCopy(string aTags)
+        // 文件头：PNG 160×100，JPEG（APP0 段之后是帧头）100×100
+        private static readonly byte[] Png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 160, 0, 0, 0, 100 };
+        private static readonly byte[] Jpeg = { 0xFF, 0xD8, 0xFF, 0xE0, 0, 4, 0, 0, 0xFF, 0xC0, 0, 17, 8, 0, 100, 0, 100, 3, 0, 0 };
+
+        private MImage LocalCopy(string aTags, byte[] aFile)
         {
             // ImageAdd copies the chosen file to PictureHouseFilePath\account\guid before the upload
             string copy = Path.Combine(_dir, _key.Key, MyTools.NewGuid());
             Directory.CreateDirectory(Path.GetDirectoryName(copy));
-            File.WriteAllBytes(copy, new byte[] { 1, 2, 3 });
+            File.WriteAllBytes(copy, aFile);
             return new MImage { UUID = GuidFactory.GetGuid(_key), URL = copy, TagWord = MyJson.SerializeObject(new List<string> { aTags }) };
         }
 
@@ -65,8 +69,10 @@ namespace Client.Tests.EditorPart
             MImage library = BImage.GetListById(_key, 0).First();
             library.TagWord = MyJson.SerializeObject(new List<string> { "新标签" });
 
-            UploadImageResult added = BImage.AddImages(_key, _cmd, new List<MImage> { LocalCopy("课程"), LocalCopy("培训") }, EDeviceType.PC);
+            UploadImageResult added = BImage.AddImages(_key, _cmd, new List<MImage> { LocalCopy("课程", Png), LocalCopy("培训", Jpeg) }, EDeviceType.PC);
             Assert.Empty(added.ErrorItems);
+            // 宽高从文件头读出（图库按宽高比筛选），不是 0×0
+            Assert.Equal(new[] { "160x100", "100x100" }, added.SuccessImages.Select(i => BImage.GetListById(_key, i.ID).Single()).Select(i => i.Width + "x" + i.Height));
             Assert.All(added.SuccessImages, i => Assert.False(string.IsNullOrEmpty(i.OnlineURL)));
             Assert.Empty(BImage.UpdateTags(_cmd, new List<MImage> { library }));
             var images = added.SuccessImages.Concat(new[] { library }).ToList();

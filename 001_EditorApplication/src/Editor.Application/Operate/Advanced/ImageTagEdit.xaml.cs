@@ -73,7 +73,7 @@ namespace Editor.Application.Operate.Advanced
 
                 foreach (var item in _tempList)
                 {
-                    if (Encoding.Default.GetByteCount(item) > 40)
+                    if (Pro.Common.MyTools.Gbk.GetByteCount(item) > 40)
                     {
                         MessageDialog.Show("优提词长度必须在1-20个中文字符长度范围");
                         return;

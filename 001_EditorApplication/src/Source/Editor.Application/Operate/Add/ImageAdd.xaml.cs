@@ -307,7 +307,7 @@ namespace Editor.Application.Operate.Add
                     str = Regex.Replace(str, pattern, "");
                     if (!string.IsNullOrEmpty(str))
                     {
-                        if (Encoding.Default.GetByteCount(str) > 40)
+                        if (Pro.Common.MyTools.Gbk.GetByteCount(str) > 40)
                         {
                             if (!listPCErrorTag.Contains(model.UUID))
                                 listPCErrorTag.Add(model.UUID);
@@ -368,7 +368,7 @@ namespace Editor.Application.Operate.Add
                     str = Regex.Replace(str, pattern, "");
                     if (!string.IsNullOrEmpty(str))
                     {
-                        if (Encoding.Default.GetByteCount(str) > 40)
+                        if (Pro.Common.MyTools.Gbk.GetByteCount(str) > 40)
                         {
                             if (!listMobileErrorTag.Contains(model.UUID))
                                 listMobileErrorTag.Add(model.UUID);

@@ -76,12 +76,12 @@ namespace Editor.Application.Operate.Advanced.ImageList
             if (true)
             {
                 comboBox_TypeSearch.SelectedValuePath = "Value";
-                comboBox_TypeSearch.DisplayMemberPath = "Name";
+                comboBox_TypeSearch.DisplayMemberPath = "Text";
                 comboBox_TypeSearch.ItemsSource = CommonDataSource.ImageSearchSource;
                 comboBox_TypeSearch.SelectedIndex = 0;
 
                 comboBox_Order.SelectedValuePath = "Value";
-                comboBox_Order.DisplayMemberPath = "Name";
+                comboBox_Order.DisplayMemberPath = "Text";
                 comboBox_Order.ItemsSource = CommonDataSource.ImageOrderSource;
                 comboBox_Order.SelectedIndex = 0;
 
