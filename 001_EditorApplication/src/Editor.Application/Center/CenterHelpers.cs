@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Editor.Application.CustomControls.JwTextBox;
 using Editor.Application.Operate.EditPanel;
 using Editor.Domain.CommEnum;
 
@@ -69,6 +70,20 @@ namespace Editor.Application.Center
                 DisplayImageList = () => edit.ToLoadData(Manager.MainManager.CurrentDBKey),
             };
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.IdeaAdd(key, parents).ShowDialog();
+        }
+    }
+
+    /// <summary>电话列表（CenterListHelper）：下方的电话编辑面板，添加打开 PhoneAdd。</summary>
+    public class CenterPhoneHelper : CenterListHelper
+    {
+        public CenterPhoneHelper(CenterPhone aControl) : base(aControl, EDataType.Phone, aControl.CenterPhoneGrid)
+        {
+            var edit = new PhoneEditHelper(aControl.Edit_Phone);
+            edit.GetSelectedUuid = GetSelectedUuid;
+            LoadEdit = edit.ToLoadData;
+            // 电话面板按 "TextBox_Num" 比较字段名
+            EditorTextBox.SetFieldPrefix(aControl.Edit_Phone, "TextBox_");
+            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.PhoneAdd(key, parents).ShowDialog();
         }
     }
 
@@ -142,6 +157,8 @@ namespace Editor.Application.Center
             var edit = new ListsEditHelper(aControl.Edit_Lists);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
+            // 列表面板按 nameof(ListsController.Control_X) 即 "Control_X" 比较字段名
+            EditorTextBox.SetFieldPrefix(aControl.Edit_Lists, "Control_");
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.ListsAdd(key, parents).ShowDialog();
         }
     }
@@ -154,6 +171,8 @@ namespace Editor.Application.Center
             var edit = new WindowsEditHelper(aControl.Edit_Windows);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
+            // 橱窗面板按 "TextBox_Title1" 等完整的控件名比较字段名
+            EditorTextBox.SetFieldPrefix(aControl.Edit_Windows, "TextBox_");
             OpenAdd = (key, parents) => new Editor.Application.Operate.Add.WindowsAdd(key, parents).ShowDialog();
         }
     }
