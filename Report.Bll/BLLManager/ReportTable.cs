@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
@@ -28,7 +29,7 @@ namespace Report.Bll.BLLManager
             foreach (var p in aModel.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-                if (p.CanRead && p.CanWrite && (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(decimal)))
+                if (p.CanRead && p.CanWrite && p.GetCustomAttribute<NotMappedAttribute>() == null && (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(decimal)))
                     mColumns[p.Name] = p;
             }
         }
@@ -86,7 +87,8 @@ namespace Report.Bll.BLLManager
         public DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter aFilter, List<long> aIds, List<SqlWhere> aWheres,
             List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
         {
-            return Select(aConn, aWheres, aSorts, aTop, null, aIds);
+            // 汇总：这些 id 是表格按对象汇总的行（条件是表格最近一次的条件）
+            return Select(aConn, IsSum(aFilter) ? GridWheres : aWheres, aSorts, aTop, null, aIds, IsSum(aFilter));
         }
 
         /// <summary>As the other GetSelectSingleCommand: the whole rows of these ids.</summary>
@@ -96,12 +98,21 @@ namespace Report.Bll.BLLManager
             return Select(aConn, aWheres, aSorts, aTop, null, aIds);
         }
 
-        /// <summary>Every whole row of the date range and device (all devices for DeviceType.All) matching the wheres.</summary>
+        /// <summary>汇总导出：日期段和设备（DeviceType.All 为全部设备）内符合条件的行，按对象汇总。</summary>
         public DbCommand GetSelectAllCommand(DbConnection aConn, DateTime aStart, DateTime aEnd, DeviceType aDevice,
             List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
         {
-            return Select(aConn, FilterWheres(aStart, aEnd, aDevice, aWheres), aSorts, aTop, null, null);
+            return Select(aConn, FilterWheres(aStart, aEnd, aDevice, aWheres), aSorts, aTop, null, null, true);
         }
+
+        /// <summary>汇总（非分日）：表格和导出按对象显示日期段的合计。</summary>
+        internal static bool IsSum(BaseReportFileFilter aFilter)
+        {
+            return aFilter != null && !aFilter.IsSingleDay;
+        }
+
+        /// <summary>表格最近一次索引查询的条件（每张表只由一个表格显示）；汇总的行按它读。</summary>
+        public List<SqlWhere> GridWheres { get; set; }
 
         /// <summary>Wheres for rows of the date range and device (all devices for DeviceType.All), then aWheres.</summary>
         public List<SqlWhere> FilterWheres(DateTime aStart, DateTime aEnd, DeviceType aDevice, List<SqlWhere> aWheres)
@@ -114,13 +125,20 @@ namespace Report.Bll.BLLManager
 
         /// <summary>
         /// SELECT the columns (all when none is given) WHERE the wheres [AND id IN ids] ORDER BY the sorts (or the ids' order) LIMIT top.
+        /// aSum（汇总）：先按条件把行按对象汇总（见 SumFrom），再从汇总的行中选。
         /// </summary>
-        public DbCommand Select(DbConnection aConn, List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, SqlColumn[] aColumns, List<long> aIds)
+        public DbCommand Select(DbConnection aConn, List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, SqlColumn[] aColumns, List<long> aIds, bool aSum = false)
         {
             var cmd = new OwnedCommand(aConn, "");
             var cols = (aColumns ?? new SqlColumn[0]).Select(c => Column(c.ColumnName)).Where(c => c != null).Distinct().ToList();
-            var sql = new StringBuilder("SELECT " + (cols.Count == 0 ? "*" : string.Join(",", cols.Select(Quote))) + " FROM " + Quote(TableName));
             string where = Where(aWheres, cmd), order = OrderBy(aSorts);
+            string from = Quote(TableName);
+            if (aSum)
+            {
+                from = SumFrom(where);
+                where = null;
+            }
+            var sql = new StringBuilder("SELECT " + (cols.Count == 0 ? "*" : string.Join(",", cols.Select(Quote))) + " FROM " + from);
             if (aIds != null)
             {
                 string ids = aIds.Count == 0 ? "NULL" : string.Join(",", aIds);
@@ -215,6 +233,29 @@ namespace Report.Bll.BLLManager
         #endregion
 
         #region SQL text
+        /// <summary>汇总时相加的指标列。</summary>
+        private static readonly string[] SumColumns = { "RImpression", "RClick", "RCost", "Clicks", "InvalidClicks", "InvalidCost" };
+
+        /// <summary>
+        /// 按对象汇总的子查询（别名仍是表名）：对象是文字列和长整数列（名称、地区代码），id 取最小的，指标相加，
+        /// 平均排名取平均，其余列（日期、设备、小时）各行相同时取该值，不同时为 NULL（设备即“全部”）。
+        /// </summary>
+        private string SumFrom(string aWhere)
+        {
+            var groups = new List<string>();
+            var cols = new List<string> { "MIN(`id`) AS `id`" };
+            foreach (var p in mColumns.Values.Where(p => p != null))
+            {
+                string c = Quote(p.Name);
+                if (SumColumns.Contains(p.Name)) cols.Add("SUM(" + c + ") AS " + c);
+                else if (p.PropertyType == typeof(string) || p.PropertyType == typeof(long)) { cols.Add(c); groups.Add(c); }
+                else if (p.PropertyType == typeof(double)) cols.Add("AVG(" + c + ") AS " + c);
+                else cols.Add("IF(MIN(" + c + ")=MAX(" + c + "),MIN(" + c + "),NULL) AS " + c);
+            }
+            return "(SELECT " + string.Join(",", cols) + " FROM " + Quote(TableName) + (aWhere == null ? "" : " WHERE " + aWhere)
+                + " GROUP BY " + (groups.Count == 0 ? "NULL" : string.Join(",", groups)) + ") AS " + Quote(TableName);
+        }
+
         private static string Quote(string aName)
         {
             return "`" + aName.Replace("`", "``") + "`";

@@ -50,10 +50,11 @@ namespace Report.Bll.ReportDB
             Self.Table.ReaderToModel(aReader, aModel);
         }
 
-        /// <summary>The grid's index query: the index column (id) of the rows matching the wheres, in the sorts' order.</summary>
+        /// <summary>The grid's index query: the index column (id) of the rows matching the wheres, in the sorts' order（汇总时每个对象一行）.</summary>
         public static DbCommand GridSelectIndexCommand(DBKey aKey, BaseReportFileFilter aFilter, List<SqlWhere> aWheres, List<SqlSort> aSorts, SqlColumn aIndexColumn)
         {
-            return Self.Table.Select(Conn(aKey), aWheres, aSorts, null, new[] { aIndexColumn }, null);
+            Self.Table.GridWheres = aWheres;
+            return Self.Table.Select(Conn(aKey), aWheres, aSorts, null, new[] { aIndexColumn }, null, ReportTable.IsSum(aFilter));
         }
 
         /// <summary>
@@ -63,7 +64,8 @@ namespace Report.Bll.ReportDB
         public static List<object> GridLoadData(DBKey aKey, List<long> aIds, BaseReportFileFilter aFilter, SqlColumn[] aColumns)
         {
             if (aIds == null || aIds.Count == 0) return new List<object>();
-            return Self.Table.ReadList<TModel>(Self.Table.Select(Conn(aKey), null, null, null, null, aIds))
+            bool sum = ReportTable.IsSum(aFilter);
+            return Self.Table.ReadList<TModel>(Self.Table.Select(Conn(aKey), sum ? Self.Table.GridWheres : null, null, null, null, aIds, sum))
                 .Select(m => Self.ToView(m, aFilter)).ToList();
         }
 

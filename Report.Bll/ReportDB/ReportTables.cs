@@ -144,6 +144,8 @@ namespace Report.Bll.RegionReport
         protected override object ToView(MAccountRegion m, BaseReportFileFilter f)
         {
             var v = new VRegion { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            // 省名按地区代码取自平台的地区表（与导出相同）
+            v.VProvinceName = BReportFactory.RegionFactory.GetRegionByAreaCode(m.RegionID)?.areaname ?? "";
             v.CopyNew(m);
             return v;
         }

@@ -1,5 +1,7 @@
 using Pro.Common;
 using System;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Reflection;
 
 namespace Report.Model.ReportDB
@@ -8,8 +10,26 @@ namespace Report.Model.ReportDB
     /// 报告表一行的公共列：日期、设备、展现、点击、消费。属性名就是列名。
     /// V* 行继承对应的 M* 行，加上显示用的列。
     /// </summary>
-    public abstract class ReportRow
+    public abstract class ReportRow : INotifyPropertyChanged
     {
+        /// <summary>新行的文字列都是空文字：下载没有的名称（如地域行的计划、单元）导出时写空，不中断。</summary>
+        protected ReportRow()
+        {
+            foreach (PropertyInfo p in GetType().GetProperties())
+                if (p.PropertyType == typeof(string) && p.CanWrite) p.SetValue(this, "");
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private bool mProSelected;
+        /// <summary>表格中选中（行的选中框显示它）；不是报告表的列</summary>
+        [NotMapped]
+        public bool ProSelected
+        {
+            get { return mProSelected; }
+            set { mProSelected = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ProSelected))); }
+        }
+
         public DateTime RDate { get; set; }
         /// <summary>设备</summary>
         public DeviceType RType { get; set; }
@@ -23,10 +43,11 @@ namespace Report.Model.ReportDB
             Copy(aSource, this);
         }
 
-        /// <summary>把这一行的各列复制到 aTarget（表格刷新一行）。</summary>
-        public void CopyDate(ReportRow aTarget)
+        /// <summary>把 aSource（新读的行）的各列复制到这一行（表格显示的行），并通知表格刷新这一行。</summary>
+        public void CopyDate(ReportRow aSource)
         {
-            Copy(this, aTarget);
+            Copy(aSource, this);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
         }
 
         private static void Copy(object aFrom, object aTo)
@@ -73,8 +94,6 @@ namespace Report.Model.ReportDB
         public const string TableName = "GroupRpt";
         public const string RStatDate = "RDate";
         public const string RDeviceType = "RType";
-        /// <summary>当天数据的小时数</summary>
-        public const string HourNumber = "RHour";
         public string PlanName { get; set; }
         public string GroupName { get; set; }
         public int RHour { get; set; }
@@ -109,8 +128,6 @@ namespace Report.Model.ReportDB
         public const string TableName = "SublinkRpt";
         public const string ColRDate = "RDate";
         public const string ColDeviceType = "RType";
-        /// <summary>1：当天按小时的数据</summary>
-        public const string ColRHour = "RHour";
         public string PlanName { get; set; }
         public string GroupName { get; set; }
         public int RHour { get; set; }
@@ -173,7 +190,6 @@ namespace Report.Model.ReportDB
 
     public class VAccountRpt : MAccountRpt
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
         public string VReportCtr { get { return (Ctr).ToString(); } }
@@ -182,7 +198,6 @@ namespace Report.Model.ReportDB
 
     public class VPlan : MPlan
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
         public string VReportCtr { get { return (Ctr).ToString(); } }
@@ -191,7 +206,6 @@ namespace Report.Model.ReportDB
 
     public class VGroup : MGroup
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
         public string VReportCtr { get { return (Ctr).ToString(); } }
@@ -200,7 +214,6 @@ namespace Report.Model.ReportDB
 
     public class VKeyword : MKeyword
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         public string VReportCtr { get { return (Ctr).ToString(); } }
@@ -213,7 +226,6 @@ namespace Report.Model.ReportDB
 
     public class VCreative : MIdeaRpt
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         public string VRCtr { get { return (Ctr).ToString(); } }
@@ -222,7 +234,6 @@ namespace Report.Model.ReportDB
 
     public class VSublinkRpt : MSublinkRpt
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         /// <summary>设备的文字</summary>
@@ -233,7 +244,6 @@ namespace Report.Model.ReportDB
 
     public class VFengwuRpt : MFengwuRpt
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
         public string VFengwuType { get { return FengwuType; } }
@@ -243,7 +253,6 @@ namespace Report.Model.ReportDB
 
     public class VQueryword : MSingleQueryword
     {
-        public bool ProSelected { get; set; }
         /// <summary>日期段列（排序时按开始、结束日期）</summary>
         public const string RDateRangeLongName = "RDate";
         public const string RStartDateName = "RDate";
@@ -262,7 +271,6 @@ namespace Report.Model.ReportDB
 
     public class VCity : MCityReport
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         public string VRCtr { get { return (Ctr).ToString(); } }
@@ -271,7 +279,6 @@ namespace Report.Model.ReportDB
 
     public class VRegion : MAccountRegion
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         public string VProvinceName { get; set; }
@@ -281,7 +288,6 @@ namespace Report.Model.ReportDB
 
     public class VInvalidateClick : MInvalidClick
     {
-        public bool ProSelected { get; set; }
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         /// <summary>无效点击率（%）</summary>

@@ -69,10 +69,39 @@ namespace Client.Tests.ReportBll
             var ascending = new List<SqlSort> { new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Ascending } };
             Assert.Equal(ids.AsEnumerable().Reverse(), ReadIds(BAccountRpt.GridSelectIndexCommand(Key, Filter(true), wheres, ascending, Id)));
 
-            // the page keeps the order of the ids asked for, and a summed filter shows its range
-            var reversed = BAccountRpt.GridLoadData(Key, new List<long> { ids[1], ids[0] }, Filter(false), null).Cast<VAccountRpt>().ToList();
+            // the page keeps the order of the ids asked for
+            var reversed = BAccountRpt.GridLoadData(Key, new List<long> { ids[1], ids[0] }, Filter(true), null).Cast<VAccountRpt>().ToList();
             Assert.Equal(new[] { 5.0, 9.0 }, reversed.Select(v => v.RCost));
-            Assert.Equal(D1.ToShortDateString() + "~" + D2.ToShortDateString(), reversed[0].VDataRange);
+        }
+
+        [Fact]
+        public void SummedGrid_OneRowPerPlanWithTheRangesSums_InTheGridAndTheExport()
+        {
+            BPlan.Insert(Key, new List<MPlan>
+            {
+                new MPlan { PlanName = "p1", RDate = D1, RType = DeviceType.PC, RCost = 1, RClick = 1, RImpression = 10 },
+                new MPlan { PlanName = "p1", RDate = D2, RType = DeviceType.PC, RCost = 2, RClick = 2, RImpression = 20 },
+                new MPlan { PlanName = "p1", RDate = D2, RType = DeviceType.Mobile, RCost = 4, RClick = 1, RImpression = 10 },
+                new MPlan { PlanName = "p2", RDate = D1, RType = DeviceType.PC, RCost = 10, RClick = 5, RImpression = 50 },
+                new MPlan { PlanName = "p2", RDate = D3, RType = DeviceType.PC, RCost = 100 },
+            });
+            // 汇总 (IsSingleDay false): the index has one id per plan, sorted by the summed cost
+            var wheres = BLLFactory.Plan.FilterWheres(D1, D2, DeviceType.All, null);
+            var byCost = new List<SqlSort> { new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending } };
+            var ids = ReadIds(BPlan.GridSelectIndexCommand(Key, Filter(false), wheres, byCost, Id));
+            Assert.Equal(2, ids.Count);
+            var page = BPlan.GridLoadData(Key, ids, Filter(false), null).Cast<VPlan>().ToList();
+            Assert.Equal(new[] { "p2", "p1" }, page.Select(v => v.PlanName));
+            Assert.Equal(new[] { 10.0, 7.0 }, page.Select(v => v.RCost));
+            Assert.Equal(40, page[1].RImpression);
+            Assert.Equal("10", page[1].VReportCtr);
+            Assert.Equal(DeviceType.All, page[1].RType); // both devices summed
+            Assert.Equal(D1.ToShortDateString() + "~" + D2.ToShortDateString(), page[1].VDataRange);
+
+            var exported = new List<double>();
+            BPlan.GetDataReader(BLLFactory.Plan.GetSelectSingleCommand(BLLFactory.DBManager.DbCon.GetConn(Key), Filter(false), ids, null, null, null),
+                r => { while (r.Read()) { var m = new MPlan(); BPlan.ReaderToModel(r, m); exported.Add(m.RCost); } });
+            Assert.Equal(new[] { 10.0, 7.0 }, exported);
         }
 
         [Fact]
@@ -96,8 +125,13 @@ namespace Client.Tests.ReportBll
             var list = BAccountRpt.GetList(Key, wheres, new List<SqlSort> { new SqlSort { ColumnName = "RCost" } });
             Assert.Equal(new[] { 1.0, 3.0 }, list.Select(m => m.RCost));
 
-            wheres.Add(BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.AndNot, "RCost", 3.0));
-            Assert.Equal(new[] { 1.0 }, BAccountRpt.GetList(Key, wheres).Select(m => m.RCost));
+            // CenterKeywordHelper's "end date is today": NOT (RDate = today) AND RDate BETWEEN ...
+            wheres = new List<SqlWhere>
+            {
+                BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.AndNot, MAccountRpt.DataRange, today),
+                BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.None, MAccountRpt.DataRange, D1, today),
+            };
+            Assert.Equal(new[] { 3.0, 4.0 }, BAccountRpt.GetList(Key, wheres, new List<SqlSort> { new SqlSort { ColumnName = "RCost" } }).Select(m => m.RCost));
         }
 
         [Fact]
@@ -139,7 +173,7 @@ namespace Client.Tests.ReportBll
         }
 
         [Fact]
-        public void ExportCommands_SingleReadsTheIds_AllReadsTheFilterRange()
+        public void ExportCommands_SingleReadsTheIds_AllSumsTheFilterRange()
         {
             BAccountRpt.Insert(Key, new List<MAccountRpt>
             {
@@ -151,7 +185,7 @@ namespace Client.Tests.ReportBll
             var all = new List<double>();
             BAccountRpt.GetDataReader(BLLFactory.AccountRpt.GetSelectAllCommand(conn, D1, D3, DeviceType.All, null, null, null),
                 r => { while (r.Read()) { var m = new MAccountRpt(); BAccountRpt.ReaderToModel(r, m); all.Add(m.RCost); } });
-            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, all.OrderBy(c => c));
+            Assert.Equal(new[] { 6.0 }, all); // the account export's 汇总: one row of the range
             Assert.Equal(System.Data.ConnectionState.Closed, conn.State);
 
             var pcIds = BAccountRpt.GetList(Key, BLLFactory.AccountRpt.FilterWheres(D1, D3, DeviceType.PC, null)).Count;

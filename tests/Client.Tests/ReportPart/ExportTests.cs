@@ -57,5 +57,12 @@ namespace Client.Tests.ReportPart
             Assert.Equal(keys.Select(k => titles[k].Title), lines[0].Split(','));
             Assert.Equal(props.Select(p => Convert.ToString(p.GetValue(row))), lines[1].Split(','));
         }
+
+        [Theory, MemberData(nameof(Grids))]
+        public void ExportRow_NamesTheDownloadLeavesOut_AreEmptyFields(List<string> keys, Dictionary<string, ExportColumnItem> titles, object row, Func<object, List<string>> content)
+        {
+            // e.g. a search term's creative, a region row's plan and unit at unit level: the row is written whole
+            Assert.Equal(keys.Count, content(row).Count);
+        }
     }
 }

@@ -52,7 +52,8 @@ namespace Report.MainReport.View.BaseReportControls
 
         private void Load()
         {
-            if ((BGlobalConfig.CurrentUser != null))
+            //宿主已登录（宿主交出了账户列表）；表格在选账户之前建好
+            if ((AccountManager.D_GetAccountList != null))
             {
                 try
                 {
@@ -193,7 +194,7 @@ namespace Report.MainReport.View.BaseReportControls
         /// </summary>
         private void LoadCenterRpt(LIFOTaskState b)
         {
-            if ((BGlobalConfig.CurrentUser != null) == false)
+            if ((AccountManager.D_GetAccountList != null) == false)
                 return;
 
             try
@@ -336,7 +337,7 @@ namespace Report.MainReport.View.BaseReportControls
 
         private void SelectAll()
         {
-            if ((BGlobalConfig.CurrentUser != null))
+            if ((AccountManager.D_GetAccountList != null))
             {
                 try
                 {
@@ -451,7 +452,7 @@ namespace Report.MainReport.View.BaseReportControls
 
         private void GridSortBindingDataIndex(string columnName, ListSortDirection? sortDirection)
         {
-            if ((BGlobalConfig.CurrentUser != null) == false)
+            if ((AccountManager.D_GetAccountList != null) == false)
                 return;
 
             try
@@ -541,7 +542,7 @@ namespace Report.MainReport.View.BaseReportControls
         /// <param name="filter"></param>
         public void LoadDataByFilter(BaseReportFileFilter filter)
         {
-            if ((BGlobalConfig.CurrentUser != null) == false)
+            if ((AccountManager.D_GetAccountList != null) == false)
                 return;
             try
             {
@@ -565,7 +566,7 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endTime = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))//如果结束时间为今天，则把临时数据去掉
                     {
-                        SqlWhere dateWhere2 = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.None, nameof(MKeyword.RDate), DateTime.Today);
+                        SqlWhere dateWhere2 = BLLFactory.Keyword.GetWhereEqual(ESqlConnectionSign.AndNot, nameof(MKeyword.RDate), DateTime.Today);//不是今天
                         this.mRecordReportWheres.Add(dateWhere2);
                         endTime = endTime.AddDays(-1);
                     }

@@ -424,6 +424,11 @@ namespace Report.MainReport.View.BaseReportControls
                     }
                 }
             }
+            else
+            {
+                //搜索词报告没有分日，按整段汇总（导出也写日期段）
+                _isSingleDay = false;
+            }
             GetReportTypeFromRadioButton();
             ShowUserControl();
 

@@ -542,7 +542,7 @@ namespace Report.MainReport.View.BaseReportControls
                 OKey.DBType = EDBType.Account;
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    Report.Model.SQL.Model.SqlWhere ONy = Report.Bll.BLLManager.BLLFactory.SublinkRpt.GetWhereEqual(ESqlConnectionSign.And, MSublinkRpt.ColRHour, "1");
+                    Report.Model.SQL.Model.SqlWhere ONy = Report.Bll.BLLManager.BLLFactory.SublinkRpt.GetWhereEqual(ESqlConnectionSign.And, MSublinkRpt.ColRDate, DateTime.Today);//今天的行
                     mWheres.Add(ONy);
                 }
                 else
@@ -550,7 +550,7 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime aendtime = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        Report.Model.SQL.Model.SqlWhere akk6 = Report.Bll.BLLManager.BLLFactory.SublinkRpt.GetWhereEqual(ESqlConnectionSign.None, MSublinkRpt.ColRHour, "0");
+                        Report.Model.SQL.Model.SqlWhere akk6 = Report.Bll.BLLManager.BLLFactory.SublinkRpt.GetWhereEqual(ESqlConnectionSign.AndNot, MSublinkRpt.ColRDate, DateTime.Today);//不是今天
                         mWheres.Add(akk6);
                         aendtime = aendtime.AddDays(-1);
                     }

@@ -608,7 +608,7 @@ namespace Report.MainReport.View.BaseReportControls
                 mOtherWheres = new List<SqlWhere>();
                 if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere where = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.And, MGroup.HourNumber, DateTime.Now.Hour);
+                    SqlWhere where = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.And, MGroup.RStatDate, DateTime.Today);//今天的行
                     mOtherWheres.Add(where);
                 }
                 else
@@ -616,7 +616,7 @@ namespace Report.MainReport.View.BaseReportControls
                     DateTime endTime = filter.EndDate;
                     if (filter.EndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere where2 = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.Or, MGroup.HourNumber, DateTime.Now.Hour);
+                        SqlWhere where2 = BLLFactory.Group.GetWhereEqual(ESqlConnectionSign.Or, MGroup.RStatDate, DateTime.Today);
                         mOtherWheres.Add(where2);
                         endTime = endTime.AddDays(-1);
                     }
