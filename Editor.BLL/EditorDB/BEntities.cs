@@ -6,6 +6,8 @@ using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;
 using Editor.Domain.Error;
+using Editor.Domain.Setting;
+using Editor.Domain.SQL.Model;
 using Pro.Common;
 using Pro.QH360API.Model.Request.FengWuRequest;
 
@@ -19,12 +21,12 @@ namespace Editor.BLL.EditorDB
     {
         /// <summary>
         /// Stores a price check's results (by keyword UUID) in the keywords' PCLeftPrice / PCLeftThreePrice /
-        /// PCLowestPrice; the table keeps no rank, so a rank check stores nothing. These columns are the platform's
+        /// PCLowestPrice; 查排名的结果存入 TargetRank / RankRegion / RankTime. These columns are the platform's
         /// figures, not a local change. False when the task was cancelled.
         /// </summary>
         public static bool _EditRank(TaskCommand aTask, DBKey aKey, System.Collections.Concurrent.ConcurrentDictionary<long, CheckRank.QueryResult> aResults, EQueryType aType)
         {
-            if (aType == EQueryType.Rank || aResults == null) return true;
+            if (aResults == null) return true;
             var rows = GetList(aKey, aResults.Keys.ToList());
             foreach (MKeyword k in rows)
             {
@@ -32,10 +34,42 @@ namespace Editor.BLL.EditorDB
                 k.PCLeftPrice = r.LeftPrice;
                 k.PCLeftThreePrice = r.LeftThreePrice;
                 k.PCLowestPrice = r.LowestPrice;
+                k.TargetRank = r.Rank;
+                k.RankRegion = r.Region;
+                k.RankTime = System.DateTime.Now;
             }
             if (aTask != null && aTask.IsCancel) return false;
-            Dal.Update(Conn(aKey), rows.Cast<object>(), new[] { "PCLeftPrice", "PCLeftThreePrice", "PCLowestPrice" });
+            Dal.Update(Conn(aKey), rows.Cast<object>(), aType == EQueryType.Rank ? new[] { "TargetRank", "RankRegion", "RankTime" } : new[] { "PCLeftPrice", "PCLeftThreePrice", "PCLowestPrice" });
             return true;
+        }
+
+        /// <summary>
+        /// 按重复关键词筛选的设置（null 为默认：账户范围、不论匹配方式）给账户的关键词打重复标记，删除中的词不算：
+        /// 范围内同一个词（IsSameMode 时还须匹配方式相同）出现多次即为一组，组内已上传的优先、再按 UUID 最小者为[保留关键词]。
+        /// KeywordGroupSN 记组序号（组内每个词），KeywordGroup 只记在保留词上；其余为可选关键词：OptionKeyword 记保留词的 UUID，
+        /// ExcludeKeyId 记自己的平台 ID（未上传的为空）。无重复的词四项皆空。返回重复组数。
+        /// </summary>
+        public static int UpdateRepeat(DBKey aKey, DelRepeatKeywordSetting aSetting)
+        {
+            var setting = aSetting ?? new DelRepeatKeywordSetting();
+            var conn = Conn(aKey);
+            var columns = new[] { "KeywordGroup", "KeywordGroupSN", "OptionKeyword", "ExcludeKeyId" };
+            foreach (string c in columns) Dal.SetValue(conn, c, null, null);
+            var sets = GetList(aKey, new List<SqlWhere>()).Where(k => k.OperateStatus != EOperateStatus.Delete && !string.IsNullOrWhiteSpace(k.Word))
+                .GroupBy(k => (setting.TargetType == EDataType.Plan ? k.PlanUUID : setting.TargetType == EDataType.Group ? k.GroupUUID : 0) + "|" + k.Word.Trim().ToLowerInvariant() + (setting.IsSameMode ? "|" + k.MatchType : ""))
+                .Where(g => g.Count() > 1).ToList();
+            for (int i = 0; i < sets.Count; i++)
+            {
+                var words = sets[i].OrderBy(k => k.ID == 0).ThenBy(k => k.UUID).ToList();
+                foreach (MKeyword k in words)
+                {
+                    k.KeywordGroupSN = (i + 1).ToString();
+                    if (k == words[0]) k.KeywordGroup = k.KeywordGroupSN;
+                    else { k.OptionKeyword = words[0].UUID.ToString(); k.ExcludeKeyId = k.ID == 0 ? (long?)null : k.ID; }
+                }
+                Dal.Update(conn, words.Cast<object>(), columns);
+            }
+            return sets.Count;
         }
     }
 

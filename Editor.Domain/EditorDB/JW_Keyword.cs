@@ -32,6 +32,17 @@ namespace Editor.Domain.EditorDB
         public EMatchType MatchType { get; set; }
         public ETagType Tag { get; set; }
         public EOnlineStatus MobileOnlineStatus { get; set; }
+        /// <summary>重复词标记（BKeyword.UpdateRepeat 按重复关键词筛选的设置填写，FilterManager.GetFilterWhere_RepeatKey 读取）：
+        /// KeywordGroupSN 为重复组序号（组内每个词都记），KeywordGroup 为同一序号但只记在组的[保留关键词]上，
+        /// OptionKeyword 为可选关键词（组内其余的词）所对应保留词的 UUID，ExcludeKeyId 为已排除的可选关键词自己的平台 ID。</summary>
+        public string KeywordGroup { get; set; }
+        public string KeywordGroupSN { get; set; }
+        public string OptionKeyword { get; set; }
+        public long? ExcludeKeyId { get; set; }
+        /// <summary>最近一次查排名的结果（BKeyword._EditRank）：查到的排名、查询地域和时间。</summary>
+        public int TargetRank { get; set; }
+        public string RankRegion { get; set; }
+        public DateTime? RankTime { get; set; }
     }
 
     public class MKeyword : JW_Keyword

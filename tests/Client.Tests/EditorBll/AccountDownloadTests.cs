@@ -186,7 +186,7 @@ namespace Client.Tests.EditorBll
         }
 
         [Fact]
-        public void RankCheck_StoresPricesOnly_ForAPriceQuery()
+        public void RankCheck_StoresTheRank_AndAPriceQueryThePrices()
         {
             var key = new DBKey { DBType = EDBType.UserDB, Key = _acc.ToString() };
             try
@@ -200,7 +200,7 @@ namespace Client.Tests.EditorBll
                 Assert.Equal(words.Count, results.Count);
 
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Rank));
-                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => Assert.Equal(0d, k.PCLeftPrice));
+                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => { Assert.Equal(0d, k.PCLeftPrice); Assert.Equal(results[k.UUID].Rank, k.TargetRank); Assert.Equal("北京", k.RankRegion); Assert.NotNull(k.RankTime); });
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Price));
                 MKeyword first = BKeyword.GetByIndex(key, words[0].UUID);
                 Assert.Equal(results[first.UUID].LeftPrice, first.PCLeftPrice);

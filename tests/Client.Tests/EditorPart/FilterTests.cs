@@ -16,11 +16,12 @@ namespace Client.Tests.EditorPart
     /// <summary>The list screens' filter (FilterManager.GetFilterWhere): advanced search conditions and the duplicate-keyword filter.</summary>
     public class FilterTests
     {
-        private static string Words(EditorDb db)
+        private static List<MKeyword> Rows(EditorDb db)
         {
-            var rows = CenterRowsQuery.GetRows(db.Key, EDataType.Keyword, null, null, null, FilterManager.GetFilterWhere(EDataType.Keyword), "UUID");
-            return string.Join(",", rows.Cast<MKeyword>().Select(k => k.Word));
+            return CenterRowsQuery.GetRows(db.Key, EDataType.Keyword, null, null, null, FilterManager.GetFilterWhere(EDataType.Keyword, db.Key), "UUID").Cast<MKeyword>().ToList();
         }
+
+        private static string Words(EditorDb db) { return string.Join(",", Rows(db).Select(k => k.Word)); }
 
         [Fact]
         public void AdvancedSearch_TextNumberAndCollection_NarrowTheRows()
@@ -55,7 +56,7 @@ namespace Client.Tests.EditorPart
         }
 
         [Fact]
-        public void RepeatKeywordFilter_ShowsOnlyTheDuplicatedWords()
+        public void RepeatKeywordFilter_ShowsOnlyTheKeptWordOfEachSet()
         {
             using (var db = new EditorDb())
             {
@@ -63,10 +64,11 @@ namespace Client.Tests.EditorPart
                 {
                     new MKeyword { UUID = 1, Word = "a", GroupUUID = 10 }, new MKeyword { UUID = 2, Word = "b", GroupUUID = 10 },
                     new MKeyword { UUID = 3, Word = "a", GroupUUID = 20 }, new MKeyword { UUID = 4, Word = "c", GroupUUID = 20 },
-                    new MKeyword { UUID = 5, Word = "c", GroupUUID = 20 },
+                    new MKeyword { UUID = 5, ID = 9, Word = "c", GroupUUID = 20 },
                 });
                 FilterManager.SetRepeatKeyword(true);
-                try { Assert.Equal("a,a,c,c", Words(db)); }
+                // 每组只留[保留关键词]：已上传的优先，其次 UUID 最小
+                try { Assert.Equal("1,5", string.Join(",", Rows(db).Select(k => k.UUID))); }
                 finally { FilterManager.SetRepeatKeyword(false); }
                 Assert.Equal("a,b,a,c,c", Words(db));
             }

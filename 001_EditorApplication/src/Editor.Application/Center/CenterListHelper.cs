@@ -150,7 +150,7 @@ namespace Editor.Application.Center
                     plans = MainManager.GetTreeSelectPlanIndex();
                     groups = MainManager.GetTreeSelectGroupIndex();
                 });
-                var rows = CenterRowsQuery.GetRows(key, _Type, plans, groups, text, FilterManager.GetFilterWhere(_Type).Concat(_Filter ?? new List<SqlWhere>()).ToList(), _Sort, _Descending);
+                var rows = CenterRowsQuery.GetRows(key, _Type, plans, groups, text, FilterManager.GetFilterWhere(_Type, key).Concat(_Filter ?? new List<SqlWhere>()).ToList(), _Sort, _Descending);
                 if (Data.TaskCancel) return;
                 InvokeHelper.InvokeOnCheck(System.Windows.Application.Current, () =>
                 {

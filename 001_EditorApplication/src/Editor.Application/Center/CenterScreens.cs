@@ -18,8 +18,11 @@ namespace Editor.Application.Center
         private void CenterKeyword_Loaded(object sender, RoutedEventArgs e)
         {
             Loaded -= CenterKeyword_Loaded;
+            FilterDelKeyword.Content = "重复关键词";
             FilterDelKeyword.Click += (s, a) =>
             {
+                // 筛选开着时再点一次即关闭
+                if (FilterManager.MainFilter.RepeatKeyword) { ShowRepeatKeyword(false); return; }
                 if (!CheckManager.Permission_RepeatKeyword()) return;
                 DelKeywordFilter.Setting = EditorSettingManager.LoadDelRepeatKeywordSetting();
                 pop.IsOpen = true;
@@ -28,10 +31,17 @@ namespace Editor.Application.Center
             {
                 EditorSettingManager.SaveDelRepeatKeywordSetting(setting);
                 pop.IsOpen = false;
-                FilterManager.SetRepeatKeyword(true);
-                Filter_LabelControl.FilterTextVisibility = Visibility.Visible;
-                MainManager.ToDisplayCenter(MainManager.CurrentDBKey);
+                ShowRepeatKeyword(true);
             };
+        }
+
+        /// <summary>开/关重复关键词筛选：按钮文字随之改变，重新加载列表。</summary>
+        private void ShowRepeatKeyword(bool aOn)
+        {
+            FilterManager.SetRepeatKeyword(aOn);
+            FilterDelKeyword.Content = aOn ? "取消重复关键词" : "重复关键词";
+            Filter_LabelControl.FilterTextVisibility = aOn || !string.IsNullOrEmpty(Filter_LabelControl.FilterTextContext) ? Visibility.Visible : Visibility.Collapsed;
+            MainManager.ToDisplayCenter(MainManager.CurrentDBKey);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Editor.Application.Center;
 using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
 using Editor.Domain.Common.Filter;
 using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
@@ -30,8 +31,8 @@ namespace Editor.Application.Manager
 
         public static MMainFilter MainFilter { get; } = new MMainFilter();
 
-        /// <summary>The conditions the list screen of aType adds to its rows query.</summary>
-        public static List<SqlWhere> GetFilterWhere(EDataType aType)
+        /// <summary>The conditions the list screen of aType adds to its rows query（aKey：重复关键词筛选开着时先给该账户的关键词重打重复标记）.</summary>
+        public static List<SqlWhere> GetFilterWhere(EDataType aType, DBKey aKey = null)
         {
             var list = new List<SqlWhere>(getWhereSqlList(aType));
             list.AddRange(GetFilterWhere_Search(aType));
@@ -42,7 +43,11 @@ namespace Editor.Application.Manager
                 list.Add(dal.GetWhereContain(ESqlConnectionSign.AND, dal.GetName.Name, text.Text.Trim()));
             }
             // GetFilterWhere_RepeatKey answers conditions on the keywords when the range is taken at group level.
-            if (aType == EDataType.Keyword && MainFilter.RepeatKeyword) list.AddRange(GetFilterWhere_RepeatKey(EDataType.Group));
+            if (aType == EDataType.Keyword && MainFilter.RepeatKeyword)
+            {
+                if (aKey != null) Editor.BLL.EditorDB.BKeyword.UpdateRepeat(aKey, EditorSettingManager.LoadDelRepeatKeywordSetting());
+                list.AddRange(GetFilterWhere_RepeatKey(EDataType.Group));
+            }
             return list;
         }
 

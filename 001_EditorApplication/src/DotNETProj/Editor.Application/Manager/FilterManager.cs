@@ -77,16 +77,18 @@ namespace Editor.Application.Manager
                         {
                             if (setting.IsSamePhrash)   // 精确匹配模式——排除可选关键词
                             {
-                                strKeywordSql = $@" ([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType]) IN(SELECT [Word],[MatchType] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@" [{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='') AND [{JW_Keyword.TableName}].[OptionKeyword] IS NULL";
+                                //排除已排除的词
+                                strKeywordSql += $@" AND [{JW_Keyword.TableName}].[Id] NOT IN(SELECT [{JW_Keyword.TableName}].[ExcludeKeyId] FROM [{JW_Keyword.TableName}] WHERE [{JW_Keyword.TableName}].[ExcludeKeyId] IS NOT NULL)";
                             }
                             else
                             {
-                                strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType]) IN(SELECT [Word],[MatchType] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='')";
                             }
                         }
                         else
                         {
-                            strKeywordSql = $@"([{JW_Keyword.TableName}].[Word]) IN(SELECT [Word] FROM [{JW_Keyword.TableName}] GROUP BY [Word] HAVING COUNT(*)>1)";
+                            strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroupSN] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroupSN]='')";
                         }
 
                         SqlWhere swheres = DalFactory.EditorDB.Keyword.GetWhereCustom(ESqlConnectionSign.AND, strKeywordSql);
@@ -102,16 +104,18 @@ namespace Editor.Application.Manager
                         {
                             if (setting.IsSamePhrash)   // 精确匹配模式——排除可选关键词
                             {
-                                strKeywordSql = $@" ([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[PlanUUID]) IN(SELECT [Word],[MatchType],[PlanUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[PlanUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@" [{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='') AND [{JW_Keyword.TableName}].[OptionKeyword] IS NULL";
+                                //排除已排除的词
+                                strKeywordSql += $@" AND [{JW_Keyword.TableName}].[Id] NOT IN(SELECT [{JW_Keyword.TableName}].[ExcludeKeyId] FROM [{JW_Keyword.TableName}] WHERE [{JW_Keyword.TableName}].[ExcludeKeyId] IS NOT NULL)";
                             }
                             else   // 排除保留关键词
                             {
-                                strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[PlanUUID]) IN(SELECT [Word],[MatchType],[PlanUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[PlanUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='')";
                             }
                         }
                         else
                         {
-                            strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[PlanUUID]) IN(SELECT [Word],[PlanUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[PlanUUID] HAVING COUNT(*)>1)";
+                            strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroupSN] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroupSN]='')";
                         }
 
                         SqlWhere swheres = DalFactory.EditorDB.Keyword.GetWhereCustom(ESqlConnectionSign.AND, strKeywordSql);
@@ -127,16 +131,18 @@ namespace Editor.Application.Manager
                         {
                             if (setting.IsSamePhrash)   // 精确匹配模式——排除可选关键词
                             {
-                                strKeywordSql = $@" ([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[GroupUUID]) IN(SELECT [Word],[MatchType],[GroupUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[GroupUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@" [{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='') AND [{JW_Keyword.TableName}].[OptionKeyword] IS NULL";
+                                //排除已排除的词
+                                strKeywordSql += $@" AND [{JW_Keyword.TableName}].[Id] NOT IN(SELECT [{JW_Keyword.TableName}].[ExcludeKeyId] FROM [{JW_Keyword.TableName}] WHERE [{JW_Keyword.TableName}].[ExcludeKeyId] IS NOT NULL)";
                             }
                             else   // 排除保留关键词
                             {
-                                strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[GroupUUID]) IN(SELECT [Word],[MatchType],[GroupUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[GroupUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='')";
                             }
                         }
                         else
                         {
-                            strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[GroupUUID]) IN(SELECT [Word],[GroupUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[GroupUUID] HAVING COUNT(*)>1)";
+                            strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroupSN] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroupSN]='')";
                         }
 
                         SqlWhere swheres = DalFactory.EditorDB.Keyword.GetWhereCustom(ESqlConnectionSign.AND, strKeywordSql);
@@ -145,6 +151,8 @@ namespace Editor.Application.Manager
                         break;
                     }
             }
+            SqlWhere swhere = DalFactory.EditorDB.Keyword.GetWhereNotEqual(ESqlConnectionSign.AND, "KeywordGroup", ETagType.Word);
+            sList.Add(swhere);
             return sList;
         }
 
@@ -180,16 +188,18 @@ namespace Editor.Application.Manager
                         {
                             if (setting.IsSamePhrash)   // 精确匹配模式——排除可选关键词
                             {
-                                strKeywordSql = $@" ([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType]) IN(SELECT [Word],[MatchType] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@" [{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='') AND [{JW_Keyword.TableName}].[OptionKeyword] IS NULL";
+                                //排除已排除的词
+                                strKeywordSql += $@" AND [{JW_Keyword.TableName}].[Id] NOT IN(SELECT [{JW_Keyword.TableName}].[ExcludeKeyId] FROM [{JW_Keyword.TableName}] WHERE [{JW_Keyword.TableName}].[ExcludeKeyId] IS NOT NULL)";
                             }
                             else
                             {
-                                strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType]) IN(SELECT [Word],[MatchType] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='')";
                             }
                         }
                         else
                         {
-                            strKeywordSql = $@"([{JW_Keyword.TableName}].[Word]) IN(SELECT [Word] FROM [{JW_Keyword.TableName}] GROUP BY [Word] HAVING COUNT(*)>1)";
+                            strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroupSN] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroupSN]='')";
                         }
 
                         SqlWhere swheres = DalFactory.EditorDB.Keyword.GetWhereCustom(ESqlConnectionSign.AND, strKeywordSql);
@@ -205,16 +215,18 @@ namespace Editor.Application.Manager
                         {
                             if (setting.IsSamePhrash)   // 精确匹配模式——排除可选关键词
                             {
-                                strKeywordSql = $@" ([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[PlanUUID]) IN(SELECT [Word],[MatchType],[PlanUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[PlanUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@" [{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='') AND [{JW_Keyword.TableName}].[OptionKeyword] IS NULL";
+                                //排除已排除的词
+                                strKeywordSql += $@" AND [{JW_Keyword.TableName}].[Id] NOT IN(SELECT [{JW_Keyword.TableName}].[ExcludeKeyId] FROM [{JW_Keyword.TableName}] WHERE [{JW_Keyword.TableName}].[ExcludeKeyId] IS NOT NULL)";
                             }
                             else   // 排除保留关键词
                             {
-                                strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[PlanUUID]) IN(SELECT [Word],[MatchType],[PlanUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[PlanUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='')";
                             }
                         }
                         else
                         {
-                            strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[PlanUUID]) IN(SELECT [Word],[PlanUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[PlanUUID] HAVING COUNT(*)>1)";
+                            strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroupSN] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroupSN]='')";
                         }
 
                         SqlWhere swheres = DalFactory.EditorDB.Keyword.GetWhereCustom(ESqlConnectionSign.AND, strKeywordSql);
@@ -230,16 +242,18 @@ namespace Editor.Application.Manager
                         {
                             if (setting.IsSamePhrash)   // 精确匹配模式——排除可选关键词
                             {
-                                strKeywordSql = $@" ([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[GroupUUID]) IN(SELECT [Word],[MatchType],[GroupUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[GroupUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@" [{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='') AND [{JW_Keyword.TableName}].[OptionKeyword] IS NULL";
+                                //排除已排除的词
+                                strKeywordSql += $@" AND [{JW_Keyword.TableName}].[Id] NOT IN(SELECT [{JW_Keyword.TableName}].[ExcludeKeyId] FROM [{JW_Keyword.TableName}] WHERE [{JW_Keyword.TableName}].[ExcludeKeyId] IS NOT NULL)";
                             }
                             else   // 排除保留关键词
                             {
-                                strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[MatchType],[{JW_Keyword.TableName}].[GroupUUID]) IN(SELECT [Word],[MatchType],[GroupUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[MatchType],[GroupUUID] HAVING COUNT(*)>1)";
+                                strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroup] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroup]='')";
                             }
                         }
                         else
                         {
-                            strKeywordSql = $@"([{JW_Keyword.TableName}].[Word],[{JW_Keyword.TableName}].[GroupUUID]) IN(SELECT [Word],[GroupUUID] FROM [{JW_Keyword.TableName}] GROUP BY [Word],[GroupUUID] HAVING COUNT(*)>1)";
+                            strKeywordSql = $@"[{JW_Keyword.TableName}].[Id] IN(SELECT [{JW_Keyword.TableName}].[Id] FROM [{JW_Keyword.TableName}] WHERE NOT [{JW_Keyword.TableName}].[KeywordGroupSN] IS NULL AND NOT [{JW_Keyword.TableName}].[KeywordGroupSN]='')";
                         }
 
                         SqlWhere swheres = DalFactory.EditorDB.Keyword.GetWhereCustom(ESqlConnectionSign.AND, strKeywordSql);
@@ -248,6 +262,8 @@ namespace Editor.Application.Manager
                         break;
                     }
             }
+            SqlWhere swhere = DalFactory.EditorDB.Keyword.GetWhereNotEqual(ESqlConnectionSign.AND, "KeywordGroup", ETagType.Word);
+            sList.Add(swhere);
             return sList;
         }
 		#endregion
