@@ -69,9 +69,9 @@ namespace Editor.Application.Center
                 Wire("Paste", () => Changed(CopyCutPasteHelper.Paste(_Key, _Type, Parents()).Count));
                 Wire("Delete", () => { if (Confirm("确定要删除选中的数据吗？")) Changed(DeleteCommand.Delete(_Key, _Type, GetSelectedUuid())); });
                 Wire("DeleteReAdd", () => { if (CheckManager.Permission_DeleteAdd() && Confirm("确定要删除并重新添加选中的数据吗？")) Changed(DeleteCommand.DeleteReAdd(_Key, _Type, GetSelectedUuid()).Count); });
-                Wire("Restore", () => Changed(DeleteCommand.Restore(_Key, _Type, GetSelectedUuid())));
-                Wire("Upload", () => UploadCommand.Upload(_Key));
-                Wire("Export", Export);
+                Wire("Restore", () => Changed(DeleteCommand.Restore(_Key, _Type, GetSelectedUuid())), "Undo");
+                Wire("Upload", () => UploadCommand.Upload(_Key), "Save");
+                Wire("Export", Export, "SaveAs");
                 Wire("SelectAll", () => _Grid.SelectAll());
                 Wire("Add", () => { if (OpenAdd != null && _Key != null) { OpenAdd(_Key, Parents()); Changed(1); } });
             }
@@ -216,16 +216,19 @@ namespace Editor.Application.Center
                 .Invoke(null, new object[] { _Key, GetSelectedUuid(), new Editor.BLL.ImportExport.Export.ExportSelectModel { FilePath = dlg.FileName } });
         }
 
-        /// <summary>The action panel's Button_X, the menu's Menu_X and the grid's command binding for X run aAction.</summary>
-        private void Wire(string aName, Action aAction)
+        /// <summary>The action panel's Button_X, the menu's Menu_X and the grid's command binding for X (或 aCommand：恢复 Undo、上传 Save、导出 SaveAs) run aAction.</summary>
+        private void Wire(string aName, Action aAction, string aCommand = null)
         {
             Action run = () => { try { if (_Key != null) aAction(); } catch (Exception ex) { Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); } };
             var menu = Part<MenuItem>("Menu_" + aName);
-            if (menu != null) menu.Click += (s, e) => run();
+            // 带 Command 的菜单项经表格的命令绑定执行，不再另挂 Click（否则执行两次）
+            if (menu != null && menu.Command == null) menu.Click += (s, e) => run();
             var panel = _Control.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).FirstOrDefault(f => f.Name.StartsWith("ActionPanel_"));
             var button = panel == null ? null : panel.FieldType.GetField("Button_" + aName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(panel.GetValue(_Control)) as Button;
             if (button != null) button.Click += (s, e) => run();
-            var command = typeof(ApplicationCommands).GetProperty(aName)?.GetValue(null) as ICommand;
+            var command = typeof(ApplicationCommands).GetProperty(aCommand ?? aName)?.GetValue(null) as ICommand;
+            // 菜单项的命令在表格上没有绑定（如子链的 导出 SaveAs）时补一个
+            if (command != null && menu?.Command == command && !_Grid.CommandBindings.OfType<CommandBinding>().Any(b => b.Command == command)) _Grid.CommandBindings.Add(new CommandBinding(command));
             foreach (CommandBinding b in _Grid.CommandBindings)
                 if (command != null && b.Command == command) b.Executed += (s, e) => run();
         }
