@@ -233,20 +233,34 @@ namespace Editor.Application.Center
                 if (command != null && b.Command == command) b.Executed += (s, e) => run();
         }
 
-        /// <summary>Each template column without a cell template shows the row property its x:Name names (if the row has one).</summary>
+        /// <summary>Each template column without a cell template shows the row property its x:Name names (if the row has one);
+        /// 通用列按本类的对照表（CenterColumns）显示实体字段并设列头，对照表里没有的通用列隐藏。</summary>
         private void SetColumns()
         {
             var rowType = CenterRowsQuery.RowType(_Type);
+            var map = CenterColumns.Map(_Type);
             foreach (var f in _Control.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(DataGridTemplateColumn).IsAssignableFrom(f.FieldType)))
             {
                 var column = (DataGridTemplateColumn)f.GetValue(_Control);
-                if (column == null || column.CellTemplate != null || rowType.GetProperty(f.Name) == null) continue;
+                if (column == null || column.CellTemplate != null) continue;
+                string mapped;
+                if (map.TryGetValue(f.Name, out mapped)) column.Header = mapped.Split('|')[1];
+                else if (CenterColumns.Generic.IsMatch(f.Name)) column.Visibility = Visibility.Collapsed;
+                string field = mapped == null ? f.Name : mapped.Split('|')[0], name = field.Split('/')[0];
+                if (rowType.GetProperty(name) == null) continue;
                 var text = new FrameworkElementFactory(typeof(TextBlock));
-                text.SetBinding(TextBlock.TextProperty, new Binding(f.Name) { Mode = BindingMode.OneWay });
+                text.SetBinding(TextBlock.TextProperty, new Binding(name) { Mode = BindingMode.OneWay, Converter = name == field ? null : new LinkCellConverter(), ConverterParameter = field });
                 column.CellTemplate = new DataTemplate { VisualTree = text };
-                column.SortMemberPath = f.Name;
+                column.SortMemberPath = name;
                 column.CanUserSort = true;
             }
+        }
+
+        /// <summary>JSON 链接列表中的一项（CenterColumns.LinkCell）。</summary>
+        private class LinkCellConverter : IValueConverter
+        {
+            public object Convert(object aValue, Type aType, object aParameter, System.Globalization.CultureInfo aCulture) { return CenterColumns.LinkCell(aValue as string, (string)aParameter); }
+            public object ConvertBack(object aValue, Type aType, object aParameter, System.Globalization.CultureInfo aCulture) { throw new NotSupportedException(); }
         }
 
         protected T Part<T>(string aName) where T : class
