@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
 using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
+using Editor.Domain.Error;
 
 namespace Editor.Domain.EditorDB
 {
@@ -27,5 +31,19 @@ namespace Editor.Domain.EditorDB
         public EConflictsStatus ConflictsStatus { get; set; }
         /// <summary>JSON of the row as last downloaded or uploaded (Editor.BLL UpdateBak), for restore.</summary>
         public string Bak { get; set; }
+
+        /// <summary>列表的“错误”列：冲突、重复和本地错误的提示（与编辑面板列出的相同），以“；”分隔，无错误为空。</summary>
+        public string ErrorStatus
+        {
+            get
+            {
+                var errors = new List<string>();
+                if (ConflictsStatus != 0) errors.Add(ErrorManager.GetValidationResult(ConflictsStatus).Message);
+                if (RepeatStatus != 0) errors.Add(ErrorManager.GetValidationResult(RepeatStatus).Message);
+                var status = JsonHelper.Deserialize<List<LocalStatusModel>>(LocalStatus);
+                if (status != null) errors.AddRange(status.Select(x => ErrorManager.GetValidationResult(x.ErrorCode).Message));
+                return string.Join("；", errors);
+            }
+        }
     }
 }
