@@ -37,7 +37,7 @@ namespace Editor.Domain.Setting
     {
         /// <summary>Same match type counts as duplicate only.</summary>
         public bool IsSameMode { get; set; }
-        /// <summary>Words differing only in word order count as duplicates.</summary>
+        /// <summary>精确匹配模式：排除可选关键词（FilterManager.GetFilterWhere_RepeatKey 的注释）。</summary>
         public bool IsSamePhrash { get; set; }
         /// <summary>Range compared: Account, Plan or Group.</summary>
         public EDataType TargetType { get; set; }

@@ -6,12 +6,12 @@ using Editor.Domain.Setting;
 
 namespace Editor.Application.ExControls.UserControls.Filter
 {
-    /// <summary>The duplicate-keyword filter's settings (range, same match type, word order) with an OK button.</summary>
+    /// <summary>The duplicate-keyword filter's settings (range, same match type, 精确匹配模式) with an OK button.</summary>
     public class DelRepeatKeywordFilter : UserControl
     {
         private readonly ComboBox _Target = new ComboBox { ItemsSource = new[] { EDataType.Account, EDataType.Plan, EDataType.Group }, SelectedIndex = 0 };
         private readonly CheckBox _SameMode = new CheckBox { Content = "匹配方式相同才算重复" };
-        private readonly CheckBox _SamePhrash = new CheckBox { Content = "词序不同也算重复" };
+        private readonly CheckBox _SamePhrash = new CheckBox { Content = "精确匹配模式（排除可选关键词）" };
 
         /// <summary>Raised with the chosen settings when OK is clicked.</summary>
         public event Action<DelRepeatKeywordSetting> Apply;
