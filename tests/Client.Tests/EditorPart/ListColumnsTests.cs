@@ -13,7 +13,7 @@ namespace Client.Tests.EditorPart
         [Fact]
         public void ColumnMaps_NameTheRowsFields_AndLinkColumnsReadTheLinkList()
         {
-            foreach (EDataType t in new[] { EDataType.Idea, EDataType.Sublink, EDataType.MobileShortSublinks, EDataType.PCShortSublinks, EDataType.ShortGuides, EDataType.Guides, EDataType.Links, EDataType.Lists })
+            foreach (EDataType t in new[] { EDataType.Plan, EDataType.Idea, EDataType.Sublink, EDataType.MobileShortSublinks, EDataType.PCShortSublinks, EDataType.ShortGuides, EDataType.Guides, EDataType.Links, EDataType.Lists })
             {
                 Assert.NotEmpty(CenterColumns.Map(t));
                 Assert.All(CenterColumns.Map(t), c =>

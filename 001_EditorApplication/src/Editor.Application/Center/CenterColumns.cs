@@ -7,18 +7,19 @@ using Newtonsoft.Json.Linq;
 namespace Editor.Application.Center
 {
     /// <summary>
-    /// 列表的通用列：首次提交的 XAML 只给出位置名（Column_Name、Column_Field1、Column01 …），由各类的 Helper 填写。
+    /// 列表的通用列：首次提交的 XAML 只给出位置名（Column_Name、Column_Field1、ExtraColumn1、Column01 …），由各类的 Helper 填写。
     /// 每类一张对照表：通用列名 → "实体字段|列头"；JSON 链接列表中的一项写作 "Links/序号/text"。
     /// CenterListHelper.SetColumns 据此绑定并设列头，对照表里没有的通用列隐藏。
     /// </summary>
     public static class CenterColumns
     {
-        public static readonly Regex Generic = new Regex(@"^(Column_Name|Column_Field\d+|Column_Extra\d+|Column_Data\d+|SublinkColumn\d+|Column\d+)$");
+        public static readonly Regex Generic = new Regex(@"^(Column_Name|Column_Field\d+|Column_Extra\d+|ExtraColumn\d+|Column_Data\d+|SublinkColumn\d+|Column\d+)$");
 
         private static readonly string[] State = { "Pause|暂停", "OnlineStatus|状态" };
 
         private static readonly Dictionary<EDataType, Dictionary<string, string>> Maps = new Dictionary<EDataType, Dictionary<string, string>>
         {
+            { EDataType.Plan, Map(null, "ExtraColumn{0}", new[] { "Negative|否定关键词", "ExactNegative|精确否定关键词" }) },
             { EDataType.Idea, Map("Column_Name", "Column_Field{0}", new[] { "Title|创意标题", "Desc1|创意描述1", "Desc2|创意描述2", "VisitUrl|访问URL", "ShowUrl|显示URL", "MobileVisitUrl|移动访问URL", "MobileShowUrl|移动显示URL", "OnlineStatus|状态", "MobileOnlineStatus|移动状态", "Pause|暂停" }) },
             { EDataType.Sublink, Map("Column_Name", "Column_Extra{0}", new[] { "Desc|子链文字", "DescUrl|子链网址", "DeviceType|设备" }.Concat(State)) },
             { EDataType.MobileShortSublinks, Map(null, "Column_Data{0:00}", LinkItems("子链文字", "子链网址").Concat(State)) },
