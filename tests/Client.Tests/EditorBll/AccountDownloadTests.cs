@@ -186,7 +186,7 @@ namespace Client.Tests.EditorBll
         }
 
         [Fact]
-        public void RankCheck_StoresPricesOnly_ForAPriceQuery()
+        public void RankCheck_StoresTheRank_AndAPriceQueryThePrices()
         {
             var key = new DBKey { DBType = EDBType.UserDB, Key = _acc.ToString() };
             try
@@ -203,7 +203,7 @@ namespace Client.Tests.EditorBll
                 Assert.Equal(1, results[ranked].Rank);
 
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Rank));
-                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => Assert.Equal(0d, k.PCLeftPrice));
+                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => { Assert.Equal(0d, k.PCLeftPrice); Assert.Equal(results[k.UUID].Rank, k.TargetRank); Assert.Equal("北京", k.RankRegion); Assert.NotNull(k.RankTime); });
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Price));
                 Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => Assert.Equal(k.UUID == ranked ? 3.2 : 0d, k.PCLeftPrice));
                 MKeyword first = BKeyword.GetByIndex(key, ranked);
