@@ -70,6 +70,8 @@ namespace Client.Tests.EditorPart
                 var rows = CenterRowsQuery.GetRows(db.Key, EDataType.Group, null, null, "g1", null, "Name", true);
                 Assert.Equal("g11,g10", string.Join(",", rows.Cast<MGroup>().Select(g => g.Name)));
                 Assert.Equal(11L, CenterRowsQuery.GetPage(rows, 0, 1).Single().UUID);
+                // the search box's lines (and the quick search text) are each one value
+                Assert.Equal("g10,g20", string.Join(",", CenterRowsQuery.GetRows(db.Key, EDataType.Group, null, null, "g20\ng10\r\n", null, "Name").Cast<MGroup>().Select(g => g.Name)));
             }
         }
 
@@ -97,6 +99,22 @@ namespace Client.Tests.EditorPart
                 var back = BKeyword.GetByIndex(db.Key, 1);
                 Assert.Equal("old", back.Word);
                 Assert.Equal(EOperateStatus.None, back.OperateStatus);
+            }
+        }
+
+        [Fact]
+        public void DeleteReAdd_OfAPlan_CopiesItsGroupsAndTheirRows()
+        {
+            using (var db = new EditorDb())
+            {
+                Fill(db, EDataType.Keyword);
+                var plan = DeleteCommand.DeleteReAdd(db.Key, EDataType.Plan, new List<long> { 1 }).Single();
+                var groups = Uuids(db, EDataType.Group, new List<long> { plan }, null);
+                Assert.Equal(2, groups.Count);
+                var words = CenterRowsQuery.GetRows(db.Key, EDataType.Keyword, null, groups, null, null).Cast<MKeyword>().ToList();
+                Assert.Equal(2, words.Count);
+                Assert.All(words, k => Assert.Equal(plan, k.PlanUUID));
+                Assert.All(words, k => Assert.Equal(EOperateStatus.Add, k.OperateStatus));
             }
         }
 

@@ -146,7 +146,7 @@ namespace Editor.Application.Center
                 InvokeHelper.InvokeOnCheck(System.Windows.Application.Current, () =>
                 {
                     Part<EditorBusySign>("BusySign").IsBusy = true;
-                    text = string.Join(" ", new[] { Part<ComboBox>("comboBox_Search")?.Text, Part<MultTextBox>("TextBox_Search")?.Text }.Where(t => !string.IsNullOrWhiteSpace(t))).Trim();
+                    text = string.Join("\n", new[] { Part<ComboBox>("comboBox_Search")?.Text, Part<MultTextBox>("TextBox_Search")?.Text }.Where(t => !string.IsNullOrWhiteSpace(t))).Trim();
                     plans = MainManager.GetTreeSelectPlanIndex();
                     groups = MainManager.GetTreeSelectGroupIndex();
                 });

@@ -30,6 +30,9 @@ namespace Editor.Application.Center
 
         public static Type RowType(EDataType aType) { return Rows[aType]; }
 
+        /// <summary>列表所示的各类（计划、单元及单元下的各类）。</summary>
+        public static IEnumerable<EDataType> Kinds { get { return Rows.Keys; } }
+
         public static TableDal Dal(EDataType aType) { return DalFactory.EditorDB.For(Rows[aType]); }
 
         /// <summary>Calls a static method of BTable&lt;row type of aType&gt;.</summary>
@@ -62,7 +65,9 @@ namespace Editor.Application.Center
             }
             else if (groups) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "GroupUUID", aGroups));
             else if (plans) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "PlanUUID", aPlans));
-            if (!string.IsNullOrWhiteSpace(aQuickText)) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, dal.GetName.Name, aQuickText.Trim()));
+            // 搜索框每行（及快速搜索的文字）各为一个值，名称包含其中任一值即可
+            var values = (aQuickText ?? "").Split('\n').Select(t => t.Trim()).Where(t => t.Length > 0).ToList();
+            if (values.Count > 0) wheres.Add(new SqlWhere { Search = ESqlSearchSign.AND, Connection = ESqlConnectionSign.AND, Wheres = values.Select(v => dal.GetWhereContain(ESqlConnectionSign.OR, dal.GetName.Name, v)).ToList() });
             if (aFilter != null) wheres.AddRange(aFilter);
             return wheres;
         }

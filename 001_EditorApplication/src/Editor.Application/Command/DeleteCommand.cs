@@ -48,6 +48,7 @@ namespace Editor.Application.Command
         {
             var type = CenterRowsQuery.RowType(aType);
             var copies = (IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+            var originals = new List<JW_Base>();
             Dictionary<long, long> planOfGroup = aParents == null || aType == EDataType.Group || aType == EDataType.Plan ? null
                 : CenterRowsQuery.GetByUuids(aKey, EDataType.Group, aParents).ToDictionary(g => g.UUID, g => ((JW_Group)g).PlanUUID);
             foreach (JW_Base row in aRows)
@@ -65,8 +66,19 @@ namespace Editor.Application.Command
                     else if (aParents != null && aType != EDataType.Plan) continue;
                     CenterRowsQuery.Call(aType, "UpdateRepeat", copy);
                     copies.Add(copy);
+                    originals.Add(row);
                 }
             if (copies.Count > 0) CenterRowsQuery.Call(aType, "Add", aKey, copies);
+            // 计划、单元的副本带上其下级的副本（计划：单元；单元：关键词、创意等各类）；原下级随被删的原行在上传时删去
+            if (aType == EDataType.Plan || aType == EDataType.Group)
+                for (int i = 0; i < originals.Count; i++)
+                    foreach (EDataType kind in CenterRowsQuery.Kinds.Where(k => aType == EDataType.Plan ? k == EDataType.Group : k != EDataType.Plan && k != EDataType.Group))
+                    {
+                        var under = new List<long> { originals[i].UUID };
+                        var children = CenterRowsQuery.GetRows(aKey, kind, aType == EDataType.Plan ? under : null, aType == EDataType.Group ? under : null, null, null)
+                            .Where(r => r.OperateStatus != EOperateStatus.Delete).ToList();
+                        if (children.Count > 0) AddCopies(aKey, kind, children, new List<long> { ((JW_Base)copies[i]).UUID });
+                    }
             return copies.Cast<JW_Base>().Select(c => c.UUID).ToList();
         }
     }
