@@ -23,6 +23,8 @@ namespace Editor.Application.ImportExport.Batch
         {
             mTreeHelper = aDataType == EDataType.Plan ? new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Plan)
                 : new EditorSelectTreeHelper(MySelectTree, EDataType.Account, EDataType.Plan, EDataType.Group);
+            // 加载账户的计划/单元树，供勾选
+            mTreeHelper.ToLoadAsyn(aKey, null);
         }
     }
 
