@@ -94,5 +94,28 @@ namespace Client.Tests.EditorPart
                 }
             }
         }
+
+        /// <summary>The windows' insert: the callback (which closes the window) gets the new rows, and does not run when the insert fails.</summary>
+        [Fact]
+        public void CommandAddEditorData_CallsBackOnlyWhenTheInsertSucceeds()
+        {
+            using (var db = new EditorDb())
+            {
+                var group = new MGroup { Name = "单元" };
+                BGroup.SetAddDefault(db.Key, group);
+                BGroup.Add(db.Key, new[] { group });
+                var parents = new List<long> { group.UUID };
+                var done = new System.Threading.ManualResetEventSlim();
+                List<long> added = null;
+                AddCommand.CommandAddEditorData(db.Key, parents, new MPhone { Num = "13800138000" }, l => { added = l; done.Set(); });
+                Assert.True(done.Wait(10000));
+                Assert.Single(BPhone.GetList(db.Key, added));
+
+                done.Reset();
+                db.Scalar("DROP TABLE `JW_Phone`");
+                AddCommand.CommandAddEditorData(db.Key, parents, new MPhone { Num = "13800138001" }, l => done.Set());
+                Assert.False(done.Wait(3000));
+            }
+        }
     }
 }

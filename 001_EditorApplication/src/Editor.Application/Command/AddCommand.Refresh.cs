@@ -24,6 +24,9 @@ namespace Editor.Application.Command
                 catch (Exception ex)
                 {
                     Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                    // 添加失败：提示原因，不回调，添加窗口留着以便修改后重试
+                    MainManager.ShowMessage("添加失败：" + ex.Message);
+                    return;
                 }
                 if (aCallback != null) aCallback(added);
             });

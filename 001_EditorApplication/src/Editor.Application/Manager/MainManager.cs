@@ -86,6 +86,9 @@ namespace Editor.Application.Manager
             if (_Helper != null && aKey != null && aKey.Equals(CurrentDBKey)) _Helper.ToUpdateTreeDisplay();
         }
 
+        /// <summary>在编辑器窗口上提示一条消息（窗口未建时不提示）。</summary>
+        public static void ShowMessage(string aText) { if (_Helper != null) _Helper.ShowMessage(aText); }
+
         public static void AddBackTask(TaskCommand aComm) { if (_Helper != null) _Helper.AddBackTask(aComm); }
         public static void RemoveBackTask(TaskCommand aComm) { if (_Helper != null) _Helper.RemoveBackTask(aComm); }
         public static void ReturenBackTask(TaskCommand aComm) { if (_Helper != null) _Helper.ReturenBackTask(aComm); }

@@ -389,6 +389,14 @@ namespace Editor.Application.MainWindow
             }
         }
 
+        /// <summary>
+        /// 在窗口线程上提示一条消息
+        /// </summary>
+        public void ShowMessage(string aText)
+        {
+            InvokeHelper.Invoke(editorWindow, () => Report.ExControls.Windows.MessageDialog.Show(aText));
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ToDisplayCenter(DBKey aKey)
         {

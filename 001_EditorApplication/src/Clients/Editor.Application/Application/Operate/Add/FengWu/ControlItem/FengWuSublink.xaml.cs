@@ -16,6 +16,8 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
 		{
             mKey = new DBKey();
 			InitializeComponent();
+            // XAML 里现成的链接行也接上删除
+            foreach (FengWuLinkItem item in Panel_Source.Children) item.DeleteEvent += Item_DeleteEvent;
 
             Button_Add.Click += Button_Add_Click;
             Loaded += OnLoaded;
