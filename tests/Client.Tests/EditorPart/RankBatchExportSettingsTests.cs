@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Client.Tests.EditorBll;
+using Editor.Application.CheckRankWin;
 using Editor.Application.ImportExport.Batch;
 using Editor.Application.Manager;
 using Editor.BLL.CheckRank;
@@ -36,6 +37,23 @@ namespace Client.Tests.EditorPart
                 Assert.True(BKeyword._EditRank(null, db.Key, QueryActuality.IDResultRankDit, EQueryType.Price));
                 Assert.Equal(3.2, BKeyword.GetList(db.Key, new List<long> { k.UUID })[0].PCLeftPrice);
             }
+        }
+
+        [Fact]
+        public void RankOfAllCountry_PlanWithoutRegions_KeepsTheChosenRegion()
+        {
+            // EditorShowRank 全国: a locally added plan (RegionsBak empty) is not in planRegBak; a province plan asks in its province
+            Assert.Null(RankRegion.PlanRegion(Pro.Common.MyJson.Deserialize<List<int>>("")));
+            Assert.Equal("江苏", RankRegion.PlanRegion(new List<int> { 32 }));
+        }
+
+        [Fact]
+        public void DefaultRegion_AutoPick_TakesTheProvincesFirstCity()
+        {
+            var def = RankRegion.AutoPick(new MPlan { UUID = 1, Name = "p", RegionsBak = "[32]" });
+            Assert.Equal("3201", def.AreaCode);
+            Assert.Equal("南京", def.AreaName);
+            Assert.Equal("北京", RankRegion.AutoPick(new MPlan { RegionsBak = "[11]" }).AreaName);
         }
 
         [Theory]

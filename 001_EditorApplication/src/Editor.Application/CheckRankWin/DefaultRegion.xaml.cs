@@ -63,7 +63,7 @@ namespace Editor.Application.CheckRankWin
                     {
                         if (!AI())
                         {
-                            MessageDialog.Show("失败!", "检查设置失败!未能成功匹配，请手动设置!");
+                            MessageDialog.Show("检查设置失败!未能成功匹配，请手动设置!", "失败!");
                         }
                     }
                 }
@@ -126,7 +126,12 @@ namespace Editor.Application.CheckRankWin
                 ReviseDefRegion dc = new ReviseDefRegion(plan);
                 dc.Owner = System.Windows.Application.Current.MainWindow;
                 dc.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                dc.ShowDialog();
+                if (dc.ShowDialog() == true)
+                {
+                    // 修改后重算是否在计划地域内，并刷新列表
+                    plan.IsCorrectRegion = RankRegion.IsCorrect(plan);
+                    DataGrid_Plan.Items.Refresh();
+                }
             }
             catch (Exception ex)
             {
@@ -163,7 +168,7 @@ namespace Editor.Application.CheckRankWin
                 ReturnResult = true;
                 if (!CreateFile(planRegions))
                 {
-                    MessageDialog.Show("出错!", "城市检查设置保存失败!");
+                    MessageDialog.Show("城市检查设置保存失败!", "出错!");
                 }
                 int count = planRegions.Count(p => p.IsCorrectRegion == false);
                 if (count > 0)
@@ -186,11 +191,7 @@ namespace Editor.Application.CheckRankWin
         {
             try
             {
-                ReturnResult = true;
-                if (!CreateFile(planRegions))
-                {
-                    MessageDialog.Show("出错!", "城市检查设置保存失败!");
-                }
+                // 只在“确定”时保存文件，关闭（取消）不保存
                 int count = planRegions.Count(p => p.IsCorrectRegion == false);
                 if (count > 0)
                 {
@@ -286,20 +287,7 @@ namespace Editor.Application.CheckRankWin
                         if (regions != null)
                         {
                             pr.AllareaCodes = regions;
-                            if (pr.AllareaCodes.Count == 1 && pr.AllareaCodes[0] == 0)
-                            {
-                                pr.IsCorrectRegion = true;
-                            }
-                            else
-                            {
-                                MRegionCodeItem item = RegionBiddingManager.GetRegionItemByCode(pr.AreaCode);
-                                if (pr.AllareaCodes.Contains(pr.AreaCode.ToInt()) ||
-                                        (item != null && pr.AllareaCodes.Contains(item.parentareacode.ToInt())))
-                                {
-                                    //匹配省市 已经包含省
-                                    pr.IsCorrectRegion = true;
-                                }
-                            }
+                            pr.IsCorrectRegion = RankRegion.IsCorrect(pr);
                             ListUUID.Add(plan.UUID.ToString());
                             listModel.Add(pr);
                         }
@@ -337,37 +325,7 @@ namespace Editor.Application.CheckRankWin
                 ObservableCollection<MPlanDefRegion> listModel = new ObservableCollection<MPlanDefRegion>();
                 foreach (MPlan plan in planList)
                 {
-                    MPlanDefRegion def = new MPlanDefRegion();
-                    def.PlanUUID = plan.UUID;
-                    def.PlanName = plan.Name;
-                    List<int> regions = MyJson.Deserialize<List<int>>(plan.RegionsBak);
-                    if (regions.Count == 0 || (regions.Count == 1 && regions[0] == 0))
-                    {
-                        def.AreaCode = "1";
-                    }
-                    else
-                    {
-                        def.AreaCode = regions[0].ToString();
-                    }
-                    //添加至内存本计划默认地域 
-                    MRegionCodeItem item = RegionBiddingManager.GetRegionItemByCode(def.AreaCode);
-                    if (item != null && item.arealevel == "City")
-                    {
-                        List<MRegionCodeItem> rList = RegionBiddingManager.GetCityRegions(item.areacode);
-                        if (rList != null && rList.Count > 0)
-                        {
-                            def.AreaName = rList[0].areaname;
-                            def.AreaCode = rList[0].areacode;
-                            listModel.Add(def);
-                            continue;
-                        }
-                    }
-                    if (item != null)
-                    {
-                        def.AreaCode = item.areacode;
-                        def.AreaName = item.areaname;
-                    }
-                    listModel.Add(def);
+                    listModel.Add(RankRegion.AutoPick(plan));
                 }
                 CreateFile(listModel);
                 return true;
