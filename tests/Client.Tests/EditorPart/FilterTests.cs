@@ -5,6 +5,7 @@ using Editor.Application.Center;
 using Editor.Application.Manager;
 using Editor.BLL.EditorDB;
 using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
 using Editor.Domain.Common.Filter;
 using Editor.Domain.EditorDB;
 using Editor.Domain.SQL.Enum;
@@ -52,6 +53,36 @@ namespace Client.Tests.EditorPart
                 }
                 finally { FilterManager.SelecedMadSearch.Remove(EDataType.Keyword); }
             }
+        }
+
+        /// <summary>Every column the advanced search offers on a list screen (MySearchContorlItem.setControl's lists) names a column of its table.</summary>
+        [Fact]
+        public void AdvancedSearch_EveryOfferedColumn_RunsOnItsTable()
+        {
+            var offered = new Dictionary<EDataType, IEnumerable<EAdSearchAll>>
+            {
+                { EDataType.Plan, CommonDataSource.SearchItemsPanl }, { EDataType.Group, CommonDataSource.SearchItemsGroup },
+                { EDataType.Keyword, CommonDataSource.SearchItemsKeyWord }, { EDataType.Idea, CommonDataSource.SearchItemsIdea },
+                { EDataType.Sublink, CommonDataSource.SearchItemsSublink }, { EDataType.Phone, CommonDataSource.SearchItemsPhone },
+                { EDataType.Windows, CommonDataSource.SearchItemsWindows }, { EDataType.Guides, CommonDataSource.SearchItemsGuides },
+                { EDataType.Links, CommonDataSource.SearchItemsLinks }, { EDataType.Lists, CommonDataSource.SearchItemsLists },
+                { EDataType.ShortGuides, CommonDataSource.SearchItemsShortGuides }, { EDataType.PCShortSublinks, CommonDataSource.SearchItemsPCShortSublinks },
+                { EDataType.MobileShortSublinks, CommonDataSource.SearchItemsMobileShortSublinks },
+            };
+            var failed = new List<string>();
+            using (var db = new EditorDb())
+                foreach (var kind in offered)
+                {
+                    foreach (EAdSearchAll column in kind.Value)
+                    {
+                        var data = ((System.Enum)column).AttachSearchColumnData();
+                        FilterManager.SelecedMadSearch[kind.Key] = new MAdSearch { SearchsItems = { new MSearchItem { TableName = data.DType, ColumnName = data.Name, ValueType = data.ValueType, Sign = DicAdWheres.Value[column][0], ValueList = { "1" } } } };
+                        try { CenterRowsQuery.GetRows(db.Key, kind.Key, null, null, null, FilterManager.GetFilterWhere(kind.Key)); }
+                        catch (System.Exception ex) { failed.Add(kind.Key + "." + column + ": " + ex.Message); }
+                    }
+                    FilterManager.SelecedMadSearch.Remove(kind.Key);
+                }
+            Assert.Empty(failed);
         }
 
         [Fact]

@@ -133,7 +133,59 @@ namespace Editor.Application.Search
                 case EAdSearchAll.ListPause:
                 case EAdSearchAll.ShortSublinkPause:
                 case EAdSearchAll.ShortGuidePause:
+                case EAdSearchAll.PanlPause:
+                case EAdSearchAll.GroupPause:
+                case EAdSearchAll.Keyword_Pause:
+                case EAdSearchAll.Sublinks_Pause:
+                case EAdSearchAll.Phone_Pause:
+                case EAdSearchAll.Image_Pause:
+                case EAdSearchAll.Windows_Pause:
+                case EAdSearchAll.Guides_Pause:
+                case EAdSearchAll.Platform_Pause:
+                case EAdSearchAll.ListPages_Pause:
+                case EAdSearchAll.YiDongZi_Pause:
+                case EAdSearchAll.ShortGuides_Pause:
+                case EAdSearchAll.MobileShortSublinks_Pause:
                     addEnumCheckBoxes(typeof(EPause), 0, 1);
+                    break;
+
+                // 各类的 OnlineStatus 列：可选的状态同 MySearchTemporarylItem.InitCheckBoxes
+                case EAdSearchAll.Panl_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 1, 20, 21, 22, 23, 24);
+                    break;
+
+                case EAdSearchAll.Group_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 25, 26, 27);
+                    break;
+
+                case EAdSearchAll.Keywords_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 10, 11, 12, 15, 13, 14);
+                    break;
+
+                case EAdSearchAll.Idea_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 30, 31, 32, 33, 34);
+                    break;
+
+                case EAdSearchAll.Sublinks_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 40, 41, 42, 43, 44);
+                    break;
+
+                case EAdSearchAll.Phone_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 16, 50, 51, 52);
+                    break;
+
+                case EAdSearchAll.Image_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 60, 61, 62, 63);
+                    break;
+
+                case EAdSearchAll.Windows_OnlineStatus:
+                case EAdSearchAll.Guides_OnlineStatus:
+                case EAdSearchAll.Platform_OnlineStatus:
+                case EAdSearchAll.ListPages_OnlineStatus:
+                case EAdSearchAll.YiDongZi_OnlineStatus:
+                case EAdSearchAll.ShortGuides_OnlineStatus:
+                case EAdSearchAll.MobileShortSublinks_OnlineStatus:
+                    addEnumCheckBoxes(typeof(EOnlineStatus), 70, 71, 72, 73, 74);
                     break;
 
                 case EAdSearchAll.CampaignStatus:
@@ -174,6 +226,7 @@ namespace Editor.Application.Search
                     break;
 
                 case EAdSearchAll.KeywordMobileStatus:
+                case EAdSearchAll.Keyword_MobileOnlineStatus:
                     foreach (CommonControlItem item in CommonDataSource.KeywordMobileOnlineStatus)
                     {
                         CheckBox box = new CheckBox();
@@ -184,6 +237,7 @@ namespace Editor.Application.Search
                     break;
 
                 case EAdSearchAll.IdeaMobileStatus:
+                case EAdSearchAll.Idea_MobileOnlineStatus:
                     foreach (CommonControlItem item in CommonDataSource.IdeaMobileOnlineStatus)
                     {
                         CheckBox box = new CheckBox();
@@ -195,10 +249,13 @@ namespace Editor.Application.Search
 
                 case EAdSearchAll.SublinkDevice:
                 case EAdSearchAll.ImageDevice:
+                case EAdSearchAll.Sublinks_DeviceType:
+                case EAdSearchAll.Image_DeviceType:
                     addEnumCheckBoxes(typeof(EDeviceType), 0, 1);
                     break;
 
                 case EAdSearchAll.MatchType:
+                case EAdSearchAll.Keyword_MatchType:
                     foreach (int value in Enum.GetValues(typeof(EMatchType)))
                     {
                         if (value != 0)
@@ -279,6 +336,10 @@ namespace Editor.Application.Search
                 else if (SelectedTab == EDataType.ShortGuides)
                 {
                     ListColumns = CommonDataSource.SearchItemsShortGuides;
+                }
+                else if (SelectedTab == EDataType.MobileShortSublinks)
+                {
+                    ListColumns = CommonDataSource.SearchItemsMobileShortSublinks;
                 }
             }
             catch (Exception e)

@@ -14,6 +14,7 @@ using System.Collections.ObjectModel;
 using Pro.Common;
 using Editor.Domain.Common;
 using Editor.Domain.Common.Filter;
+using Editor.Domain.SYSConfig.Entries;
 
 
 namespace Editor.Application.Search
@@ -137,7 +138,7 @@ namespace Editor.Application.Search
 
                         if(Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).Name == "Delivery" && Editor.Domain.Common.EnumExtensions.AttachSearchColumnData((Enum)MyColumn).DType == Editor.Domain.EditorDB.JW_Keyword.TableName)
                         {
-                            digitalTextBox.DefaultText = "无门槛";
+                            digitalTextBox.DefaultText = Common.KeywordImportScoreRequired;
                         }
 
                         digitalTextBox.Height = 25;
@@ -1655,7 +1656,7 @@ namespace Editor.Application.Search
                                 {
                                     list.Add("null");
                                 }
-                                else if (textBox.DefaultText == "无门槛" &&  textBox.Text == "")
+                                else if (textBox.DefaultText == Common.KeywordImportScoreRequired &&  textBox.Text == "")
                                 {
                                     list.Add("不存在");
                                 }
