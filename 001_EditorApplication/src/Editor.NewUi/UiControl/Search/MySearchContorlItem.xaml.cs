@@ -981,6 +981,10 @@ namespace Editor.Application.Search
 
                 #endregion
 
+                // 各列已指向 JW_* 表的真实列名：保存的条件按表、列名、值类型找回本页的列
+                setType = ListColumns.Where(c => c.AttachSearchColumnData().DType == modelValue.TableName && c.AttachSearchColumnData().Name == modelValue.ColumnName
+                    && c.AttachSearchColumnData().ValueType == modelValue.ValueType).Cast<EAdSearchAll?>().FirstOrDefault() ?? setType;
+
                 List<SearchSignItem> comboBoxList = new List<SearchSignItem>();
                 foreach (var comboBoxItem in ComboBox_columns.ItemsSource)
                 {
