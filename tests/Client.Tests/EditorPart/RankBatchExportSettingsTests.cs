@@ -43,17 +43,17 @@ namespace Client.Tests.EditorPart
         public void RankOfAllCountry_PlanWithoutRegions_KeepsTheChosenRegion()
         {
             // EditorShowRank 全国: a locally added plan (RegionsBak empty) is not in planRegBak; a province plan asks in its province
-            Assert.Null(RankRegion.PlanRegion(Pro.Common.MyJson.Deserialize<List<int>>("")));
-            Assert.Equal("江苏", RankRegion.PlanRegion(new List<int> { 32 }));
+            Assert.Null(RankRegionHelper.PlanRegion(Pro.Common.MyJson.Deserialize<List<int>>("")));
+            Assert.Equal("江苏", RankRegionHelper.PlanRegion(new List<int> { 32 }));
         }
 
         [Fact]
         public void DefaultRegion_AutoPick_TakesTheProvincesFirstCity()
         {
-            var def = RankRegion.AutoPick(new MPlan { UUID = 1, Name = "p", RegionsBak = "[32]" });
+            var def = RankRegionHelper.AutoPick(new MPlan { UUID = 1, Name = "p", RegionsBak = "[32]" });
             Assert.Equal("3201", def.AreaCode);
             Assert.Equal("南京", def.AreaName);
-            Assert.Equal("北京", RankRegion.AutoPick(new MPlan { RegionsBak = "[11]" }).AreaName);
+            Assert.Equal("北京", RankRegionHelper.AutoPick(new MPlan { RegionsBak = "[11]" }).AreaName);
         }
 
         [Theory]

@@ -129,7 +129,7 @@ namespace Editor.Application.CheckRankWin
                 if (dc.ShowDialog() == true)
                 {
                     // 修改后重算是否在计划地域内，并刷新列表
-                    plan.IsCorrectRegion = RankRegion.IsCorrect(plan);
+                    plan.IsCorrectRegion = RankRegionHelper.IsCorrect(plan);
                     DataGrid_Plan.Items.Refresh();
                 }
             }
@@ -287,7 +287,7 @@ namespace Editor.Application.CheckRankWin
                         if (regions != null)
                         {
                             pr.AllareaCodes = regions;
-                            pr.IsCorrectRegion = RankRegion.IsCorrect(pr);
+                            pr.IsCorrectRegion = RankRegionHelper.IsCorrect(pr);
                             ListUUID.Add(plan.UUID.ToString());
                             listModel.Add(pr);
                         }
@@ -325,7 +325,7 @@ namespace Editor.Application.CheckRankWin
                 ObservableCollection<MPlanDefRegion> listModel = new ObservableCollection<MPlanDefRegion>();
                 foreach (MPlan plan in planList)
                 {
-                    listModel.Add(RankRegion.AutoPick(plan));
+                    listModel.Add(RankRegionHelper.AutoPick(plan));
                 }
                 CreateFile(listModel);
                 return true;

@@ -275,7 +275,7 @@ namespace Editor.Application.CheckRankWin
                             {
                                 // 计划的投放地域；本地新建的计划（RegionsBak 为空）不在 planRegBak 中，沿用所选的全国
                                 List<int> regs;
-                                tmprank.Region = RankRegion.PlanRegion(planRegBak.TryGetValue(tmprank.PlanUUID, out regs) ? regs : null) ?? tmprank.Region;
+                                tmprank.Region = RankRegionHelper.PlanRegion(planRegBak.TryGetValue(tmprank.PlanUUID, out regs) ? regs : null) ?? tmprank.Region;
                             }                                
                         }
                         tmprank.AccountId = dbKey.Key.ToInt64();

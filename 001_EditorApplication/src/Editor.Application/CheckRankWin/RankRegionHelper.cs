@@ -10,7 +10,7 @@ namespace Editor.Application.CheckRankWin
     /// 查排名的地域（不涉及界面，EditorShowRank 与 DefaultRegion 调用）：选“全国”时未设默认地域的计划所用地域，
     /// 计划默认地域的自动匹配，以及默认地域是否在计划投放地域内
     /// </summary>
-    public static class RankRegion
+    public static class RankRegionHelper
     {
         /// <summary>
         /// 计划投放地域中第一个省的名称（直辖市取其第一个城市）；计划没有地域（本地新建的计划 RegionsBak 为空）时为 null，沿用所选地域
