@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Client.Tests.EditorBll;
+using Editor.Application.CheckRankWin;
 using Editor.Application.ImportExport.Batch;
 using Editor.Application.Manager;
 using Editor.BLL.EditorDB;
@@ -21,6 +22,23 @@ namespace Client.Tests.EditorPart
             var rows = aWords.Select(w => { var k = new MKeyword { Word = w, Price = 1, PlanUUID = 1, GroupUUID = aGroup }; BKeyword.SetAddDefault(db.Key, k); return k; }).ToList();
             BKeyword.Add(db.Key, rows);
             return rows;
+        }
+
+        [Fact]
+        public void RankOfAllCountry_PlanWithoutRegions_KeepsTheChosenRegion()
+        {
+            // EditorShowRank 全国: a locally added plan (RegionsBak empty) is not in planRegBak; a province plan asks in its province
+            Assert.Null(RankRegionHelper.PlanRegion(Pro.Common.MyJson.Deserialize<List<int>>("")));
+            Assert.Equal("江苏", RankRegionHelper.PlanRegion(new List<int> { 32 }));
+        }
+
+        [Fact]
+        public void DefaultRegion_AutoPick_TakesTheProvincesFirstCity()
+        {
+            var def = RankRegionHelper.AutoPick(new MPlan { UUID = 1, Name = "p", RegionsBak = "[32]" });
+            Assert.Equal("3201", def.AreaCode);
+            Assert.Equal("南京", def.AreaName);
+            Assert.Equal("北京", RankRegionHelper.AutoPick(new MPlan { RegionsBak = "[11]" }).AreaName);
         }
 
         [Theory]
