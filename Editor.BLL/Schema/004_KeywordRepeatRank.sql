@@ -1,6 +1,6 @@
 -- 关键词的重复词标记（重复关键词筛选，BKeyword.UpdateRepeat）和最近一次查排名的结果（BKeyword._EditRank）。
 ALTER TABLE `JW_Keyword`
-  ADD COLUMN IF NOT EXISTS `KeywordGroup` VARCHAR(32) NULL,
+  ADD COLUMN IF NOT EXISTS `KeywordGroup` VARCHAR(255) NULL,
   ADD COLUMN IF NOT EXISTS `KeywordGroupSN` VARCHAR(32) NULL,
   ADD COLUMN IF NOT EXISTS `OptionKeyword` VARCHAR(32) NULL,
   ADD COLUMN IF NOT EXISTS `ExcludeKeyId` BIGINT NULL,

@@ -34,7 +34,7 @@ namespace Editor.Domain.EditorDB
         public ETagType Tag { get; set; }
         public EOnlineStatus MobileOnlineStatus { get; set; }
         /// <summary>重复词标记（BKeyword.UpdateRepeat 按重复关键词筛选的设置填写，FilterManager.GetFilterWhere_RepeatKey 读取）：
-        /// KeywordGroupSN 为重复组序号（组内每个词都记），KeywordGroup 为同一序号但只记在组的[保留关键词]上，
+        /// KeywordGroupSN 为重复组序号（组内每个词都记），KeywordGroup 只记在组的[保留关键词]上，为该组的词，
         /// OptionKeyword 为可选关键词（组内其余的词）所对应保留词的 UUID，ExcludeKeyId 为已排除的可选关键词自己的平台 ID。</summary>
         public string KeywordGroup { get; set; }
         public string KeywordGroupSN { get; set; }

@@ -203,7 +203,8 @@ namespace Client.Tests.EditorBll
                 Assert.Equal(1, results[ranked].Rank);
 
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Rank));
-                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => { Assert.Equal(0d, k.PCLeftPrice); Assert.Equal(results[k.UUID].Rank, k.TargetRank); Assert.Equal("北京", k.RankRegion); Assert.NotNull(k.RankTime); });
+                // 排名记在有结果的词上；没有结果的词不变
+                Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => { Assert.Equal(0d, k.PCLeftPrice); Assert.Equal(k.UUID == ranked ? 1 : 0, k.TargetRank); Assert.Equal(k.UUID == ranked ? "北京" : null, k.RankRegion); Assert.Equal(k.UUID == ranked, k.RankTime != null); });
                 Assert.True(BKeyword._EditRank(null, key, results, EQueryType.Price));
                 Assert.All(BKeyword.GetList(key, new List<SqlWhere>()), k => Assert.Equal(k.UUID == ranked ? 3.2 : 0d, k.PCLeftPrice));
                 MKeyword first = BKeyword.GetByIndex(key, ranked);

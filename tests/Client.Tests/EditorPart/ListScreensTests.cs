@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Client.Tests.EditorBll;
 using Editor.Application.Center;
+using Editor.Application.Command;
 using Editor.Application.Manager;
 using Editor.BLL.EditorDB;
 using Editor.Domain.CommEnum;
