@@ -2,13 +2,13 @@ using Pro.Common;
 
 namespace Editor.Domain.CommEnum
 {
-    /// <summary>Which database a DBKey names: one per account.</summary>
+    /// <summary>DBKey 所指数据库的类型：每个账户一个。</summary>
     public enum EDBType
     {
         UserDB = 0,
     }
 
-    /// <summary>Kind of row/tree level. Tree pickers take Account, Plan, Group as their three levels.</summary>
+    /// <summary>数据行/树节点的层级类型。树形选择器以 Account、Plan、Group 为三级。</summary>
     public enum EDataType
     {
         [AttachBinderData("账户")] Account = 0,
@@ -26,11 +26,11 @@ namespace Editor.Domain.CommEnum
         [AttachBinderData("短指南")] ShortGuides = 12,
         [AttachBinderData("PC短子链")] PCShortSublinks = 13,
         [AttachBinderData("移动短子链")] MobileShortSublinks = 14,
-        /// <summary>Batch edit opened "by industry" (BatchCommand.OpenBatchWindowByIndustry).</summary>
+        /// <summary>按“行业”打开的批量编辑（BatchCommand.OpenBatchWindowByIndustry）。</summary>
         [AttachBinderData("行业")] Industry = 15,
     }
 
-    /// <summary>Paused or running.</summary>
+    /// <summary>暂停或启用。</summary>
     public enum EPause
     {
         [AttachBinderData("未知")] 未知 = -1,
@@ -38,7 +38,7 @@ namespace Editor.Domain.CommEnum
         [AttachBinderData("暂停")] Pause = 1,
     }
 
-    /// <summary>Platform status of an account, plan, group, keyword, idea, ...</summary>
+    /// <summary>账户、计划、单元、关键词、创意等在平台上的状态。</summary>
     public enum EOnlineStatus
     {
         [AttachBinderData("有效")] Effective = 0,
@@ -119,7 +119,7 @@ namespace Editor.Domain.CommEnum
         [AttachBinderData("开启")] On = 1,
     }
 
-    /// <summary>Who made a row: the user's own word, a system (platform) one, a device tag.</summary>
+    /// <summary>行的来源：用户自己的词、系统（平台）的词、设备标签。</summary>
     // 关键词面板只在 Tag == System 时让关键词文字可改，而下载、添加、粘贴都不填 Tag：System 取 0，即每行的默认值
     public enum ETagType
     {
@@ -145,14 +145,14 @@ namespace Editor.Domain.CommEnum
     public enum ERepeatStatus
     {
         NoRepeat = 0,
-        /// <summary>Set by Editor.BLL's UpdateRepeat on duplicates.</summary>
+        /// <summary>由 Editor.BLL 的 UpdateRepeat 标在重复行上。</summary>
         Repeat = 2,
     }
 
     public enum EConflictsStatus
     {
         NoConflict = 0,
-        /// <summary>The local row and the platform's row were both changed.</summary>
+        /// <summary>本地行与平台上的行都被修改过。</summary>
         Conflict = 1,
     }
 
@@ -171,7 +171,7 @@ namespace Editor.Domain.CommEnum
         [AttachBinderData("排名")] Rank = 2,
     }
 
-    /// <summary>Keys of a tree search task (add windows' target trees).</summary>
+    /// <summary>树搜索任务的键（添加窗口的目标树）。</summary>
     public enum TreeViewSearchType
     {
         Text = 0,
@@ -180,7 +180,7 @@ namespace Editor.Domain.CommEnum
         Pause = 3,
     }
 
-    /// <summary>Where the idea preview shows the idea.</summary>
+    /// <summary>创意预览中创意的展示位置。</summary>
     public enum IdeaPreviewPost
     {
         Left = 0,

@@ -1,6 +1,6 @@
 namespace Editor.Domain.Common
 {
-    /// <summary>One entry of a combo source: the text shown and the enum value behind it.</summary>
+    /// <summary>下拉框数据源的一项：显示的文字及其对应的枚举值。</summary>
     public class CommonControlItem
     {
         public CommonControlItem() { }

@@ -2,7 +2,7 @@ namespace Editor.Domain.Common
 {
     public static class ConstInfo
     {
-        /// <summary>True when the program runs (the short guides panel sets itself up only then; false would be a designer preview).</summary>
+        /// <summary>程序运行时为 true（短指南面板仅此时初始化；false 即设计器预览）。</summary>
         public static bool IsInitData { get; set; } = true;
     }
 }

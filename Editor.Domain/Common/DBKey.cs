@@ -2,10 +2,10 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.Common
 {
-    /// <summary>Names one editor database: its kind and its key (an account id).</summary>
+    /// <summary>标识一个编辑器数据库：类型及键（账户 id）。</summary>
     public class DBKey
     {
-        /// <summary>Sub-folder of the host's current user under the program's "User" folder; empty for none. Set by the start.</summary>
+        /// <summary>宿主当前用户在程序 "User" 文件夹下的子文件夹；无则为空。启动时设置。</summary>
         public static string UserIndex { get; set; } = string.Empty;
 
         public EDBType DBType { get; set; }

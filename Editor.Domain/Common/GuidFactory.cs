@@ -3,7 +3,7 @@ using System.Threading;
 
 namespace Editor.Domain.Common
 {
-    /// <summary>New UUIDs for rows made locally (before the platform gives them an id): increasing, unique in the process.</summary>
+    /// <summary>为本地新建的行（平台分配 id 之前）生成 UUID：递增，进程内唯一。</summary>
     public static class GuidFactory
     {
         private static long _last;

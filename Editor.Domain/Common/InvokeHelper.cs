@@ -4,7 +4,7 @@ using System.Windows.Threading;
 
 namespace Editor.Domain.Common
 {
-    /// <summary>Runs UI work on the dispatcher of a control (null: the application's), synchronously; directly when already on it or when there is no dispatcher.</summary>
+    /// <summary>在控件的 Dispatcher（null 时用应用程序的）上同步执行界面操作；已在其线程上或没有 Dispatcher 时直接执行。</summary>
     public static class InvokeHelper
     {
         public static void Invoke(this DispatcherObject aObject, Action aAction, DispatcherPriority aPriority = DispatcherPriority.Normal)

@@ -1,6 +1,6 @@
 namespace Editor.Domain.Common
 {
-    /// <summary>Records what the user did (the host's activity statistics); here a trace line per record.</summary>
+    /// <summary>记录用户操作（宿主的行为统计）；此处每条记录写一行 Trace。</summary>
     public static class Lib
     {
         public enum EUserActivityCode
@@ -14,7 +14,7 @@ namespace Editor.Domain.Common
         }
     }
 
-    /// <summary>Strings shared by reference between the steps of one batch edit.</summary>
+    /// <summary>一次批量编辑各步骤之间按引用共享的字符串。</summary>
     public static class StringCache
     {
         public class StringReference

@@ -1,6 +1,6 @@
 namespace Editor.Domain.Common
 {
-    /// <summary>One entry of a row's LocalStatus JSON: an error that local validation or the platform's refusal recorded.</summary>
+    /// <summary>行的 LocalStatus JSON 中的一项：本地校验或平台拒绝所记录的错误。</summary>
     public class LocalStatusModel
     {
         public long ErrorCode { get; set; }

@@ -2,16 +2,16 @@ using System.Collections.Generic;
 
 namespace Editor.Domain.Common
 {
-    /// <summary>A plan's default region for the rank check.</summary>
+    /// <summary>计划用于排名查询的默认地域。</summary>
     public class MPlanDefRegion
     {
         public long PlanUUID { get; set; }
         public string PlanName { get; set; }
         public string AreaCode { get; set; }
         public string AreaName { get; set; }
-        /// <summary>Region codes the plan is shown in ({0}: all regions).</summary>
+        /// <summary>计划投放的地域代码（{0}：全部地域）。</summary>
         public List<int> AllareaCodes { get; set; }
-        /// <summary>Whether AreaCode lies in the plan's regions.</summary>
+        /// <summary>AreaCode 是否在计划的投放地域内。</summary>
         public bool IsCorrectRegion { get; set; }
     }
 }

@@ -5,9 +5,9 @@ using Editor.Domain.CommEnum;
 namespace Editor.Domain.Common
 {
     /// <summary>
-    /// A long task of the editor: its work runs once on the thread pool with the parameters given to AsynExcute,
-    /// reports value and message, and ends with Complate (success, failure or null for cancelled/undetermined).
-    /// The work reads IsCancel to stop when the user cancels.
+    /// 编辑器的长任务：其工作以传给 AsynExcute 的参数在线程池上执行一次，
+    /// 报告进度值与消息，以 Complate 结束（成功、失败，或 null 表示已取消/未定）。
+    /// 工作中读取 IsCancel，用户取消时停止。
     /// </summary>
     public class TaskCommand
     {
@@ -33,7 +33,7 @@ namespace Editor.Domain.Common
         public DBKey Key { get; private set; }
         public string TaskName { get; private set; }
         public ETaskType TaskType { get; private set; }
-        /// <summary>Whether the progress window closes by itself when the task completes.</summary>
+        /// <summary>任务完成时进度窗是否自动关闭。</summary>
         public bool? IsAutoClose { get; private set; }
 
         public bool IsExcute { get; private set; }
@@ -51,7 +51,7 @@ namespace Editor.Domain.Common
         public event TaskEventHandler HiddenEvent;
         public event ReportValueEventHandler ReportValueEvent;
 
-        /// <summary>Starts the work on the thread pool; a second call does nothing. An exception in the work completes the task as failed.</summary>
+        /// <summary>在线程池上启动工作；再次调用不做任何事。工作中抛出异常则任务以失败结束。</summary>
         public bool AsynExcute(params object[] aParams)
         {
             if (Interlocked.Exchange(ref _started, 1) == 1) return false;
@@ -74,7 +74,7 @@ namespace Editor.Domain.Common
             }
         }
 
-        /// <summary>Asks the work to stop: IsCancel becomes true and CancelEvent fires once; a completed task is not cancelled.</summary>
+        /// <summary>请求停止工作：IsCancel 置为 true，CancelEvent 触发一次；已完成的任务不再取消。</summary>
         public void Cancel()
         {
             lock (_lock)
@@ -86,7 +86,7 @@ namespace Editor.Domain.Common
             if (h != null) h(this);
         }
 
-        /// <summary>Ends the task once: later calls are ignored. aResult: true success, false failure, null neither (cancelled, nothing done).</summary>
+        /// <summary>结束任务，仅一次：之后的调用被忽略。aResult：true 成功，false 失败，null 两者皆非（已取消、未做任何事）。</summary>
         public void Complate(bool? aResult, object aData, string aMessage)
         {
             Complate(aResult, aData, aMessage, -1);

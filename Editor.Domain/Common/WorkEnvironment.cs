@@ -1,6 +1,6 @@
 namespace Editor.Domain.Common
 {
-    /// <summary>The 360 products the panels tell apart (this program is the search ads editor).</summary>
+    /// <summary>面板所区分的 360 产品（本程序为搜索推广编辑器）。</summary>
     public enum QHLaunchProduct
     {
         QHSearch = 0,
@@ -8,7 +8,7 @@ namespace Editor.Domain.Common
         QHCameranalysis = 2
     }
 
-    /// <summary>Which product this program runs as (the keyword panel hides or disables parts for the others).</summary>
+    /// <summary>本程序以哪个产品运行（对其他产品，关键词面板会隐藏或禁用部分内容）。</summary>
     public static class WorkEnvironment
     {
         public static QHLaunchProduct Product { get; set; } = QHLaunchProduct.QHSearch;

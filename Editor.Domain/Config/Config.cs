@@ -4,12 +4,12 @@ using Editor.Domain.Setting;
 
 namespace Editor.Domain.Config
 {
-    /// <summary>The editor's settings: INI files beside the program, their section and key names, and the values loaded from them.</summary>
+    /// <summary>编辑器的设置：程序目录下的 INI 文件、其节名与键名，以及从中读取的值。</summary>
     public static class EditorConfig
     {
         private static string Beside(string name) { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name); }
 
-        /// <summary>Program-wide settings file (remarks, red points); its section ThisIniName.</summary>
+        /// <summary>程序全局设置文件（备注、红点）；节名为 ThisIniName。</summary>
         public static string AppSettingFilePath = Beside("AppSetting.ini");
         public const string ThisIniName = "AppSetting";
         public const string AppSettingRemark = "Remark";
@@ -17,7 +17,7 @@ namespace Editor.Domain.Config
         public const string AppSettingIsLagel = "IsLagel";
         public const string AppSettingIsPrograms = "IsPrograms";
 
-        /// <summary>Editor settings file; its section EditorSettingIni holds one JSON value per key below.</summary>
+        /// <summary>编辑器设置文件；其节 EditorSettingIni 中下列每个键存一个 JSON 值。</summary>
         public static string EditorSettingFilePath = Beside("EditorSetting.ini");
         public const string EditorSettingIni = "EditorSetting";
         public const string ThisSettingParentSelectIndex = "ParentSelectIndex";
@@ -28,27 +28,27 @@ namespace Editor.Domain.Config
         public const string ThisSettingDelRepeatKeyword = "DelRepeatKeyword";
         public const string ThisSettingClosedLoginAccount = "ClosedLoginAccount";
 
-        /// <summary>Where imported images are copied, one folder per account key.</summary>
+        /// <summary>导入图片的复制目录，每个账户键一个文件夹。</summary>
         public static string PictureHouseFilePath = Beside("PictureHouse");
 
-        /// <summary>0: check rows (rules, duplicates) before upload; 1: skip the checks.</summary>
+        /// <summary>0：上传前检查行（规则、重复）；1：跳过检查。</summary>
         public static int IgnoreValidate = 0;
         public static int IgnoreRepeatCheck = 0;
-        /// <summary>How many accounts may be chosen at once (the settings page allows 1–5).</summary>
+        /// <summary>一次最多可选的账户数（设置页允许 1–5）。</summary>
         public static int ChosedAccountCount = 5;
-        /// <summary>Delay (ms) after typing before the idea preview refreshes.</summary>
+        /// <summary>输入后到创意预览刷新的延迟（毫秒）。</summary>
         public static int TextPreviewDelay = 300;
-        /// <summary>Target trees of the add windows: 0 plain selection, 1 check boxes.</summary>
+        /// <summary>添加窗口的目标树：0 普通选择，1 复选框。</summary>
         public static int TreeSelectModel = 1;
     }
 
-    /// <summary>Upload settings in use (batch sizes per request).</summary>
+    /// <summary>当前使用的上传设置（每次请求的批量大小）。</summary>
     public static class OnlineConfig
     {
         public static UploadSetting Upload = new UploadSetting();
     }
 
-    /// <summary>Sample texts the idea preview shows for empty fields.</summary>
+    /// <summary>创意预览在字段为空时显示的示例文字。</summary>
     public static class PreviewConfig
     {
         public const string Idea_Title = "这里是创意标题";
@@ -60,7 +60,7 @@ namespace Editor.Domain.Config
         public const string Idea_MobileVisitUrl = "http://m.example.com";
     }
 
-    /// <summary>Hash codes of the plan schedules that the plan panel names (all hours, none, weekend, work days); the schedule is a JSON list of [day, hour] pairs.</summary>
+    /// <summary>计划面板所命名的计划投放时段的哈希值（全部时段、无、周末、工作日）；时段为 [day, hour] 对的 JSON 列表。</summary>
     public static class DafaultValueConfig
     {
         public static readonly string ScheduleAll = BuildSchedule(d => true);

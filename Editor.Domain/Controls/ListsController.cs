@@ -1,6 +1,6 @@
 namespace Editor.Domain.Controls
 {
-    /// <summary>Names of the lists panel's text boxes (the field names its edits send: "Control_Title1" = column Title1).</summary>
+    /// <summary>列表面板文本框的名称（即其编辑时传递的字段名："Control_Title1" 对应列 Title1）。</summary>
     public static class ListsController
     {
         public const string Control_Title1 = "Control_Title1";

@@ -6,7 +6,7 @@ using Editor.Domain.Error;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>What local changes a row carries for the next upload.</summary>
+    /// <summary>行带有的本地修改，供下次上传。</summary>
     public enum EOperateStatus
     {
         None = 0,
@@ -15,21 +15,21 @@ namespace Editor.Domain.EditorDB
         Delete = 3,
     }
 
-    /// <summary>Columns every editor row has: ids, pause, platform status, local change and its errors, duplicate and conflict marks, backup.</summary>
+    /// <summary>每个编辑器行都有的列：id、暂停、平台状态、本地修改及其错误、重复与冲突标记、备份。</summary>
     public class JW_Base
     {
-        /// <summary>Platform id (0 until uploaded).</summary>
+        /// <summary>平台 id（上传前为 0）。</summary>
         public long ID { get; set; }
-        /// <summary>Local id, unique in the account database.</summary>
+        /// <summary>本地 id，在账户数据库内唯一。</summary>
         public long UUID { get; set; }
         public EPause Pause { get; set; }
         public EOnlineStatus OnlineStatus { get; set; }
         public EOperateStatus OperateStatus { get; set; }
-        /// <summary>JSON list of LocalStatusModel: the row's local validation errors and the platform's refusals.</summary>
+        /// <summary>LocalStatusModel 的 JSON 列表：该行的本地校验错误及平台的拒绝。</summary>
         public string LocalStatus { get; set; }
         public ERepeatStatus RepeatStatus { get; set; }
         public EConflictsStatus ConflictsStatus { get; set; }
-        /// <summary>JSON of the row as last downloaded or uploaded (Editor.BLL UpdateBak), for restore.</summary>
+        /// <summary>该行最近一次下载或上传时的 JSON（Editor.BLL UpdateBak），用于还原。</summary>
         public string Bak { get; set; }
 
         /// <summary>列表的“错误”列：冲突、重复和本地错误的提示（与编辑面板列出的相同），以“；”分隔，无错误为空。</summary>

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Guides: 单元下的指南.</summary>
+    /// <summary>表 JW_Guides 的行：单元下的指南。</summary>
     public class JW_Guides : JW_Base
     {
         public const string TableName = "JW_Guides";

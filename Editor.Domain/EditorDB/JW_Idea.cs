@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Idea: 单元下的创意.</summary>
+    /// <summary>表 JW_Idea 的行：单元下的创意。</summary>
     public class JW_Idea : JW_Base
     {
         public const string TableName = "JW_Idea";

@@ -3,11 +3,11 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Keyword: 单元下的关键词.</summary>
+    /// <summary>表 JW_Keyword 的行：单元下的关键词。</summary>
     public class JW_Keyword : JW_Base
     {
         public const string TableName = "JW_Keyword";
-        /// <summary>Field names the keyword panel passes to EditCommand.Keyword_Edit; *_MULTI: the same field for several selected rows.</summary>
+        /// <summary>关键词面板传给 EditCommand.Keyword_Edit 的字段名；*_MULTI：选中多行时的同一字段。</summary>
         // 多选分支与单选分支比较的是同一个输入框的名字（EditorTextBox 去掉 "TextBox_" 的 x:Name），故 *_MULTI 与列名同名
         public const string C_WORD = "Word", C_WORD_MULTI = "Word";
         public const string C_VISITURL = "VisitUrl", C_PC_VISITURL_MULTI = "VisitUrl";
@@ -16,7 +16,7 @@ namespace Editor.Domain.EditorDB
         public const string C_MATCH_TYPE = "MatchType", C_MATCH_TYPE_MULTI = "MatchType";
         public const string C_PAUSE = "Pause", C_PAUSE_MULTI = "Pause";
         public const string C_TAB = "Tab", C_TAB_MULTI = "Tab";
-        /// <summary>Price columns EditCommand.Keyword_UseLowestPrice copies into Price: the left-side first place and the left-side top three.</summary>
+        /// <summary>EditCommand.Keyword_UseLowestPrice 复制到 Price 的价格列：左侧首位价与左侧前三价。</summary>
         public const string C_ONPRICEPIONEER = "PCLeftPrice", C_ONTHREEPRICEPIONEER = "PCLeftThreePrice";
 
         public long PlanUUID { get; set; }

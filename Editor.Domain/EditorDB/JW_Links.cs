@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Links: 单元下的长链接.</summary>
+    /// <summary>表 JW_Links 的行：单元下的长链接。</summary>
     public class JW_Links : JW_Base
     {
         public const string TableName = "JW_Links";

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Lists: 单元下的列表（清单）.</summary>
+    /// <summary>表 JW_Lists 的行：单元下的列表（清单）。</summary>
     public class JW_Lists : JW_Base
     {
         public const string TableName = "JW_Lists";

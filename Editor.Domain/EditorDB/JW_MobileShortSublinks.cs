@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_MobileShortSublinks: 单元下的移动短子链.</summary>
+    /// <summary>表 JW_MobileShortSublinks 的行：单元下的移动短子链。</summary>
     public class JW_MobileShortSublinks : JW_Base
     {
         public const string TableName = "JW_MobileShortSublinks";

@@ -5,18 +5,18 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Account: the account's own data.</summary>
+    /// <summary>表 JW_Account 的行：账户自身的数据。</summary>
     public class JW_Account
     {
         public const string TableName = "JW_Account";
 
         public long ID { get; set; }
         public string Name { get; set; }
-        /// <summary>Company name.</summary>
+        /// <summary>公司名称。</summary>
         public string ComName { get; set; }
         public double Balance { get; set; }
         public double Budget { get; set; }
-        /// <summary>JSON list of excluded IPs.</summary>
+        /// <summary>排除 IP 的 JSON 列表。</summary>
         public string ExcludeIps { get; set; }
     }
 
@@ -24,7 +24,7 @@ namespace Editor.Domain.EditorDB
     {
     }
 
-    /// <summary>Row of table JW_Tabs: a keyword tab (label) of the account.</summary>
+    /// <summary>表 JW_Tabs 的行：账户的一个关键词标签。</summary>
     public class JW_Tabs
     {
         public const string TableName = "JW_Tabs";
@@ -41,37 +41,37 @@ namespace Editor.Domain.EditorDB
         }
     }
 
-    /// <summary>Row of table JW_Image: an image of the account's image library.</summary>
+    /// <summary>表 JW_Image 的行：账户图库中的一张图片。</summary>
     public class JW_Image
     {
         public const string TableName = "JW_Image";
 
-        /// <summary>Platform image id.</summary>
+        /// <summary>平台图片 id。</summary>
         public long ID { get; set; }
         public long UUID { get; set; }
-        /// <summary>0 PC image, 1 mobile image.</summary>
+        /// <summary>0 电脑图片，1 移动图片。</summary>
         public int Type { get; set; }
-        /// <summary>Local file path (new image) or local copy.</summary>
+        /// <summary>本地文件路径（新图片）或本地副本。</summary>
         public string URL { get; set; }
-        /// <summary>Address on the platform after upload.</summary>
+        /// <summary>上传后在平台上的地址。</summary>
         public string OnlineURL { get; set; }
-        /// <summary>Tags, comma separated.</summary>
+        /// <summary>标签，以逗号分隔。</summary>
         public string TagWord { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
         public DateTime AddTime { get; set; }
     }
 
-    /// <summary>An image as the import and library windows show it.</summary>
+    /// <summary>导入窗口和图库窗口中显示的图片。</summary>
     public class MImage : JW_Image
     {
         public BitmapImage VImage { get; set; }
-        /// <summary>The image breaks a rule (size, tags); shown in red.</summary>
+        /// <summary>图片违反规则（尺寸、标签）；以红色显示。</summary>
         public bool VIsError { get; set; }
-        /// <summary>Tags as shown for editing (one per line).</summary>
+        /// <summary>编辑时显示的标签（每行一个）。</summary>
         public string VTagWords { get; set; }
 
-        /// <summary>Loads VImage from URL (or OnlineURL); a file that cannot be read marks VIsError.</summary>
+        /// <summary>从 URL（或 OnlineURL）加载 VImage；文件无法读取时标记 VIsError。</summary>
         public void SetView()
         {
             try

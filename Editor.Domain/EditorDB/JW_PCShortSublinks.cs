@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_PCShortSublinks: 单元下的电脑短子链.</summary>
+    /// <summary>表 JW_PCShortSublinks 的行：单元下的电脑短子链。</summary>
     public class JW_PCShortSublinks : JW_Base
     {
         public const string TableName = "JW_PCShortSublinks";

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Phone: 单元下的电话.</summary>
+    /// <summary>表 JW_Phone 的行：单元下的电话。</summary>
     public class JW_Phone : JW_Base
     {
         public const string TableName = "JW_Phone";

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Plan: 账户下的计划.</summary>
+    /// <summary>表 JW_Plan 的行：账户下的计划。</summary>
     public class JW_Plan : JW_Base
     {
         public const string TableName = "JW_Plan";

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_ShortGuides: 单元下的短指南.</summary>
+    /// <summary>表 JW_ShortGuides 的行：单元下的短指南。</summary>
     public class JW_ShortGuides : JW_Base
     {
         public const string TableName = "JW_ShortGuides";

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Sublink: 单元下的子链.</summary>
+    /// <summary>表 JW_Sublink 的行：单元下的子链。</summary>
     public class JW_Sublink : JW_Base
     {
         public const string TableName = "JW_Sublink";

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.EditorDB
 {
-    /// <summary>Row of table JW_Windows: 单元下的子域（橱窗）.</summary>
+    /// <summary>表 JW_Windows 的行：单元下的子域（橱窗）。</summary>
     public class JW_Windows : JW_Base
     {
         public const string TableName = "JW_Windows";

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.Error
 {
-    /// <summary>A check's outcome: error or not, and the message shown.</summary>
+    /// <summary>检查结果：是否出错及显示的消息。</summary>
     public class ValidResult
     {
         public bool IsError { get; set; }
@@ -11,12 +11,12 @@ namespace Editor.Domain.Error
     }
 
     /// <summary>
-    /// Turns the codes of a row's status (LocalStatusModel.ErrorCode, ConflictsStatus, RepeatStatus) into the message the edit panels list.
-    /// Code 0 is no error; codes not in the table are the platform's own and show with their number.
+    /// 将行状态的代码（LocalStatusModel.ErrorCode、ConflictsStatus、RepeatStatus）转换为编辑面板列出的消息。
+    /// 代码 0 表示无错误；表中没有的代码为平台自身的代码，连同其编号显示。
     /// </summary>
     public static class ErrorManager
     {
-        /// <summary>Local check codes that Editor.BLL's validators write into LocalStatus.</summary>
+        /// <summary>Editor.BLL 的校验器写入 LocalStatus 的本地检查代码。</summary>
         public const long Code_Empty = 101, Code_TooLong = 102, Code_BadUrl = 103, Code_BadNumber = 104;
 
         private static readonly Dictionary<long, string> Messages = new Dictionary<long, string>

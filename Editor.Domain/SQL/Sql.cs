@@ -4,7 +4,7 @@ using Pro.Common;
 
 namespace Editor.Domain.SQL.Enum
 {
-    /// <summary>Comparison of one condition; AND marks a group whose Wheres are joined by their own Connection.</summary>
+    /// <summary>一个条件的比较方式；AND 表示一组条件，组内 Wheres 按各自的 Connection 连接。</summary>
     public enum ESqlSearchSign
     {
         [AttachBinderData("等于")] Equal = 0,
@@ -19,7 +19,7 @@ namespace Editor.Domain.SQL.Enum
         [AttachBinderData("组合")] AND = 9,
     }
 
-    /// <summary>How a condition joins the one before it.</summary>
+    /// <summary>条件与前一个条件的连接方式。</summary>
     public enum ESqlConnectionSign
     {
         AND = 0,
@@ -29,7 +29,7 @@ namespace Editor.Domain.SQL.Enum
 
 namespace Editor.Domain.SQL.Model
 {
-    /// <summary>A column of a JW_* table.</summary>
+    /// <summary>JW_* 表的一列。</summary>
     public class SqlColumn
     {
         public string TableName { get; set; }
@@ -37,8 +37,8 @@ namespace Editor.Domain.SQL.Model
     }
 
     /// <summary>
-    /// One condition (TableName.ColumnName Search Value; Value names a column when ValueIsColumn) or, when Search is AND,
-    /// a bracketed group of Wheres. Connection joins it to the condition before it. Editor.BLL turns it into parameterised SQL.
+    /// 一个条件（TableName.ColumnName Search Value；ValueIsColumn 时 Value 为列名），或在 Search 为 AND 时
+    /// 为加括号的一组 Wheres。Connection 将其与前一个条件连接。Editor.BLL 将其转换为参数化 SQL。
     /// </summary>
     public class SqlWhere
     {

@@ -2,7 +2,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Domain.Setting
 {
-    /// <summary>Rows per upload request, per kind and operation (the settings page's defaults).</summary>
+    /// <summary>每次上传请求的行数，按类型和操作区分（设置页的默认值）。</summary>
     public class UploadSetting
     {
         public int GroupAddCount { get; set; } = 50;
@@ -23,35 +23,35 @@ namespace Editor.Domain.Setting
         public int FengWuDeleteCount { get; set; } = 200;
     }
 
-    /// <summary>Editor options saved by the settings page.</summary>
+    /// <summary>设置页保存的编辑器选项。</summary>
     public class EditorConfigSetting
     {
-        /// <summary>0 check before upload, 1 skip (EditorConfig.IgnoreValidate).</summary>
+        /// <summary>0 上传前检查，1 跳过（EditorConfig.IgnoreValidate）。</summary>
         public int IgnoreValidate { get; set; }
-        /// <summary>How many accounts may be chosen at once.</summary>
+        /// <summary>一次最多可选的账户数。</summary>
         public int ChosedAccount { get; set; }
     }
 
-    /// <summary>Options of the duplicate-keyword filter.</summary>
+    /// <summary>重复关键词筛选的选项。</summary>
     public class DelRepeatKeywordSetting
     {
-        /// <summary>Same match type counts as duplicate only.</summary>
+        /// <summary>仅匹配方式相同时才算重复。</summary>
         public bool IsSameMode { get; set; }
         /// <summary>精确匹配模式：排除可选关键词（FilterManager.GetFilterWhere_RepeatKey 的注释）。</summary>
         public bool IsSamePhrash { get; set; }
-        /// <summary>Range compared: Account, Plan or Group.</summary>
+        /// <summary>比较范围：Account、Plan 或 Group。</summary>
         public EDataType TargetType { get; set; }
         public bool IsUnShowDeleatedKeyword { get; set; }
         public bool IsUnShowPausedKeyword { get; set; }
         public bool IsSaveAllInGroup { get; set; }
     }
 
-    /// <summary>A remark of the program-wide settings (stored as JSON list; no field is read by the editor part).</summary>
+    /// <summary>程序全局设置中的备注（存为 JSON 列表；编辑器部分不读取任何字段）。</summary>
     public class RemarkSetting { }
 
-    /// <summary>Hotkeys of the editor (stored as JSON; no field is read by the editor part).</summary>
+    /// <summary>编辑器的快捷键（存为 JSON；编辑器部分不读取任何字段）。</summary>
     public class HotkeySetting { }
 
-    /// <summary>What the account download fetches (stored as JSON; no field is read by the editor part).</summary>
+    /// <summary>账户下载所获取的内容（存为 JSON；编辑器部分不读取任何字段）。</summary>
     public class DownloadSelectSetting { }
 }

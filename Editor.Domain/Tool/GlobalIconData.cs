@@ -1,9 +1,9 @@
 namespace Editor.Domain.Tool
 {
-    /// <summary>Fixed texts the panels show in place of a value.</summary>
+    /// <summary>面板中代替数值显示的固定文字。</summary>
     public static class GlobalIconData
     {
-        /// <summary>What the keyword price box shows while the keyword uses its group's price (price 0).</summary>
+        /// <summary>关键词使用所属单元出价（出价为 0）时，关键词出价框显示的文字。</summary>
         public const string KeywordPriceCourse = "使用单元出价";
     }
 }

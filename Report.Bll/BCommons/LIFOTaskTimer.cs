@@ -3,7 +3,7 @@ using System.Threading;
 
 namespace Report.Bll.BCommons
 {
-    /// <summary>A queued load: its parameter, and whether a newer task has replaced it.</summary>
+    /// <summary>队列中的一次加载：其参数，及是否已被更新的任务取代。</summary>
     public class LIFOTaskState
     {
         public LIFOTaskState(object aParam)
@@ -13,13 +13,13 @@ namespace Report.Bll.BCommons
 
         public object TaskParam { get; private set; }
 
-        /// <summary>Set when a newer task was queued after this one.</summary>
+        /// <summary>在其后加入更新的任务时置位。</summary>
         public bool TaskCancel { get; set; }
     }
 
     /// <summary>
-    /// Runs queued tasks one at a time on a worker thread, newest first: a task queued while another waits replaces it
-    /// (the waiting one is marked cancelled and never runs), and the running one is marked cancelled too.
+    /// 在工作线程上逐个执行队列中的任务，最新的优先：另一任务等待期间加入的任务会取代它
+    /// （等待的任务标为取消，不再执行），正在执行的任务也标为取消。
     /// </summary>
     public class LIFOTaskTimer
     {

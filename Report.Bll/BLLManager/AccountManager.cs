@@ -7,28 +7,28 @@ using Pro.PlatformQH360;
 
 namespace Report.Bll.BLLManager
 {
-    /// <summary>What the host hands the report part: the program's start sets these from the host SDK.</summary>
+    /// <summary>宿主交给报表部分的内容：程序启动时由宿主 SDK 设置。</summary>
     public static class AccountManager
     {
-        /// <summary>The signed-in user's accounts.</summary>
+        /// <summary>已登录用户的账户。</summary>
         public static Func<List<ResGetAccList>> D_GetAccountList;
 
-        /// <summary>The account with this 360 account id, or null.</summary>
+        /// <summary>该 360 账户 id 对应的账户，没有则为 null。</summary>
         public static Func<long, ResGetAccList> D_GetAccountByOID;
 
-        /// <summary>The licence of a product.</summary>
+        /// <summary>产品的授权。</summary>
         public static Func<EProduct, ResPermissions> GetPermission;
 
-        /// <summary>Opens the host's payment window; true when paid.</summary>
+        /// <summary>打开宿主的付款窗口；已付款时返回 true。</summary>
         public static Func<bool> ShowPaymentWindow;
 
-        /// <summary>The signed-in user's info.</summary>
+        /// <summary>已登录用户的信息。</summary>
         public static Func<ResGetInfo> GetUserInfo;
 
-        /// <summary>Login state of an account on the platform (account id, whether to try signing in).</summary>
+        /// <summary>账户在平台上的登录状态（账户 id，是否尝试登录）。</summary>
         public static Func<long, bool, CheckLoginResult> CheckClientLoginStatus;
 
-        /// <summary>The WeChat QR code image for a customer id.</summary>
+        /// <summary>客户 id 对应的微信二维码图片。</summary>
         public static Func<string, BitmapImage> GetWeixinCode;
     }
 }

@@ -3,10 +3,10 @@ using Pro.QH360API;
 
 namespace Report.Bll.BLLManager
 {
-    /// <summary>The platform account a report download signs in with.</summary>
+    /// <summary>报表下载登录所用的平台账户。</summary>
     public static class AuthHeaderFactory
     {
-        /// <summary>The 360 platform's account of this id (id, name, balance, budget ...), or null when the platform does not know it.</summary>
+        /// <summary>360 平台上该 id 的账户（id、名称、余额、预算等），平台不认识时为 null。</summary>
         public static JObject GetAuthHeaderByID(long aAccountId)
         {
             return QH360Client.Default.GetAccount(aAccountId);

@@ -3,7 +3,7 @@ using Report.Model.ReportDB;
 
 namespace Report.Bll.BLLManager
 {
-    /// <summary>The database connections and the tables of an account's local report database.</summary>
+    /// <summary>数据库连接，以及账户本地报表数据库的各表。</summary>
     public static class BLLFactory
     {
         public static class DBManager

@@ -13,15 +13,15 @@ using Report.Model.Common;
 namespace Report.Bll.BLLManager
 {
     /// <summary>
-    /// Connections to the MariaDB server named in db.ini ([MariaDB] Server, Port, User, Password) beside the program.
-    /// One database per DBKey (DBType + Key), created with the schema on first use.
+    /// 到程序目录下 db.ini 所指 MariaDB 服务器的连接（[MariaDB] 节的 Server、Port、User、Password）。
+    /// 每个 DBKey（DBType + Key）一个数据库，首次使用时按 schema 创建。
     /// </summary>
     public class DbCon
     {
         private readonly ConcurrentDictionary<string, bool> mReady = new ConcurrentDictionary<string, bool>();
         private MySqlConnectionStringBuilder mServer;
 
-        /// <summary>The server connection settings (no database), read once from db.ini.</summary>
+        /// <summary>服务器连接设置（不含数据库），从 db.ini 读取一次。</summary>
         public MySqlConnectionStringBuilder Server
         {
             get
@@ -44,7 +44,7 @@ namespace Report.Bll.BLLManager
             }
         }
 
-        /// <summary>Database name of a key: rpt_{DBType}_{Key} (the type's number where its name is not plain ASCII).</summary>
+        /// <summary>键对应的数据库名：rpt_{DBType}_{Key}（类型名不是纯 ASCII 时用其数值）。</summary>
         public static string DatabaseName(DBKey aKey)
         {
             if (aKey == null || string.IsNullOrEmpty(aKey.Key)) throw new ArgumentException("A DBKey without a key names no database.");
@@ -54,8 +54,8 @@ namespace Report.Bll.BLLManager
         }
 
         /// <summary>
-        /// A (closed) connection to the database of the key, creating the database and its tables on first use.
-        /// Commands made by this layer open it when they run and close it when done.
+        /// 到该键数据库的（未打开的）连接，首次使用时创建数据库及其表。
+        /// 本层创建的命令执行时打开连接，完成后关闭。
         /// </summary>
         public DbConnection GetConn(DBKey aKey)
         {
@@ -64,7 +64,7 @@ namespace Report.Bll.BLLManager
             return new MySqlConnection(new MySqlConnectionStringBuilder(Server.ConnectionString) { Database = db }.ConnectionString);
         }
 
-        /// <summary>Creates the database if missing and runs every Schema/*.sql script on it (each statement is idempotent).</summary>
+        /// <summary>数据库不存在时创建，并在其上执行每个 Schema/*.sql 脚本（每条语句都是幂等的）。</summary>
         internal void EnsureDatabase(string aDatabase)
         {
             using (var conn = new MySqlConnection(Server.ConnectionString))
@@ -86,8 +86,8 @@ namespace Report.Bll.BLLManager
     }
 
     /// <summary>
-    /// A command on a connection of its own: it opens the connection when it runs and closes it when its reader closes,
-    /// so callers that only dispose the reader (the grid's index task, the charts) leave no connection open.
+    /// 使用独占连接的命令：执行时打开连接，其 reader 关闭时关闭连接，
+    /// 因此只释放 reader 的调用方（表格的索引任务、图表）不会留下未关闭的连接。
     /// </summary>
     internal class OwnedCommand : DbCommand
     {

@@ -14,9 +14,9 @@ using Report.Model.SQL.Model;
 namespace Report.Bll.BLLManager
 {
     /// <summary>
-    /// One table of the local report database, whose columns are `id` and the model's properties (same names): builds
-    /// its parameterised SQL from SqlWhere/SqlSort/SqlColumn lists and maps its rows onto the model. Names the table
-    /// does not have are refused in wheres and updates, and skipped in sorts and column lists.
+    /// 本地报表数据库的一张表，其列为 `id` 及模型的各属性（同名）：由 SqlWhere/SqlSort/SqlColumn 列表
+    /// 生成参数化 SQL，并把行映射到模型上。表中没有的列名
+    /// 在条件和更新中被拒绝，在排序和列列表中被跳过。
     /// </summary>
     public class ReportTable
     {
@@ -36,7 +36,7 @@ namespace Report.Bll.BLLManager
 
         public string TableName { get; private set; }
 
-        /// <summary>The column of this name (any case), or null.</summary>
+        /// <summary>该名称（不区分大小写）对应的列名，没有则为 null。</summary>
         public string Column(string aName)
         {
             PropertyInfo p;
@@ -54,7 +54,7 @@ namespace Report.Bll.BLLManager
             return new SqlWhere { Connection = aConnection, ColumnName = aColumn, Search = ESqlSearchSign.Equal, Value = aValue };
         }
 
-        /// <summary>aColumn BETWEEN aStart AND aEnd.</summary>
+        /// <summary>条件 aColumn BETWEEN aStart AND aEnd。</summary>
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnection, string aColumn, object aStart, object aEnd)
         {
             return new SqlWhere { Connection = aConnection, ColumnName = aColumn, Search = ESqlSearchSign.Between, Value = aStart, EndValue = aEnd };
@@ -62,7 +62,7 @@ namespace Report.Bll.BLLManager
         #endregion
 
         #region commands
-        /// <summary>A command of the caller's SQL on the connection (opened when it runs, closed after).</summary>
+        /// <summary>在该连接上执行调用方 SQL 的命令（执行时打开连接，之后关闭）。</summary>
         public DbCommand GetCustomCommand(DbConnection aConn, string aSql, params DbParameter[] aParams)
         {
             var cmd = new OwnedCommand(aConn, aSql);
@@ -81,8 +81,8 @@ namespace Report.Bll.BLLManager
         }
 
         /// <summary>
-        /// The export's rows: the whole rows of these ids (picked in the filtered grid, so the filter is not applied again),
-        /// in the ids' order unless sorted. Whole rows, as the exported views read more fields than the show columns name.
+        /// 导出的行：这些 id 的整行（在已筛选的表格中选出，故不再应用筛选条件），
+        /// 未指定排序时按 id 的顺序。取整行，因为导出的视图读取的字段多于显示列所列的字段。
         /// </summary>
         public DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter aFilter, List<long> aIds, List<SqlWhere> aWheres,
             List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
@@ -91,7 +91,7 @@ namespace Report.Bll.BLLManager
             return Select(aConn, IsSum(aFilter) ? GridWheres : aWheres, aSorts, aTop, null, aIds, IsSum(aFilter));
         }
 
-        /// <summary>As the other GetSelectSingleCommand: the whole rows of these ids.</summary>
+        /// <summary>同另一个 GetSelectSingleCommand：这些 id 的整行。</summary>
         public DbCommand GetSelectSingleCommand(DbConnection aConn, DateTime aStart, DateTime aEnd, DeviceType aDevice, List<long> aIds,
             List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, params SqlColumn[] aColumns)
         {
@@ -114,7 +114,7 @@ namespace Report.Bll.BLLManager
         /// <summary>表格最近一次索引查询的条件（每张表只由一个表格显示）；汇总的行按它读。</summary>
         public List<SqlWhere> GridWheres { get; set; }
 
-        /// <summary>Wheres for rows of the date range and device (all devices for DeviceType.All), then aWheres.</summary>
+        /// <summary>日期段和设备（DeviceType.All 为全部设备）内的行的条件，后接 aWheres。</summary>
         public List<SqlWhere> FilterWheres(DateTime aStart, DateTime aEnd, DeviceType aDevice, List<SqlWhere> aWheres)
         {
             var wheres = new List<SqlWhere> { GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", aStart.Date, aEnd.Date) };
@@ -124,7 +124,7 @@ namespace Report.Bll.BLLManager
         }
 
         /// <summary>
-        /// SELECT the columns (all when none is given) WHERE the wheres [AND id IN ids] ORDER BY the sorts (or the ids' order) LIMIT top.
+        /// SELECT 各列（未指定时为全部）WHERE 各条件 [AND id IN ids] ORDER BY 各排序（或 id 的顺序）LIMIT top。
         /// aSum（汇总）：先按条件把行按对象汇总（见 SumFrom），再从汇总的行中选。
         /// </summary>
         public DbCommand Select(DbConnection aConn, List<SqlWhere> aWheres, List<SqlSort> aSorts, int? aTop, SqlColumn[] aColumns, List<long> aIds, bool aSum = false)
@@ -152,7 +152,7 @@ namespace Report.Bll.BLLManager
             return cmd;
         }
 
-        /// <summary>Inserts the models' mapped properties as rows; the number of rows inserted.</summary>
+        /// <summary>将各模型中映射的属性作为行插入；返回插入的行数。</summary>
         public int Insert<T>(DbConnection aConn, IEnumerable<T> aRows)
         {
             int count = 0;
@@ -167,7 +167,7 @@ namespace Report.Bll.BLLManager
             return count;
         }
 
-        /// <summary>For each model, sets the named columns from it on the rows matching the wheres; the number of rows changed.</summary>
+        /// <summary>对每个模型，用其值设置符合条件的行的指定列；返回修改的行数。</summary>
         public int Update<T>(DbConnection aConn, List<SqlWhere> aWheres, IEnumerable<T> aRows, string[] aColumns)
         {
             int count = 0;
@@ -184,7 +184,7 @@ namespace Report.Bll.BLLManager
             return count;
         }
 
-        /// <summary>Deletes the rows matching the wheres (all rows for none); the number deleted.</summary>
+        /// <summary>删除符合条件的行（无条件时删除全部行）；返回删除的行数。</summary>
         public int Delete(DbConnection aConn, List<SqlWhere> aWheres)
         {
             var cmd = new OwnedCommand(aConn, "");
@@ -193,7 +193,7 @@ namespace Report.Bll.BLLManager
             return cmd.ExecuteNonQuery();
         }
 
-        /// <summary>Reads all rows of the command into new models.</summary>
+        /// <summary>将命令读出的所有行读入新建的模型。</summary>
         public List<T> ReadList<T>(DbCommand aCommand) where T : new()
         {
             var list = new List<T>();
@@ -211,7 +211,7 @@ namespace Report.Bll.BLLManager
         #endregion
 
         #region rows to models
-        /// <summary>Copies the current row's columns onto the model's properties of the same names (converting types, NULL left as is).</summary>
+        /// <summary>将当前行的各列复制到模型的同名属性上（转换类型；值为 NULL 时保留属性原值）。</summary>
         public void ReaderToModel(DbDataReader aReader, object aModel)
         {
             for (int i = 0; i < aReader.FieldCount; i++)
@@ -270,8 +270,8 @@ namespace Report.Bll.BLLManager
         }
 
         /// <summary>
-        /// The conditions left to right, each joined to all before it by its connection: "(a OR b) AND c".
-        /// Equal compares null-safely (&lt;=&gt;); a list value gives IN (...).
+        /// 各条件从左到右，每个以其连接方式与之前的全部条件连接："(a OR b) AND c"。
+        /// Equal 以 null 安全的方式比较（&lt;=&gt;）；值为列表时生成 IN (...)。
         /// </summary>
         private string Where(List<SqlWhere> aWheres, DbCommand aCmd)
         {

@@ -10,12 +10,12 @@ using Report.Model.SQL.Model;
 
 namespace Report.Bll.BReportClient
 {
-    /// <summary>The report files of the report centre (table ReportFile of the account's database).</summary>
+    /// <summary>报表中心的报表文件（账户数据库的 ReportFile 表）。</summary>
     public class BReportFile : ReportDB<BReportFile, MReportFile>
     {
         protected override ReportTable Table { get { return BLLFactory.ReportFile; } }
 
-        /// <summary>The account's files made in the filter's date range (and of its report type unless that is 0), newest first; all files for no filter.</summary>
+        /// <summary>账户在筛选日期范围内生成的文件（报表类型不为 0 时还须为该类型），最新的在前；无筛选条件时为全部文件。</summary>
         public static List<MReportFile> GetReportFile(DBKey aKey, ReportFileFilter aFilter)
         {
             var wheres = new List<SqlWhere>();
@@ -28,20 +28,20 @@ namespace Report.Bll.BReportClient
             return GetList(aKey, wheres, new List<SqlSort> { new SqlSort { ColumnName = "FileCreateTime", Order = ESqlOrder.Descending } });
         }
 
-        /// <summary>The file of this uuid, or null.</summary>
+        /// <summary>该 uuid 的文件，没有则为 null。</summary>
         public static MReportFile GetByIndex(DBKey aKey, string aFileUuid)
         {
             return GetList(aKey, new List<SqlWhere> { BLLFactory.ReportFile.GetWhereEqual(ESqlConnectionSign.And, "FileUuid", aFileUuid) }).FirstOrDefault();
         }
 
-        /// <summary>Deletes the file row of this uuid; true when one was deleted.</summary>
+        /// <summary>删除该 uuid 的文件行；删除了行时返回 true。</summary>
         public static bool DeleteByUid(DBKey aKey, string aFileUuid)
         {
             return Delete(aKey, new List<SqlWhere> { BLLFactory.ReportFile.GetWhereEqual(ESqlConnectionSign.And, "FileUuid", aFileUuid) }) > 0;
         }
     }
 
-    /// <summary>The report making tasks (table ReportTask of the account's database).</summary>
+    /// <summary>报表生成任务（账户数据库的 ReportTask 表）。</summary>
     public class BReportTask : ReportDB<BReportTask, MReportTask>
     {
         protected override ReportTable Table { get { return BLLFactory.ReportTask; } }

@@ -15,7 +15,7 @@ using Report.Model.ReportDB;
 
 namespace Report.Bll.BReportFactory.DataFactory
 {
-    /// <summary>One table of a report: a title, its column headers and its rows (cells as text, figures invariant).</summary>
+    /// <summary>报告中的一张表：标题、列头及各行（单元格为文本，数值按 InvariantCulture 格式）。</summary>
     public class ReportSection
     {
         public string Title { get; set; }
@@ -23,12 +23,12 @@ namespace Report.Bll.BReportFactory.DataFactory
         public List<string[]> Rows { get; set; }
     }
 
-    /// <summary>The figures of an optimisation report, read from the account's downloaded rows; the PPT, Excel and PDF writers show them.</summary>
+    /// <summary>优化报告的数据，读自账户已下载的行；由 PPT、Excel 和 PDF 的写出类展示。</summary>
     public static class OptimizeReportData
     {
         private const int TopCount = 10;
 
-        /// <summary>The report's tables for the sections the config switches on.</summary>
+        /// <summary>配置中开启的各部分所对应的报告表格。</summary>
         public static List<ReportSection> Build(OptimizeReportConfig aConfig)
         {
             var key = new DBKey { DBType = EDBType.Account, Key = aConfig.AccountID.ToString() };
@@ -81,7 +81,7 @@ namespace Report.Bll.BReportFactory.DataFactory
             return list;
         }
 
-        /// <summary>A figure as the reports write it: invariant, at most two decimals.</summary>
+        /// <summary>报告中数值的写法：InvariantCulture，最多两位小数。</summary>
         public static string Num(double aValue)
         {
             return Math.Round(aValue, 2).ToString("0.##", CultureInfo.InvariantCulture);

@@ -18,7 +18,7 @@ using Report.Model.MReportClient;
 
 namespace Report.Bll.BReportFactory.OptimizeReport
 {
-    /// <summary>Writes a report file in BGlobalConfig.ReportFileFolder named by the task's uuid, from the figures of OptimizeReportData.</summary>
+    /// <summary>用 OptimizeReportData 的数据在 BGlobalConfig.ReportFileFolder 中写出报告文件，以任务的 uuid 命名。</summary>
     internal static class OptimizeReportWriter
     {
         public static ActionResult Run(TaskMate aTask, OptimizeReportConfig aConfig, ref string aPath, string aExtension, Action<string, List<ReportSection>> aWrite)
@@ -38,7 +38,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
         }
     }
 
-    /// <summary>The report as an Excel workbook: one sheet, the sections one below the other.</summary>
+    /// <summary>Excel 工作簿形式的报告：一个工作表，各部分自上而下依次排列。</summary>
     public static class OptimizeReportExcel
     {
         public static ActionResult CreateReportWork(TaskMate aTask, OptimizeReportConfig aConfig, ref string aPath)
@@ -78,7 +78,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
         }
     }
 
-    /// <summary>The report as a PowerPoint file: one slide per section (long sections over several), each a title and a table.</summary>
+    /// <summary>PowerPoint 文件形式的报告：每部分一张幻灯片（较长的部分分为多张），每张为一个标题和一个表格。</summary>
     public static class OptimizeReportPPT
     {
         private const int RowsPerSlide = 12;
@@ -159,7 +159,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
         }
     }
 
-    /// <summary>The report as a PDF (PDFsharp): A4 pages, each section a title and a table.</summary>
+    /// <summary>PDF 形式的报告（PDFsharp）：A4 页面，每部分为一个标题和一个表格。</summary>
     public static class OptimizeReportPDF
     {
         public static ActionResult CreateReportWork(TaskMate aTask, OptimizeReportConfig aConfig, ref string aPath)
@@ -211,8 +211,8 @@ namespace Report.Bll.BReportFactory.OptimizeReport
     }
 
     /// <summary>
-    /// PDFsharp's font source: the first font file found of SimHei (Chinese, Windows), Arial, DejaVu Sans (Linux), used for
-    /// every face of the report's one family.
+    /// PDFsharp 的字体来源：依次查找 SimHei（中文，Windows）、Arial、DejaVu Sans（Linux），用找到的第一个字体文件
+    /// 作为报告唯一字体族的所有字形。
     /// </summary>
     internal class ReportFontResolver : IFontResolver
     {

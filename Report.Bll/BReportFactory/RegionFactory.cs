@@ -3,10 +3,10 @@ using Report.Bll.RegionReport;
 
 namespace Report.Bll.BReportFactory
 {
-    /// <summary>Region names of the platform's region list.</summary>
+    /// <summary>平台地域列表中的地域名称。</summary>
     public static class RegionFactory
     {
-        /// <summary>The region of this area code, or null.</summary>
+        /// <summary>该地区代码对应的地域，没有则为 null。</summary>
         public static RegionItem GetRegionByAreaCode(long aAreaCode)
         {
             MRegionCodeItem item = RegionBiddingManager.GetRegionItemByCode(aAreaCode.ToString());
@@ -17,7 +17,7 @@ namespace Report.Bll.BReportFactory
 
 namespace Report.Bll.RegionReport
 {
-    /// <summary>A region (province or city) of the platform's region list.</summary>
+    /// <summary>平台地域列表中的一个地域（省或市）。</summary>
     public class RegionItem
     {
         public string areacode { get; set; }

@@ -3,10 +3,10 @@ using CsvHelper;
 
 namespace Report.Bll.Export
 {
-    /// <summary>Writes the base report exports (CSV) through CsvHelper.</summary>
+    /// <summary>通过 CsvHelper 写出基础报表的导出文件（CSV）。</summary>
     public static class ExportReport
     {
-        /// <summary>Writes the values as the fields of the current record; the caller ends it with NextRecord.</summary>
+        /// <summary>将各值写为当前记录的字段；由调用方以 NextRecord 结束该记录。</summary>
         public static void SaveDataToCSV(IEnumerable<string> aValues, CsvWriter aWriter)
         {
             foreach (var value in aValues)

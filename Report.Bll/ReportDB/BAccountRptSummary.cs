@@ -8,10 +8,10 @@ using Report.Model.Common;
 
 namespace Report.Bll.ReportDB
 {
-    /// <summary>The overview totals of the downloaded account rows.</summary>
+    /// <summary>已下载账户行的概况合计。</summary>
     public partial class BAccountRpt
     {
-        /// <summary>Cost, views, clicks, CTR (%) and CPC of the account's rows of the date range and device (all for DeviceType.All).</summary>
+        /// <summary>账户在日期段和设备（DeviceType.All 为全部设备）内各行的消费、展现、点击、点击率（%）和平均点击价格。</summary>
         public static AccountSevenCost GetAccountReportFromDateRange(DBKey aKey, DeviceType aDevice, DateTime aStart, DateTime aEnd)
         {
             var rows = GetList(aKey, BLLFactory.AccountRpt.FilterWheres(aStart, aEnd, aDevice, null));
@@ -27,8 +27,8 @@ namespace Report.Bll.ReportDB
         }
 
         /// <summary>
-        /// The last seven days before today (totals as above), with the platform account's balance and budget, the average
-        /// daily cost of those days and how many days the balance lasts at that cost.
+        /// 今天之前的最近七天（合计同上），以及平台账户的余额和预算、这七天的
+        /// 日均消费，和按此消费余额可用的天数。
         /// </summary>
         public static AccountSevenCost GetSevenDaysReport(DBKey aKey)
         {

@@ -5,7 +5,7 @@ using Report.Model.ReportDB;
 
 namespace Report.Bll.ReportDB
 {
-    /// <summary>Account report rows; a grid row is a VAccountRpt.</summary>
+    /// <summary>账户报表的行；表格行为 VAccountRpt。</summary>
     public partial class BAccountRpt : ReportDB<BAccountRpt, MAccountRpt>
     {
         protected override ReportTable Table { get { return BLLFactory.AccountRpt; } }
@@ -17,7 +17,7 @@ namespace Report.Bll.ReportDB
         }
     }
 
-    /// <summary>Sublink report rows; a grid row is a VSublinkRpt.</summary>
+    /// <summary>子链报表的行；表格行为 VSublinkRpt。</summary>
     public partial class BSublink : ReportDB<BSublink, MSublinkRpt>
     {
         protected override ReportTable Table { get { return BLLFactory.SublinkRpt; } }
@@ -32,7 +32,7 @@ namespace Report.Bll.ReportDB
 
 namespace Report.Bll.PlanReport
 {
-    /// <summary>Plan report rows; a grid row is a VPlan.</summary>
+    /// <summary>计划报表的行；表格行为 VPlan。</summary>
     public partial class BPlan : ReportDB<BPlan, MPlan>
     {
         protected override ReportTable Table { get { return BLLFactory.Plan; } }
@@ -47,7 +47,7 @@ namespace Report.Bll.PlanReport
 
 namespace Report.Bll.GroupReport
 {
-    /// <summary>Group (unit) report rows; a grid row is a VGroup.</summary>
+    /// <summary>单元（Group）报表的行；表格行为 VGroup。</summary>
     public partial class BGroup : ReportDB<BGroup, MGroup>
     {
         protected override ReportTable Table { get { return BLLFactory.Group; } }
@@ -62,7 +62,7 @@ namespace Report.Bll.GroupReport
 
 namespace Report.Bll.KeywordReport
 {
-    /// <summary>Keyword report rows; a grid row is a VKeyword.</summary>
+    /// <summary>关键词报表的行；表格行为 VKeyword。</summary>
     public partial class BKeyword : ReportDB<BKeyword, MKeyword>
     {
         protected override ReportTable Table { get { return BLLFactory.Keyword; } }
@@ -77,7 +77,7 @@ namespace Report.Bll.KeywordReport
 
 namespace Report.Bll.IdeaReport
 {
-    /// <summary>Creative report rows; a grid row is a VCreative.</summary>
+    /// <summary>创意报表的行；表格行为 VCreative。</summary>
     public partial class BIdeaRpt : ReportDB<BIdeaRpt, MIdeaRpt>
     {
         protected override ReportTable Table { get { return BLLFactory.IdeaRpt; } }
@@ -92,7 +92,7 @@ namespace Report.Bll.IdeaReport
 
 namespace Report.Bll.FengwuReport
 {
-    /// <summary>Fengwu report rows; a grid row is a VFengwuRpt.</summary>
+    /// <summary>凤舞报表的行；表格行为 VFengwuRpt。</summary>
     public partial class BFengwuRpt : ReportDB<BFengwuRpt, MFengwuRpt>
     {
         protected override ReportTable Table { get { return BLLFactory.FengwuRpt; } }
@@ -107,7 +107,7 @@ namespace Report.Bll.FengwuReport
 
 namespace Report.Bll.SingleQuerywordReport
 {
-    /// <summary>Search-term report rows; a grid row is a VQueryword.</summary>
+    /// <summary>搜索词报表的行；表格行为 VQueryword。</summary>
     public partial class BSingleQueryword : ReportDB<BSingleQueryword, MSingleQueryword>
     {
         protected override ReportTable Table { get { return BLLFactory.SingleQueryword; } }
@@ -122,7 +122,7 @@ namespace Report.Bll.SingleQuerywordReport
 
 namespace Report.Bll.InvalidClickReport
 {
-    /// <summary>Invalid-click report rows; a grid row is a VInvalidateClick.</summary>
+    /// <summary>无效点击报表的行；表格行为 VInvalidateClick。</summary>
     public partial class BInvalidClick : ReportDB<BInvalidClick, MInvalidClick>
     {
         protected override ReportTable Table { get { return BLLFactory.InvalidClick; } }
@@ -137,7 +137,7 @@ namespace Report.Bll.InvalidClickReport
 
 namespace Report.Bll.RegionReport
 {
-    /// <summary>Province report rows; a grid row is a VRegion.</summary>
+    /// <summary>省份报表的行；表格行为 VRegion。</summary>
     public partial class BAccountRegion : ReportDB<BAccountRegion, MAccountRegion>
     {
         protected override ReportTable Table { get { return BLLFactory.AccountRegion; } }
@@ -151,7 +151,7 @@ namespace Report.Bll.RegionReport
         }
     }
 
-    /// <summary>City report rows; a grid row is a VCity.</summary>
+    /// <summary>城市报表的行；表格行为 VCity。</summary>
     public partial class BCityReport : ReportDB<BCityReport, MCityReport>
     {
         protected override ReportTable Table { get { return BLLFactory.CityReport; } }

@@ -15,9 +15,9 @@ using Report.Model.ReportDB;
 namespace Report.Bll.ReportDownload
 {
     /// <summary>
-    /// Downloads one level's report rows of a date range (both devices) from the 360 platform into its table of the
-    /// account's report database (the command's DBKey), replacing the rows of those dates; reports its progress
-    /// (percent, 100, level) to the command and stops when the command is cancelled.
+    /// 从 360 平台下载某一层级在日期段内（两种设备）的报表行，写入账户报表数据库（命令的 DBKey）中
+    /// 该层级的表，替换这些日期的行；向命令报告进度
+    /// （百分比、100、层级），命令被取消时停止。
     /// </summary>
     public abstract class ReportDownload<TModel> where TModel : ReportRow, new()
     {
@@ -30,7 +30,7 @@ namespace Report.Bll.ReportDownload
         /// <summary>概况 Top 图表自己的 SQL 读取的表，每项 {表, 日期列, 列, 取自本表的值, 附加条件}：下载后删去其日期范围内的行，再从本表写入。</summary>
         protected string[][] TopTables = new string[0][];
 
-        /// <param name="aFields">"Property=apiField" pairs copied from each platform row beside date, device and figures.</param>
+        /// <param name="aFields">除日期、设备和指标外，从平台每行复制的 "Property=apiField" 对。</param>
         protected ReportDownload(TaskCommand aCommand, string aLevel, ReportTable aTable, params string[] aFields)
         {
             mCommand = aCommand;
@@ -39,7 +39,7 @@ namespace Report.Bll.ReportDownload
             mFields = aFields.Select(f => f.Split('=')).ToArray();
         }
 
-        /// <summary>Downloads and stores the rows of aStart..aEnd; false when cancelled or failed (logged).</summary>
+        /// <summary>下载并保存 aStart..aEnd 的行；取消或失败（已记日志）时返回 false。</summary>
         public bool StartMission(DateTime aStart, DateTime aEnd)
         {
             try

@@ -1,6 +1,6 @@
--- Local report database of one DBKey (MariaDB). Every statement may run again without changing anything.
+-- 一个 DBKey 的本地报表数据库（MariaDB）。每条语句都可重复执行而不改变任何内容。
 
--- Report files made by the report centre, and their making tasks.
+-- 报表中心生成的报表文件及其生成任务。
 CREATE TABLE IF NOT EXISTS `ReportFile` (
   `id` BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   `FileUuid` VARCHAR(64) NOT NULL,
@@ -33,7 +33,7 @@ CREATE TABLE IF NOT EXISTS `ReportTask` (
   UNIQUE KEY `ux_TaskUuid` (`TaskUuid`)
 );
 
--- Report rows downloaded per level (columns = the Report.Model row's properties); the grids page through `id`.
+-- 按层级下载的报表行（列 = Report.Model 行类的属性）；表格按 `id` 分页。
 CREATE TABLE IF NOT EXISTS `AccountRpt` (
   `id` BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   `RDate` DATE NOT NULL,
@@ -167,7 +167,7 @@ CREATE TABLE IF NOT EXISTS `InvalidClickRpt` (
   KEY `ix_date_type` (`RDate`, `RType`)
 );
 
--- Tables read by the overview charts' own SQL (PlanTop, KeywordTop, QuerywordTop).
+-- 概况图表自己的 SQL 读取的表（PlanTop、KeywordTop、QuerywordTop）。
 CREATE TABLE IF NOT EXISTS `R_BASE` (
   `id` BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   `PlanName` VARCHAR(255) NULL,

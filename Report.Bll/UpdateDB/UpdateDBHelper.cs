@@ -7,12 +7,12 @@ using Report.Model.Common;
 
 namespace Report.Bll.UpdateDB
 {
-    /// <summary>Creates or upgrades the accounts' local report databases from Schema/*.sql.</summary>
+    /// <summary>按 Schema/*.sql 创建或升级各账户的本地报表数据库。</summary>
     public static class UpdateDBHelper
     {
         /// <summary>
-        /// For each account, every database of its keys (one per EDBType): created when missing, then every schema
-        /// statement run (CREATE ... IF NOT EXISTS, so running it again changes nothing). False when one fails.
+        /// 对每个账户，其各键的每个数据库（每个 EDBType 一个）：不存在时创建，再执行每条 schema
+        /// 语句（CREATE ... IF NOT EXISTS，故重复执行不会改变任何内容）。有一个失败时返回 false。
         /// </summary>
         public static bool ToUpdateDB(List<ResGetAccList> aAccounts)
         {

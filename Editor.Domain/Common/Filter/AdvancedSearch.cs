@@ -8,7 +8,7 @@ using Editor.Domain.SQL.Enum;
 
 namespace Editor.Domain.Common.Filter
 {
-    /// <summary>Columns of the advanced search (issue 21): each names its JW_* column, table, kind of value and caption.</summary>
+    /// <summary>高级搜索的列（issue 21）：各自指明其 JW_* 列、表、值类型和标题。</summary>
     public enum EAdSearchAll
     {
         [SearchColumn("Pause", "JW_Plan", SearchColumnValueType.Collection, "CampaignPause")] CampaignPause = 0,
@@ -354,7 +354,7 @@ namespace Editor.Domain.Common.Filter
         [SearchColumn("Links", "JW_MobileShortSublinks", SearchColumnValueType.String, "链接")] MobileShortSublinks_Links = 339,
     }
 
-    /// <summary>What an advanced-search column is: column Name, table DType (JW_*), ValueType, caption Description.</summary>
+    /// <summary>高级搜索列的定义：列名 Name、表 DType（JW_*）、值类型 ValueType、标题 Description。</summary>
     [AttributeUsage(AttributeTargets.Field)]
     public class SearchColumnAttribute : Attribute
     {
@@ -369,7 +369,7 @@ namespace Editor.Domain.Common.Filter
         public string Description { get; }
     }
 
-    /// <summary>The comparisons each advanced-search column offers, by its kind of value.</summary>
+    /// <summary>每个高级搜索列按其值类型提供的比较方式。</summary>
     public static class DicAdWheres
     {
         public static Dictionary<EAdSearchAll, List<ESqlSearchSign>> Value { get; } = Enum.GetValues(typeof(EAdSearchAll)).Cast<EAdSearchAll>()
@@ -393,7 +393,7 @@ namespace Editor.Domain.Common
 
     public static class EnumExtensions
     {
-        /// <summary>The advanced-search data of a column (EAdSearchAll); a member without it answers its own name on JW_Keyword as text.</summary>
+        /// <summary>列（EAdSearchAll）的高级搜索数据；未标注的成员返回以自身名称为列名、JW_Keyword 上的文本列。</summary>
         public static SearchColumnAttribute AttachSearchColumnData(this Enum value)
         {
             FieldInfo field = value.GetType().GetField(value.ToString());

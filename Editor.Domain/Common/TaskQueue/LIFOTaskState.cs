@@ -1,6 +1,6 @@
 namespace Editor.Domain.Common.TaskQueue
 {
-    /// <summary>One queued load: its parameters (null when there is nothing to load) and whether a newer one replaced it.</summary>
+    /// <summary>队列中的一次加载：其参数（无可加载时为 null）及是否已被更新的任务取代。</summary>
     public class LIFOTaskState
     {
         public LIFOTaskState(params object[] aParam)
@@ -10,7 +10,7 @@ namespace Editor.Domain.Common.TaskQueue
 
         public object[] TaskParam { get; private set; }
 
-        /// <summary>Set when a newer task was added: the callback stops at its next check.</summary>
+        /// <summary>加入更新的任务时置位：回调在下一次检查时停止。</summary>
         public bool TaskCancel { get; internal set; }
     }
 }

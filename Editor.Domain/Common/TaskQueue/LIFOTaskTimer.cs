@@ -4,13 +4,13 @@ using System.Threading;
 namespace Editor.Domain.Common.TaskQueue
 {
     /// <summary>
-    /// Last in, first out: of the tasks added in quick succession only the newest runs. AddTask marks the pending task and the
-    /// running one cancelled; after a short delay the newest task runs, one at a time (on the thread pool, handed to the
-    /// creating thread's synchronization context when it has one).
+    /// 后进先出：短时间内连续加入的任务只执行最新的一个。AddTask 将待执行的任务和
+    /// 正在执行的任务标为取消；短暂延迟后执行最新的任务，每次一个（在线程池上，若创建时所在线程
+    /// 有同步上下文则交给它执行）。
     /// </summary>
     public class LIFOTaskTimer
     {
-        /// <summary>Delay between the last AddTask and the run, in ms.</summary>
+        /// <summary>最后一次 AddTask 到执行之间的延迟，单位毫秒。</summary>
         public const int DefaultDelay = 100;
 
         private readonly Action<LIFOTaskState> _callback;
@@ -71,7 +71,7 @@ namespace Editor.Domain.Common.TaskQueue
                 {
                     _running = null;
                     if (_pending == null) return;
-                    // a newer task came while this one ran: wait the delay again, then run it
+                    // 本任务执行期间来了更新的任务：再等一次延迟后执行它
                     _timer.Change(_delay, Timeout.Infinite);
                     return;
                 }

@@ -3,23 +3,23 @@ using Editor.Domain.EditorDB;
 
 namespace Editor.Domain.Common.Upload
 {
-    /// <summary>One row the platform refused (or a local step failed for), shown in UploadWorkErrorWindow.</summary>
+    /// <summary>平台拒绝（或本地步骤失败）的一行，显示在 UploadWorkErrorWindow 中。</summary>
     public class UploadWorkErrorItem
     {
-        /// <summary>What the row is (image file, keyword, ...).</summary>
+        /// <summary>该行是什么（图片文件、关键词等）。</summary>
         public string Name { get; set; }
         public long ErrorCode { get; set; }
         public string Message { get; set; }
     }
 
-    /// <summary>Result of uploading images: those stored and those refused.</summary>
+    /// <summary>图片上传的结果：已保存的和被拒绝的。</summary>
     public class UploadImageResult
     {
         public List<MImage> SuccessImages { get; set; } = new List<MImage>();
         public List<UploadWorkErrorItem> ErrorItems { get; set; } = new List<UploadWorkErrorItem>();
     }
 
-    /// <summary>Outcome of the checks before an image upload (ImageAdd.UploadCheck_Upload).</summary>
+    /// <summary>图片上传前检查的结果（ImageAdd.UploadCheck_Upload）。</summary>
     public class UploadCheckResult
     {
         public string Message { get; set; }
