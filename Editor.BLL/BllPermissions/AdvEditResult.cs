@@ -1,6 +1,6 @@
 namespace Editor.BLL.BllPermissions
 {
-    /// <summary>Outcome of an advanced edit, as CheckManager.AdvEditResultCheck reports it: how many rows were changed.</summary>
+    /// <summary>高级修改的结果（CheckManager.AdvEditResultCheck 据此报告）：修改了多少行。</summary>
     public class AdvEditResult
     {
         public int SuccessCount { get; set; }

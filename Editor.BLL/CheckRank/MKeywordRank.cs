@@ -4,7 +4,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.BLL.CheckRank
 {
-    /// <summary>One keyword whose rank or price is to be checked (EditorShowRank builds them, KeywordIdeaHelper adds the idea addresses).</summary>
+    /// <summary>一个待查排名或价格的关键词（由 EditorShowRank 生成，KeywordIdeaHelper 补上创意的地址）。</summary>
     public class MKeywordRank
     {
         public DBKey DBkey { get; set; }
@@ -16,9 +16,9 @@ namespace Editor.BLL.CheckRank
         public string Keyword { get; set; }
         public string Region { get; set; }
         public EDeviceType DeviceType { get; set; }
-        /// <summary>Check against the given second addresses instead of the group's ideas.</summary>
+        /// <summary>按给定的二级地址检查，而不按单元的创意。</summary>
         public bool IsSecoundURL { get; set; }
-        /// <summary>Addresses whose ad counts as the keyword's own.</summary>
+        /// <summary>这些地址的广告算作该关键词自己的广告。</summary>
         public List<string> IdeaUrls { get; set; } = new List<string>();
     }
 }

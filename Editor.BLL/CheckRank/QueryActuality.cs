@@ -8,26 +8,26 @@ using Pro.QH360API;
 
 namespace Editor.BLL.CheckRank
 {
-    /// <summary>The rank and prices of one keyword in one region, as the platform's rank check answered.</summary>
+    /// <summary>一个关键词在一个地域的排名和价格，即平台查排名的应答。</summary>
     public class QueryResult
     {
         public long KeywordId { get; set; }
         public long UUID { get; set; }
         public string Keyword { get; set; }
         public string Region { get; set; }
-        /// <summary>Position on the results page; 0 = not shown.</summary>
+        /// <summary>在搜索结果页上的位置；0 = 未展现。</summary>
         public int Rank { get; set; }
         public double LeftPrice { get; set; }
         public double LeftThreePrice { get; set; }
         public double LowestPrice { get; set; }
     }
 
-    /// <summary>The keyword rank/price check (Command.CheckRank's QueryRank task): its results by keyword UUID.</summary>
+    /// <summary>关键词查排名/查价格（Command.CheckRank 的 QueryRank 任务）：结果按关键词 UUID 存放。</summary>
     public static class QueryActuality
     {
         private static readonly ConcurrentDictionary<long, QueryResult> _Results = new ConcurrentDictionary<long, QueryResult>();
 
-        /// <summary>Results of the last check, by keyword UUID.</summary>
+        /// <summary>最近一次查询的结果，按关键词 UUID。</summary>
         public static ConcurrentDictionary<long, QueryResult> IDResultRankDit { get { return _Results; } }
 
         public static void ClearDictionary()
@@ -36,8 +36,8 @@ namespace Editor.BLL.CheckRank
         }
 
         /// <summary>
-        /// Asks the platform for each keyword's rank and prices in its region (progress on the task); false when the task
-        /// was cancelled or a question failed.
+        /// 向平台查询每个关键词在其地域的排名和价格（进度报告给任务）；任务被取消
+        /// 或某次查询失败时返回 false。
         /// </summary>
         public static bool QueryPriceRank(TaskCommand aTask, DBKey aKey, List<MKeywordRank> aRanks, EQueryType aType)
         {

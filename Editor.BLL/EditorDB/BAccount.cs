@@ -14,14 +14,14 @@ using Pro.QH360API.Common;
 
 namespace Editor.BLL.EditorDB
 {
-    /// <summary>The account row (JW_Account) and the account's download from the platform (stubs/Pro.QH360API).</summary>
+    /// <summary>账户行（JW_Account）以及从平台（stubs/Pro.QH360API）下载该账户。</summary>
     public class BAccount
     {
         private static TableDal Dal { get { return DalFactory.EditorDB.Account; } }
 
         private static DBKey KeyOf(long aAccountID) { return new DBKey { DBType = EDBType.UserDB, Key = aAccountID.ToString() }; }
 
-        /// <summary>The account's own row, or null before its first download.</summary>
+        /// <summary>账户自己的行；首次下载之前为 null。</summary>
         public static MAccount GetByAccountID(DBKey aKey, long aAccountID)
         {
             var where = new List<SqlWhere> { Dal.GetWhereEqual(ESqlConnectionSign.AND, "ID", aAccountID) };
@@ -29,17 +29,17 @@ namespace Editor.BLL.EditorDB
         }
 
         /// <summary>
-        /// Fills an account database that has no account row yet: the account (balance, budget, ...) and its plans,
-        /// groups, keywords, ideas, sublinks, FengWu items and images as the platform has them, all without local
-        /// changes and backed up (UpdateBak). A database with its account row is left as it is; without one, leftovers of a
-        /// broken download are cleared first. False (logged) on failure.
+        /// 填充一个还没有账户行的账户数据库：账户（余额、预算……）及其计划、
+        /// 单元、关键词、创意、子链、凤舞物料和图片，与平台上的一致，全部没有本地
+        /// 修改并已备份（UpdateBak）。已有账户行的数据库保持不变；没有账户行时先清掉上次
+        /// 下载中断留下的数据。失败时返回 false（记日志）。
         /// </summary>
         public static bool InitAccountData(DBKey aKey, long aAccountID, string aAccountName)
         {
             try
             {
                 if (GetByAccountID(aKey, aAccountID) != null) return true;
-                // no account row: nothing or a broken earlier download is there; start from empty tables
+                // 没有账户行：库里什么也没有，或是上次下载中断留下的数据；从空表开始
                 var conn = DalFactory.DBManager.DBConn.GetConn(aKey);
                 foreach (TableDal t in DalFactory.EditorDB.All) t.Delete(conn, null);
                 var api = QH360Client.Default;
@@ -57,7 +57,7 @@ namespace Editor.BLL.EditorDB
             }
         }
 
-        /// <summary>Refreshes the account row (name kept) with the platform's balance, budget, company and excluded IPs.</summary>
+        /// <summary>用平台上的余额、预算、公司和排除 IP 刷新账户行（名称不变）。</summary>
         public static MAccount GetAccountInfo(long aAccountID, bool aForce)
         {
             DBKey key = KeyOf(aAccountID);
@@ -74,7 +74,7 @@ namespace Editor.BLL.EditorDB
             return row;
         }
 
-        /// <summary>Resets the account's quota on the platform; Data is a ResetQuota with the quota left.</summary>
+        /// <summary>在平台上重置账户的限额；Data 为 ResetQuota，带剩余限额。</summary>
         public static APIResult ResetQuota(DBKey aKey)
         {
             return QH360Client.Default.ResetQuota(long.Parse(aKey.Key));

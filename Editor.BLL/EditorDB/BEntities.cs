@@ -20,9 +20,9 @@ namespace Editor.BLL.EditorDB
     public class BKeyword : BTable<MKeyword>
     {
         /// <summary>
-        /// Stores a price check's results (by keyword UUID) in the keywords' PCLeftPrice / PCLeftThreePrice /
-        /// PCLowestPrice; 查排名的结果存入 TargetRank / RankRegion / RankTime. These columns are the platform's
-        /// figures, not a local change. False when the task was cancelled.
+        /// 把查价格的结果（按关键词 UUID）存入关键词的 PCLeftPrice / PCLeftThreePrice /
+        /// PCLowestPrice；查排名的结果存入 TargetRank / RankRegion / RankTime。这些列是平台给的
+        /// 数据，不算本地修改。任务被取消时返回 false。
         /// </summary>
         public static bool _EditRank(TaskCommand aTask, DBKey aKey, System.Collections.Concurrent.ConcurrentDictionary<long, CheckRank.QueryResult> aResults, EQueryType aType)
         {
@@ -77,16 +77,16 @@ namespace Editor.BLL.EditorDB
 
     public class BIdea : BTable<MIdea>
     {
-        /// <summary>The groups (UUIDs) of these ideas, each once.</summary>
+        /// <summary>这些创意所属的单元（UUID），每个只出现一次。</summary>
         public static List<long> GetGroupIDList(DBKey aKey, List<long> aIdeaUuids)
         {
             return GetList(aKey, aIdeaUuids).Select(i => i.GroupUUID).Distinct().ToList();
         }
 
         /// <summary>
-        /// The idea's rule breaks (empty list: valid): title 9-50, description 1 9-80, description 2 up to 80, visit
-        /// address required, show address 1-36, mobile addresses optional but well formed. With aSameGroup (the
-        /// group's other ideas), the same title and descriptions twice is an error unless aIgnoreRepeat.
+        /// 创意违反的规则（空列表：有效）：标题 9-50，描述1 9-80，描述2 最多 80，访问
+        /// 地址必填，显示地址 1-36，移动地址可不填但须格式正确。给了 aSameGroup（同
+        /// 单元的其他创意）时，标题和描述都相同的出现两次算错误，除非 aIgnoreRepeat。
         /// </summary>
         public static List<ValidResult> ToValid(DBKey aKey, MIdea aModel, List<MIdea> aSameGroup, bool aIgnoreRepeat)
         {
@@ -113,8 +113,8 @@ namespace Editor.BLL.EditorDB
         private static readonly Regex PhoneNumber = new Regex(@"^(1\d{10}|0\d{2,3}-?\d{7,8}|[48]00-?\d{3}-?\d{4})$");
 
         /// <summary>
-        /// The number's rule breaks (empty list: valid): a mobile (1xxxxxxxxxx), a fixed line with area code
-        /// (0xx(x)-xxxxxxx(x)) or a 400/800 number. With aSameGroup, the same number twice is an error unless aIgnoreRepeat.
+        /// 号码违反的规则（空列表：有效）：须为手机号（1xxxxxxxxxx）、带区号的固定电话
+        /// （0xx(x)-xxxxxxx(x)）或 400/800 号码。给了 aSameGroup 时，同一号码出现两次算错误，除非 aIgnoreRepeat。
         /// </summary>
         public static List<ValidResult> ToValid(DBKey aKey, MPhone aModel, List<MPhone> aSameGroup, bool aIgnoreRepeat)
         {
@@ -128,43 +128,43 @@ namespace Editor.BLL.EditorDB
 
     public class BGuides : BTable<MGuides>
     {
-        /// <summary>Headings 1-3 into Title1-3, their links into Text{heading}{n} / Url{heading}{n} (n 1-10).</summary>
+        /// <summary>标题 1-3 存入 Title1-3，其下链接存入 Text{heading}{n} / Url{heading}{n}（n 为 1-10）。</summary>
         public static MGuides ConvertToDBModel(List<GuidesType> aData) { return FengWuConvert.ToModel<MGuides>(aData); }
     }
 
     public class BShortGuides : BTable<MShortGuides>
     {
-        /// <summary>Headings 1-4 into Title1-4, their links into Text{heading}{n} / Url{heading}{n} (n 1-4).</summary>
+        /// <summary>标题 1-4 存入 Title1-4，其下链接存入 Text{heading}{n} / Url{heading}{n}（n 为 1-4）。</summary>
         public static MShortGuides ConvertToDBModel(List<ShortGuidesType> aData) { return FengWuConvert.ToModel<MShortGuides>(aData); }
     }
 
     public class BLists : BTable<MLists>
     {
-        /// <summary>Entries 1-6 into Title/Description/Text/Url 1-6.</summary>
+        /// <summary>第 1-6 项存入 Title/Description/Text/Url 1-6。</summary>
         public static MLists ConvertToDBModel(List<ListsType> aData) { return FengWuConvert.ToModel<MLists>(aData); }
     }
 
     public class BWindows : BTable<MWindows>
     {
-        /// <summary>Entries 1-4 into Title/Description/Image/Url 1-4.</summary>
+        /// <summary>第 1-4 项存入 Title/Description/Image/Url 1-4。</summary>
         public static MWindows ConvertToDBModel(List<WindowsType> aData) { return FengWuConvert.ToModel<MWindows>(aData); }
     }
 
     public class BLinks : BTable<MLinks>
     {
-        /// <summary>The links as a JSON list in Links; the first link's text names the row.</summary>
+        /// <summary>链接以 JSON 列表存入 Links；第一个链接的文字作为该行的名称。</summary>
         public static MLinks ConvertToDBModel(List<LinksType> aData) { return FengWuConvert.ToModel<MLinks>(aData); }
     }
 
     public class BPCShortSublinks : BTable<MPCShortSublinks>
     {
-        /// <summary>The sublinks as a JSON list in Links.</summary>
+        /// <summary>子链以 JSON 列表存入 Links。</summary>
         public static MPCShortSublinks ConvertToDBModel(List<SublinksType> aData) { return FengWuConvert.ToModel<MPCShortSublinks>(aData); }
     }
 
     public class BMobileShortSublinks : BTable<MMobileShortSublinks>
     {
-        /// <summary>The sublinks as a JSON list in Links.</summary>
+        /// <summary>子链以 JSON 列表存入 Links。</summary>
         public static MMobileShortSublinks ConvertToDBModel(List<SublinksType> aData) { return FengWuConvert.ToModel<MMobileShortSublinks>(aData); }
     }
 }

@@ -17,22 +17,22 @@ using Pro.QH360API.Common;
 namespace Editor.BLL.EditorDB
 {
     /// <summary>
-    /// The account's image library (JW_Image) and the images bound to groups (JW_Group.ImageIDs, a JSON list of image
-    /// ids), kept in step with the platform (stubs/Pro.QH360API: kind "image"; a group's "imageIds"). The platform
-    /// calls answer the rows it refused as UploadWorkErrorItems (an empty list: all done; null: the task was cancelled).
+    /// 账户的图片库（JW_Image）以及绑定到单元的图片（JW_Group.ImageIDs，图片 id 的 JSON
+    /// 列表），与平台保持一致（stubs/Pro.QH360API：类型 "image"；单元的 "imageIds"）。调用平台的
+    /// 方法以 UploadWorkErrorItems 返回平台拒绝的行（空列表：全部完成；null：任务被取消）。
     /// </summary>
     public class BImage
     {
         private static TableDal Dal { get { return DalFactory.EditorDB.Image; } }
 
-        /// <summary>The image with this platform id; all images for 0.</summary>
+        /// <summary>平台 id 为该值的图片；为 0 时返回全部图片。</summary>
         public static List<MImage> GetListById(DBKey aKey, long aID)
         {
             var wheres = aID == 0 ? null : new List<SqlWhere> { Dal.GetWhereContain(ESqlConnectionSign.AND, "ID", new[] { aID }) };
             return Dal.Select<MImage>(DalFactory.DBManager.DBConn.GetConn(aKey), wheres, null, "`AddTime` DESC");
         }
 
-        /// <summary>Images with these platform ids.</summary>
+        /// <summary>平台 id 为这些值的图片。</summary>
         public static List<MImage> GetListByIdList(DBKey aKey, List<long> aIDs, params SqlColumn[] aColumns)
         {
             if (aIDs == null || aIDs.Count == 0) return new List<MImage>();
@@ -40,7 +40,7 @@ namespace Editor.BLL.EditorDB
             return Dal.Select<MImage>(DalFactory.DBManager.DBConn.GetConn(aKey), wheres, WithID(aColumns));
         }
 
-        /// <summary>Images whose tags contain any of the words (all images when no word is given).</summary>
+        /// <summary>标签包含任一个词的图片（没给词时返回全部图片）。</summary>
         public static List<MImage> GetListByTags(DBKey aKey, List<string> aTags)
         {
             var words = (aTags ?? new List<string>()).Select(t => t.Trim()).Where(t => t.Length > 0).ToList();
@@ -49,7 +49,7 @@ namespace Editor.BLL.EditorDB
             return Dal.Select<MImage>(DalFactory.DBManager.DBConn.GetConn(aKey), new List<SqlWhere> { group }, null, "`AddTime` DESC");
         }
 
-        /// <summary>Images bound to any of these groups (by group UUID).</summary>
+        /// <summary>绑定到这些单元（按单元 UUID）中任一个的图片。</summary>
         public static List<MImage> GetListByGroupUUid(DBKey aKey, List<long> aGroupUuids, params SqlColumn[] aColumns)
         {
             var ids = BGroup.GetList(aKey, aGroupUuids ?? new List<long>())
@@ -57,13 +57,13 @@ namespace Editor.BLL.EditorDB
             return GetListByIdList(aKey, ids, aColumns);
         }
 
-        /// <summary>Deletes the local images that match (all for none).</summary>
+        /// <summary>删除符合条件的本地图片（没有条件时全部删除）。</summary>
         public static int Delete(MySqlConnection aConn, List<SqlWhere> aWheres)
         {
             return Dal.Delete(aConn, aWheres);
         }
 
-        /// <summary>Uploads local image files; the stored ones are added to the library (Type 0 PC, 1 mobile, 2 square).</summary>
+        /// <summary>上传本地图片文件；平台存下的图片加入图片库（Type 0 电脑，1 手机，2 方图）。</summary>
         public static UploadImageResult AddImages(DBKey aKey, TaskCommand aCommand, List<MImage> aImages, EDeviceType aType)
         {
             var result = new UploadImageResult();
@@ -95,7 +95,7 @@ namespace Editor.BLL.EditorDB
             return result;
         }
 
-        /// <summary>Sends the images' tags (TagWord) to the platform and keeps them locally.</summary>
+        /// <summary>把图片的标签（TagWord）发到平台，并保存在本地。</summary>
         public static List<UploadWorkErrorItem> UpdateTags(TaskCommand aCommand, List<MImage> aImages)
         {
             return EachImage(aCommand, aCommand.Key, (aImages ?? new List<MImage>()).Select(i => i.ID).ToList(), (acc, item, conn) =>
@@ -109,21 +109,21 @@ namespace Editor.BLL.EditorDB
             });
         }
 
-        /// <summary>Binds the (uploaded) images to the groups, on the platform and in JW_Group.ImageIDs.</summary>
+        /// <summary>把（已上传的）图片绑定到单元，平台上和 JW_Group.ImageIDs 中都改。</summary>
         public static List<UploadWorkErrorItem> BindGroupAndPic(TaskCommand aCommand, EDeviceType aType, List<long> aGroupUuids, List<MImage> aImages)
         {
             var ids = (aImages ?? new List<MImage>()).Where(i => i.ID != 0).Select(i => i.ID).ToList();
             return EachGroup(aCommand, aCommand.Key, aGroupUuids, bound => bound.Union(ids).ToList());
         }
 
-        /// <summary>Takes the images (platform ids) off the groups, on the platform and in JW_Group.ImageIDs.</summary>
+        /// <summary>把图片（平台 id）从单元上解绑，平台上和 JW_Group.ImageIDs 中都改。</summary>
         public static List<UploadWorkErrorItem> UnBindGroupAndPic(TaskCommand aCommand, DBKey aKey, List<long> aGroupUuids, List<long> aImageIds)
         {
             var ids = aImageIds ?? new List<long>();
             return EachGroup(aCommand, aKey, aGroupUuids, bound => bound.Except(ids).ToList());
         }
 
-        /// <summary>Deletes images (platform ids) from the platform's library and the local one.</summary>
+        /// <summary>从平台的图片库和本地图片库中删除图片（平台 id）。</summary>
         public static List<UploadWorkErrorItem> DeleteImages(TaskCommand aCommand, DBKey aKey, List<long> aImageIds)
         {
             if (aCommand != null && aCommand.IsCancel) return null;
@@ -133,7 +133,7 @@ namespace Editor.BLL.EditorDB
             return new List<UploadWorkErrorItem>();
         }
 
-        /// <summary>Downloads the platform's image library into the local one (images already there are kept).</summary>
+        /// <summary>把平台的图片库下载到本地图片库（本地已有的图片保留）。</summary>
         public static List<UploadWorkErrorItem> GetImages(TaskCommand aCommand, DBKey aKey)
         {
             if (aCommand != null && aCommand.IsCancel) return null;
@@ -144,7 +144,7 @@ namespace Editor.BLL.EditorDB
             return new List<UploadWorkErrorItem>();
         }
 
-        /// <summary>A library row from a platform image item (id, url, width, height, addTime, tags).</summary>
+        /// <summary>由平台的图片项（id、url、width、height、addTime、tags）生成图片库的行。</summary>
         internal static MImage FromPlatform(DBKey aKey, JObject aItem)
         {
             DateTime added;
@@ -169,7 +169,7 @@ namespace Editor.BLL.EditorDB
             return errors;
         }
 
-        /// <summary>Changes the image ids bound to each group: on the platform when the group is uploaded, then locally.</summary>
+        /// <summary>修改每个单元绑定的图片 id：单元已上传时先改平台上的，再改本地。</summary>
         private static List<UploadWorkErrorItem> EachGroup(TaskCommand aCommand, DBKey aKey, List<long> aGroupUuids, Func<List<long>, List<long>> aChange)
         {
             long acc = long.Parse(aKey.Key);

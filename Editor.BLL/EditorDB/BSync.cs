@@ -21,8 +21,8 @@ using Pro.QH360API.Common;
 namespace Editor.BLL.EditorDB
 {
     /// <summary>
-    /// The account's rows and the platform's items (stubs/Pro.QH360API), kind by kind: download into an empty account
-    /// database, and upload of the local changes (deletes, adds, updates) in the batch sizes of OnlineConfig.Upload.
+    /// 账户的行与平台的物料（stubs/Pro.QH360API），逐类处理：下载到空的账户
+    /// 数据库，以及按 OnlineConfig.Upload 的批量大小上传本地修改（删除、新增、更新）。
     /// </summary>
     public static class BSync
     {
@@ -37,7 +37,7 @@ namespace Editor.BLL.EditorDB
             return new Kind { Name = aName, Row = aRow, Parent = aParent, Fields = aFields, FengWu = aFields.Length == 0, AddBatch = aAdd, UpdateBatch = aUpdate, DeleteBatch = aDelete };
         }
 
-        /// <summary>Platform kinds in parent-first order; Fields are "json:Property" pairs; FengWu kinds carry "content".</summary>
+        /// <summary>平台的各类型，父级在前；Fields 为 "json:Property" 对；凤舞类型带 "content"。</summary>
         private static readonly Kind[] Kinds =
         {
             K("campaign", typeof(MPlan), null, u => u.GroupAddCount, u => u.GroupUpdateCount, u => u.GroupUpdateCount,
@@ -59,14 +59,14 @@ namespace Editor.BLL.EditorDB
             K("links", typeof(MLinks), "groupId", u => u.FengWuUpdateCount, u => u.FengWuUpdateCount, u => u.FengWuDeleteCount),
         };
 
-        // ------------------------------------------------------------------ download
+        // ------------------------------------------------------------------ 下载
 
-        /// <summary>Stores the platform's items of every kind as rows without local changes, backed up, tied to their plan and group; then the image library.</summary>
+        /// <summary>把平台上各类型的物料存为没有本地修改、已备份的行，并关联到所属计划和单元；最后是图片库。</summary>
         internal static void Download(DBKey aKey, QH360Client aApi, long aAccount)
         {
             var conn = DalFactory.DBManager.DBConn.GetConn(aKey);
-            var plans = new Dictionary<long, long>();                        // campaign id -> plan UUID
-            var groups = new Dictionary<long, Tuple<long, long>>();          // group id -> (group UUID, plan UUID)
+            var plans = new Dictionary<long, long>();                        // campaign 的 id -> 计划 UUID
+            var groups = new Dictionary<long, Tuple<long, long>>();          // group 的 id -> (单元 UUID, 计划 UUID)
             foreach (Kind k in Kinds)
             {
                 var rows = new List<object>();
@@ -103,15 +103,15 @@ namespace Editor.BLL.EditorDB
             DalFactory.EditorDB.Image.Insert(conn, aApi.GetItems(aAccount, "image").Select(i => (object)BImage.FromPlatform(aKey, i)).ToList());
         }
 
-        // ------------------------------------------------------------------ upload
+        // ------------------------------------------------------------------ 上传
 
         /// <summary>
-        /// Sends the account's local changes to the platform, kind by kind (plans first): deletes, then adds, then
-        /// updates, each in the batch size of OnlineConfig.Upload. What the platform takes loses its local change (an
-        /// added row gets its platform id; a deleted row, and what lay below it, leaves the database) and is backed up
-        /// again; what it refuses keeps its change, gets the refusal's code in LocalStatus and is answered as an
-        /// UploadWorkErrorItem (a row whose plan or group is not on the platform yet is refused here, unsent).
-        /// Answers null when the task was cancelled before the end.
+        /// 把账户的本地修改逐类发送到平台（计划在前）：先删除，再新增，再
+        /// 更新，每批大小按 OnlineConfig.Upload。平台接受的行清除本地修改（新增的
+        /// 行得到平台 id；删除的行及其下级从数据库中删除），并重新备份；
+        /// 平台拒绝的行保留修改，LocalStatus 记下拒绝的错误码，并作为
+        /// UploadWorkErrorItem 返回（所属计划或单元尚未上传到平台的行在这里直接拒绝，不发送）。
+        /// 任务在完成前被取消时返回 null。
         /// </summary>
         public static List<UploadWorkErrorItem> Upload(TaskCommand aCommand, DBKey aKey)
         {
@@ -124,7 +124,7 @@ namespace Editor.BLL.EditorDB
             {
                 TableDal dal = Dal(k);
                 var changed = Rows(k, conn, new List<SqlWhere> { dal.GetWhereNotEqual(ESqlConnectionSign.AND, "OperateStatus", EOperateStatus.None) });
-                // deletes
+                // 删除
                 foreach (var batch in Batches(changed.Where(r => r.OperateStatus == EOperateStatus.Delete), k.DeleteBatch(sizes)))
                 {
                     if (aCommand != null && aCommand.IsCancel) return null;
@@ -138,7 +138,7 @@ namespace Editor.BLL.EditorDB
                         foreach (Kind child in Kinds.Where(c => c.Parent != null && c != k))
                             Dal(child).Delete(conn, new List<SqlWhere> { Dal(child).GetWhereContain(ESqlConnectionSign.AND, below, uuids) });
                 }
-                // adds, then updates
+                // 新增，然后更新
                 foreach (EOperateStatus op in new[] { EOperateStatus.Add, EOperateStatus.Update })
                 {
                     foreach (var batch in Batches(changed.Where(r => r.OperateStatus == op), op == EOperateStatus.Add ? k.AddBatch(sizes) : k.UpdateBatch(sizes)))
@@ -195,7 +195,7 @@ namespace Editor.BLL.EditorDB
             for (int i = 0; i < list.Count; i += aSize) yield return list.Skip(i).Take(aSize).ToList();
         }
 
-        // ------------------------------------------------------------------ item <-> row
+        // ------------------------------------------------------------------ 平台物料 <-> 行
 
         private static TableDal Dal(Kind k) { return DalFactory.EditorDB.For(k.Row); }
 
@@ -207,7 +207,7 @@ namespace Editor.BLL.EditorDB
             return string.IsNullOrEmpty(name) ? k.Name + " " + aRow.UUID : name;
         }
 
-        /// <summary>The platform item of a row; null when its plan or group has no platform id yet.</summary>
+        /// <summary>行对应的平台物料；所属计划或单元还没有平台 id 时为 null。</summary>
         private static JObject ToItem(Kind k, JW_Base aRow, MySqlConnection aConn)
         {
             var item = new JObject { ["status"] = aRow.Pause == EPause.Pause ? "pause" : "enable" };
@@ -269,9 +269,9 @@ namespace Editor.BLL.EditorDB
     }
 
     /// <summary>
-    /// FengWu contents (the FengWuRequest types as JSON) and the numbered columns of their rows: element i's title,
-    /// desc, text, url, image go to Title{i}, Description{i}, Text{i}, Url{i}, Image{i}; its links j to Text{i}{j} /
-    /// Url{i}{j}. Rows with a Links column keep the whole list there (and its first text in Name, when they have one).
+    /// 凤舞内容（FengWuRequest 各类型的 JSON）与其行的编号列：第 i 个元素的 title、
+    /// desc、text、url、image 存入 Title{i}、Description{i}、Text{i}、Url{i}、Image{i}；其第 j 个链接存入 Text{i}{j} /
+    /// Url{i}{j}。有 Links 列的行把整个列表存在该列（有 Name 列时，还把第一个链接的文字存入 Name）。
     /// </summary>
     internal static class FengWuConvert
     {

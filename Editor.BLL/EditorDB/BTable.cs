@@ -15,13 +15,13 @@ using Pro.Common;
 namespace Editor.BLL.EditorDB
 {
     /// <summary>
-    /// What every editor entity class (BPlan, BGroup, BKeyword, ...) offers on its JW_* table: reads by UUID and by
-    /// conditions, new-row defaults, duplicate marks, the backup of the last uploaded values, and local edits that
-    /// mark the row for the next upload (and their restore from the backup).
+    /// 每个编辑器实体类（BPlan、BGroup、BKeyword……）在其 JW_* 表上提供的操作：按 UUID 和按
+    /// 条件读取、新行默认值、重复标记、最近一次上传值的备份，以及本地修改（修改会
+    /// 把行标记为待下次上传，也可从备份还原）。
     /// </summary>
     public class BTable<T> where T : JW_Base, new()
     {
-        /// <summary>Columns that describe a row's state, not its content: never backed up or restored.</summary>
+        /// <summary>描述行状态而非内容的列：从不备份或还原。</summary>
         private static readonly HashSet<string> StateColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         { "ID", "UUID", "PlanUUID", "GroupUUID", "PlanID", "GroupID", "OnlineStatus", "MobileOnlineStatus", "OperateStatus", "LocalStatus", "RepeatStatus", "ConflictsStatus", "Bak" };
 
@@ -29,26 +29,26 @@ namespace Editor.BLL.EditorDB
 
         protected static MySqlConnection Conn(DBKey aKey) { return DalFactory.DBManager.DBConn.GetConn(aKey); }
 
-        /// <summary>Rows that match all the conditions (all rows for none); only the given columns when some are named.</summary>
+        /// <summary>满足全部条件的行（无条件时为所有行）；指定了列时只读这些列。</summary>
         public static List<T> GetList(DBKey aKey, List<SqlWhere> aWheres, params SqlColumn[] aColumns)
         {
             return Dal.Select<T>(Conn(aKey), aWheres, aColumns, "`UUID`");
         }
 
-        /// <summary>Rows with these UUIDs.</summary>
+        /// <summary>UUID 为这些值的行。</summary>
         public static List<T> GetList(DBKey aKey, List<long> aUuids, params SqlColumn[] aColumns)
         {
             if (aUuids == null || aUuids.Count == 0) return new List<T>();
             return GetList(aKey, new List<SqlWhere> { Dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", aUuids) }, aColumns);
         }
 
-        /// <summary>The row with this UUID, or null.</summary>
+        /// <summary>该 UUID 的行，或 null。</summary>
         public static T GetByIndex(DBKey aKey, long aUuid, params SqlColumn[] aColumns)
         {
             return GetList(aKey, new List<long> { aUuid }, aColumns).FirstOrDefault();
         }
 
-        /// <summary>Defaults of a row made locally: a new UUID, no platform id, running, marked as added.</summary>
+        /// <summary>本地新建行的默认值：新 UUID、无平台 id、启用、标记为新增。</summary>
         public static void SetAddDefault(DBKey aKey, T aModel)
         {
             aModel.UUID = GuidFactory.GetGuid(aKey);
@@ -62,8 +62,8 @@ namespace Editor.BLL.EditorDB
         }
 
         /// <summary>
-        /// Marks the row Repeat when one of its numbered texts (Title1..n, Text1..n, ...; the texts of a Links JSON list)
-        /// is used twice, else NoRepeat. Empty texts do not count; case and outer blanks are ignored.
+        /// 行的某组编号文字（Title1..n、Text1..n……；Links JSON 列表中的文字）有重复时标记为 Repeat，
+        /// 否则为 NoRepeat。空文字不算；忽略大小写和首尾空白。
         /// </summary>
         public static void UpdateRepeat(T aModel)
         {
@@ -77,7 +77,7 @@ namespace Editor.BLL.EditorDB
                 else if (p.Name == "Links") texts = (MyJson.Deserialize<List<Dictionary<string, string>>>((string)p.GetValue(aModel)) ?? new List<Dictionary<string, string>>())
                         .Select(d => d != null && d.ContainsKey("text") ? d["text"] : null).ToList();
                 else continue;
-                // Text11..Text14 belong to heading 1, Text21.. to heading 2: a family per heading when the number has two digits.
+                // Text11..Text14 属于标题 1，Text21.. 属于标题 2：编号为两位数时每个标题各成一组。
                 string family = m.Success ? m.Groups[1].Value + (m.Groups[2].Value.Length > 1 ? m.Groups[2].Value.Substring(0, m.Groups[2].Value.Length - 1) : "") : "Links";
                 if (m.Success && m.Groups[1].Value == "Url") continue;
                 HashSet<string> seen;
@@ -88,14 +88,14 @@ namespace Editor.BLL.EditorDB
             aModel.RepeatStatus = repeat ? ERepeatStatus.Repeat : ERepeatStatus.NoRepeat;
         }
 
-        /// <summary>Keeps the row's content values (not its ids and states) in Bak: the values restore goes back to.</summary>
+        /// <summary>把行的内容值（不含 id 和状态）存入 Bak：还原时回到这些值。</summary>
         public static void UpdateBak(T aModel)
         {
             var content = ContentProps(aModel.GetType()).ToDictionary(p => p.Name, p => p.GetValue(aModel));
             aModel.Bak = MyJson.SerializeObject(content);
         }
 
-        /// <summary>Sets the content back to the values kept in Bak; false when there is no backup.</summary>
+        /// <summary>把内容恢复为 Bak 中保存的值；没有备份时返回 false。</summary>
         public static bool RestoreBak(T aModel)
         {
             var saved = MyJson.Deserialize<T>(aModel.Bak);
@@ -104,15 +104,15 @@ namespace Editor.BLL.EditorDB
             return true;
         }
 
-        /// <summary>Stores new rows (made with SetAddDefault) in the account database.</summary>
+        /// <summary>把新行（用 SetAddDefault 生成）存入账户数据库。</summary>
         public static int Add(DBKey aKey, IEnumerable<T> aRows)
         {
             return Dal.Insert(Conn(aKey), aRows.Cast<object>());
         }
 
         /// <summary>
-        /// A local edit: sets one content column on the rows and marks them for upload (Update; rows still to be added
-        /// stay Add). Duplicate marks are recomputed. Answers the number of rows changed.
+        /// 本地修改：给这些行设置一个内容列并标记为待上传（Update；尚待新增的行
+        /// 仍为 Add）。重新计算重复标记。返回修改的行数。
         /// </summary>
         public static int Edit(DBKey aKey, List<long> aUuids, string aColumn, object aValue)
         {
@@ -131,8 +131,8 @@ namespace Editor.BLL.EditorDB
         }
 
         /// <summary>
-        /// Undoes the local edits of the rows: content back from Bak, no local change or error left. Rows that were
-        /// only added locally have nothing to go back to and are left as they are. Answers the rows restored.
+        /// 撤销这些行的本地修改：内容从 Bak 恢复，不再留有本地修改或错误。只在本地
+        /// 新增的行没有可回退的值，保持不变。返回还原的行数。
         /// </summary>
         public static int Restore(DBKey aKey, List<long> aUuids)
         {
@@ -146,7 +146,7 @@ namespace Editor.BLL.EditorDB
             return Dal.Update(Conn(aKey), rows.Cast<object>());
         }
 
-        /// <summary>A local delete: rows never uploaded go at once, the others are marked Delete for the next upload.</summary>
+        /// <summary>本地删除：从未上传的行直接删除，其余标记为 Delete，待下次上传。</summary>
         public static int Delete(DBKey aKey, List<long> aUuids)
         {
             if (aUuids == null || aUuids.Count == 0) return 0;

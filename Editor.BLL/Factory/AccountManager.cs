@@ -6,34 +6,34 @@ using Pro.PlatformQH360;
 namespace Editor.BLL.Factory
 {
     /// <summary>
-    /// The host's account, licence and payment services as the editor calls them. The program's start sets the
-    /// delegates from the host SDK (stubs/Jwsem.MainSDK) and the platform login (stubs/Pro.QH360API); unset, the
-    /// account list is empty and no account is found.
+    /// 宿主的账户、授权和付费服务，按编辑器的调用方式提供。程序启动时从宿主 SDK
+    /// （stubs/Jwsem.MainSDK）和平台登录（stubs/Pro.QH360API）设置这些委托；未设置时
+    /// 账户列表为空，也找不到任何账户。
     /// </summary>
     public static class AccountManager
     {
-        /// <summary>The signed-in user's accounts.</summary>
+        /// <summary>已登录用户的账户。</summary>
         public static Func<List<ResGetAccList>> D_GetAccountList;
-        /// <summary>One account by its 360 account id (null when not signed in).</summary>
+        /// <summary>按 360 账户 id 取一个账户（未登录时为 null）。</summary>
         public static Func<long, ResGetAccList> D_GetAccountByOID;
 
-        /// <summary>The editor's licence (ResPermissions.Details is a PermissionQH360Edit).</summary>
+        /// <summary>编辑器的授权（ResPermissions.Details 为 PermissionQH360Edit）。</summary>
         public static Func<ResPermissions> GetPermission;
-        /// <summary>Purchase window, with where it was opened from; true when paid.</summary>
+        /// <summary>购买窗口，参数为打开来源；已付费时返回 true。</summary>
         public static Func<string, bool> ShowPaymentWindow;
-        /// <summary>Not-licensed notice (source, content, title, offer payment); true to continue.</summary>
+        /// <summary>未授权提示（来源、内容、标题、是否提供付费）；返回 true 表示继续。</summary>
         public static Func<string, string, string, bool, bool> ShowPermissionDenied;
         public static Action ShowExpiredWindow;
-        /// <summary>Licence ends in that many days.</summary>
+        /// <summary>授权将在该天数后到期。</summary>
         public static Action<int> ShowLeft7DaysWindow;
-        /// <summary>Opens the host's account management.</summary>
+        /// <summary>打开宿主的账户管理。</summary>
         public static Action GotoAccountManage;
 
-        /// <summary>Platform sign-in state of an account (account id, show the login window when needed).</summary>
+        /// <summary>账户在平台上的登录状态（账户 id，需要时是否显示登录窗口）。</summary>
         public static Func<long, bool, CheckLoginResult> CheckClientLoginStatus;
-        /// <summary>Whether the platform blocked the account (account id, show a notice).</summary>
+        /// <summary>平台是否封禁了该账户（账户 id，是否显示提示）。</summary>
         public static Func<long, bool, CheckLoginResult> CheckClientBanedStatus;
-        /// <summary>Signs the account in again; the account with its new online status, or null.</summary>
+        /// <summary>重新登录该账户；返回带新在线状态的账户，或 null。</summary>
         public static Func<long, ResGetAccList> AccountRelogin;
 
         public static List<ResGetAccList> GetAccountList()

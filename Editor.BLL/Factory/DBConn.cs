@@ -9,8 +9,8 @@ using Pro.Common.FileHelper;
 namespace Editor.BLL.Factory
 {
     /// <summary>
-    /// Connections to the editor's MariaDB databases, one database per DBKey, created (with its tables) on first use.
-    /// Server settings come from db.ini beside the program, section [MariaDB]: Server, Port, User, Password.
+    /// 编辑器 MariaDB 数据库的连接，每个 DBKey 一个数据库，首次使用时创建（连同其表）。
+    /// 服务器设置来自程序旁的 db.ini，[MariaDB] 节：Server、Port、User、Password。
     /// </summary>
     public class DBConn
     {
@@ -20,7 +20,7 @@ namespace Editor.BLL.Factory
         private readonly object _Lock = new object();
         private string _ServerConnStr;
 
-        /// <summary>Connection string to the server without a database.</summary>
+        /// <summary>连到服务器、不指定数据库的连接串。</summary>
         public string ServerConnectionString
         {
             get
@@ -43,7 +43,7 @@ namespace Editor.BLL.Factory
             }
         }
 
-        /// <summary>Database name of a key: editor_{type}_{key}, lower case, only letters, digits and '_'.</summary>
+        /// <summary>键对应的数据库名：editor_{type}_{key}，小写，只含字母、数字和 '_'。</summary>
         public string GetDBName(DBKey aKey)
         {
             if (aKey == null) throw new ArgumentNullException("aKey");
@@ -53,7 +53,7 @@ namespace Editor.BLL.Factory
             return sb.Length > 64 ? sb.ToString(0, 64) : sb.ToString();
         }
 
-        /// <summary>A (closed) connection to the database of this key; the database and its tables are created on first use.</summary>
+        /// <summary>该键数据库的（未打开的）连接；数据库及其表在首次使用时创建。</summary>
         public MySqlConnection GetConn(DBKey aKey)
         {
             string name = GetDBName(aKey);
@@ -91,7 +91,7 @@ namespace Editor.BLL.Factory
         }
     }
 
-    /// <summary>Holder of the connection factory, as the callers name it: DalFactory.DBManager.DBConn.</summary>
+    /// <summary>连接工厂的持有者，沿用调用方的写法：DalFactory.DBManager.DBConn。</summary>
     public class DBManager
     {
         private readonly DBConn _DBConn = new DBConn();

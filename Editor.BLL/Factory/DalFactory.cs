@@ -4,7 +4,7 @@ using Editor.Domain.EditorDB;
 
 namespace Editor.BLL.Factory
 {
-    /// <summary>Entry to the editor's data access: connections (DBManager.DBConn) and one TableDal per table (EditorDB).</summary>
+    /// <summary>编辑器数据访问的入口：连接（DBManager.DBConn）和每表一个 TableDal（EditorDB）。</summary>
     public static class DalFactory
     {
         private static readonly DBManager _DBManager = new DBManager();
@@ -14,7 +14,7 @@ namespace Editor.BLL.Factory
         public static EditorDBTables EditorDB { get { return _EditorDB; } }
     }
 
-    /// <summary>The editor database's tables, each with the column that names its rows.</summary>
+    /// <summary>编辑器数据库的各表，各带一个作为行名称的列。</summary>
     public class EditorDBTables
     {
         private readonly Dictionary<string, TableDal> _ByName = new Dictionary<string, TableDal>(StringComparer.OrdinalIgnoreCase);
@@ -56,10 +56,10 @@ namespace Editor.BLL.Factory
         public TableDal Image { get; private set; }
         public TableDal Tabs { get; private set; }
 
-        /// <summary>Every table.</summary>
+        /// <summary>所有表。</summary>
         public IEnumerable<TableDal> All { get { return _ByName.Values; } }
 
-        /// <summary>The table of an entity type (its TableName constant).</summary>
+        /// <summary>实体类型对应的表（按其 TableName 常量）。</summary>
         public TableDal For(Type aEntity)
         {
             var f = aEntity.GetField("TableName", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy);

@@ -10,24 +10,24 @@ using MySqlConnector;
 namespace Editor.BLL.Factory
 {
     /// <summary>
-    /// Turns SqlWhere trees into MariaDB WHERE text with parameters. A leaf compares TableName.ColumnName with Value
-    /// (a parameter; a column when ValueIsColumn); a node with Wheres is a bracketed group. Each item after the first
-    /// is joined by its own Connection. Leaves without a column are skipped. IN takes a list (or one value, or one
-    /// 'quoted' literal); Like/NotLike (包含/不包含) match a text anywhere, or a list as IN/NOT IN.
+    /// 把 SqlWhere 树转成带参数的 MariaDB WHERE 文本。叶节点用 TableName.ColumnName 与 Value 比较
+    /// （Value 作为参数；ValueIsColumn 时为列）；带 Wheres 的节点是一个括号组。第一项之后的每一项
+    /// 按它自己的 Connection 连接。没有列的叶节点跳过。IN 接受列表（或单个值，或一个
+    /// 单引号括起的字面量）；Like/NotLike（包含/不包含）匹配文字中的任意位置，列表则按 IN/NOT IN。
     /// </summary>
     public static class SqlBuilder
     {
-        /// <summary>Marks a SqlWhere whose Value is literal SQL (GetWhereCustom).</summary>
+        /// <summary>标记 Value 为 SQL 原文的 SqlWhere（GetWhereCustom）。</summary>
         internal const string CustomColumn = "#custom";
 
-        /// <summary>"`a`" for a name, "`t`.`a`" with a table.</summary>
+        /// <summary>只有名称时为 "`a`"，带表时为 "`t`.`a`"。</summary>
         public static string Quote(string aTable, string aColumn)
         {
             string c = "`" + aColumn.Replace("`", "") + "`";
             return string.IsNullOrEmpty(aTable) ? c : "`" + aTable.Replace("`", "") + "`." + c;
         }
 
-        /// <summary>" WHERE ..." or "" when nothing applies.</summary>
+        /// <summary>" WHERE ..."；没有适用的条件时为 ""。</summary>
         public static string Where(IEnumerable<SqlWhere> aWheres, MySqlCommand aCmd)
         {
             string s = Join(aWheres, aCmd);
@@ -99,7 +99,7 @@ namespace Editor.BLL.Factory
             return col + op + (w.ValueIsColumn ? Quote(w.TableName, Convert.ToString(v)) : Param(aCmd, v));
         }
 
-        /// <summary>Adds a parameter (enums as numbers, bools as 1/0) and answers its name.</summary>
+        /// <summary>添加一个参数（枚举按数字，bool 按 1/0）并返回参数名。</summary>
         public static string Param(MySqlCommand aCmd, object aValue)
         {
             string name = "@p" + aCmd.Parameters.Count;
@@ -120,14 +120,14 @@ namespace Editor.BLL.Factory
             return s.Length >= 2 && s[0] == '\'' && s[s.Length - 1] == '\'';
         }
 
-        /// <summary>'it''s' (a literal the callers quoted themselves) becomes it's.</summary>
+        /// <summary>'it''s'（调用方自己加了引号的字面量）变为 it's。</summary>
         private static object Unquote(object v)
         {
             string s = v as string;
             return s != null && IsQuoted(s) ? s.Substring(1, s.Length - 2).Replace("''", "'") : v;
         }
 
-        /// <summary>Custom SQL written with [name] quoting becomes `name`.</summary>
+        /// <summary>用 [name] 引用的自定义 SQL 改为 `name`。</summary>
         private static string Brackets(string aSql)
         {
             return Regex.Replace(aSql ?? "", @"\[([A-Za-z_][A-Za-z0-9_]*)\]", "`$1`");

@@ -9,7 +9,7 @@ using MySqlConnector;
 
 namespace Editor.BLL.Factory
 {
-    /// <summary>A column of a table, as the filters name it (DalFactory.EditorDB.Plan.GetName.Name).</summary>
+    /// <summary>表的一列，沿用筛选器的写法（DalFactory.EditorDB.Plan.GetName.Name）。</summary>
     public class DalColumn
     {
         public DalColumn(string aTable, string aName) { TableName = aTable; Name = aName; }
@@ -18,8 +18,8 @@ namespace Editor.BLL.Factory
     }
 
     /// <summary>
-    /// Access to one editor table: column and where builders for the filters, and the plain row reads and writes
-    /// (rows map to entity properties by column name) that the B* classes build on.
+    /// 单个编辑器表的访问：供筛选器用的列和条件构造，以及 B* 类所依赖的简单行读写
+    /// （行按列名映射到实体属性）。
     /// </summary>
     public class TableDal
     {
@@ -35,20 +35,20 @@ namespace Editor.BLL.Factory
 
         public string TableName { get; private set; }
 
-        /// <summary>The column holding the row's name or main text.</summary>
+        /// <summary>存放行名称或主要文字的列。</summary>
         public DalColumn GetName { get { return new DalColumn(TableName, _NameColumn); } }
-        /// <summary>The local change column (EOperateStatus: 0 none, 1 add, 2 update, 3 delete).</summary>
+        /// <summary>本地修改列（EOperateStatus：0 无，1 新增，2 更新，3 删除）。</summary>
         public DalColumn GetLevel { get { return new DalColumn(TableName, "OperateStatus"); } }
         public DalColumn GetMatchType { get { return new DalColumn(TableName, "MatchType"); } }
 
         public SqlWhere GetWhereEqual(ESqlConnectionSign aConn, string aColumn, object aValue) { return Where(aConn, aColumn, ESqlSearchSign.Equal, aValue); }
         public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConn, string aColumn, object aValue) { return Where(aConn, aColumn, ESqlSearchSign.NotEqual, aValue); }
-        /// <summary>Column IN the values (a list), or containing the text (a string).</summary>
+        /// <summary>列值在这些值中（列表），或包含该文字（字符串）。</summary>
         public SqlWhere GetWhereContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, aValues is string ? ESqlSearchSign.Like : ESqlSearchSign.IN, aValues); }
-        /// <summary>Column NOT IN the values (a list), or not containing the text (a string).</summary>
+        /// <summary>列值不在这些值中（列表），或不包含该文字（字符串）。</summary>
         public SqlWhere GetWhereNotContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, ESqlSearchSign.NotLike, aValues); }
         public SqlWhere GetWhereNotLike(ESqlConnectionSign aConn, string aColumn, string aPattern) { return Where(aConn, aColumn, ESqlSearchSign.NotLike, aPattern); }
-        /// <summary>Literal SQL ([name] quoting is accepted).</summary>
+        /// <summary>SQL 原文（可用 [name] 引用）。</summary>
         public SqlWhere GetWhereCustom(ESqlConnectionSign aConn, string aSql)
         {
             return new SqlWhere { Connection = aConn, ColumnName = SqlBuilder.CustomColumn, Value = aSql };
@@ -59,9 +59,9 @@ namespace Editor.BLL.Factory
             return new SqlWhere { Connection = aConn, TableName = TableName, ColumnName = aColumn, Search = aSign, Value = aValue };
         }
 
-        // ---------------------------------------------------------------- rows
+        // ---------------------------------------------------------------- 行
 
-        /// <summary>Rows as T; only the given columns (plus UUID) when some have a name, else all.</summary>
+        /// <summary>以 T 返回行；给了有名称的列时只读这些列（加上 UUID），否则读全部列。</summary>
         public List<T> Select<T>(MySqlConnection aConn, IEnumerable<SqlWhere> aWheres, SqlColumn[] aColumns = null, string aOrder = null) where T : new()
         {
             return Use(aConn, conn =>
@@ -96,7 +96,7 @@ namespace Editor.BLL.Factory
             });
         }
 
-        /// <summary>Inserts rows (every property that is a column of the table).</summary>
+        /// <summary>插入行（写入每个同时是表中列的属性）。</summary>
         public int Insert(MySqlConnection aConn, IEnumerable<object> aRows)
         {
             return Use(aConn, conn =>
@@ -116,7 +116,7 @@ namespace Editor.BLL.Factory
             });
         }
 
-        /// <summary>Updates the given columns (all columns when null) of each row, found by its UUID.</summary>
+        /// <summary>按 UUID 找到每一行，更新给定的列（为 null 时更新所有列）。</summary>
         public int Update(MySqlConnection aConn, IEnumerable<object> aRows, IEnumerable<string> aColumns = null)
         {
             return Use(aConn, conn =>
@@ -138,19 +138,19 @@ namespace Editor.BLL.Factory
             });
         }
 
-        /// <summary>Sets one column on the rows that match.</summary>
+        /// <summary>在符合条件的行上设置一列。</summary>
         public int SetValue(MySqlConnection aConn, string aColumn, object aValue, IEnumerable<SqlWhere> aWheres)
         {
             return Execute(aConn, cmd => "UPDATE `" + TableName + "` SET `" + aColumn.Replace("`", "") + "`=" + SqlBuilder.Param(cmd, aValue) + SqlBuilder.Where(aWheres, cmd));
         }
 
-        /// <summary>Deletes the rows that match (all rows when no where applies).</summary>
+        /// <summary>删除符合条件的行（没有适用的条件时删除所有行）。</summary>
         public int Delete(MySqlConnection aConn, IEnumerable<SqlWhere> aWheres)
         {
             return Execute(aConn, cmd => "DELETE FROM `" + TableName + "`" + SqlBuilder.Where(aWheres, cmd));
         }
 
-        /// <summary>Runs one statement built against the command (for its parameters).</summary>
+        /// <summary>执行一条针对该命令构造的语句（以便使用其参数）。</summary>
         public int Execute(MySqlConnection aConn, Func<MySqlCommand, string> aBuild)
         {
             return Use(aConn, conn =>
@@ -163,7 +163,7 @@ namespace Editor.BLL.Factory
             });
         }
 
-        /// <summary>The table's column names (read once per table).</summary>
+        /// <summary>表的列名（每表只读一次）。</summary>
         public HashSet<string> Columns(MySqlConnection aConn)
         {
             return _Columns.GetOrAdd(TableName, t => Use(aConn, conn =>
@@ -176,7 +176,7 @@ namespace Editor.BLL.Factory
             }));
         }
 
-        /// <summary>Runs on the connection, opening and closing it when the caller handed it closed.</summary>
+        /// <summary>在该连接上执行；调用方给的连接未打开时，负责打开和关闭。</summary>
         public static TR Use<TR>(MySqlConnection aConn, Func<MySqlConnection, TR> aWork)
         {
             bool open = aConn.State != System.Data.ConnectionState.Open;
@@ -193,7 +193,7 @@ namespace Editor.BLL.Factory
                 .ToDictionary(g => g.Key, g => g.OrderBy(p => p.DeclaringType == t ? 0 : 1).First(), StringComparer.OrdinalIgnoreCase));
         }
 
-        /// <summary>A plain read/write value property; view-only ones whose type cannot load here (WPF images in tests) are not.</summary>
+        /// <summary>简单的可读写值属性；仅供界面用、类型在此无法加载的属性（测试中的 WPF 图片）不算。</summary>
         private static bool IsColumn(PropertyInfo p)
         {
             try { return p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType); }

@@ -13,16 +13,16 @@ using Pro.Common;
 
 namespace Editor.BLL.ImportExport.Export
 {
-    /// <summary>What to export to: the file (ExportCommand opens it when done).</summary>
+    /// <summary>导出目标：文件（完成后由 ExportCommand 打开）。</summary>
     public class ExportSelectModel
     {
         public string FilePath { get; set; }
     }
 
     /// <summary>
-    /// Writes rows of the account database as CSV (UTF-8 with BOM, RFC 4180 quoting): the selected UUIDs, or every
-    /// row when none are given; rows deleted locally are left out. A row below a plan or group starts with their names.
-    /// Several kinds in one file each start with a "[kind]" line and their own header.
+    /// 把账户数据库的行写为 CSV（UTF-8 带 BOM，按 RFC 4180 加引号）：选中的 UUID，未给出时写全部
+    /// 行；本地已删除的行不写。计划或单元下级的行以它们的名称开头。
+    /// 一个文件中有多类时，每类以一行 "[kind]" 和自己的表头开始。
     /// </summary>
     public class ExportCsv
     {
@@ -48,7 +48,7 @@ namespace Editor.BLL.ImportExport.Export
             _Data = aData;
         }
 
-        /// <summary>Writes the kinds to ExportSelectModel.FilePath; false (logged) on failure or when the task is cancelled.</summary>
+        /// <summary>把各类写入 ExportSelectModel.FilePath；失败（记日志）或任务被取消时返回 false。</summary>
         protected bool Export(params Type[] aKinds)
         {
             try
@@ -111,7 +111,7 @@ namespace Editor.BLL.ImportExport.Export
         }
     }
 
-    /// <summary>The whole account: every kind, one section each.</summary>
+    /// <summary>整个账户：所有类型，每类一节。</summary>
     public class AccountExport : ExportCsv
     {
         public AccountExport(TaskCommand aTask, DBKey aKey, ExportSelectModel aData) : base(aTask, aKey, null, aData) { }
@@ -122,17 +122,120 @@ namespace Editor.BLL.ImportExport.Export
         }
     }
 
-    public class PlanExportCsv : ExportCsv { public PlanExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToPlanExport() { return Export(typeof(MPlan)); } }
-    public class GroupExportCsv : ExportCsv { public GroupExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToGroupExport() { return Export(typeof(MGroup)); } }
-    public class KeywordExportCsv : ExportCsv { public KeywordExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToKeywordExport() { return Export(typeof(MKeyword)); } }
-    public class IdeaExportCsv : ExportCsv { public IdeaExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToIdeaExport() { return Export(typeof(MIdea)); } }
-    public class PhoneExportCsv : ExportCsv { public PhoneExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToPhoneExport() { return Export(typeof(MPhone)); } }
-    public class SublinkExportCsv : ExportCsv { public SublinkExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToSublinkExport() { return Export(typeof(MSublink)); } }
-    public class WindowsExportCsv : ExportCsv { public WindowsExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToWindowsExport() { return Export(typeof(MWindows)); } }
-    public class GuidesExportCsv : ExportCsv { public GuidesExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToGuidesExport() { return Export(typeof(MGuides)); } }
-    public class LinksExportCsv : ExportCsv { public LinksExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToLinksExport() { return Export(typeof(MLinks)); } }
-    public class ListsExportCsv : ExportCsv { public ListsExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToListsExport() { return Export(typeof(MLists)); } }
-    public class PCShortSublinksExportCsv : ExportCsv { public PCShortSublinksExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToPCShortSublinksExport() { return Export(typeof(MPCShortSublinks)); } }
-    public class MobileShortSublinksExportCsv : ExportCsv { public MobileShortSublinksExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToMobileShortSublinksExport() { return Export(typeof(MMobileShortSublinks)); } }
-    public class ShortGuidesExportCsv : ExportCsv { public ShortGuidesExportCsv(TaskCommand t, DBKey k, List<long> u, ExportSelectModel d) : base(t, k, u, d) { } public bool ToShortGuidesExport() { return Export(typeof(MShortGuides)); } }
+    public class PlanExportCsv : ExportCsv
+    {
+        public PlanExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToPlanExport()
+        {
+            return Export(typeof(MPlan));
+        }
+    }
+
+    public class GroupExportCsv : ExportCsv
+    {
+        public GroupExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToGroupExport()
+        {
+            return Export(typeof(MGroup));
+        }
+    }
+
+    public class KeywordExportCsv : ExportCsv
+    {
+        public KeywordExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToKeywordExport()
+        {
+            return Export(typeof(MKeyword));
+        }
+    }
+
+    public class IdeaExportCsv : ExportCsv
+    {
+        public IdeaExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToIdeaExport()
+        {
+            return Export(typeof(MIdea));
+        }
+    }
+
+    public class PhoneExportCsv : ExportCsv
+    {
+        public PhoneExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToPhoneExport()
+        {
+            return Export(typeof(MPhone));
+        }
+    }
+
+    public class SublinkExportCsv : ExportCsv
+    {
+        public SublinkExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToSublinkExport()
+        {
+            return Export(typeof(MSublink));
+        }
+    }
+
+    public class WindowsExportCsv : ExportCsv
+    {
+        public WindowsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToWindowsExport()
+        {
+            return Export(typeof(MWindows));
+        }
+    }
+
+    public class GuidesExportCsv : ExportCsv
+    {
+        public GuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToGuidesExport()
+        {
+            return Export(typeof(MGuides));
+        }
+    }
+
+    public class LinksExportCsv : ExportCsv
+    {
+        public LinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToLinksExport()
+        {
+            return Export(typeof(MLinks));
+        }
+    }
+
+    public class ListsExportCsv : ExportCsv
+    {
+        public ListsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToListsExport()
+        {
+            return Export(typeof(MLists));
+        }
+    }
+
+    public class PCShortSublinksExportCsv : ExportCsv
+    {
+        public PCShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToPCShortSublinksExport()
+        {
+            return Export(typeof(MPCShortSublinks));
+        }
+    }
+
+    public class MobileShortSublinksExportCsv : ExportCsv
+    {
+        public MobileShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToMobileShortSublinksExport()
+        {
+            return Export(typeof(MMobileShortSublinks));
+        }
+    }
+
+    public class ShortGuidesExportCsv : ExportCsv
+    {
+        public ShortGuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public bool ToShortGuidesExport()
+        {
+            return Export(typeof(MShortGuides));
+        }
+    }
 }

@@ -1,6 +1,6 @@
--- Editor account database: one table per JW_* entity of Editor.Domain (columns = the entity's properties).
--- Every statement is idempotent (CREATE TABLE IF NOT EXISTS). A later change adds a new numbered file
--- (ALTER TABLE ... ADD COLUMN IF NOT EXISTS ...), run after this one.
+-- 编辑器账户数据库：Editor.Domain 的每个 JW_* 实体一张表（列 = 实体的属性）。
+-- 每条语句都是幂等的（CREATE TABLE IF NOT EXISTS）。以后的修改新增一个编号文件
+-- （ALTER TABLE ... ADD COLUMN IF NOT EXISTS ...），在本文件之后执行。
 CREATE TABLE IF NOT EXISTS `JW_Group` (
   `ID` BIGINT NOT NULL DEFAULT 0,
   `UUID` BIGINT NOT NULL DEFAULT 0,

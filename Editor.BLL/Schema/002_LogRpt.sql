@@ -1,4 +1,4 @@
--- Background report downloads of the account, one row per day (Editor.BLL.EditorDB.BLogRpt).
+-- 账户后台下载报告的记录，每天一行（Editor.BLL.EditorDB.BLogRpt）。
 CREATE TABLE IF NOT EXISTS `JW_LogRpt` (
   `Date` DATE NOT NULL,
   `Status` INT NOT NULL DEFAULT 0,

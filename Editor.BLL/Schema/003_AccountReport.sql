@@ -1,4 +1,4 @@
--- The account's daily totals of the last days, cached by the editor's background report download (ReportCommand.Account_Report_Background).
+-- 账户最近几天的每日汇总，由编辑器后台下载报告时缓存（ReportCommand.Account_Report_Background）。
 CREATE TABLE IF NOT EXISTS `JW_AccountReport` (
   `Date` DATE NOT NULL PRIMARY KEY,
   `Views` BIGINT NOT NULL DEFAULT 0,

@@ -10,25 +10,25 @@ using MySqlConnector;
 namespace Editor.BLL.UpdateDB
 {
     /// <summary>
-    /// Creates or upgrades an editor database from the schema files shipped in Schema/Editor/*.sql (run in name order).
-    /// Every statement is idempotent (CREATE ... IF NOT EXISTS, ADD COLUMN IF NOT EXISTS), so running it again changes nothing.
+    /// 按程序附带的架构文件 Schema/Editor/*.sql（按文件名顺序执行）创建或升级编辑器数据库。
+    /// 每条语句都是幂等的（CREATE ... IF NOT EXISTS、ADD COLUMN IF NOT EXISTS），重复执行不会改变任何东西。
     /// </summary>
     public static class UpdateDBHelper
     {
-        /// <summary>Folder of the schema files (beside the program).</summary>
+        /// <summary>架构文件所在目录（程序旁）。</summary>
         public static string SchemaFolder
         {
             get { return Path.Combine(AppContext.BaseDirectory, "Schema", "Editor"); }
         }
 
-        /// <summary>Creates or upgrades the database of a signed-in account.</summary>
+        /// <summary>创建或升级已登录账户的数据库。</summary>
         public static bool ToUpdateDB(ResGetAccList aUser)
         {
             if (aUser == null) return false;
             return ToUpdateDB(new DBKey { DBType = EDBType.UserDB, Key = aUser.AccID.ToString() });
         }
 
-        /// <summary>Creates or upgrades the database of a key; false (logged) when the server or a statement fails.</summary>
+        /// <summary>创建或升级某个键的数据库；服务器或某条语句出错时返回 false（记日志）。</summary>
         public static bool ToUpdateDB(DBKey aKey)
         {
             DBConn dbConn = DalFactory.DBManager.DBConn;
@@ -64,7 +64,7 @@ namespace Editor.BLL.UpdateDB
             using (var cmd = new MySqlCommand(aSql, aConn)) cmd.ExecuteNonQuery();
         }
 
-        /// <summary>Statements of a schema file: '--' comment lines dropped, split at ';'.</summary>
+        /// <summary>架构文件中的语句：去掉 '--' 注释行，按 ';' 分割。</summary>
         internal static string[] SplitStatements(string aText)
         {
             var lines = aText.Replace("\r", "").Split('\n').Where(l => !l.TrimStart().StartsWith("--"));

@@ -8,8 +8,8 @@ using Pro.QH360API.Model.Request.FengWuRequest;
 namespace Editor.BLL.Validate
 {
     /// <summary>
-    /// The field rules shared by the validators. Lengths count characters as the platform does: a Chinese (non-ASCII)
-    /// character counts 2, an ASCII one 1.
+    /// 各校验器共用的字段规则。长度按平台的方式计算字符：一个中文（非 ASCII）
+    /// 字符算 2 个，ASCII 字符算 1 个。
     /// </summary>
     public static class ValidateRules
     {
@@ -20,7 +20,7 @@ namespace Editor.BLL.Validate
             return string.IsNullOrEmpty(aText) ? 0 : aText.Sum(c => c > 0x7F ? 2 : 1);
         }
 
-        /// <summary>Message for a text outside min..max (min 0: may be empty), or null.</summary>
+        /// <summary>文字不在 min..max 范围内时的提示（min 为 0：可为空），否则为 null。</summary>
         public static string Text(string aValue, string aWhat, int aMin, int aMax)
         {
             int len = Length((aValue ?? "").Trim());
@@ -29,7 +29,7 @@ namespace Editor.BLL.Validate
             return null;
         }
 
-        /// <summary>Message for an address that is missing (when required), not http(s)://host..., or too long; or null.</summary>
+        /// <summary>地址缺失（必填时）、不是 http(s)://host... 或过长时的提示；否则为 null。</summary>
         public static string Url(string aValue, string aWhat, bool aRequired)
         {
             string v = (aValue ?? "").Trim();
@@ -41,7 +41,7 @@ namespace Editor.BLL.Validate
             return null;
         }
 
-        /// <summary>Message when a text appears twice (case and outer blanks ignored), or null.</summary>
+        /// <summary>文字出现两次时的提示（忽略大小写和首尾空白），否则为 null。</summary>
         public static string Unique(IEnumerable<string> aTexts, string aWhat)
         {
             var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -50,7 +50,7 @@ namespace Editor.BLL.Validate
             return null;
         }
 
-        /// <summary>Message when the count is outside min..max, or null.</summary>
+        /// <summary>数量不在 min..max 范围内时的提示，否则为 null。</summary>
         public static string Count(int aCount, string aWhat, int aMin, int aMax)
         {
             if (aCount < aMin) return string.Format("{0}至少需要{1}个", aWhat, aMin);
@@ -58,14 +58,14 @@ namespace Editor.BLL.Validate
             return null;
         }
 
-        /// <summary>The first message that is not null, as an error; a passing result when there is none.</summary>
+        /// <summary>第一条不为 null 的提示，作为错误；没有时为通过的结果。</summary>
         public static ValidResult First(IEnumerable<string> aMessages)
         {
             string msg = aMessages.FirstOrDefault(m => m != null);
             return new ValidResult { IsError = msg != null, Message = msg ?? "" };
         }
 
-        /// <summary>Rules of a list of links (text + address) numbered for the messages.</summary>
+        /// <summary>一组链接（文字 + 地址）的规则，提示中按序号称呼。</summary>
         internal static IEnumerable<string> Links(IList<string> aTexts, IList<string> aUrls, string aWhat, int aMin, int aMax, int aTextMax)
         {
             yield return Count(aTexts.Count, aWhat, aMin, aMax);
@@ -78,7 +78,7 @@ namespace Editor.BLL.Validate
         }
     }
 
-    /// <summary>PC short sublinks (PCShortSublinksAdd): 2-10 links, text 1-16, address required.</summary>
+    /// <summary>电脑短子链（PCShortSublinksAdd）：2-10 个链接，文字 1-16，地址必填。</summary>
     public static class PCShortSublinksValidate
     {
         public static ValidResult Validate(DBKey aKey, List<SublinksType> aData)
@@ -88,7 +88,7 @@ namespace Editor.BLL.Validate
         }
     }
 
-    /// <summary>Mobile short sublinks (MobileShortSublinksAdd): 2-10 links, text 1-16, address required.</summary>
+    /// <summary>移动短子链（MobileShortSublinksAdd）：2-10 个链接，文字 1-16，地址必填。</summary>
     public static class MobileShortSublinksValidate
     {
         public static ValidResult Validate(DBKey aKey, List<SublinksType> aData)
@@ -98,7 +98,7 @@ namespace Editor.BLL.Validate
         }
     }
 
-    /// <summary>Links (LinksAdd): 1-10 links, text 1-16, address required.</summary>
+    /// <summary>链接（LinksAdd）：1-10 个链接，文字 1-16，地址必填。</summary>
     public static class LinksValidate
     {
         public static ValidResult Validate(DBKey aKey, List<LinksType> aData)
@@ -108,7 +108,7 @@ namespace Editor.BLL.Validate
         }
     }
 
-    /// <summary>Short guides (ShortGuidesAdd): 2-4 headings of 1-16, each with 1-4 links (text 1-16, address).</summary>
+    /// <summary>短指南（ShortGuidesAdd）：2-4 个标题，每个 1-16，各带 1-4 个链接（文字 1-16，地址）。</summary>
     public static class ShortGuidesValidate
     {
         public static ValidResult Validate(DBKey aKey, List<ShortGuidesType> aData)
@@ -116,7 +116,7 @@ namespace Editor.BLL.Validate
             return ValidateRules.First(Headings(aData == null ? null : aData.Select(d => Tuple.Create(d?.title, d?.links)).ToList(), "短指南", 2, 4, 4));
         }
 
-        /// <summary>Rules of headings that each carry links (short guides, guides).</summary>
+        /// <summary>各自带链接的标题的规则（短指南、指南）。</summary>
         internal static IEnumerable<string> Headings(List<Tuple<string, List<LinksType>>> aData, string aWhat, int aMin, int aMax, int aLinksMax)
         {
             if (aData == null) { yield return "请填写" + aWhat; yield break; }
@@ -133,7 +133,7 @@ namespace Editor.BLL.Validate
         }
     }
 
-    /// <summary>Guides (GuidesAdd): 1-3 headings of 1-16, each with 1-10 links (text 1-16, address).</summary>
+    /// <summary>指南（GuidesAdd）：1-3 个标题，每个 1-16，各带 1-10 个链接（文字 1-16，地址）。</summary>
     public static class GuidesValidate
     {
         public static ValidResult Validate(DBKey aKey, List<GuidesType> aData)
@@ -142,7 +142,7 @@ namespace Editor.BLL.Validate
         }
     }
 
-    /// <summary>Lists (ListsAdd): 1-6 entries; title 1-20, link text 1-16, address; description 1-40 when the list has descriptions.</summary>
+    /// <summary>列表（ListsAdd）：1-6 项；标题 1-20，链接文字 1-16，地址；列表带描述时描述 1-40。</summary>
     public static class ListsValidate
     {
         public static ValidResult Validate(DBKey aKey, List<ListsType> aData, bool aHasDesc)
@@ -166,7 +166,7 @@ namespace Editor.BLL.Validate
         }
     }
 
-    /// <summary>Windows (WindowsAdd): 1-4 entries; title 1-16, description 1-40, address.</summary>
+    /// <summary>子域（WindowsAdd）：1-4 项；标题 1-16，描述 1-40，地址。</summary>
     public static class WindowsValidate
     {
         public static ValidResult Validate(DBKey aKey, List<WindowsType> aData)

@@ -1,6 +1,6 @@
 namespace Pro.Common
 {
-    /// <summary>Text to number as MyConvert reads it (blank, junk or out of range: 0), for the editor's `text.ToInt()` callers.</summary>
+    /// <summary>按 MyConvert 的方式把文字转为数字（空白、无效或超出范围：0），供编辑器中 `text.ToInt()` 的调用方使用。</summary>
     public static class MyConvertExtensions
     {
         public static int ToInt(this string value) { return MyConvert.ToInt(value); }
