@@ -16,7 +16,7 @@ namespace Client
             };
         }
 
-        /// <summary>The editor's settings page (its LoadConfig/SaveConfig are the host's to call): shows the current values.</summary>
+        /// <summary>编辑器的设置页（其 LoadConfig/SaveConfig 由宿主调用）：显示当前值。</summary>
         private void MyEditorSetting_Loaded(object sender, RoutedEventArgs e) { MyEditorSetting.LoadConfig(); }
     }
 }

@@ -6,7 +6,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Application
 {
-    /// <summary>Texts of an idea shown in the preview (the panels fill them from their text boxes).</summary>
+    /// <summary>预览中显示的创意文字（由各面板从其文本框填入）。</summary>
     public class IdeaPreviewModel
     {
         public IdeaPreviewPost Post { get; set; }
@@ -19,14 +19,14 @@ namespace Editor.Application
         public string MobileShowUrl { get; set; }
     }
 
-    /// <summary>An idea with its image (the picture preview).</summary>
+    /// <summary>带图片的创意（图片预览）。</summary>
     public class PicIdeaPreviewModel : IdeaPreviewModel
     {
         public string OnlineUrl { get; set; }
         public EDeviceType DeviceType { get; set; }
     }
 
-    /// <summary>Shows an idea the way the search page lists it: title (link blue), descriptions, show address (green); null hides it.</summary>
+    /// <summary>按搜索结果页的样式显示创意：标题（链接蓝）、描述、显示地址（绿色）；null 时隐藏。</summary>
     public static class PreviewHelper
     {
         public static void PreviewIdea(IdeaPreviewModel aModel, TextBlock aBlock)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Editor.Application
 {
-    /// <summary>The texts ImageActionHelper reads by id (Res.ResMan.GetString(id)); an unknown id answers the id.</summary>
+    /// <summary>ImageActionHelper 按 id 读取的文字（Res.ResMan.GetString(id)）；未知的 id 返回 id 本身。</summary>
     internal static class Res
     {
         internal static readonly ResTexts ResMan = new ResTexts();

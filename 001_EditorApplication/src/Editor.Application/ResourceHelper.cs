@@ -1,9 +1,9 @@
 namespace Editor.Application
 {
-    /// <summary>Texts the idea panel shows (messages, task names), named by ResourceDic.</summary>
+    /// <summary>创意面板显示的文字（消息、任务名），以 ResourceDic 中的键命名。</summary>
     public static class ResourceHelper
     {
-        /// <summary>The application resource of this key when the host defines one, else the built-in text.</summary>
+        /// <summary>宿主定义了该键的应用程序资源时取该资源，否则取内置文字。</summary>
         public static string FindStringResource(string aKey)
         {
             var app = System.Windows.Application.Current;
@@ -11,7 +11,7 @@ namespace Editor.Application
         }
     }
 
-    /// <summary>Keys of ResourceHelper (each key is its built-in text).</summary>
+    /// <summary>ResourceHelper 的键（每个键即其内置文字）。</summary>
     public static class ResourceDic
     {
         public const string DefaultText = "（多个值）", NotSet = "未设置", Info = "提示", ConfirmDelete = "确定删除所选图片吗？", SelectImage = "选择图片";

@@ -2,7 +2,7 @@ using System.Windows.Controls;
 
 namespace Editor.Application.BackTaskBar
 {
-    /// <summary>Bar of the long tasks sent to the background (BackTaskBarHelper fills it).</summary>
+    /// <summary>转入后台的长任务栏（由 BackTaskBarHelper 填充）。</summary>
     public partial class BackTaskBar : UserControl
     {
         public BackTaskBar()

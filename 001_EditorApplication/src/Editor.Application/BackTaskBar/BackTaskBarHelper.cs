@@ -4,7 +4,7 @@ using Editor.Domain.Common;
 
 namespace Editor.Application.BackTaskBar
 {
-    /// <summary>Background tasks: a button per hidden task (its name and progress); clicking it, or ReturenBackTask, shows the task's progress window again.</summary>
+    /// <summary>后台任务：每个隐藏的任务一个按钮（显示其名称和进度）；点击按钮或调用 ReturenBackTask 时重新显示该任务的进度窗口。</summary>
     public class BackTaskBarHelper
     {
         private readonly BackTaskBar _Control;
@@ -30,7 +30,7 @@ namespace Editor.Application.BackTaskBar
             InvokeHelper.Invoke(_Control, () => { var b = Find(aComm); if (b != null) _Control.TaskList.Items.Remove(b); });
         }
 
-        /// <summary>Takes the task off the bar and shows its progress window.</summary>
+        /// <summary>把任务从任务栏移除并显示其进度窗口。</summary>
         public void ReturenBackTask(TaskCommand aComm)
         {
             if (aComm == null) return;

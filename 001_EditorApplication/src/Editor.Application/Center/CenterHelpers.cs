@@ -6,7 +6,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Application.Center
 {
-    /// <summary>The Plan list (CenterListHelper) with its edit panel.</summary>
+    /// <summary>Plan 列表（CenterListHelper）及其编辑面板。</summary>
     public class CenterPlanHelper : CenterListHelper
     {
         public CenterPlanHelper(CenterPlan aControl) : base(aControl, EDataType.Plan, aControl.CenterPlanGrid)
@@ -17,7 +17,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Group list (CenterListHelper) with its edit panel.</summary>
+    /// <summary>Group 列表（CenterListHelper）及其编辑面板。</summary>
     public class CenterGroupHelper : CenterListHelper
     {
         public CenterGroupHelper(CenterGroup aControl) : base(aControl, EDataType.Group, aControl.CenterGroupGrid)
@@ -28,7 +28,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Keyword list (CenterListHelper) with its edit panel.</summary>
+    /// <summary>Keyword 列表（CenterListHelper）及其编辑面板。</summary>
     public class CenterKeywordHelper : CenterListHelper
     {
         public CenterKeywordHelper(CenterKeyword aControl) : base(aControl, EDataType.Keyword, aControl.CenterKeywordGrid)
@@ -40,7 +40,7 @@ namespace Editor.Application.Center
             aControl.Menu_QueryPrice.Click += (s, e) => { if (Manager.CheckManager.Permission_QueryPrice()) ShowRank(true); };
         }
 
-        /// <summary>查排名 / 查询价格: the rank window for the selected keywords (price ticked for 查询价格).</summary>
+        /// <summary>查排名 / 查询价格：为选中的关键词打开查排名窗口（查询价格时勾选价格）。</summary>
         private void ShowRank(bool aPrice)
         {
             var key = Manager.MainManager.CurrentDBKey;
@@ -52,7 +52,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Idea list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>Idea 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterIdeaHelper : CenterListHelper
     {
         public CenterIdeaHelper(CenterIdea aControl) : base(aControl, EDataType.Idea, aControl.CenterIdeaGrid)
@@ -63,7 +63,7 @@ namespace Editor.Application.Center
             new Operate.ActionPanel.ImageActionHelper(aControl.ImageAction_Idea)
             {
                 GetKey = () => Manager.MainManager.CurrentDBKey,
-                // the groups of the selected ideas (as the idea panel's images), else the tree's selected groups
+                // 选中创意所在的单元（与创意面板的图片相同），否则取树中选中的单元
                 GetGroupIds = () => { var ids = GetSelectedUuid(); return ids.Count > 0 ? Editor.BLL.EditorDB.BIdea.GetGroupIDList(Manager.MainManager.CurrentDBKey, ids) : Manager.MainManager.GetTreeSelectGroupIndex(); },
                 GetSelectedUuid = () => aControl.Edit_Idea.ImageListView.SelectedItems.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
                 GetAllUuid = () => aControl.Edit_Idea.ImageListView.Items.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
@@ -87,7 +87,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Sublink list (CenterListHelper) with its edit panel.</summary>
+    /// <summary>Sublink 列表（CenterListHelper）及其编辑面板。</summary>
     public class CenterSublinkHelper : CenterListHelper
     {
         public CenterSublinkHelper(CenterSublink aControl) : base(aControl, EDataType.Sublink, aControl.CenterSublinkGrid)
@@ -98,7 +98,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The MobileShortSublinks list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>MobileShortSublinks 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterMobileShortSublinksHelper : CenterListHelper
     {
         public CenterMobileShortSublinksHelper(CenterMobileShortSublinks aControl) : base(aControl, EDataType.MobileShortSublinks, aControl.CenterMobileShortSublinksGrid)
@@ -107,7 +107,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The PCShortSublinks list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>PCShortSublinks 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterPCShortSublinksHelper : CenterListHelper
     {
         public CenterPCShortSublinksHelper(CenterPCShortSublinks aControl) : base(aControl, EDataType.PCShortSublinks, aControl.CenterPCShortSublinksGrid)
@@ -116,7 +116,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The ShortGuides list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>ShortGuides 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterShortGuidesHelper : CenterListHelper
     {
         public CenterShortGuidesHelper(CenterShortGuides aControl) : base(aControl, EDataType.ShortGuides, aControl.CenterShortGuidesGrid)
@@ -128,7 +128,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Guides list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>Guides 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterGuidesHelper : CenterListHelper
     {
         public CenterGuidesHelper(CenterGuides aControl) : base(aControl, EDataType.Guides, aControl.CenterGuidesGrid)
@@ -140,7 +140,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Links list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>Links 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterLinksHelper : CenterListHelper
     {
         public CenterLinksHelper(CenterLinks aControl) : base(aControl, EDataType.Links, aControl.CenterLinksGrid)
@@ -149,7 +149,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Lists list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>Lists 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterListsHelper : CenterListHelper
     {
         public CenterListsHelper(CenterLists aControl) : base(aControl, EDataType.Lists, aControl.CenterListsGrid)
@@ -163,7 +163,7 @@ namespace Editor.Application.Center
         }
     }
 
-    /// <summary>The Windows list (CenterListHelper) with its edit panel and add window.</summary>
+    /// <summary>Windows 列表（CenterListHelper）及其编辑面板和添加窗口。</summary>
     public class CenterWindowsHelper : CenterListHelper
     {
         public CenterWindowsHelper(CenterWindows aControl) : base(aControl, EDataType.Windows, aControl.CenterWindowsGrid)

@@ -23,10 +23,10 @@ using Pro.ExControls.UserControls.Filter;
 namespace Editor.Application.Center
 {
     /// <summary>
-    /// What every list screen does (one implementation for the thirteen Center&lt;X&gt;Helper): loads the rows of the
-    /// tree's selection (CenterRowsQuery) a page at a time (MyScrollBar), sorts on a column header, narrows by the
-    /// quick search / search box text and the filter, shows the record count, hands the selection to the edit panel
-    /// (GetSelectedUuid), and runs the action panel's buttons, the context menu and the keys through the shared commands.
+    /// 每个列表界面的共同行为（十三个 Center&lt;X&gt;Helper 共用这一个实现）：加载树中所选节点下的
+    /// 行（CenterRowsQuery），每次一页（MyScrollBar），点击列头排序，按
+    /// 快速搜索 / 搜索框的文字和筛选条件缩小范围，显示记录数，把选中的行交给编辑面板
+    /// （GetSelectedUuid），并通过共用命令执行操作面板的按钮、右键菜单和快捷键。
     /// </summary>
     public class CenterListHelper
     {
@@ -42,9 +42,9 @@ namespace Editor.Application.Center
         private bool _Descending;
         private bool _Paging;
 
-        /// <summary>Loads the selected rows into the edit panel (its helper's ToLoadData).</summary>
+        /// <summary>把选中的行载入编辑面板（调用其 Helper 的 ToLoadData）。</summary>
         protected Action<DBKey> LoadEdit;
-        /// <summary>Opens the kind's add window for the key and the tree's selected groups (plans for groups); null: no add.</summary>
+        /// <summary>为该账户（key）和树中选中的单元（单元类型则为计划）打开该类型的添加窗口；null：不能添加。</summary>
         protected Action<DBKey, List<long>> OpenAdd;
 
         public CenterListHelper(UserControl aControl, EDataType aType, CustomDataGrid aGrid)
@@ -81,7 +81,7 @@ namespace Editor.Application.Center
             }
         }
 
-        /// <summary>The UUIDs of the selected rows.</summary>
+        /// <summary>选中行的 UUID。</summary>
         public List<long> GetSelectedUuid()
         {
             return _Grid.SelectedItems.OfType<JW_Base>().Select(r => r.UUID).ToList();
@@ -92,7 +92,7 @@ namespace Editor.Application.Center
             _LIFOTaskTimer.AddTask(new LIFOTaskState(aKey == null ? null : new object[] { aKey }));
         }
 
-        /// <summary>Shows the rows that also match aWhere (the keyword screen opened with a filter).</summary>
+        /// <summary>只显示同时满足 aWhere 的行（带筛选条件打开关键词界面时）。</summary>
         public void ToDisplayCenter(DBKey aKey, List<SqlWhere> aWhere)
         {
             _Filter = aWhere;
@@ -104,8 +104,8 @@ namespace Editor.Application.Center
         private readonly Dictionary<string, string> _Captions = new Dictionary<string, string>();
         private readonly HashSet<string> _CaptionsShown = new HashSet<string>();
 
-        /// <summary>A part of the filter caption (template / advanced / text / header search): its text (aDesc, null: kept) and whether it
-        /// shows (aShow, null: kept); Filter_LabelControl shows the shown parts (and stays shown for the keyword filter / duplicate filter).</summary>
+        /// <summary>筛选标题的一部分（模板 / 高级 / 文字 / 列头搜索）：其文字（aDesc，null：保持不变）以及是否
+        /// 显示（aShow，null：保持不变）；Filter_LabelControl 显示要显示的各部分（关键词筛选 / 重复筛选时始终显示）。</summary>
         public void SetCaption(string aPart, string aDesc, bool? aShow)
         {
             if (aDesc != null) _Captions[aPart] = aDesc;
@@ -195,7 +195,7 @@ namespace Editor.Application.Center
             count.SelectedCountTextStr = "选中" + _Grid.SelectedItems.Count + "条";
         }
 
-        /// <summary>The tree's selected groups (plans for the group screen), where pasted or added rows go.</summary>
+        /// <summary>树中选中的单元（单元界面则为计划），粘贴或添加的行放在其下。</summary>
         private List<long> Parents()
         {
             return _Type == EDataType.Group ? MainManager.GetTreeSelectPlanIndex() : MainManager.GetTreeSelectGroupIndex();
@@ -228,7 +228,7 @@ namespace Editor.Application.Center
                 .Invoke(null, new object[] { _Key, GetSelectedUuid(), new Editor.BLL.ImportExport.Export.ExportSelectModel { FilePath = dlg.FileName } });
         }
 
-        /// <summary>The action panel's Button_X, the menu's Menu_X and the grid's command binding for X (或 aCommand：恢复 Undo、上传 Save、导出 SaveAs) run aAction.</summary>
+        /// <summary>操作面板的 Button_X、菜单的 Menu_X 以及表格中 X（或 aCommand：恢复 Undo、上传 Save、导出 SaveAs）的命令绑定都执行 aAction。</summary>
         private void Wire(string aName, Action aAction, string aCommand = null)
         {
             Action run = () => { try { if (_Key != null) aAction(); } catch (Exception ex) { Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); } };
@@ -245,7 +245,7 @@ namespace Editor.Application.Center
                 if (command != null && b.Command == command) b.Executed += (s, e) => run();
         }
 
-        /// <summary>Each template column without a cell template shows the row property its x:Name names (if the row has one);
+        /// <summary>没有单元格模板的模板列显示其 x:Name 所指的行属性（行有该属性时）；
         /// 通用列按本类的对照表（CenterColumns）显示实体字段并设列头，对照表里没有的通用列隐藏。</summary>
         private void SetColumns()
         {

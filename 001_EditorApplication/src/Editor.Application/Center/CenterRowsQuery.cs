@@ -13,9 +13,9 @@ using Editor.Domain.SQL.Model;
 namespace Editor.Application.Center
 {
     /// <summary>
-    /// The rows a list screen shows (no WPF): the kind's rows below the tree's selection (groups, else plans, else the
-    /// whole account), narrowed by the quick search text and the filter's conditions, sorted and cut into pages. Also
-    /// the one way the shared commands reach a kind's BTable (delete, restore, add).
+    /// 列表界面显示的行（不涉及 WPF）：树中所选节点（单元，否则计划，否则整个
+    /// 账户）下该类型的行，按快速搜索文字和筛选条件缩小范围，排序并分页。也是
+    /// 共用命令访问各类型 BTable 的唯一途径（删除、恢复、添加）。
     /// </summary>
     public static class CenterRowsQuery
     {
@@ -38,7 +38,7 @@ namespace Editor.Application.Center
 
         public static TableDal Dal(EDataType aType) { return DalFactory.EditorDB.For(Rows[aType]); }
 
-        /// <summary>Calls a static method of BTable&lt;row type of aType&gt;.</summary>
+        /// <summary>调用 BTable&lt;aType 的行类型&gt; 的静态方法。</summary>
         public static object Call(EDataType aType, string aMethod, params object[] aArgs)
         {
             var m = typeof(BTable<>).MakeGenericType(Rows[aType]).GetMethods()
@@ -48,13 +48,13 @@ namespace Editor.Application.Center
             catch (System.Reflection.TargetInvocationException ex) { throw ex.InnerException; }
         }
 
-        /// <summary>The rows with these UUIDs.</summary>
+        /// <summary>这些 UUID 对应的行。</summary>
         public static List<JW_Base> GetByUuids(DBKey aKey, EDataType aType, List<long> aUuids)
         {
             return ((IEnumerable)Call(aType, "GetList", aKey, aUuids, new SqlColumn[0])).Cast<JW_Base>().ToList();
         }
 
-        /// <summary>The conditions of the tree's selection, the quick search text (on the kind's name column) and the filter.</summary>
+        /// <summary>树中所选节点、快速搜索文字（作用于该类型的名称列）和筛选的条件。</summary>
         public static List<SqlWhere> GetWheres(EDataType aType, List<long> aPlans, List<long> aGroups, string aQuickText, List<SqlWhere> aFilter)
         {
             TableDal dal = Dal(aType);
@@ -75,7 +75,7 @@ namespace Editor.Application.Center
             return wheres;
         }
 
-        /// <summary>All rows of the selection (see GetWheres), sorted on a property when one is named.</summary>
+        /// <summary>所选范围内的全部行（见 GetWheres），指定了属性时按其排序。</summary>
         public static List<JW_Base> GetRows(DBKey aKey, EDataType aType, List<long> aPlans, List<long> aGroups, string aQuickText, List<SqlWhere> aFilter, string aSortColumn = null, bool aDescending = false)
         {
             var rows = ((IEnumerable)Call(aType, "GetList", aKey, GetWheres(aType, aPlans, aGroups, aQuickText, aFilter), new SqlColumn[0])).Cast<JW_Base>().ToList();
@@ -84,7 +84,7 @@ namespace Editor.Application.Center
             return (aDescending ? rows.OrderByDescending(r => p.GetValue(r)) : rows.OrderBy(r => p.GetValue(r))).ToList();
         }
 
-        /// <summary>Page aPage (from 0) of aSize rows; all rows when aSize is 0.</summary>
+        /// <summary>每页 aSize 行时的第 aPage 页（从 0 开始）；aSize 为 0 时返回全部行。</summary>
         public static List<JW_Base> GetPage(List<JW_Base> aRows, int aPage, int aSize)
         {
             return aSize <= 0 ? aRows : aRows.Skip(Math.Max(aPage, 0) * aSize).Take(aSize).ToList();

@@ -5,7 +5,7 @@ namespace Editor.Application.Center
 {
     public partial class CenterIdea
     {
-        /// <summary>The idea screen's own start: nothing is loading yet.</summary>
+        /// <summary>创意界面自己的初始化：此时还没有在加载。</summary>
         private void InitBussiness()
         {
             BusySign.IsBusy = false;
@@ -14,7 +14,7 @@ namespace Editor.Application.Center
 
     public partial class CenterKeyword
     {
-        /// <summary>Joins the duplicate-keyword filter: its button (after the RK permission) opens the popup with the saved settings; OK saves them and shows only the duplicated keywords (FilterManager).</summary>
+        /// <summary>接入重复关键词筛选：其按钮（先检查 RK 权限）打开带已保存设置的弹窗；点确定后保存设置，只显示重复的关键词（FilterManager）。</summary>
         private void CenterKeyword_Loaded(object sender, RoutedEventArgs e)
         {
             Loaded -= CenterKeyword_Loaded;

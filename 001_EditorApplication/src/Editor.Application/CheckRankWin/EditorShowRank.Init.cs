@@ -8,7 +8,7 @@ namespace Editor.Application.CheckRankWin
 {
     public partial class EditorShowRank
     {
-        /// <summary>Rank/price check of keywords (aKeywordPairs: keyword UUIDs, grouped by any name) of the account aKey.</summary>
+        /// <summary>账户 aKey 下关键词的排名 / 价格查询（aKeywordPairs：关键词 UUID，可按任意名称分组）。</summary>
         public EditorShowRank(DBKey aKey, Dictionary<string, List<long>> aKeywordPairs)
         {
             InitializeComponent();

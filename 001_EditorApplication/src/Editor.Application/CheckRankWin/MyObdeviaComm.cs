@@ -1,12 +1,12 @@
 namespace Editor.Application.CheckRankWin
 {
-    /// <summary>Region code of the whole country (全国), as RegionBiddingManager.AllRegionItem has it.</summary>
+    /// <summary>全国的地域代码，与 RegionBiddingManager.AllRegionItem 中的一致。</summary>
     public static class MyObdeviaCommUnited
     {
         public const string WuQu = "0";
     }
 
-    /// <summary>Texts of the rank check's failure dialog (message, caption).</summary>
+    /// <summary>查排名失败对话框的文字（消息、标题）。</summary>
     public static class MyObdeviaCommBak
     {
         public const string PRT = "查询排名失败，请稍后重试！";

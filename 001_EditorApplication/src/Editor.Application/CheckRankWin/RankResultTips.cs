@@ -8,7 +8,7 @@ using Pro.ExControls.Windows;
 
 namespace Editor.Application.CheckRankWin
 {
-    /// <summary>Result of a rank/price check (QueryRank): one row per keyword with its region, rank and prices.</summary>
+    /// <summary>排名 / 价格查询（QueryRank）的结果：每个关键词一行，含地域、排名和价格。</summary>
     public class RankResultTips : PopupWindow
     {
         public RankResultTips(ConcurrentDictionary<long, QueryResult> aResults, DBKey aKey, EQueryType aType)

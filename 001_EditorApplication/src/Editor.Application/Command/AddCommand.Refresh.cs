@@ -9,7 +9,7 @@ namespace Editor.Application.Command
 {
     public static partial class AddCommand
     {
-        /// <summary>Adds aModel under each group of aParents off the UI thread, refreshes the grid and tree, then runs aCallback with the new UUIDs.</summary>
+        /// <summary>在非界面线程上把 aModel 添加到 aParents 的每个单元下，刷新表格和树，再以新 UUID 调用 aCallback。</summary>
         public static void CommandAddEditorData<T>(DBKey aKey, List<long> aParents, T aModel, Action<List<long>> aCallback) where T : JW_Base, new()
         {
             ThreadPool.QueueUserWorkItem(state =>

@@ -11,9 +11,9 @@ using Pro.Common;
 namespace Editor.Application.Command
 {
     /// <summary>
-    /// Stores the row an add window made: one copy under each chosen group, marked added for the next upload
-    /// (the upload itself is the upload command's). The windows' eight names of this one insert point at
-    /// CommandAddEditorData (AddCommand.Refresh.cs), which also refreshes the grid and tree and runs the window's callback.
+    /// 保存添加窗口生成的行：每个所选单元下一份，标记为新增，待下次上传
+    /// （上传本身由上传命令负责）。各窗口对这同一插入操作使用的八个名称都指向
+    /// CommandAddEditorData（AddCommand.Refresh.cs），它还会刷新表格和树并执行窗口的回调。
     /// </summary>
     public static partial class AddCommand
     {
@@ -22,7 +22,7 @@ namespace Editor.Application.Command
             TrackingManager.Click(EModuleCode.Home, 167, Pro.Common.EnumExtensions.GetAttachBinderData(eDataType));
         }
 
-        /// <summary>The insert without UI: a copy of aModel per existing group of aParents (new UUID, the group's plan), answers the new UUIDs.</summary>
+        /// <summary>不涉及界面的插入：aParents 中每个现存的单元下一份 aModel 的副本（新 UUID，计划取该单元的计划），返回新 UUID。</summary>
         public static List<long> AddToGroups<T>(DBKey aKey, List<long> aParents, T aModel) where T : JW_Base, new()
         {
             var rows = new List<T>();

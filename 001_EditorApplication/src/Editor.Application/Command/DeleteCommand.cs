@@ -10,7 +10,7 @@ using Editor.Domain.EditorDB;
 
 namespace Editor.Application.Command
 {
-    /// <summary>The list screens' delete, "delete and re-add" and restore (no WPF): local changes marked for the next upload.</summary>
+    /// <summary>列表界面的删除、“删除并重新添加”和恢复（不涉及 WPF）：作为本地修改标记，待下次上传。</summary>
     public static class DeleteCommand
     {
         public static void TrackingDelete(EDataType eDataType)
@@ -18,14 +18,14 @@ namespace Editor.Application.Command
             TrackingManager.Click(EModuleCode.Home, 168, Pro.Common.EnumExtensions.GetAttachBinderData(eDataType));
         }
 
-        /// <summary>Rows never uploaded go at once, the others are marked Delete. Answers the rows touched.</summary>
+        /// <summary>从未上传过的行直接删除，其余的标记为 Delete。返回涉及的行。</summary>
         public static int Delete(DBKey aKey, EDataType aType, List<long> aUuids)
         {
             if (aKey == null || aUuids == null || aUuids.Count == 0) return 0;
             return (int)CenterRowsQuery.Call(aType, "Delete", aKey, aUuids);
         }
 
-        /// <summary>Deletes the rows and adds them again as new rows (new UUID, no platform id) in the same plan/group.</summary>
+        /// <summary>删除这些行，并在同一计划 / 单元中作为新行重新添加（新 UUID，无平台 id）。</summary>
         public static List<long> DeleteReAdd(DBKey aKey, EDataType aType, List<long> aUuids)
         {
             var rows = CenterRowsQuery.GetByUuids(aKey, aType, aUuids).Where(r => r.OperateStatus != EOperateStatus.Delete).ToList();
@@ -33,7 +33,7 @@ namespace Editor.Application.Command
             return AddCopies(aKey, aType, rows, null);
         }
 
-        /// <summary>Puts the rows back to their backup values (Bak) and clears their local change.</summary>
+        /// <summary>把这些行恢复为备份值（Bak），并清除其本地修改。</summary>
         public static int Restore(DBKey aKey, EDataType aType, List<long> aUuids)
         {
             if (aKey == null || aUuids == null || aUuids.Count == 0) return 0;
@@ -41,8 +41,8 @@ namespace Editor.Application.Command
         }
 
         /// <summary>
-        /// Adds copies of the rows to aKey's database as new rows; with aParents (plans for groups, groups for the
-        /// kinds below groups) one copy per row and parent, else in the rows' own parents. Answers the new UUIDs.
+        /// 把这些行的副本作为新行加入 aKey 的数据库；给出 aParents（单元对应计划，单元以下的类型对应
+        /// 单元）时每行每个父节点各一份，否则放在行原来的父节点下。返回新 UUID。
         /// </summary>
         internal static List<long> AddCopies(DBKey aKey, EDataType aType, List<JW_Base> aRows, List<long> aParents)
         {

@@ -13,13 +13,13 @@ using Pro.Common;
 namespace Editor.Application.Command
 {
     /// <summary>
-    /// The edit panels' writes: one field of the selected rows, through Editor.BLL's Edit (rows marked changed for the
-    /// next upload, their backup kept), then the grid refresh. The field comes as the panel names it: a column
-    /// ("Title"), a control name ("TextBox_Title1", "ComboBox_Pause"), a column with "_Multi"/"_Def" (several rows).
+    /// 编辑面板的写入：通过 Editor.BLL 的 Edit 写入选中行的一个字段（行标记为已修改，待
+    /// 下次上传，保留其备份），然后刷新表格。字段名沿用面板的叫法：列名
+    /// （"Title"）、控件名（"TextBox_Title1"、"ComboBox_Pause"）、带 "_Multi"/"_Def" 的列名（多行时）。
     /// </summary>
     public static partial class EditCommand
     {
-        /// <summary>Shows the edited rows (kind, UUIDs) again in the list and the tree (MainManager, issue 15); a test may put its own.</summary>
+        /// <summary>在列表和树中重新显示编辑过的行（类型、UUID）（MainManager，issue 15）；测试可换成自己的实现。</summary>
         public static Action<DBKey, EDataType, List<long>> ToRefresh = (aKey, aType, aUuids) => RefreshGrid(aKey, aType, aUuids);
 
         static partial void RefreshGrid(DBKey aKey, EDataType aType, List<long> aUuids);
@@ -35,18 +35,18 @@ namespace Editor.Application.Command
         public static void ShortGuides_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MShortGuides>(aKey, aUuids, aField, aValue); }
         public static void Guides_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MGuides>(aKey, aUuids, aField, aValue); }
 
-        /// <summary>Empties the fourth window entry (title, description, address, image).</summary>
+        /// <summary>清空 Windows 的第四个条目（标题、描述、地址、图片）。</summary>
         public static void Windows_Delete4(DBKey aKey, List<long> aUuids) { Clear<MWindows>(aKey, aUuids, "^(Title|Description|Url|Image)4$"); }
-        /// <summary>Empties the fifth / sixth list entry.</summary>
+        /// <summary>清空 Lists 的第五 / 第六个条目。</summary>
         public static void Lists_Delete5(DBKey aKey, List<long> aUuids) { Clear<MLists>(aKey, aUuids, "^(Title|Description|Text|Url|ClickTitle)5$"); }
         public static void Lists_Delete6(DBKey aKey, List<long> aUuids) { Clear<MLists>(aKey, aUuids, "^(Title|Description|Text|Url|ClickTitle)6$"); }
-        /// <summary>Empties the third / fourth heading with its links.</summary>
+        /// <summary>清空第三 / 第四个标题及其链接。</summary>
         public static void ShortGuides_Delete3(DBKey aKey, List<long> aUuids) { Clear<MShortGuides>(aKey, aUuids, "^(Title3|(Text|Url)3[1-4])$"); }
         public static void ShortGuides_Delete4(DBKey aKey, List<long> aUuids) { Clear<MShortGuides>(aKey, aUuids, "^(Title4|(Text|Url)4[1-4])$"); }
 
         /// <summary>
-        /// The lowest / left-3 / left price buttons: each keyword's price becomes its own figure of the named column
-        /// (C_PRICE: the lowest price, else PCLeftThreePrice / PCLeftPrice); keywords whose figure is not known yet (0) keep theirs.
+        /// 最低价 / 左侧前三价 / 左侧价按钮：每个关键词的出价改为它自己在指定列中的数值
+        /// （C_PRICE：最低价，否则为 PCLeftThreePrice / PCLeftPrice）；该数值尚未得到（0）的关键词保持原出价。
         /// </summary>
         public static void Keyword_UseLowestPrice(DBKey aKey, List<long> aUuids, SqlColumn[] aColumns)
         {
@@ -57,7 +57,7 @@ namespace Editor.Application.Command
             ToRefresh(aKey, EDataType.Keyword, aUuids);
         }
 
-        /// <summary>Usage note of an edit (the tracking stand-in records nothing beyond a log line).</summary>
+        /// <summary>一次编辑的使用记录（统计替身只写一行日志，不记录别的）。</summary>
         public static void TrackingEdit(EDataType aType)
         {
             Pro.Common.LogCenter.LogHelper.Instance.Print.Error("edit " + aType);
@@ -69,7 +69,7 @@ namespace Editor.Application.Command
             string column = Column<T>(aField);
             var words = aValue as NegativeWordModel;
             if (words != null && aField.EndsWith("_Common") || words != null && aField.EndsWith("_Def") && words.EditType != PlanEditType.Edit)
-            {   // add / delete the common words on each row
+            {   // 在每一行上添加 / 删除共同的词
                 foreach (T row in BTable<T>.GetList(aKey, aUuids))
                 {
                     var ids = new List<long> { row.UUID };
@@ -100,7 +100,7 @@ namespace Editor.Application.Command
             ToRefresh(aKey, Center.CenterRowsQuery.DataType(typeof(T)), aUuids);
         }
 
-        /// <summary>Empties the fields whose names match the pattern on the rows.</summary>
+        /// <summary>清空这些行上名称匹配该模式的字段。</summary>
         private static void Clear<T>(DBKey aKey, List<long> aUuids, string aPattern) where T : JW_Base, new()
         {
             if (aKey == null || aUuids == null || aUuids.Count == 0) return;
@@ -109,7 +109,7 @@ namespace Editor.Application.Command
             ToRefresh(aKey, Center.CenterRowsQuery.DataType(typeof(T)), aUuids);
         }
 
-        /// <summary>The column a panel's field name stands for: "_Multi"/"_Def"/"_Common" and a control prefix ("TextBox_") dropped.</summary>
+        /// <summary>面板字段名对应的列：去掉 "_Multi"/"_Def"/"_Common" 以及控件前缀（"TextBox_"）。</summary>
         internal static string Column<T>(string aField)
         {
             string f = Regex.Replace(aField ?? "", "(_Multi|_MULTI|_Def|_Common)$", "");

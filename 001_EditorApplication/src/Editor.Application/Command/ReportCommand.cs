@@ -9,7 +9,7 @@ using Pro.QH360API;
 
 namespace Editor.Application.Command
 {
-    /// <summary>One day of the account's report as the account panel shows it (table JW_AccountReport).</summary>
+    /// <summary>账户面板所显示的账户报表中的一天（表 JW_AccountReport）。</summary>
     public class MAccountReport
     {
         public DateTime Date { get; set; }
@@ -18,12 +18,12 @@ namespace Editor.Application.Command
         public double Cost { get; set; }
     }
 
-    /// <summary>The editor's report downloads.</summary>
+    /// <summary>编辑器的报表下载。</summary>
     public static class ReportCommand
     {
         public static readonly TableDal AccountReport = new TableDal("JW_AccountReport", "Date");
 
-        /// <summary>Downloads the account's daily totals from aFrom to aTo through the platform into the account's database, then marks today done (BLogRpt).</summary>
+        /// <summary>通过平台下载账户从 aFrom 到 aTo 的每日汇总，存入账户的数据库，然后把今天标记为已完成（BLogRpt）。</summary>
         public static void Account_Report_Background(long aAccountID, DateTime aFrom, DateTime aTo)
         {
             var key = new DBKey { DBType = EDBType.UserDB, Key = aAccountID.ToString() };
@@ -37,7 +37,7 @@ namespace Editor.Application.Command
             BLogRpt.SetStatus(conn, DateTime.Now, 1);
         }
 
-        /// <summary>The cached days of the account from aFrom on.</summary>
+        /// <summary>账户从 aFrom 起已缓存的各天数据。</summary>
         public static List<MAccountReport> GetAccountReport(DBKey aKey, DateTime aFrom)
         {
             return AccountReport.Select<MAccountReport>(DalFactory.DBManager.DBConn.GetConn(aKey), null, null, "`Date`").Where(d => d.Date >= aFrom.Date).ToList();

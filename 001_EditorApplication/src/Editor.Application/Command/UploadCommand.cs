@@ -10,7 +10,7 @@ using Editor.Domain.Common.Upload;
 
 namespace Editor.Application.Command
 {
-    /// <summary>Upload of the account's local changes (Editor.BLL BSync, batch sizes from OnlineConfig.Upload); refusals in UploadWorkErrorWindow.</summary>
+    /// <summary>上传账户的本地修改（Editor.BLL BSync，批量大小取自 OnlineConfig.Upload）；被拒绝的显示在 UploadWorkErrorWindow 中。</summary>
     public static class UploadCommand
     {
         public static void Upload(DBKey aKey)

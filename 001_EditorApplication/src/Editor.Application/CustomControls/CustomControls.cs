@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace Editor.Application.CustomControls.CustomDataGrid
 {
-    /// <summary>The list screens' grid: a plain DataGrid (rows, several selected, columns from the XAML).</summary>
+    /// <summary>列表界面的表格：普通的 DataGrid（行可多选，列来自 XAML）。</summary>
     public class CustomDataGrid : DataGrid
     {
         public CustomDataGrid()
@@ -17,7 +17,7 @@ namespace Editor.Application.CustomControls.CustomDataGrid
 
 namespace Editor.Application.CustomControls.JwComboBox
 {
-    /// <summary>The list screens' quick search: an editable combo whose text narrows the rows by name.</summary>
+    /// <summary>列表界面的快速搜索：可编辑的下拉框，用其文字按名称筛选行。</summary>
     public class QuickSearchComboBox : ComboBox
     {
         public QuickSearchComboBox()
@@ -30,7 +30,7 @@ namespace Editor.Application.CustomControls.JwComboBox
 
 namespace Editor.Application.CustomControls.JwBusySign
 {
-    /// <summary>Shown over a list while its rows load.</summary>
+    /// <summary>列表加载行时覆盖在列表上显示。</summary>
     public class EditorBusySign : ContentControl
     {
         public EditorBusySign()
@@ -55,6 +55,6 @@ namespace Editor.Application.CustomControls.JwBusySign
 
 namespace Editor.Application.CustomControls.CustomTreeView
 {
-    /// <summary>A plain TreeView (the tree pickers place it).</summary>
+    /// <summary>普通的 TreeView（由树形选择器放置）。</summary>
     public class CustomTreeView : TreeView { }
 }

@@ -2,7 +2,7 @@ using System.Windows.Controls;
 
 namespace Editor.Application.MainWindow
 {
-    /// <summary>The editor's centre: the list screen of the tree's selection (CenterGridHelper drives it).</summary>
+    /// <summary>编辑器的中部区域：树中所选节点的列表界面（由 CenterGridHelper 驱动）。</summary>
     public partial class CenterGrid : UserControl
     {
         public CenterGrid()

@@ -10,8 +10,8 @@ using Editor.Domain.SQL.Model;
 namespace Editor.Application.MainWindow
 {
     /// <summary>
-    /// Drives the centre of the editor window: a tab per screen, the account screen (CenterAccount) and the list screens
-    /// (Center&lt;X&gt;Helper); the shown tab's screen loads the rows of the tree's selection.
+    /// 驱动编辑器窗口的中部区域：每个界面一个选项卡，包括账户界面（CenterAccount）和各列表界面
+    /// （Center&lt;X&gt;Helper）；当前选项卡的界面加载树中所选节点的行。
     /// </summary>
     public class CenterGridHelper
     {
@@ -21,7 +21,7 @@ namespace Editor.Application.MainWindow
         private readonly Dictionary<object, EDataType> _Screens;
         private DBKey _Key;
 
-        /// <summary>The window's centre (the quick-action strip's 高级搜索 asks it for the shown screen).</summary>
+        /// <summary>窗口的中部区域（快捷操作栏的 高级搜索 通过它获取当前界面）。</summary>
         public static CenterGridHelper Current { get; private set; }
 
         public CenterGridHelper(CenterGrid aControl)
@@ -50,7 +50,7 @@ namespace Editor.Application.MainWindow
             aControl.MainTab.SelectionChanged += (s, e) => { if (e.OriginalSource == aControl.MainTab) SetNeedReloadAll(); };
         }
 
-        /// <summary>The kind of the shown list screen (Account: the account tab).</summary>
+        /// <summary>当前列表界面的类型（Account：账户选项卡）。</summary>
         public EDataType ShownType()
         {
             EDataType type = EDataType.Account;
@@ -58,7 +58,7 @@ namespace Editor.Application.MainWindow
             return type;
         }
 
-        /// <summary>The shown list screen (null: the account tab).</summary>
+        /// <summary>当前列表界面（null：账户选项卡）。</summary>
         private CenterListHelper Shown() { var type = ShownType(); return type == EDataType.Account ? null : _Lists[type]; }
 
         public void ToDisplayCenter(DBKey aKey) { _Key = aKey; _Account.ToDisplayCenter(aKey); SetNeedReloadAll(); }
@@ -68,7 +68,7 @@ namespace Editor.Application.MainWindow
         public void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { _Account.ToSetStatus(aKey, aStatus); }
         public void SetCenterDisplay(bool aIsDisplay) { InvokeHelper.Invoke(_Control, () => _Control.Visibility = aIsDisplay ? Visibility.Visible : Visibility.Collapsed); }
 
-        /// <summary>Reloads the shown list screen when it is of aType (the others load when their tab is shown).</summary>
+        /// <summary>当前列表界面为 aType 类型时重新加载（其它界面在其选项卡显示时加载）。</summary>
         public void SetNeedReload(EDataType aType) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l) && l == Shown() && _Key != null) l.ToDisplayCenter(_Key); }
         public void SetNeedReloadAll() { var l = Shown(); if (l != null && _Key != null) l.ToDisplayCenter(_Key); }
         public void ToDisplayKeywordCenter(DBKey aKey, List<SqlWhere> aWhere)
@@ -80,8 +80,8 @@ namespace Editor.Application.MainWindow
         public void SetCenterAdDisplay(bool aIsDisplay) { }
         public void ToUpdateItems(DBKey aKey, EDataType aType, List<long> aUuids) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l)) l.ToUpdateItems(aKey, aUuids); }
         public void ToRemoveItems(DBKey aKey, EDataType aType, List<long> aUuids) { CenterListHelper l; if (_Lists.TryGetValue(aType, out l)) l.ToRemoveItems(aKey, aUuids); }
-        // The search captions: one part each (header / template / advanced / text search) on the screen's Filter_LabelControl;
-        // showing or hiding a part reloads the screen with the filter's conditions.
+        // 搜索标题：在界面的 Filter_LabelControl 上各占一部分（列头 / 模板 / 高级 / 文字搜索）；
+        // 显示或隐藏某一部分时，按筛选条件重新加载界面。
         public void SetHeaderSearchDesc(EDataType aType, string aIndexFlag, string aDesc) { Caption(aType, "Header" + aIndexFlag, aDesc ?? "", null); }
         public void SetHeaderSearchVisibility(EDataType aType, string aIndexFlag, Visibility aVisibility) { Caption(aType, "Header" + aIndexFlag, null, aVisibility == Visibility.Visible); }
         public void SetTemplateSearchDesc(EDataType aType, MTemplateSearch aSearch) { Caption(aType, "Template", aSearch == null ? "" : "模板搜索：" + Editor.Application.Manager.FilterManager.Describe(aSearch.SearchItems), null); }

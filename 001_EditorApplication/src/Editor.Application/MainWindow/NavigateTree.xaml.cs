@@ -2,7 +2,7 @@ using System.Windows.Controls;
 
 namespace Editor.Application.MainWindow
 {
-    /// <summary>The editor's account → plan → group tree (NavigateTreeHelper drives it).</summary>
+    /// <summary>编辑器的 账户 → 计划 → 单元 树（由 NavigateTreeHelper 驱动）。</summary>
     public partial class NavigateTree : UserControl
     {
         public NavigateTree()

@@ -3,7 +3,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Application.MainWindow
 {
-    /// <summary>A tree load: the account, the nodes to select afterwards, and the filters (Text: string, Exist: TreeViewSearchExist, OnlineStatus: EOnlineStatus, Pause: EPause).</summary>
+    /// <summary>一次树加载：账户、加载后要选中的节点以及过滤条件（Text: string、Exist: TreeViewSearchExist、OnlineStatus: EOnlineStatus、Pause: EPause）。</summary>
     public class TreeViewSearchTask
     {
         public Editor.Domain.Common.DBKey Key { get; set; }
@@ -11,7 +11,7 @@ namespace Editor.Application.MainWindow
         public Dictionary<TreeViewSearchType, object> Search { get; } = new Dictionary<TreeViewSearchType, object>();
     }
 
-    /// <summary>Filter: groups that have (Exist) or lack (NoExist) rows of Type.</summary>
+    /// <summary>过滤：含有（Exist）或没有（NoExist）Type 类型行的单元。</summary>
     public class TreeViewSearchExist
     {
         public enum ExistType { NoExist = 0, Exist = 1 }

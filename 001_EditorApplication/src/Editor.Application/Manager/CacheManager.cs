@@ -4,7 +4,7 @@ using Editor.Domain.EditorDB;
 
 namespace Editor.Application.Manager
 {
-    /// <summary>Loads what the screens of an opened account read from memory: its tabs (标签) into CommonDataSource.TabsSource.</summary>
+    /// <summary>加载已打开账户的各界面从内存读取的数据：把其标签载入 CommonDataSource.TabsSource。</summary>
     public static class CacheManager
     {
         public static void PreloadCache(DBKey aKey)

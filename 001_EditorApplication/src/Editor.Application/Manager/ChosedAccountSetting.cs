@@ -6,7 +6,7 @@ using Pro.Common.FileHelper;
 
 namespace Editor.Application.Manager
 {
-    /// <summary>The accounts last chosen in the editor (newest first, at most EditorConfig.ChosedAccountCount), kept in EditorSetting.ini.</summary>
+    /// <summary>编辑器中最近选择的账户（最新的在前，最多 EditorConfig.ChosedAccountCount 个），保存在 EditorSetting.ini 中。</summary>
     public static class ChosedAccountSetting
     {
         public const string ThisSettingChosedAccount = "ChosedAccount";
@@ -17,7 +17,7 @@ namespace Editor.Application.Manager
             return MyJson.Deserialize<List<long>>(text) ?? new List<long>();
         }
 
-        /// <summary>Records the switch from aCurrent to aChosed: the chosen account first, the one left next.</summary>
+        /// <summary>记录从 aCurrent 切换到 aChosed：所选账户排第一，离开的账户排其后。</summary>
         public static void Save(long aCurrent, long aChosed)
         {
             var list = Load();
@@ -26,7 +26,7 @@ namespace Editor.Application.Manager
             new IniFileHelper(EditorConfig.EditorSettingFilePath).WriteString(EditorConfig.EditorSettingIni, ThisSettingChosedAccount, MyJson.SerializeObject(list));
         }
 
-        /// <summary>The account to open: the last chosen one the host still lists, else the host's first; 0 for none.</summary>
+        /// <summary>要打开的账户：宿主仍列出的最近选择的账户，否则为宿主的第一个账户；没有时为 0。</summary>
         public static long Choose(IList<long> aHostAccounts)
         {
             if (aHostAccounts == null || aHostAccounts.Count == 0) return 0;

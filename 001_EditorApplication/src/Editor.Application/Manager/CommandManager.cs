@@ -4,12 +4,12 @@ using Editor.Domain.Common;
 
 namespace Editor.Application.Manager
 {
-    /// <summary>Long tasks per account: one running task per account; a task hidden to the back-task bar is found again by its account.</summary>
+    /// <summary>按账户管理长任务：每个账户同时只运行一个任务；隐藏到后台任务栏的任务可按账户重新找到。</summary>
     public static class CommandManager
     {
         private static readonly ConcurrentDictionary<DBKey, TaskCommand> _Running = new ConcurrentDictionary<DBKey, TaskCommand>();
 
-        /// <summary>A new task for the account, or null (with a message) while another task of that account runs.</summary>
+        /// <summary>为该账户新建的任务；该账户已有任务在运行时返回 null（并提示）。</summary>
         public static TaskCommand CreateCommand(DBKey aKey, string aTaskName, TaskCommand.WorkEventHandler aWork, ETaskType aTaskType = ETaskType.Normal, bool? aIsAutoClose = true)
         {
             if (aKey != null && GetCommand(aKey) != null)
@@ -24,7 +24,7 @@ namespace Editor.Application.Manager
             return comm;
         }
 
-        /// <summary>The account's unfinished task, or null.</summary>
+        /// <summary>该账户未完成的任务，没有则为 null。</summary>
         public static TaskCommand GetCommand(DBKey aKey)
         {
             TaskCommand comm;

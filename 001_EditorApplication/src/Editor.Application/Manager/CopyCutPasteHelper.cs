@@ -9,9 +9,9 @@ using Editor.Domain.EditorDB;
 namespace Editor.Application.Manager
 {
     /// <summary>
-    /// Copy, cut and paste of list rows (no WPF): copy keeps the rows as they are now; paste adds them as new rows
-    /// below the tree's selected plans (groups) or groups (the kinds below groups); after a paste of cut rows the
-    /// originals are deleted and the clipboard is emptied. Cleared when another account is loaded.
+    /// 列表行的复制、剪切和粘贴（不涉及 WPF）：复制时保存行的当前内容；粘贴时把它们作为新行添加到
+    /// 树中选中的计划（单元）或单元（单元以下的类型）之下；粘贴剪切的行之后，
+    /// 删除原行并清空剪贴板。加载其它账户时清空。
     /// </summary>
     public static class CopyCutPasteHelper
     {
@@ -34,7 +34,7 @@ namespace Editor.Application.Manager
             return _Rows.Count;
         }
 
-        /// <summary>Adds the kept rows below aParents (plans have none). Answers the new rows' UUIDs.</summary>
+        /// <summary>把保存的行添加到 aParents 之下（计划没有父节点）。返回新行的 UUID。</summary>
         public static List<long> Paste(DBKey aKey, EDataType aType, List<long> aParents)
         {
             if (aKey == null || !HasData(aType) || (aType != EDataType.Plan && (aParents == null || aParents.Count == 0))) return new List<long>();

@@ -12,26 +12,26 @@ using Pro.Common;
 namespace Editor.Application.Manager
 {
     /// <summary>
-    /// The filter state of the list screens (per row kind: the template search, the text search, the chosen advanced
-    /// search, the duplicate-keyword filter) and the one entry the list query calls: GetFilterWhere(kind).
+    /// 列表界面的筛选状态（按行类型：模板搜索、文字搜索、所选的高级
+    /// 搜索、重复关键词筛选），以及列表查询调用的唯一入口：GetFilterWhere(kind)。
     /// </summary>
     public partial class FilterManager
     {
-        /// <summary>The filter panel's state per row kind.</summary>
+        /// <summary>筛选面板按行类型保存的状态。</summary>
         public class MMainFilter
         {
             public Dictionary<EDataType, MTemplateSearch> TemplateSearch { get; } = new Dictionary<EDataType, MTemplateSearch>();
             public Dictionary<EDataType, MTextSearch> TextSearch { get; } = new Dictionary<EDataType, MTextSearch>();
-            /// <summary>The keyword screen shows only the duplicated keywords (DelRepeatKeywordFilter's OK).</summary>
+            /// <summary>关键词界面只显示重复的关键词（在 DelRepeatKeywordFilter 中点确定后）。</summary>
             public bool RepeatKeyword { get; set; }
         }
 
-        /// <summary>Per row kind the chosen advanced search (the search rows' MySearchModel).</summary>
+        /// <summary>每种行类型所选的高级搜索（搜索行的 MySearchModel）。</summary>
         public static Dictionary<EDataType, MAdSearch> SelecedMadSearch { get; } = new Dictionary<EDataType, MAdSearch>();
 
         public static MMainFilter MainFilter { get; } = new MMainFilter();
 
-        /// <summary>The conditions the list screen of aType adds to its rows query（aKey：重复关键词筛选开着时先给该账户的关键词重打重复标记）.</summary>
+        /// <summary>aType 的列表界面加在其行查询上的条件（aKey：重复关键词筛选开着时先给该账户的关键词重打重复标记）。</summary>
         public static List<SqlWhere> GetFilterWhere(EDataType aType, DBKey aKey = null)
         {
             var list = new List<SqlWhere>(getWhereSqlList(aType));
@@ -42,7 +42,7 @@ namespace Editor.Application.Manager
                 var dal = CenterRowsQuery.Dal(aType);
                 list.Add(dal.GetWhereContain(ESqlConnectionSign.AND, dal.GetName.Name, text.Text.Trim()));
             }
-            // GetFilterWhere_RepeatKey answers conditions on the keywords when the range is taken at group level.
+            // 范围按单元级取时，GetFilterWhere_RepeatKey 返回作用于关键词的条件。
             if (aType == EDataType.Keyword && MainFilter.RepeatKeyword)
             {
                 if (aKey != null) Editor.BLL.EditorDB.BKeyword.UpdateRepeat(aKey, EditorSettingManager.LoadDelRepeatKeywordSetting());
@@ -51,21 +51,21 @@ namespace Editor.Application.Manager
             return list;
         }
 
-        /// <summary>Sets (null: clears) the template search of aType and shows its caption.</summary>
+        /// <summary>设置（null：清除）aType 的模板搜索并显示其标题。</summary>
         public static void SetTemplateSearch(EDataType aType, MTemplateSearch aSearch)
         {
             if (aSearch == null) MainFilter.TemplateSearch.Remove(aType); else MainFilter.TemplateSearch[aType] = aSearch;
             MainManager.SetTemplateSearch(aType, aSearch);
         }
 
-        /// <summary>Sets (null: clears) the text search of aType and shows its caption.</summary>
+        /// <summary>设置（null：清除）aType 的文字搜索并显示其标题。</summary>
         public static void SetTextSearch(EDataType aType, MTextSearch aSearch)
         {
             if (aSearch == null) MainFilter.TextSearch.Remove(aType); else MainFilter.TextSearch[aType] = aSearch;
             MainManager.SetTextSearch(aType, aSearch);
         }
 
-        /// <summary>Applies the advanced search rows' conditions (MySearchContorlItem/MySearchTemporarylItem.MySearchModel; null rows skipped, none: clears).</summary>
+        /// <summary>应用高级搜索行的条件（MySearchContorlItem/MySearchTemporarylItem.MySearchModel；跳过 null 行，没有行时清除）。</summary>
         public static void SetAdSearch(EDataType aType, IEnumerable<MSearchItem> aItems)
         {
             var items = (aItems ?? new MSearchItem[0]).Where(i => i != null).ToList();
@@ -73,16 +73,16 @@ namespace Editor.Application.Manager
             MainManager.SetSeniorTemplateSearch(aType, Describe(items));
         }
 
-        /// <summary>Conditions as caption text: "column sign values；...".</summary>
+        /// <summary>把条件写成标题文字："列 符号 值；..."。</summary>
         public static string Describe(IEnumerable<MSearchItem> aItems)
         {
             return string.Join("；", (aItems ?? new MSearchItem[0]).Where(i => i != null).Select(i => i.ColumnName + " " + i.Sign.GetAttachBinderData() + " " + string.Join(",", i.ValueList)));
         }
 
-        /// <summary>Turns the duplicate-keyword filter of the keyword screen on or off.</summary>
+        /// <summary>打开或关闭关键词界面的重复关键词筛选。</summary>
         public static void SetRepeatKeyword(bool aOn) { MainFilter.RepeatKeyword = aOn; }
 
-        /// <summary>One advanced search condition as a SqlWhere, by the kind of its value (null when it has no value).</summary>
+        /// <summary>按值的类型把一个高级搜索条件转为 SqlWhere（没有值时为 null）。</summary>
         private static SqlWhere GetFilterWhere_SearchItem(MSearchItem aItem, EDataType aType)
         {
             if (aItem == null || aItem.ValueList == null || aItem.ValueList.Count == 0) return null;
@@ -99,7 +99,7 @@ namespace Editor.Application.Manager
                     where.Value = MyConvert.ToDateTime(aItem.ValueList[0], null);
                     break;
                 default:
-                    // Text (包含/不包含/等于/不等于) per line: any line for 包含/等于, none for 不包含/不等于.
+                    // 文字（包含/不包含/等于/不等于）逐行比较：包含/等于 满足任一行即可，不包含/不等于 要求所有行都不满足。
                     bool not = aItem.Sign == ESqlSearchSign.NotLike || aItem.Sign == ESqlSearchSign.NotEqual;
                     where.Search = ESqlSearchSign.AND;
                     where.Wheres = aItem.ValueList.Where(v => !string.IsNullOrEmpty(v)).Select(v => new SqlWhere
@@ -112,7 +112,7 @@ namespace Editor.Application.Manager
             return where;
         }
 
-        /// <summary>The template search's conditions of aType, each as an advanced search condition.</summary>
+        /// <summary>aType 的模板搜索条件，每个都转为高级搜索条件。</summary>
         private static List<SqlWhere> getTemplateWhereList(EDataType aType)
         {
             MTemplateSearch search;
@@ -127,8 +127,8 @@ namespace Editor.Application.Manager
         private static List<SqlWhere> getNumberWhereList(EDataType aType) { return getTemplateWhereList(aType); }
         private static List<SqlWhere> getShareColumn(EDataType aType) { return getTemplateWhereList(aType); }
 
-        // IP address, finance, own/shared finance and domain finance columns: no JW_* table has such a column (another
-        // product's tables), so these template searches add no condition.
+        // IP 地址、财务、自有/共享财务和域名财务列：JW_* 表都没有这类列（属于另一
+        // 产品的表），因此这些模板搜索不加条件。
         private static List<SqlWhere> getMipaddressWhereList(EDataType aType) { return new List<SqlWhere>(); }
         private static List<SqlWhere> getFinanceWhereList(EDataType aType) { return new List<SqlWhere>(); }
         private static List<SqlWhere> getShareOwnFinanceList(EDataType aType) { return new List<SqlWhere>(); }
@@ -136,8 +136,8 @@ namespace Editor.Application.Manager
         private static List<SqlWhere> getOwnFinanceList(EDataType aType) { return new List<SqlWhere>(); }
 
         /// <summary>
-        /// The template search's values looked for in several columns (each item's ColumnName lists them, comma-separated).
-        /// aKind null: a column kind no JW_* table has (domain, IP): no condition.
+        /// 在多个列中查找的模板搜索值（各项的 ColumnName 列出这些列，以逗号分隔）。
+        /// aKind 为 null：JW_* 表都没有的列类型（域名、IP）：不加条件。
         /// </summary>
         private static List<SqlWhere> getMultiCommStr(EDataType aType, EDataType? aKind)
         {

@@ -13,17 +13,17 @@ using Jwsem.MainSDK.Models;
 
 namespace Editor.Application.Manager
 {
-    /// <summary>The editor's hub: the window, the current account and the calls into the window's tree, grid and task bar.</summary>
+    /// <summary>编辑器的中枢：窗口、当前账户，以及对窗口中树、表格和任务栏的调用。</summary>
     public static class MainManager
     {
         private static EditorWindowHelper _Helper;
 
-        /// <summary>The editor window (the dispatcher for UI work of the managers).</summary>
+        /// <summary>编辑器窗口（各管理器做界面操作时使用其 Dispatcher）。</summary>
         public static EditorWindow Main { get; private set; }
         public static ResGetAccList CurrentUser { get; private set; }
         public static DBKey CurrentDBKey { get; private set; }
 
-        /// <summary>Reads the editor's settings (the upload batch sizes and the editor settings EditorSetting saved); aUserIndex: the host user's sub-folder (empty for none).</summary>
+        /// <summary>读取编辑器的设置（上传批量大小及 EditorSetting 保存的编辑器设置）；aUserIndex：宿主用户的子文件夹（没有时为空）。</summary>
         public static void ToLoadConfig(string aUserIndex)
         {
             DBKey.UserIndex = aUserIndex ?? string.Empty;
@@ -41,7 +41,7 @@ namespace Editor.Application.Manager
             _Helper = new EditorWindowHelper(aWindow);
         }
 
-        /// <summary>Window loaded: fills the account list and opens the last chosen account.</summary>
+        /// <summary>窗口加载完成：填充账户列表并打开最近选择的账户。</summary>
         public static void ToLoadControlData()
         {
             _Helper.LoadAllAccountSource();
@@ -58,7 +58,7 @@ namespace Editor.Application.Manager
             if (_Helper != null) _Helper.ToLoadAccountData(user, null);
         }
 
-        /// <summary>Opens the host's account management; aSelectIndex: the account shown afterwards.</summary>
+        /// <summary>打开宿主的账户管理；aSelectIndex：之后显示的账户。</summary>
         public static void ToShowAccountWindow(out long aSelectIndex)
         {
             if (AccountManager.GotoAccountManage != null) AccountManager.GotoAccountManage();
@@ -90,8 +90,8 @@ namespace Editor.Application.Manager
         public static List<long> GetTreeSelectPlanIndex() { return _Helper != null ? _Helper.GetTreeSelectPlanIndex() : new List<long>(); }
         public static List<long> GetTreeSelectGroupIndex() { return _Helper != null ? _Helper.GetTreeSelectGroupIndex() : new List<long>(); }
 
-        /// <summary>Reloads the tree when aKey is the account shown.</summary>
-        /// <summary>The list screen's captions of the filter's template / advanced (senior) / text search (null or empty: hidden).</summary>
+        /// <summary>aKey 为当前显示的账户时重新加载树。</summary>
+        /// <summary>列表界面上筛选的模板 / 高级（senior）/ 文字搜索标题（null 或空：隐藏）。</summary>
         public static void SetTemplateSearch(EDataType aType, MTemplateSearch aSearch) { if (_Helper != null) { _Helper.SetTemplateSearchDesc(aType, aSearch); _Helper.SetTemplateSearchVisibility(aType, aSearch == null ? Visibility.Collapsed : Visibility.Visible); } }
         public static void SetSeniorTemplateSearch(EDataType aType, string aDesc) { if (_Helper != null) { _Helper.SetSeniorTemplateSearchDesc(aType, aDesc); _Helper.SetSeniorTemplateSearchVisibility(aType, string.IsNullOrEmpty(aDesc) ? Visibility.Collapsed : Visibility.Visible); } }
         public static void SetTextSearch(EDataType aType, MTextSearch aSearch) { if (_Helper != null) { _Helper.SetTextSearchDesc(aType, aSearch); _Helper.SetTextSearchVisibility(aType, aSearch == null ? Visibility.Collapsed : Visibility.Visible); } }

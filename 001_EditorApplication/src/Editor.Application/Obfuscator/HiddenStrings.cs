@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
-// The obfuscator's hidden strings: a plain id -> text table, each text written from what its call site needs.
+// 混淆器隐藏的字符串：一张简单的 id -> 文字 对照表，每条文字按其调用处的需要编写。
 namespace U4AaApWbpqF63l1tfm
 {
-    /// <summary>Texts of CheckManager (messages, captions, log lines) by the ids its calls name.</summary>
+    /// <summary>CheckManager 的文字（消息、标题、日志行），按其调用中给出的 id 查找。</summary>
     public static class iAQCEmoKx8LIx7coVW
     {
         private static readonly Dictionary<int, string> Texts = new Dictionary<int, string>
@@ -47,7 +47,7 @@ namespace U4AaApWbpqF63l1tfm
         }
     }
 
-    /// <summary>Texts of KeywordIdeaHelper by id (the class/method key is not needed to tell them apart).</summary>
+    /// <summary>KeywordIdeaHelper 按 id 查找的文字（无需类 / 方法键即可区分）。</summary>
     public static class _AntiClassInvade
     {
         private static readonly Dictionary<int, string> Texts = new Dictionary<int, string>
@@ -64,7 +64,7 @@ namespace U4AaApWbpqF63l1tfm
         }
     }
 
-    /// <summary>The obfuscator's anti-tamper check (code integrity, not a licence): this build is untampered, so it passes.</summary>
+    /// <summary>混淆器的防篡改检查（检查代码完整性，不是授权）：此构建未被篡改，因此检查通过。</summary>
     public static class AntiControlInvade
     {
         public static bool CheckCode(int n)

@@ -7,23 +7,23 @@ using Editor.Application.MainWindow;
 
 namespace Editor.Application.Selector
 {
-    /// <summary>An account of the host's list, as the account picker shows it.</summary>
+    /// <summary>宿主列表中的一个账户，按账户选择器的显示方式。</summary>
     public class MAccountSelect
     {
         public long AccountID { get; set; }
         public string AccountName { get; set; }
     }
 
-    /// <summary>The editor's account picker: the current account's title (AccountTitle: its name, opens the account manager) and a list to switch account.</summary>
+    /// <summary>编辑器的账户选择器：当前账户的标题（AccountTitle：账户名，点击打开账户管理）和用于切换账户的列表。</summary>
     public class AccountSelectComboBox : UserControl
     {
         private readonly ComboBox _Combo = new ComboBox { DisplayMemberPath = "AccountName", MinWidth = 140 };
         private bool _Loading;
 
-        /// <summary>The account title part; AccountTitleHelper drives it.</summary>
+        /// <summary>账户标题部分，由 AccountTitleHelper 驱动。</summary>
         public AccountTitle Title { get; } = new AccountTitle();
 
-        /// <summary>Raised when the user picks another account (its id).</summary>
+        /// <summary>用户选择另一个账户时触发（参数为其 id）。</summary>
         public event Action<long> SelectionChanged;
 
         public MAccountSelect SelectedItem { get { return _Combo.SelectedItem as MAccountSelect; } }
@@ -41,7 +41,7 @@ namespace Editor.Application.Selector
             };
         }
 
-        /// <summary>Fills the list and shows the current account, without raising SelectionChanged.</summary>
+        /// <summary>填充列表并显示当前账户，不触发 SelectionChanged。</summary>
         public void LoadData(List<MAccountSelect> aAccounts)
         {
             _Loading = true;

@@ -11,7 +11,7 @@ using Pro.Common;
 
 namespace Editor.Application.CustomControls.CustomTreeView
 {
-    /// <summary>Reads the tree of an account from its database: the account node, its plans, their groups, filtered as the search asks. Rows deleted locally are not shown.</summary>
+    /// <summary>从账户的数据库读取其树：账户节点、其计划及计划下的单元，按搜索要求过滤。本地已删除的行不显示。</summary>
     public static class TreeViewData
     {
         private class GroupRef { public long UUID { get; set; } public long GroupUUID { get; set; } }

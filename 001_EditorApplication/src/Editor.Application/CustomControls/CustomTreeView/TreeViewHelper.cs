@@ -13,7 +13,7 @@ using Editor.Domain.Common;
 
 namespace Editor.Application.CustomControls.CustomTreeView
 {
-    /// <summary>Drives a TreeView showing the account → plan → group tree: loads it on a worker (TreeViewData), selection (one node, or check boxes in Multi mode), node updates.</summary>
+    /// <summary>驱动显示 账户 → 计划 → 单元 树的 TreeView：在后台线程加载（TreeViewData），处理选择（单个节点，Multi 模式下为复选框）和节点更新。</summary>
     public class TreeViewHelper
     {
         private TreeView _Tree;
@@ -53,7 +53,7 @@ namespace Editor.Application.CustomControls.CustomTreeView
             };
         }
 
-        /// <summary>Loads the tree of aTask.Key on a worker; the newest load wins. Then selects aTask.SelectIndex (single mode) and calls CallbackTreeLoadingComplete.</summary>
+        /// <summary>在后台线程加载 aTask.Key 的树，以最新一次加载为准。随后选中 aTask.SelectIndex（单选模式）并调用 CallbackTreeLoadingComplete。</summary>
         public void Loading(TreeViewSearchTask aTask)
         {
             if (aTask == null || aTask.Key == null) return;
@@ -86,7 +86,7 @@ namespace Editor.Application.CustomControls.CustomTreeView
 
         public TreeViewNode GetNode(long aIndex) { return Nodes().FirstOrDefault(n => n.Index == aIndex); }
 
-        /// <summary>Single mode: the selected node's index when it is of that type (0 when not); Multi mode: the checked nodes of that type.</summary>
+        /// <summary>单选模式：选中节点为该类型时返回其索引（否则为 0）；Multi 模式：该类型的所有勾选节点。</summary>
         public object GetSelectIndex(EDataType aType)
         {
             if (_SelType == TreeViewSelectType.Multi) return Nodes().Where(n => n.IsChecked && n.ItemType == aType).Select(n => n.Index).ToList();

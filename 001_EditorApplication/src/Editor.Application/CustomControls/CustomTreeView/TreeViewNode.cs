@@ -5,7 +5,7 @@ using Editor.Domain.CommEnum;
 
 namespace Editor.Application.CustomControls.CustomTreeView
 {
-    /// <summary>One node of the account → plan → group tree; Index is the row's local UUID (the account node: the account id).</summary>
+    /// <summary>账户 → 计划 → 单元 树的一个节点；Index 为该行的本地 UUID（账户节点为账户 id）。</summary>
     public class TreeViewNode : INotifyPropertyChanged
     {
         private string _Name;
@@ -21,13 +21,13 @@ namespace Editor.Application.CustomControls.CustomTreeView
 
         public string Name { get { return _Name; } set { _Name = value; Changed("Name"); Changed("Title"); } }
         public EPause Pause { get { return _Pause; } set { _Pause = value; Changed("Pause"); Changed("Title"); } }
-        /// <summary>What the tree shows: the name, marked when paused.</summary>
+        /// <summary>树中显示的内容：名称，暂停时加标记。</summary>
         public string Title { get { return _Pause == EPause.Pause ? _Name + " (暂停)" : _Name; } }
         public bool IsChecked { get { return _IsChecked; } set { _IsChecked = value; Changed("IsChecked"); } }
         public bool IsSelected { get { return _IsSelected; } set { _IsSelected = value; Changed("IsSelected"); } }
         public bool IsExpanded { get { return _IsExpanded; } set { _IsExpanded = value; Changed("IsExpanded"); } }
 
-        /// <summary>This node and every node below it.</summary>
+        /// <summary>本节点及其下的所有节点。</summary>
         public IEnumerable<TreeViewNode> All()
         {
             yield return this;

@@ -6,7 +6,7 @@ using ICSharpCode.AvalonEdit;
 
 namespace Editor.Application.ImportExport.Batch
 {
-    /// <summary>Edit page tab "selected": the plan/group tree to pick the rows' parents, the lines, the replace option.</summary>
+    /// <summary>编辑页的“选定”选项卡：用于选择行的父节点的计划 / 单元树、文本行、替换选项。</summary>
     public class BatchEditSelect : UserControl
     {
         public readonly EditorSelectTree MySelectTree = new EditorSelectTree();
@@ -28,7 +28,7 @@ namespace Editor.Application.ImportExport.Batch
         }
     }
 
-    /// <summary>Edit page tab "containing": the lines and the replace option.</summary>
+    /// <summary>编辑页的“包含”选项卡：文本行和替换选项。</summary>
     public class BatchEditContain : UserControl
     {
         public readonly TextEditor MyTextEditor = new TextEditor();
@@ -41,7 +41,7 @@ namespace Editor.Application.ImportExport.Batch
 
         public void InitControl(DBKey aKey, EDataType aDataType, BatchWindow aWindow) { }
 
-        /// <summary>Tree (if any) on the left; hint, lines and option on the right.</summary>
+        /// <summary>左侧为树（如有）；右侧为提示、文本行和选项。</summary>
         internal static Grid Layout(Control aTree, TextEditor aEditor, CheckBox aReplace)
         {
             var grid = new Grid();

@@ -10,17 +10,17 @@ using Editor.Domain.SQL.Model;
 
 namespace Editor.Application.ImportExport.Batch
 {
-    /// <summary>Steps of the batch window: the edit page, then the check page.</summary>
+    /// <summary>批量窗口的步骤：先编辑页，再检查页。</summary>
     public enum EBatchStep { Edit, Edit_Check }
 
-    /// <summary>Tab of the edit page: rows under the selected plans/groups, or rows containing the text.</summary>
+    /// <summary>编辑页的选项卡：所选计划 / 单元下的行，或包含该文字的行。</summary>
     public enum EBatchEditSelectType { Select, Contain }
 
     /// <summary>
-    /// A batch edit of keywords, as the edit page filled it: each line of Document is "old text,new text" (or tab-separated).
-    /// Select: keywords under SelectParent (plans when DataType is Plan, else groups) whose word is the old text;
-    /// Contain: keywords of the account whose word contains the old text. Replace: the new text becomes the whole word;
-    /// else only the old text in the word is replaced.
+    /// 编辑页填写的一次关键词批量修改：Document 的每行为 "旧文字,新文字"（或以制表符分隔）。
+    /// Select：SelectParent（DataType 为 Plan 时为计划，否则为单元）下关键词等于旧文字的关键词；
+    /// Contain：账户中关键词包含旧文字的关键词。Replace：新文字替换整个关键词；
+    /// 否则只替换关键词中的旧文字部分。
     /// </summary>
     public class BatchEditSelectInfo
     {
@@ -30,7 +30,7 @@ namespace Editor.Application.ImportExport.Batch
         public bool Replace { get; set; }
         public string[] Document { get; set; }
 
-        /// <summary>The new word of each keyword (UUID) this edit changes.</summary>
+        /// <summary>本次修改涉及的每个关键词（UUID）的新关键词。</summary>
         public Dictionary<long, string> GetChanges(DBKey aKey)
         {
             var pairs = (Document ?? new string[0]).Select(l => l.Split(new[] { ',', '\t', '，' }, 2)).Where(p => p.Length == 2 && p[0].Trim() != "")

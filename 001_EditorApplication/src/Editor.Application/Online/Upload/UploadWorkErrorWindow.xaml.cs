@@ -10,7 +10,7 @@ using Pro.ExControls.Windows;
 
 namespace Editor.Application.Online.Upload
 {
-    /// <summary>The rows the platform refused (or a step failed for): name, code, reason; button_Csv saves them as CSV.</summary>
+    /// <summary>平台拒绝的行（或某一步骤失败的行）：名称、代码、原因；button_Csv 把它们保存为 CSV。</summary>
     public partial class UploadWorkErrorWindow : PopupWindow
     {
         private readonly List<UploadWorkErrorItem> mErrors;

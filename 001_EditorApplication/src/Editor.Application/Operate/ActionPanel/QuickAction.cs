@@ -2,7 +2,7 @@ using System.Windows.Controls;
 
 namespace Editor.Application.Operate.ActionPanel
 {
-    /// <summary>The editor window's quick-action strip (top right): the batch edits of the current account (BatchCommand.OpenBatchWindowBy*).</summary>
+    /// <summary>编辑器窗口的快捷操作栏（右上角）：当前账户的批量修改（BatchCommand.OpenBatchWindowBy*）。</summary>
     public class QuickAction : UserControl
     {
         public StackPanel Panel_Actions { get; } = new StackPanel { Orientation = Orientation.Horizontal };
@@ -28,7 +28,7 @@ namespace Editor.Application.Operate.ActionPanel
             Batch(aControl.Button_BatchKeyword, Editor.Application.Command.BatchCommand.OpenBatchWindowByKeyword);
             Batch(aControl.Button_BatchIndustry, Editor.Application.Command.BatchCommand.OpenBatchWindowByIndustry);
             Batch(aControl.Button_BatchAccount, Editor.Application.Command.BatchCommand.OpenBatchWindowByAccount);
-            // 高级搜索: the search panel of the shown list screen (after the template-search licence, TS).
+            // 高级搜索：当前列表界面的搜索面板（先检查模板搜索授权 TS）。
             aControl.Button_AdSearch.Click += (s, e) =>
             {
                 var type = Editor.Application.MainWindow.CenterGridHelper.Current?.ShownType() ?? Editor.Domain.CommEnum.EDataType.Account;
@@ -38,7 +38,7 @@ namespace Editor.Application.Operate.ActionPanel
             };
         }
 
-        /// <summary>The button opens the batch window on the current account (after the batch-edit licence, BE).</summary>
+        /// <summary>按钮为当前账户打开批量窗口（先检查批量修改授权 BE）。</summary>
         private static void Batch(Button aButton, System.Action<Editor.Domain.Common.DBKey> aOpen)
         {
             aButton.Click += (s, e) =>
@@ -49,7 +49,7 @@ namespace Editor.Application.Operate.ActionPanel
         }
     }
 
-    /// <summary>Action strip of the account screen: refreshes the account panel (刷新), exports the whole account (导出).</summary>
+    /// <summary>账户界面的操作栏：刷新账户面板（刷新），导出整个账户（导出）。</summary>
     public class AccountAction : UserControl
     {
         public Button Button_Refresh { get; } = new Button { Content = "刷新账户信息", Margin = new System.Windows.Thickness(2) };

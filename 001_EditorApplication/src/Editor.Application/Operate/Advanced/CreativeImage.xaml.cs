@@ -7,7 +7,7 @@ using Pro.ExControls.Windows;
 
 namespace Editor.Application.Operate.Advanced
 {
-    /// <summary>The creative-image tool: the images bound to the selected ideas' groups, with their tags.</summary>
+    /// <summary>创意图片工具：选中创意所在单元绑定的图片及其标签。</summary>
     public partial class CreativeImage : PopupWindow
     {
         public CreativeImage(DBKey aKey, List<long> aGroupUuids)

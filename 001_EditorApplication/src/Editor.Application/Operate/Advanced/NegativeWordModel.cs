@@ -2,14 +2,14 @@ using System.Collections.Generic;
 
 namespace Editor.Application.Operate.Advanced
 {
-    /// <summary>How a plan/group dialog's answer applies: Edit replaces the rows' value; Merge_Less adds and deletes the common items.</summary>
+    /// <summary>计划 / 单元对话框结果的应用方式：Edit 替换各行的值；Merge_Less 添加和删除共同项。</summary>
     public enum PlanEditType
     {
         Edit,
         Merge_Less
     }
 
-    /// <summary>Answer of the negative word dialogs (PlanNegativeWord, GroupNegativeWord).</summary>
+    /// <summary>否定关键词对话框（PlanNegativeWord、GroupNegativeWord）的结果。</summary>
     public class NegativeWordModel
     {
         public PlanEditType EditType { get; set; }
@@ -21,7 +21,7 @@ namespace Editor.Application.Operate.Advanced
         public List<string> CommonExactNegativeDelete { get; set; } = new List<string>();
     }
 
-    /// <summary>Answer of PlanSchedule: hours as [day 1-7, hour 0-23] pairs (the plan's Schedule JSON).</summary>
+    /// <summary>PlanSchedule 的结果：以 [星期 1-7, 小时 0-23] 对表示的时段（计划的 Schedule JSON）。</summary>
     public class PlanScheduleModel
     {
         public PlanEditType EditType { get; set; }
@@ -30,7 +30,7 @@ namespace Editor.Application.Operate.Advanced
         public List<int[]> CommonScheduleDelete { get; set; } = new List<int[]>();
     }
 
-    /// <summary>Answer of PlanRegions: region codes (the plan's Regions JSON list).</summary>
+    /// <summary>PlanRegions 的结果：地域代码（计划的 Regions JSON 列表）。</summary>
     public class PlanRegionsModel
     {
         public PlanEditType EditType { get; set; }

@@ -12,8 +12,8 @@ using Report.ExControls.Windows;
 
 namespace Editor.Application.Operate.Advanced
 {
-    /// <summary>Picks the image that replaces an idea's image: one from the library (PicHouse) or a local file
-    /// (copied to EditorConfig.PictureHouseFilePath\account, uploaded by the caller); 确定 → mReturnImage.</summary>
+    /// <summary>选择用来替换创意图片的图片：从图库（PicHouse）中选一张，或选本地文件
+    /// （复制到 EditorConfig.PictureHouseFilePath\account，由调用方上传）；确定 → mReturnImage。</summary>
     public partial class ReplaceImage : PopupWindow
     {
         public MImage mReturnImage;

@@ -1,6 +1,6 @@
 namespace Editor.Application.Operate.EditPanel
 {
-    /// <summary>The plan panel's field names (its controls' names; "_Def": several plans) passed to EditCommand.Plan_Edit.</summary>
+    /// <summary>计划面板传给 EditCommand.Plan_Edit 的字段名（即其控件名；"_Def"：多个计划）。</summary>
     public static class Configuration
     {
         public const string Default = "";
@@ -15,7 +15,7 @@ namespace Editor.Application.Operate.EditPanel
         public const string Schedule = "Schedule", Schedule_Def = "Schedule_Def", Regions = "Regions", Regions_Def = "Regions_Def", Negative = "Negative", Negative_Def = "Negative_Def";
     }
 
-    /// <summary>The plan panel's texts.</summary>
+    /// <summary>计划面板的文字。</summary>
     public static class LanguageHelper
     {
         public const string Advanced_Schedule = "投放时段", Advanced_Regions = "投放地域", Advanced_NegativeWord = "否定关键词", Advanced_NotLimit = "不限";

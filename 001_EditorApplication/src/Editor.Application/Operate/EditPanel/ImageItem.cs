@@ -6,7 +6,7 @@ using Editor.Domain.Common;
 
 namespace Editor.Application.Operate.EditPanel
 {
-    /// <summary>An image field of the windows panel: shows the image and lets the user pick another file (ValueChanged(its name, the path)).</summary>
+    /// <summary>Windows 面板的图片字段：显示图片，并可选择另一个文件（ValueChanged(其名称, 路径)）。</summary>
     public class ImageItem : Button
     {
         public Func<DBKey> GetDBKey;
@@ -32,7 +32,7 @@ namespace Editor.Application.Operate.EditPanel
             _Image.Source = null;
         }
 
-        /// <summary>Shows the image of this path or address (loaded in the background).</summary>
+        /// <summary>显示该路径或地址的图片（在后台加载）。</summary>
         public void SetImagePathAsyn(string aPath)
         {
             Uri uri;

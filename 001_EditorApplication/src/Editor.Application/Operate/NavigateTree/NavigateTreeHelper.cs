@@ -10,7 +10,7 @@ using Editor.Domain.Common;
 
 namespace Editor.Application.Operate.NavigateTree
 {
-    /// <summary>The editor window's tree: loads the account's plans and groups, tells the grid what is selected, and takes the node updates of the edit commands.</summary>
+    /// <summary>编辑器窗口的树：加载账户的计划和单元，把所选节点告知表格，并接收编辑命令的节点更新。</summary>
     public class NavigateTreeHelper
     {
         private readonly Editor.Application.MainWindow.NavigateTree _Control;
@@ -26,7 +26,7 @@ namespace Editor.Application.Operate.NavigateTree
             aControl.TextBox_Search.KeyDown += (s, e) => { if (e.Key == Key.Enter) ToSearch(aControl.TextBox_Search.Text); };
         }
 
-        /// <summary>Loads the account's tree on a worker, selects aIndexs (else the account), then calls aLoaded.</summary>
+        /// <summary>在后台线程加载账户的树，选中 aIndexs（否则选中账户），然后调用 aLoaded。</summary>
         public void ToLoadAnsy(DBKey aKey, List<long> aIndexs, Action<DBKey> aLoaded)
         {
             _OnLoaded = aLoaded;
@@ -44,7 +44,7 @@ namespace Editor.Application.Operate.NavigateTree
 
         public void ToClearTree() { _Tree.ToClear(); }
 
-        /// <summary>Reloads the tree of the shown account, keeping the selection.</summary>
+        /// <summary>重新加载当前账户的树，保留所选节点。</summary>
         public void ToUpdateDisplay()
         {
             if (_Tree.TreeKey == null) return;
@@ -56,10 +56,10 @@ namespace Editor.Application.Operate.NavigateTree
 
         public List<TreeViewNode> GetGroupNodes(long aPlanIndex) { return _Tree.Nodes().Where(n => n.ItemType == EDataType.Group && n.Parent != null && n.Parent.Index == aPlanIndex).ToList(); }
 
-        /// <summary>The selected group; empty when the selection is no group.</summary>
+        /// <summary>选中的单元；选中的不是单元时为空。</summary>
         public List<long> GetSelectGroupIndex() { return Selected(EDataType.Group); }
 
-        /// <summary>The selected plan, or the plan of the selected group.</summary>
+        /// <summary>选中的计划，或选中单元所属的计划。</summary>
         public List<long> GetSelectPlanIndex()
         {
             var sel = _Tree.Nodes().FirstOrDefault(n => n.IsSelected);
@@ -73,7 +73,7 @@ namespace Editor.Application.Operate.NavigateTree
             return v > 0 ? new List<long> { v } : new List<long>();
         }
 
-        /// <summary>The plans and groups the tree shows (after its search).</summary>
+        /// <summary>树中显示的计划和单元（经其搜索过滤后）。</summary>
         public void GetFilterIndex(out List<long> oPlanList, out List<long> oGroupList)
         {
             oPlanList = GetPlanNodes().Select(n => n.Index).ToList();

@@ -7,7 +7,7 @@ using Editor.Domain.Common;
 
 namespace Editor.Application.Operate.Report
 {
-    /// <summary>The account's last 7 days (views, clicks, cost) from the background report cache.</summary>
+    /// <summary>账户最近 7 天的数据（展现、点击、消费），取自后台报表缓存。</summary>
     public class AccountReport : UserControl
     {
         public TextBlock TextBlock_Report { get; } = new TextBlock { Margin = new System.Windows.Thickness(5) };
@@ -21,7 +21,7 @@ namespace Editor.Application.Operate.Report
 
         public AccountReportHelper(AccountReport aControl) { _Control = aControl; }
 
-        /// <summary>Shows the cached 7 days of the current account (read again each call; aReload as the callers pass it).</summary>
+        /// <summary>显示当前账户缓存的 7 天数据（每次调用都重新读取；aReload 只为与调用方一致而保留）。</summary>
         public void LoadReportData(bool aReload)
         {
             var key = MainManager.CurrentDBKey;

@@ -4,7 +4,7 @@ using System.Windows.Input;
 
 namespace Editor.Application.ExControls.Controls.Filter
 {
-    /// <summary>Value box of an advanced-search row: shows DefaultText while empty; IsDigitalText takes only a number.</summary>
+    /// <summary>高级搜索行的值输入框：为空时显示 DefaultText；IsDigitalText 时只接受数字。</summary>
     public class MyTextBox : TextBox
     {
         private string _defaultText = "";

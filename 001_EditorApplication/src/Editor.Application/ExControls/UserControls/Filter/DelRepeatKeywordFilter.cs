@@ -6,14 +6,14 @@ using Editor.Domain.Setting;
 
 namespace Editor.Application.ExControls.UserControls.Filter
 {
-    /// <summary>The duplicate-keyword filter's settings (range, same match type, 精确匹配模式) with an OK button.</summary>
+    /// <summary>重复关键词筛选的设置（范围、相同匹配方式、精确匹配模式），带一个确定按钮。</summary>
     public class DelRepeatKeywordFilter : UserControl
     {
         private readonly ComboBox _Target = new ComboBox { ItemsSource = new[] { EDataType.Account, EDataType.Plan, EDataType.Group }, SelectedIndex = 0 };
         private readonly CheckBox _SameMode = new CheckBox { Content = "匹配方式相同才算重复" };
         private readonly CheckBox _SamePhrash = new CheckBox { Content = "精确匹配模式（排除可选关键词）" };
 
-        /// <summary>Raised with the chosen settings when OK is clicked.</summary>
+        /// <summary>点击确定时触发，带上所选的设置。</summary>
         public event Action<DelRepeatKeywordSetting> Apply;
 
         public DelRepeatKeywordFilter()

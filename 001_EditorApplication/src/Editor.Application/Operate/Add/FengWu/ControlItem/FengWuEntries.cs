@@ -7,7 +7,7 @@ using Pro.QH360API.Model.Request.FengWuRequest;
 
 namespace Editor.Application.Operate.Add.FengWu.ControlItem
 {
-    /// <summary>FengWu input of entries: a row of text boxes per entry (one per field), add and delete, at most a given number of rows.</summary>
+    /// <summary>凤舞的条目输入：每个条目一行文本框（每个字段一个），可添加和删除，行数不超过给定上限。</summary>
     public class FengWuEntries : UserControl
     {
         public DBKey mKey = new DBKey();
@@ -45,20 +45,20 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
             Button_Add.Visibility = Panel_Source.Children.Count >= _Max ? Visibility.Collapsed : Visibility.Visible;
         }
 
-        /// <summary>Each entry's texts (trimmed) in field order.</summary>
+        /// <summary>各条目的文字（已去掉首尾空白），按字段顺序排列。</summary>
         protected List<string[]> Rows()
         {
             return Panel_Source.Children.OfType<WrapPanel>().Select(r => r.Children.OfType<TextBox>().Select(t => t.Text.Trim()).ToArray()).ToList();
         }
 
-        /// <summary>An address without scheme gets http:// (as FengWuSublink does).</summary>
+        /// <summary>没有协议的地址补上 http://（与 FengWuSublink 的做法相同）。</summary>
         protected static string Http(string aUrl)
         {
             return string.IsNullOrEmpty(aUrl) || aUrl.StartsWith("http://") || aUrl.StartsWith("https://") ? aUrl : "http://" + aUrl;
         }
     }
 
-    /// <summary>Lists input (ListsAdd): 1-6 entries of title, description, link text, address; HasDesc = the list shows descriptions.</summary>
+    /// <summary>Lists 输入（ListsAdd）：1-6 个条目，每条含标题、描述、链接文字、地址；HasDesc = 列表显示描述。</summary>
     public class FengWuLists : FengWuEntries
     {
         private readonly CheckBox CheckBox_HasDesc = new CheckBox { Content = "显示描述", IsChecked = true, Margin = new Thickness(5) };
@@ -73,7 +73,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
         }
     }
 
-    /// <summary>Windows input (WindowsAdd): 1-4 entries of title, description, picture address, address.</summary>
+    /// <summary>Windows 输入（WindowsAdd）：1-4 个条目，每条含标题、描述、图片地址、地址。</summary>
     public class FengWuWindow : FengWuEntries
     {
         public FengWuWindow() : base(4, "标题", "描述", "图片", "网址") { }
@@ -84,7 +84,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
         }
     }
 
-    /// <summary>Links input (LinksAdd): 1-10 links of text and address.</summary>
+    /// <summary>Links 输入（LinksAdd）：1-10 个链接，每个含文字和地址。</summary>
     public class FengWuLinks : FengWuEntries
     {
         public FengWuLinks() : base(10, "链接文字", "网址") { }

@@ -7,7 +7,7 @@ using Pro.QH360API.Model.Request.FengWuRequest;
 
 namespace Editor.Application.Operate.Add.FengWu.ControlItem
 {
-    /// <summary>Guides input (GuidesAdd): 1-3 headings, each a FengWuShortGuidesItem (title and its links).</summary>
+    /// <summary>Guides 输入（GuidesAdd）：1-3 个标题，每个是一个 FengWuShortGuidesItem（标题及其链接）。</summary>
     public class FengWuGuides : UserControl
     {
         public DBKey mKey = new DBKey();

@@ -5,7 +5,7 @@ using Editor.Domain.Common;
 
 namespace Editor.Application.Operate.Add.FengWu.ControlItem
 {
-    /// <summary>One link of a FengWu input (FengWuSublink, FengWuShortGuidesItem): caption, text, address and a delete button.</summary>
+    /// <summary>凤舞输入中的一个链接（FengWuSublink、FengWuShortGuidesItem）：说明、文字、地址和删除按钮。</summary>
     public class FengWuLinkItem : UserControl
     {
         public DBKey mKey = new DBKey();
@@ -14,7 +14,7 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
         public readonly TextBox TextBox_Url = new TextBox { Width = 220, Margin = new Thickness(2) };
         private readonly Label Label_Title = new Label();
 
-        /// <summary>Raised by the delete button, with the item as sender.</summary>
+        /// <summary>由删除按钮触发，sender 为该项。</summary>
         public event RoutedEventHandler DeleteEvent;
 
         public FengWuLinkItem()
