@@ -134,7 +134,7 @@ namespace Report.Model.MReportClient
     {
         public string TaskUuid { get; set; }
         public long TaskAccountID { get; set; }
-        /// <summary>OptimizeReportConfig</summary>
+        /// <summary>报告配置（OptimizeReportConfig）</summary>
         public object TaskReportConfig { get; set; }
         public ReportTaskState TaskState { get; set; }
         public string TaskRemark { get; set; }

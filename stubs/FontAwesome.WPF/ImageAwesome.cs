@@ -1,5 +1,5 @@
-// Stand-in for FontAwesome.WPF (the Font Awesome icon controls, not served here): ImageAwesome with
-// the icon and spin settings the XAML sets (xmlns http://schemas.fontawesome.io/icons/). Shows no glyph.
+// 替身：代替 FontAwesome.WPF（Font Awesome 图标控件，此处包源不提供）：ImageAwesome，带有
+// XAML 设置的图标和旋转属性（xmlns http://schemas.fontawesome.io/icons/）。不显示图形。
 using System.Windows.Controls;
 using System.Windows.Markup;
 
@@ -7,14 +7,14 @@ using System.Windows.Markup;
 
 namespace FontAwesome.WPF
 {
-    /// <summary>The icons that the XAML names.</summary>
+    /// <summary>XAML 用到的图标。</summary>
     public enum FontAwesomeIcon
     {
         None = 0,
         Spinner = 0xf110
     }
 
-    /// <summary>An icon image; holds which icon and whether it spins.</summary>
+    /// <summary>图标图片：记下是哪个图标、是否旋转。</summary>
     public class ImageAwesome : Image
     {
         public FontAwesomeIcon Icon { get; set; }

@@ -1,5 +1,5 @@
-// Stand-in for ICSharpCode.AvalonEdit.Editing.TextArea (AvalonEdit, not served here): the editing
-// area of a TextEditor, here only its document.
+// 替身：代替 ICSharpCode.AvalonEdit.Editing.TextArea（AvalonEdit，此处包源不提供）：TextEditor 的
+// 编辑区，这里只有它的文档。
 using ICSharpCode.AvalonEdit.Document;
 
 namespace ICSharpCode.AvalonEdit.Editing

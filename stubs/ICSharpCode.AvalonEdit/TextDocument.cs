@@ -1,10 +1,10 @@
-// Stand-in for ICSharpCode.AvalonEdit.Document.TextDocument and DocumentLine (AvalonEdit, not
-// served here): the text and its lines, split at \r\n, \n or \r as AvalonEdit does.
+// 替身：代替 ICSharpCode.AvalonEdit.Document.TextDocument 和 DocumentLine（AvalonEdit，此处包源
+// 不提供）：文本及其各行，与 AvalonEdit 一样按 \r\n、\n 或 \r 分行。
 using System.Collections.Generic;
 
 namespace ICSharpCode.AvalonEdit.Document
 {
-    /// <summary>The text of an editor.</summary>
+    /// <summary>编辑器的文本。</summary>
     public class TextDocument
     {
         private string _text = string.Empty;
@@ -15,7 +15,7 @@ namespace ICSharpCode.AvalonEdit.Document
             set { _text = value ?? string.Empty; }
         }
 
-        /// <summary>The lines (always at least one; an empty text has one empty line).</summary>
+        /// <summary>各行（至少一行；空文本有一个空行）。</summary>
         public IList<DocumentLine> Lines
         {
             get
@@ -41,7 +41,7 @@ namespace ICSharpCode.AvalonEdit.Document
         }
     }
 
-    /// <summary>One line: where it starts and its length without the line break.</summary>
+    /// <summary>一行：起始位置，以及不含换行符的长度。</summary>
     public class DocumentLine
     {
         public DocumentLine(int offset, int length) { Offset = offset; Length = length; }

@@ -1,5 +1,5 @@
-// Stand-in for ICSharpCode.AvalonEdit.TextEditor (the AvalonEdit text editor, not served here):
-// a plain multi-line TextBox inside a border, with the editor's Text, Document, TextArea and TextChanged.
+// 替身：代替 ICSharpCode.AvalonEdit.TextEditor（AvalonEdit 文本编辑器，此处包源不提供）：
+// 边框内一个普通的多行 TextBox，带编辑器的 Text、Document、TextArea 和 TextChanged。
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,7 +9,7 @@ using ICSharpCode.AvalonEdit.Editing;
 
 namespace ICSharpCode.AvalonEdit
 {
-    /// <summary>Text editor backed by a plain TextBox; its document follows the text.</summary>
+    /// <summary>用普通 TextBox 实现的文本编辑器；文档随文本更新。</summary>
     public class TextEditor : Control
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register(
@@ -35,7 +35,7 @@ namespace ICSharpCode.AvalonEdit
             Template = new ControlTemplate(typeof(TextEditor)) { VisualTree = box };
         }
 
-        /// <summary>Raised after the text changed.</summary>
+        /// <summary>文本改变后触发。</summary>
         public event EventHandler TextChanged;
 
         public string Text

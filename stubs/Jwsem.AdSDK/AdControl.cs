@@ -1,4 +1,4 @@
-// Stand-in for the host's ad strip control (Jwsem.AdSDK.AdControl): it shows no ad and takes no space.
+// 替身：代替宿主的广告条控件（Jwsem.AdSDK.AdControl）：不显示广告，也不占位置。
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -7,7 +7,7 @@ using Jwsem.AdSDK.MyEnum;
 
 namespace Jwsem.AdSDK
 {
-    /// <summary>Ad strip placed by the editor; no ad is ever loaded, so the callback is never raised.</summary>
+    /// <summary>编辑器放置的广告条；从不加载广告，所以回调从不触发。</summary>
     public class AdControl : UserControl
     {
         public AdControl()
@@ -15,7 +15,7 @@ namespace Jwsem.AdSDK
             Visibility = Visibility.Collapsed;
         }
 
-        /// <summary>Called when the user clicks an ad (config, ad data) and returns whether the host handled it.</summary>
+        /// <summary>用户点击广告时调用（参数为广告位配置、广告数据），返回宿主是否已处理。</summary>
         public Func<Res_Ad_Conf, Res_Ad_Get, EActionResult> AdClickCallback { get; set; }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the host SDK facade (Jwsem.MainSDK): signed-in accounts from accounts.json, licences that answer
-// "not purchased, unpaid", and the host's licence/payment windows as plain message boxes.
+// 替身：代替宿主 SDK 的门面（Jwsem.MainSDK）：已登录账户读自 accounts.json，授权应答为
+// “未购买、未付费”，宿主的授权/付款窗口改为普通消息框。
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ using Newtonsoft.Json.Linq;
 namespace Jwsem.MainSDK
 {
     /// <summary>
-    /// What the hosting client offers the parts. The start creates one and hands its methods to the parts' delegates.
+    /// 宿主客户端提供给各模块的功能。启动时创建一个，并把它的方法交给各模块的委托。
     /// </summary>
     public class HostSdk
     {
@@ -31,20 +31,20 @@ namespace Jwsem.MainSDK
             mobile = (string)data["Mobile"] ?? "";
         }
 
-        /// <summary>Sets the licence answer for one product; for tests only. Null restores "not purchased, unpaid".</summary>
+        /// <summary>设置某个产品的授权应答，仅供测试。传 null 恢复“未购买、未付费”。</summary>
         public static void SetPermissionForTest(EProduct aProduct, ResPermissions aPermissions)
         {
             if (aPermissions == null) testPermissions.TryRemove(aProduct, out _);
             else testPermissions[aProduct] = aPermissions;
         }
 
-        /// <summary>A fresh list of the accounts (callers sort it).</summary>
+        /// <summary>账户列表的新副本（由调用方排序）。</summary>
         public List<ResGetAccList> GetAccountList()
         {
             return accounts.ToList();
         }
 
-        /// <summary>The account with this 360 account id, or null.</summary>
+        /// <summary>360 账户 ID 为此值的账户，没有时为 null。</summary>
         public ResGetAccList GetAccountByOID(long aAccID)
         {
             return accounts.FirstOrDefault(a => a.AccID == aAccID);
@@ -62,8 +62,8 @@ namespace Jwsem.MainSDK
         }
 
         /// <summary>
-        /// Licence of a product: not purchased (UT Unknown, period not begun) and unpaid, every flag off,
-        /// unless a test set another answer.
+        /// 产品的授权：未购买（UT 为 Unknown，授权期未开始）且未付费，所有标志关闭，
+        /// 除非测试设置了别的应答。
         /// </summary>
         public ResPermissions GetPermission(EProduct aProduct)
         {
@@ -79,14 +79,14 @@ namespace Jwsem.MainSDK
             };
         }
 
-        /// <summary>Payment is not possible here: tells so and answers false (nothing paid).</summary>
+        /// <summary>此处不能付款：提示用户并返回 false（未付款）。</summary>
         public bool ShowPaymentWindow(string aSourceDesc)
         {
             MessageBox.Show("本版本不提供购买。", "购买");
             return false;
         }
 
-        /// <summary>Tells the user that a feature is not licensed; answers false (do not continue).</summary>
+        /// <summary>提示用户某功能未获授权；返回 false（不继续）。</summary>
         public bool ShowPermissionDenied(string aSource, string aContent, string aContentTitle, bool aWithPayCheck)
         {
             MessageBox.Show(string.IsNullOrEmpty(aContentTitle) ? aContent : aContentTitle + "\n" + aContent, aSource);

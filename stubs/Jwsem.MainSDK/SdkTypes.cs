@@ -1,7 +1,7 @@
-// Stand-in for the host SDK (Jwsem.MainSDK): its enums and the call result type.
+// 替身：代替宿主 SDK（Jwsem.MainSDK）：其枚举和调用结果类型。
 namespace Jwsem.MainSDK
 {
-    /// <summary>Licence type of the signed-in user.</summary>
+    /// <summary>已登录用户的授权类型。</summary>
     public enum EUserType
     {
         Unknown,
@@ -10,7 +10,7 @@ namespace Jwsem.MainSDK
         CashFiveYears
     }
 
-    /// <summary>Product whose permissions are asked for.</summary>
+    /// <summary>要查询权限的产品。</summary>
     public enum EProduct
     {
         QH360Edit,
@@ -28,7 +28,7 @@ namespace Jwsem.MainSDK
         Fail
     }
 
-    /// <summary>Result of an SDK call.</summary>
+    /// <summary>SDK 调用的结果。</summary>
     public class Result<T>
     {
         public EResutStatus Status { get; set; }

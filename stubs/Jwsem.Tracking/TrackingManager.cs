@@ -1,10 +1,10 @@
-// Stand-in for the host's usage-tracking service (Jwsem.Tracking): records nothing beyond a trace line.
+// 替身：代替宿主的使用统计服务（Jwsem.Tracking）：只写一行跟踪信息，不记录别的。
 using System.Diagnostics;
 using Jwsem.Tracking.model;
 
 namespace Jwsem.Tracking
 {
-    /// <summary>Tracking depth of an event.</summary>
+    /// <summary>事件的统计层级。</summary>
     public enum EDepth
     {
         Common,
@@ -15,7 +15,7 @@ namespace Jwsem.Tracking
         TrackDepthUser
     }
 
-    /// <summary>Usage events (show/click); each call writes one trace line and nothing else.</summary>
+    /// <summary>使用事件（显示/点击）；每次调用只写一行跟踪信息，不做别的。</summary>
     public static class TrackingManager
     {
         public static void Show(EModuleCode aModule, int aCode, string aName, EDepth aDepth = EDepth.Common, string aRemark = "")

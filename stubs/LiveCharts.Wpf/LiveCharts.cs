@@ -1,5 +1,5 @@
-// Stand-in for LiveCharts (the core of the LiveCharts 0.9 chart library, not served here):
-// chart values, points, legend place and the series collection, as the report charts use them.
+// 替身：代替 LiveCharts（LiveCharts 0.9 图表库的核心，此处包源不提供）：
+// 图表值、数据点、图例位置和序列集合，按报告图表的用法提供。
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,17 +7,17 @@ using LiveCharts.Wpf;
 
 namespace LiveCharts
 {
-    /// <summary>Where a chart puts its legend.</summary>
+    /// <summary>图表放置图例的位置。</summary>
     public enum LegendLocation { None, Top, Bottom, Left, Right }
 
-    /// <summary>The values of one series, whatever their type.</summary>
+    /// <summary>一个序列的值，不论其类型。</summary>
     public interface IChartValues : IList
     {
-        /// <summary>Adds each item (cast to the element type).</summary>
+        /// <summary>逐项添加（转换为元素类型）。</summary>
         void AddRange(IEnumerable<object> items);
     }
 
-    /// <summary>Values of one series (numbers or model rows that a mapper reads).</summary>
+    /// <summary>一个序列的值（数字，或由映射器读取的模型行）。</summary>
     public class ChartValues<T> : ObservableCollection<T>, IChartValues
     {
         public ChartValues() { }
@@ -29,12 +29,12 @@ namespace LiveCharts
         }
     }
 
-    /// <summary>One point of a series, as handed to a label formatter.</summary>
+    /// <summary>序列中的一个点，交给标签格式化方法。</summary>
     public class ChartPoint
     {
         public double Y { get; set; }
     }
 
-    /// <summary>The series a chart shows.</summary>
+    /// <summary>图表显示的序列。</summary>
     public class SeriesCollection : ObservableCollection<Series> { }
 }

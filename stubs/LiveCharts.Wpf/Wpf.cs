@@ -1,6 +1,6 @@
-// Stand-in for LiveCharts.Wpf (the LiveCharts 0.9 WPF controls, not served here): charts, axes and
-// series as plain WPF elements that hold their series, values, titles and labels so the report
-// charts' code runs and their data can be read back. Nothing is drawn.
+// 替身：代替 LiveCharts.Wpf（LiveCharts 0.9 的 WPF 控件，此处包源不提供）：图表、坐标轴和
+// 序列都是普通 WPF 元素，保存各自的序列、值、标题和标签，使报告图表的代码能运行、
+// 其数据能读回。不绘制任何东西。
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -10,7 +10,7 @@ using System.Windows.Media;
 
 namespace LiveCharts.Wpf
 {
-    /// <summary>A chart: its series, legend place and animation settings.</summary>
+    /// <summary>图表：序列、图例位置和动画设置。</summary>
     public abstract class Chart : Control
     {
         private SeriesCollection _series = new SeriesCollection();
@@ -22,7 +22,7 @@ namespace LiveCharts.Wpf
         public bool DisableAnimations { get; set; }
     }
 
-    /// <summary>A chart with X and Y axes (column and line series).</summary>
+    /// <summary>带 X、Y 坐标轴的图表（柱状和折线序列）。</summary>
     public class CartesianChart : Chart
     {
         private AxesCollection _axisX = new AxesCollection();
@@ -32,13 +32,13 @@ namespace LiveCharts.Wpf
         public AxesCollection AxisY { get { return _axisY; } set { _axisY = value; } }
     }
 
-    /// <summary>A pie chart (one pie series per slice).</summary>
+    /// <summary>饼图（每个扇区一个饼图序列）。</summary>
     public class PieChart : Chart { }
 
-    /// <summary>The axes of one direction.</summary>
+    /// <summary>一个方向的坐标轴。</summary>
     public class AxesCollection : ObservableCollection<Axis> { }
 
-    /// <summary>An axis: title, labels, how values are written, label step.</summary>
+    /// <summary>坐标轴：标题、标签、值的显示格式、标签间隔。</summary>
     public class Axis : FrameworkElement
     {
         private Separator _separator = new Separator();
@@ -50,13 +50,13 @@ namespace LiveCharts.Wpf
         public Separator Separator { get { return _separator; } set { _separator = value; } }
     }
 
-    /// <summary>The axis separator: every how many labels one is shown.</summary>
+    /// <summary>坐标轴分隔：每隔几个标签显示一个。</summary>
     public class Separator : FrameworkElement
     {
         public double Step { get; set; }
     }
 
-    /// <summary>A series: its values, title, colours, label text and mapper.</summary>
+    /// <summary>序列：值、标题、颜色、标签文字和映射器。</summary>
     public abstract class Series : Control
     {
         public IChartValues Values { get; set; }
@@ -64,7 +64,7 @@ namespace LiveCharts.Wpf
         public Brush Fill { get; set; }
         public Brush Stroke { get; set; }
         public Func<ChartPoint, string> LabelPoint { get; set; }
-        /// <summary>The mapper (e.g. <c>Mappers.Xy&lt;T&gt;()</c>) that reads model rows.</summary>
+        /// <summary>读取模型行的映射器（例如 <c>Mappers.Xy&lt;T&gt;()</c>）。</summary>
         public object Configuration { get; set; }
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for the 360 ad platform API (Pro.QH360API): answers from a JSON data file (accounts, their ad items,
-// images, keyword ranks, regions) and writes uploads back to it; report rows are generated from the entities.
+// 替身：代替 360 推广平台接口（Pro.QH360API）：按 JSON 数据文件（账户及其推广物料、图片、关键词排名、地区）作答，
+// 上传写回该文件。报告行：关键词、创意、子链、凤舞每个物料一行，数值由哈希生成；账户、计划、单元、无效点击由关键词行
+// 汇总（无效点击数另由哈希取）；搜索词逐条取自关键词行（搜索词即关键词）；地区、城市按地区列表每项一行，数值由哈希生成。
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,9 +14,9 @@ using Pro.QH360API.Model.Response.ToolResponse;
 namespace Pro.QH360API
 {
     /// <summary>
-    /// The platform service. Items are plain JSON objects of one kind ("campaign", "group", "keyword", "creative",
-    /// "sublink", "image" or a FengWu kind such as "lists"), each with a numeric "id"; groups name their "campaignId",
-    /// the items below a group their "groupId". Read calls return copies; write calls save the file.
+    /// 平台服务。物料是某一类的普通 JSON 对象（"campaign"、"group"、"keyword"、"creative"、
+    /// "sublink"、"image" 或凤舞类如 "lists"），各有数字 "id"；单元记所属计划的 "campaignId"，
+    /// 单元下的物料记所属单元的 "groupId"。读操作返回副本；写操作保存文件。
     /// </summary>
     public class QH360Client
     {
@@ -23,10 +24,10 @@ namespace Pro.QH360API
         static readonly object _defaultLock = new object();
         static QH360Client _default;
 
-        /// <summary>Path of the data file; defaults to qh360data.json beside the program.</summary>
+        /// <summary>数据文件的路径；默认为程序旁的 qh360data.json。</summary>
         public static string DataFilePath { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "qh360data.json");
 
-        /// <summary>The service over DataFilePath (reopened when the path changes).</summary>
+        /// <summary>基于 DataFilePath 的服务（路径改变时重新打开）。</summary>
         public static QH360Client Default
         {
             get
@@ -44,7 +45,7 @@ namespace Pro.QH360API
 
         public string FilePath { get; private set; }
 
-        /// <summary>The region list: "全国" (code 0) first, then each province (parent "1000") followed by its cities.</summary>
+        /// <summary>地区列表：先是 "全国"（代码 0），然后每个省份（上级 "1000"）后跟它的城市。</summary>
         public List<MRegionCodeItem> Regions { get; private set; }
 
         public QH360Client(string path)
@@ -64,19 +65,19 @@ namespace Pro.QH360API
 
         #region read
 
-        /// <summary>One account without its items, or null.</summary>
+        /// <summary>一个账户（不含其物料），没有时为 null。</summary>
         public JObject GetAccount(long accountId)
         {
             lock (_lock) { JObject a = FindAccount(accountId); return a == null ? null : StripAccount(a); }
         }
 
-        /// <summary>The account's items of one kind (empty when none).</summary>
+        /// <summary>账户某一类的物料（没有时为空）。</summary>
         public List<JObject> GetItems(long accountId, string kind)
         {
             lock (_lock) return Items(FindAccount(accountId), kind).Select(i => (JObject)i.DeepClone()).ToList();
         }
 
-        /// <summary>Login state: the account's "loginStatus" (a LoginResultType name, default Success); Failure for an unknown account.</summary>
+        /// <summary>登录状态：账户的 "loginStatus"（LoginResultType 的名称，默认 Success）；未知账户为 Failure。</summary>
         public CheckLoginResult CheckLogin(long accountId)
         {
             lock (_lock)
@@ -102,19 +103,19 @@ namespace Pro.QH360API
             }
         }
 
-        /// <summary>The text a sign-in QR code for this customer encodes (data file "weixinCode", {0} = customer id).</summary>
+        /// <summary>此客户的登录二维码所编码的文字（数据文件的 "weixinCode"，{0} = 客户 ID）。</summary>
         public string GetWeixinCode(string customerId)
         {
             lock (_lock) return string.Format((string)_root["weixinCode"] ?? "{0}", customerId);
         }
 
         /// <summary>
-        /// Daily report rows, generated the same way for the same input. level: account, campaign, group, keyword, creative,
-        /// sublink, fengwu, region, city, invalidClick, queryword. device: "computer", "mobile", or null/"all" for both.
-        /// Every row: date (yyyy-MM-dd), device, views, clicks, cost; plus the ids and names of its level
-        /// (campaignId/campaignName, groupId/groupName, keywordId/keyword/avgPosition, creativeId/title, sublinkId,
-        /// fengwuId/fengwuType, provinceCode/provinceName, cityCode/cityName, invalidClicks/invalidCost, queryword/triggerType).
-        /// Days after today have no rows; rows without views are left out.
+        /// 按天的报告行，相同输入总得到相同的行。level：account、campaign、group、keyword、creative、
+        /// sublink、fengwu、region、city、invalidClick、queryword。device："computer"、"mobile"，null 或 "all" 表示两者。
+        /// 每行：date（yyyy-MM-dd）、device、views、clicks、cost；另加所在层级的 ID 和名称（计划 campaignId/campaignName、
+        /// 单元 groupId/groupName、关键词 keywordId/keyword/avgPosition、创意 creativeId/title、子链 sublinkId、凤舞 fengwuId/fengwuType、
+        /// 省份 provinceCode/provinceName、城市 cityCode/cityName、无效点击 invalidClicks/invalidCost、搜索词 queryword/triggerType）。
+        /// 今天以后的日期没有行；没有展示（views）的行不返回。
         /// </summary>
         public List<JObject> GetReport(long accountId, string level, string device, DateTime start, DateTime end)
         {
@@ -189,7 +190,7 @@ namespace Pro.QH360API
 
         #region write
 
-        /// <summary>Changes account fields (e.g. budget, excludeIps); Data = the account.</summary>
+        /// <summary>修改账户字段（如 budget、excludeIps）；Data = 该账户。</summary>
         public APIResult UpdateAccount(long accountId, JObject fields)
         {
             lock (_lock)
@@ -203,7 +204,7 @@ namespace Pro.QH360API
             }
         }
 
-        /// <summary>Adds (no or unknown "id": a new id is given) or replaces items of one kind; Data = List&lt;long&gt; of their ids in order.</summary>
+        /// <summary>添加或替换某一类的物料（"id" 已有的替换，其余添加，没有 "id" 的分配新 id）；Data = 按顺序的 id（List&lt;long&gt;）。</summary>
         public APIResult UploadItems(long accountId, string kind, List<JObject> items)
         {
             lock (_lock)
@@ -226,7 +227,7 @@ namespace Pro.QH360API
             }
         }
 
-        /// <summary>Deletes items of one kind; deleting campaigns or groups deletes what lies below them. Data = number deleted.</summary>
+        /// <summary>删除某一类的物料；删除计划或单元时一并删除其下的物料。Data = 删除的个数。</summary>
         public APIResult DeleteItems(long accountId, string kind, List<long> ids)
         {
             lock (_lock)
@@ -249,7 +250,7 @@ namespace Pro.QH360API
             }
         }
 
-        /// <summary>Resets the quota to the account's "quotaTotal"; Data = ResetQuota. An account with "quotaResetError" (a code) fails with it.</summary>
+        /// <summary>把配额重置为账户的 "quotaTotal"；Data = ResetQuota。带 "quotaResetError"（错误代码）的账户以该代码失败。</summary>
         public APIResult ResetQuota(long accountId)
         {
             lock (_lock)
@@ -263,8 +264,8 @@ namespace Pro.QH360API
             }
         }
 
-        /// <summary>Stores a picture file in the image folder beside the data file and adds it to the account's "image" items
-        /// (id, url, fileName, width, height, addTime); Data = that item.</summary>
+        /// <summary>把图片文件存入数据文件旁的图片文件夹，并加入账户的 "image" 物料
+        /// （id、url、fileName、width、height、addTime）；Data = 该物料。</summary>
         public APIResult UploadImage(long accountId, string filePath, int width, int height)
         {
             lock (_lock)
@@ -322,7 +323,7 @@ namespace Pro.QH360API
             return hit.Count;
         }
 
-        /// <summary>A new item id, never given before (counter "nextId" in the file, first set above the highest id).</summary>
+        /// <summary>新的物料 id，从未分配过（文件中的计数器 "nextId"，初值取最大 id 之上）。</summary>
         long NextId()
         {
             long next = (long?)_root["nextId"] ?? Accounts().SelectMany(a => ((a["items"] as JObject) ?? new JObject()).Properties())
@@ -335,7 +336,7 @@ namespace Pro.QH360API
 
         static APIResult NoAccount(long id) { return APIResult.Fail(1, "账户不存在: " + id); }
 
-        /// <summary>Stable FNV-1a hash of the parts (string.GetHashCode changes per run).</summary>
+        /// <summary>各部分的稳定 FNV-1a 哈希（string.GetHashCode 每次运行都不同）。</summary>
         static uint Hash(params string[] parts)
         {
             uint h = 2166136261;
@@ -377,7 +378,7 @@ namespace Pro.QH360API
             return r;
         }
 
-        /// <summary>Sums views, clicks and cost of rows with the same key, keeping the named fields of the first row.</summary>
+        /// <summary>把键相同的行的 views、clicks、cost 相加，指定字段取第一行的值。</summary>
         static List<JObject> Sum(List<JObject> rows, Func<JObject, string> key, string[] keep)
         {
             return rows.GroupBy(key).Select(g =>

@@ -1,19 +1,19 @@
-// Stand-in for the non-generic ZXing.BarcodeWriter (System.Drawing.Bitmap output) that ZXing.Net ships
-// only in its .NET Framework builds; the served ZXing.Net 0.16.11 net5+ libraries have only
-// BarcodeWriter<TOutput>. Renders the encoded matrix into a black-on-white Bitmap.
+// 替身：代替非泛型的 ZXing.BarcodeWriter（输出 System.Drawing.Bitmap），ZXing.Net 只在
+// .NET Framework 版本中提供它；此处包源的 ZXing.Net 0.16.11 net5+ 库只有
+// BarcodeWriter<TOutput>。把编码后的矩阵绘成白底黑码的 Bitmap。
 using System.Drawing;
 using ZXing.Common;
 using ZXing.Rendering;
 
 namespace ZXing
 {
-    /// <summary>Writes a barcode into a Bitmap.</summary>
+    /// <summary>把条码写成 Bitmap。</summary>
     public class BarcodeWriter : BarcodeWriter<Bitmap>
     {
         public BarcodeWriter() { Renderer = new BitmapRenderer(); }
     }
 
-    /// <summary>Draws a bit matrix as black (set) and white (unset) pixels.</summary>
+    /// <summary>把位矩阵绘成像素：置位为黑，未置位为白。</summary>
     public class BitmapRenderer : IBarcodeRenderer<Bitmap>
     {
         public Bitmap Render(BitMatrix matrix, BarcodeFormat format, string content)

@@ -1,4 +1,4 @@
-// Stand-in for the host SDK's cloud report upload (Jwsem.MainSDK.Api.AliyunService): keeps the file in a local folder.
+// 替身：代替宿主 SDK 的报告云端上传（Jwsem.MainSDK.Api.AliyunService）：把文件存在本地文件夹。
 using System;
 using System.IO;
 using Jwsem.MainSDK.Enums;
@@ -8,10 +8,10 @@ namespace Jwsem.MainSDK.Api
 {
     public class AliyunService
     {
-        /// <summary>Folder that stands in for the cloud store (a setting; default "CloudReports" beside the program).</summary>
+        /// <summary>代替云存储的文件夹（可设置；默认为程序旁的 "CloudReports"）。</summary>
         public static string ReportFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "CloudReports");
 
-        /// <summary>Copies the report file to ReportFolder\AId\.</summary>
+        /// <summary>把报告文件复制到 ReportFolder\AId\。</summary>
         public Result<object> putReportFile(EBaiduBosType aType, BosFile_Report aReq, FileInfo aFile)
         {
             try

@@ -1,26 +1,26 @@
-// Stand-in for the host SDK (Jwsem.MainSDK.Models): account list entries and user info, read from accounts.json.
+// 替身：代替宿主 SDK（Jwsem.MainSDK.Models）：账户列表项和用户信息，读自 accounts.json。
 namespace Jwsem.MainSDK.Models
 {
-    /// <summary>One advertiser account of the signed-in user.</summary>
+    /// <summary>已登录用户的一个广告主账户。</summary>
     public class ResGetAccList
     {
-        /// <summary>Host record id.</summary>
+        /// <summary>宿主的记录 ID。</summary>
         public long Id { get; set; }
-        /// <summary>360 account id.</summary>
+        /// <summary>360 账户 ID。</summary>
         public long AccID { get; set; }
         public string AccName { get; set; }
-        /// <summary>Login name.</summary>
+        /// <summary>登录名。</summary>
         public string LName { get; set; }
         public string AccessToken { get; set; }
         public QH360AccData QH360Data { get; set; }
         public ShenmaAccData ShenmaData { get; set; }
     }
 
-    /// <summary>360 side of an account.</summary>
+    /// <summary>账户的 360 部分。</summary>
     public class QH360AccData
     {
         public string CompanyName { get; set; }
-        /// <summary>1: cloud account, 0: local.</summary>
+        /// <summary>1：云端账户，0：本地账户。</summary>
         public int IsCloud { get; set; }
         /// <summary>编辑器读作 EOnlineStatus：4 在线（已登录）。</summary>
         public int OnlineStatus { get; set; }
@@ -28,11 +28,11 @@ namespace Jwsem.MainSDK.Models
 
     public class ShenmaAccData
     {
-        /// <summary>1: cloud account, 0: local.</summary>
+        /// <summary>1：云端账户，0：本地账户。</summary>
         public int IsCloud { get; set; }
     }
 
-    /// <summary>Signed-in user's info.</summary>
+    /// <summary>已登录用户的信息。</summary>
     public class ResGetInfo
     {
         public string Mobile { get; set; }

@@ -1,4 +1,4 @@
-// Stand-in for the host SDK (Jwsem.MainSDK.Models): a product's licence (type, dates, detail flags).
+// 替身：代替宿主 SDK（Jwsem.MainSDK.Models）：产品的授权（类型、日期、明细标志）。
 using System;
 
 namespace Jwsem.MainSDK.Models
@@ -6,13 +6,13 @@ namespace Jwsem.MainSDK.Models
     public class ResPermissions
     {
         public EUserType UT { get; set; }
-        /// <summary>Current (server) date.</summary>
+        /// <summary>当前（服务器）日期。</summary>
         public DateTime CDate { get; set; }
-        /// <summary>Licence begin date.</summary>
+        /// <summary>授权开始日期。</summary>
         public DateTime BDate { get; set; }
-        /// <summary>Licence end date.</summary>
+        /// <summary>授权结束日期。</summary>
         public DateTime EDate { get; set; }
-        /// <summary>PermissionQH360Edit or PermissionQH360Report.</summary>
+        /// <summary>PermissionQH360Edit 或 PermissionQH360Report。</summary>
         public object Details { get; set; }
     }
 }

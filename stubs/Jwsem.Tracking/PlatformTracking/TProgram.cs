@@ -1,9 +1,9 @@
-// Stand-in for the host's program-usage counter (Jwsem.Tracking.PlatformTracking.TProgram): records nothing beyond a trace line.
+// 替身：代替宿主的程序使用计数（Jwsem.Tracking.PlatformTracking.TProgram）：只写一行跟踪信息，不记录别的。
 using System.Diagnostics;
 
 namespace Jwsem.Tracking.PlatformTracking
 {
-    /// <summary>Counts a program feature being opened (the report part's city grid).</summary>
+    /// <summary>统计一次程序功能的打开（报告部分的城市表格）。</summary>
     public class TProgram
     {
         public void AddProgramClickCount()

@@ -1,4 +1,4 @@
-// Stand-in for the host's usage-tracking service (Jwsem.Tracking): module codes of tracked events.
+// 替身：代替宿主的使用统计服务（Jwsem.Tracking）：统计事件的模块代码。
 namespace Jwsem.Tracking.model
 {
     public enum EModuleCode

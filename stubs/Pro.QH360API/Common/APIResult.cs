@@ -1,19 +1,19 @@
-// Stand-in for the 360 ad platform API (Pro.QH360API): the answer of a platform call.
+// 替身：代替 360 推广平台接口（Pro.QH360API）：平台调用的应答。
 using System.Collections.Generic;
 
 namespace Pro.QH360API.Common
 {
-    /// <summary>Outcome of a platform call.</summary>
+    /// <summary>平台调用的结果。</summary>
     public enum ResultStatus { Success, Failure }
 
-    /// <summary>One error the platform reports (code and message as the platform sends them).</summary>
+    /// <summary>平台报告的一个错误（代码和消息照平台所发）。</summary>
     public class APIFailure
     {
         public long code { get; set; }
         public string message { get; set; }
     }
 
-    /// <summary>Answer of a platform write call: status, errors, and the returned data.</summary>
+    /// <summary>平台写操作的应答：状态、错误和返回的数据。</summary>
     public class APIResult
     {
         public ResultStatus Status { get; set; }

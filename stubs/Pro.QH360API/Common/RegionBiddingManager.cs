@@ -1,11 +1,11 @@
-// Stand-in for the 360 ad platform API (Pro.QH360API): the platform's region list (provinces, cities, area codes),
-// read from the data file of QH360Client.
+// 替身：代替 360 推广平台接口（Pro.QH360API）：平台的地区列表（省份、城市、地区代码），
+// 读自 QH360Client 的数据文件。
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Pro.QH360API.Common
 {
-    /// <summary>One region: area code, name, level ("全国", "省" or "市") and the parent's area code.</summary>
+    /// <summary>一个地区：地区代码、名称、级别（"全国"、"省" 或 "市"）和上级的地区代码。</summary>
     public class MRegionCodeItem
     {
         public string areacode { get; set; }
@@ -14,20 +14,20 @@ namespace Pro.QH360API.Common
         public string parentareacode { get; set; }
     }
 
-    /// <summary>A province with its cities.</summary>
+    /// <summary>一个省份及其城市。</summary>
     public class MRegionProvinceItem
     {
         public MRegionCodeItem ProvinceItem { get; set; }
         public List<MRegionCodeItem> CityItems { get; set; }
     }
 
-    /// <summary>Look-ups over the platform's region list.</summary>
+    /// <summary>在平台地区列表中查找。</summary>
     public static class RegionBiddingManager
     {
-        /// <summary>All regions: first "全国" (code 0), then every province and city.</summary>
+        /// <summary>全部地区：先是 "全国"（代码 0），然后是各省份和城市。</summary>
         public static List<MRegionCodeItem> AllRegionList { get { return QH360Client.Default.Regions; } }
 
-        /// <summary>The whole-country item (area code "0"), the first of AllRegionList.</summary>
+        /// <summary>全国项（地区代码 "0"），即 AllRegionList 的第一项。</summary>
         public static MRegionCodeItem AllRegionItem { get { return AllRegionList[0]; } }
 
         public static MRegionCodeItem GetRegionItemByCode(string code)
@@ -40,14 +40,14 @@ namespace Pro.QH360API.Common
             return AllRegionList.FirstOrDefault(r => r.areaname == name);
         }
 
-        /// <summary>Area code of the region with this name, or empty when there is none.</summary>
+        /// <summary>名称为此值的地区的代码，没有时为空串。</summary>
         public static string GetRegionCode(string name)
         {
             MRegionCodeItem item = GetRegionItemByText(name);
             return item == null ? string.Empty : item.areacode;
         }
 
-        /// <summary>The cities of a province (a new list, empty when it has none).</summary>
+        /// <summary>某省份的城市（新建的列表，没有城市时为空）。</summary>
         public static List<MRegionCodeItem> GetCityRegions(string provinceCode)
         {
             return AllRegionList.Where(r => r.parentareacode == provinceCode && r.arealevel == "市").ToList();

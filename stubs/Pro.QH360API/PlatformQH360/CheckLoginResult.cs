@@ -1,7 +1,7 @@
-// Stand-in for the 360 ad platform login (Pro.PlatformQH360): the answer of a login check.
+// 替身：代替 360 推广平台登录（Pro.PlatformQH360）：登录检查的应答。
 namespace Pro.PlatformQH360
 {
-    /// <summary>Login state of an account on the platform.</summary>
+    /// <summary>账户在平台上的登录状态。</summary>
     public enum LoginResultType
     {
         Success,
@@ -12,7 +12,7 @@ namespace Pro.PlatformQH360
         Failure
     }
 
-    /// <summary>Answer of a login check.</summary>
+    /// <summary>登录检查的应答。</summary>
     public class CheckLoginResult
     {
         public LoginResultType ResultType { get; set; }

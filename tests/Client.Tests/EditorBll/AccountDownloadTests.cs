@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Client.Tests.EditorBll
 {
-    /// <summary>Account download, upload, images and rank checks through the platform stand-in (a copy of its data file per test).</summary>
+    /// <summary>经平台替身的账户下载、上传、图片和排名检查（每个测试用一份其数据文件的副本）。</summary>
     [Collection("QH360Client.DataFilePath")]
     public class AccountDownloadTests : IDisposable
     {
@@ -28,8 +28,8 @@ namespace Client.Tests.EditorBll
         {
             Directory.CreateDirectory(_dir);
             string copy = Path.Combine(_dir, "qh360data.json");
-            // a copy of the first account under an id of its own, so that its database is this test's alone
-            // (the other accounts stay as they are, for any other test that reads the stand-in meanwhile)
+            // 复制第一个账户并给它自己的 id，使它的库只属于本测试
+            // （其他账户保持原样，供同时读取替身的其他测试使用）
             JObject data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "qh360data.json")));
             _acc = 900000000L + new Random().Next(99999999);
             JObject copyOfFirst = (JObject)data["accounts"][0].DeepClone();
@@ -168,7 +168,7 @@ namespace Client.Tests.EditorBll
                 Assert.DoesNotContain(QH360Client.Default.GetItems(_acc, "sublink"), x => (long)x["id"] == 1041);
                 Assert.DoesNotContain(BSync.Upload(null, key), e => e.Name != "孤儿");
 
-                // the platform refuses everything of an account it does not know: recorded on the row
+                // 平台拒绝它不认识的账户的一切：拒绝记在行上
                 var p2 = new MPlan { Name = "外" };
                 BPlan.SetAddDefault(stranger, p2);
                 BPlan.Add(stranger, new[] { p2 });
@@ -197,7 +197,7 @@ namespace Client.Tests.EditorBll
                 Editor.BLL.CheckRank.QueryActuality.ClearDictionary();
                 Assert.True(Editor.BLL.CheckRank.QueryActuality.QueryPriceRank(new TaskCommand(key, "rank", null), key, ranks, EQueryType.Rank));
                 var results = Editor.BLL.CheckRank.QueryActuality.IDResultRankDit;
-                // only the word the platform's data ranks has a result; the others have no rank and no prices
+                // 只有平台数据中有排名的词有结果；其他词没有排名，也没有价格
                 long ranked = words.Single(k => k.Word == "推广助手").UUID;
                 Assert.Equal(new[] { ranked }, results.Keys);
                 Assert.Equal(1, results[ranked].Rank);

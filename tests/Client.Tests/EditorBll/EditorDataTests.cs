@@ -70,7 +70,7 @@ namespace Client.Tests.EditorBll
                 Assert.Equal(EOperateStatus.None, restored.OperateStatus);
                 Assert.Equal("改名", BPlan.GetByIndex(db.Key, added.UUID).Name);
 
-                // delete: the never-uploaded row goes, the online one waits for the upload
+                // 删除：从未上传的行直接删掉，在线的行等待上传
                 BPlan.Delete(db.Key, new List<long> { online.UUID, added.UUID });
                 Assert.Null(BPlan.GetByIndex(db.Key, added.UUID));
                 Assert.Equal(EOperateStatus.Delete, BPlan.GetByIndex(db.Key, online.UUID).OperateStatus);
@@ -90,19 +90,19 @@ namespace Client.Tests.EditorBll
                 });
                 System.Func<List<SqlWhere>, string[]> names = w => BPlan.GetList(db.Key, w).Select(p => p.Name).OrderBy(n => n).ToArray();
 
-                // DefaultRegion / EditorShowRank: plans that are online (no local change or an update)
+                // DefaultRegion / EditorShowRank：在线的计划（无本地改动，或只有修改）
                 Assert.Equal(new[] { "", "a'b" }, names(new List<SqlWhere> { plan.GetWhereContain(ESqlConnectionSign.AND, plan.GetLevel.Name, new List<long> { 0, 2 }) }));
-                // FilterManager: a group of "named" OR "changed"
+                // FilterManager：“有名称” OR “有改动” 的一组条件
                 var group = new SqlWhere { Search = ESqlSearchSign.AND, Connection = ESqlConnectionSign.AND, Wheres = new List<SqlWhere>
                 {
                     plan.GetWhereNotEqual(ESqlConnectionSign.AND, plan.GetName.Name, ""),
                     plan.GetWhereNotEqual(ESqlConnectionSign.OR, plan.GetLevel.Name, 0),
                 } };
                 Assert.Equal(4, names(new List<SqlWhere> { group, plan.GetWhereNotEqual(ESqlConnectionSign.AND, "Budget", -1) }).Length);
-                // text "not contain" escapes LIKE wildcards; quoted IN literals as FilterManager builds them
+                // 文本“不包含”会转义 LIKE 通配符；IN 的带引号字面值照 FilterManager 的写法
                 Assert.Equal(new[] { "", "a'b", "品牌X1" }, names(new List<SqlWhere> { plan.GetWhereNotContain(ESqlConnectionSign.AND, "Name", "_") }));
                 Assert.Equal(new[] { "a'b" }, names(new List<SqlWhere> { new SqlWhere { TableName = JW_Plan.TableName, ColumnName = "Name", Search = ESqlSearchSign.IN, Value = "'a''b'" } }));
-                // custom SQL written with [brackets]; an empty IN list matches nothing
+                // 用 [方括号] 写的自定义 SQL；空的 IN 列表什么都不匹配
                 Assert.Equal(new[] { "品牌X1" }, names(new List<SqlWhere> { plan.GetWhereCustom(ESqlConnectionSign.AND, "[JW_Plan].[OperateStatus] = 3") }));
                 Assert.Empty(names(new List<SqlWhere> { plan.GetWhereContain(ESqlConnectionSign.AND, "UUID", new List<long>()) }));
             }
@@ -129,7 +129,7 @@ namespace Client.Tests.EditorBll
             });
             Assert.Equal("x", g.Text21);
             BShortGuides.UpdateRepeat(g);
-            Assert.Equal(ERepeatStatus.NoRepeat, g.RepeatStatus); // the same link text under two headings is allowed
+            Assert.Equal(ERepeatStatus.NoRepeat, g.RepeatStatus); // 同一链接文字出现在两个标题下是允许的
 
             MPCShortSublinks s = BPCShortSublinks.ConvertToDBModel(new List<Pro.QH360API.Model.Request.FengWuRequest.SublinksType>
             {

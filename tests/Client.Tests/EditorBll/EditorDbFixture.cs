@@ -6,7 +6,7 @@ using MySqlConnector;
 
 namespace Client.Tests.EditorBll
 {
-    /// <summary>A fresh editor account database on the local MariaDB (unique key per run), dropped at the end.</summary>
+    /// <summary>本机 MariaDB 上新建的编辑器账户库（每次运行键唯一），结束时删除。</summary>
     public sealed class EditorDb : IDisposable
     {
         public EditorDb()
@@ -30,7 +30,7 @@ namespace Client.Tests.EditorBll
             Drop(Key);
         }
 
-        /// <summary>Drops the database of a key (each test uses keys of its own).</summary>
+        /// <summary>删除某个键的库（每个测试用自己的键）。</summary>
         public static void Drop(DBKey aKey)
         {
             using (var conn = new MySqlConnection(DalFactory.DBManager.DBConn.ServerConnectionString))

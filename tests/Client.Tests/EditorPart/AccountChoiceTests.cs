@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The account switch records the chosen account (EditorWindowHelper → MainManager.ToSaveChosedAccount) and the next start opens it.</summary>
-    [Collection("QH360Client.DataFilePath")] // EditorConfig's settings file and counts are shared with the settings test
+    /// <summary>切换账户时记下所选账户（EditorWindowHelper → MainManager.ToSaveChosedAccount），下次启动时打开它。</summary>
+    [Collection("QH360Client.DataFilePath")] // EditorConfig 的设置文件和计数与设置测试共用
     public class AccountChoiceTests : IDisposable
     {
         private readonly string _oldPath = EditorConfig.EditorSettingFilePath;
@@ -28,11 +28,11 @@ namespace Client.Tests.EditorPart
         public void SwitchIsSaved_AndTheLastChosenListedAccountOpens()
         {
             Assert.Equal(20180001, ChosedAccountSetting.Choose(new List<long> { 20180001, 20180002 }));
-            ChosedAccountSetting.Save(20180001, 20180003); // what MainManager.ToSaveChosedAccount does on a switch
+            ChosedAccountSetting.Save(20180001, 20180003); // 即 MainManager.ToSaveChosedAccount 在切换时所做的
             ChosedAccountSetting.Save(20180003, 20180002);
             Assert.Equal(new List<long> { 20180002, 20180003, 20180001 }, ChosedAccountSetting.Load());
             Assert.Equal(20180002, ChosedAccountSetting.Choose(new List<long> { 20180001, 20180002 }));
-            // an account the host no longer lists is passed over
+            // 宿主不再列出的账户被跳过
             Assert.Equal(20180003, ChosedAccountSetting.Choose(new List<long> { 20180001, 20180003 }));
             Assert.Equal(0, ChosedAccountSetting.Choose(new List<long>()));
         }

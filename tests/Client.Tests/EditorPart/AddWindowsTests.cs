@@ -12,13 +12,13 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The add windows' save path below the UI: the window's validator, its model, AddCommand's insert under two groups.</summary>
+    /// <summary>添加窗口在界面之下的保存过程：窗口的校验、它的模型、AddCommand 在两个单元下的插入。</summary>
     public class AddWindowsTests
     {
         private static List<LinksType> L(int n) { return Enumerable.Range(1, n).Select(i => new LinksType { text = "链接" + i, url = "http://a.cn/" + i }).ToList(); }
         private static List<SublinksType> S(int n) { return L(n).Select(l => new SublinksType { text = l.text, url = l.url }).ToList(); }
 
-        /// <summary>The validator refuses the empty input, passes the filled one; the model (as the window builds it) is added once per group, marked Add.</summary>
+        /// <summary>校验拒绝空输入、通过已填的输入；模型（按窗口的构建方式）在每个单元下各添加一次，标为 Add。</summary>
         private static void AddUnderTwoGroups<T>(EditorDb aDb, ValidResult aEmpty, ValidResult aFilled, T aModel, bool aFromFengWu = true) where T : JW_Base, new()
         {
             Assert.True(aEmpty.IsError);
@@ -95,7 +95,7 @@ namespace Client.Tests.EditorPart
             }
         }
 
-        /// <summary>The windows' insert: the callback (which closes the window) gets the new rows, and does not run when the insert fails.</summary>
+        /// <summary>各窗口的插入：回调（它关闭窗口）收到新行；插入失败时不执行回调。</summary>
         [Fact]
         public void CommandAddEditorData_CallsBackOnlyWhenTheInsertSucceeds()
         {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>CheckManager's rules on licence answers the test sets through the host stand-in (its windows replaced by recorders).</summary>
+    /// <summary>CheckManager 对授权应答的规则；应答由测试经宿主替身设置（其窗口换成记录器）。</summary>
     public class ChecksPermissionTests : IDisposable
     {
         private readonly List<string> denied = new List<string>();

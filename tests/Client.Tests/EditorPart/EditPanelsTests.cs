@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The edit panels' writes (EditCommand) on rows in a fresh account database.</summary>
+    /// <summary>编辑面板的写入（EditCommand），作用于新建账户库中的行。</summary>
     public class EditPanelsTests
     {
         private readonly List<System.Tuple<DBKey, EDataType, List<long>>> _Refreshed = new List<System.Tuple<DBKey, EDataType, List<long>>>();
@@ -22,7 +22,7 @@ namespace Client.Tests.EditorPart
             EditCommand.ToRefresh = (k, t, u) => _Refreshed.Add(System.Tuple.Create(k, t, u));
         }
 
-        /// <summary>Two downloaded rows (no local change, backup of their content) with these values.</summary>
+        /// <summary>取这些值的两个已下载行（无本地改动，内容已备份）。</summary>
         private static List<long> Rows<T>(EditorDb aDb, params System.Action<T>[] aSet) where T : JW_Base, new()
         {
             var rows = aSet.Select(set => { var r = new T(); BTable<T>.SetAddDefault(aDb.Key, r); set(r); r.OperateStatus = EOperateStatus.None; BTable<T>.UpdateBak(r); return r; }).ToList();

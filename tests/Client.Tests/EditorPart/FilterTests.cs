@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The list screens' filter (FilterManager.GetFilterWhere): advanced search conditions and the duplicate-keyword filter.</summary>
+    /// <summary>列表页的筛选（FilterManager.GetFilterWhere）：高级搜索条件和重复关键词筛选。</summary>
     public class FilterTests
     {
         private static List<MKeyword> Rows(EditorDb db)
@@ -49,14 +49,14 @@ namespace Client.Tests.EditorPart
                 try
                 {
                     Assert.Equal(3, FilterManager.GetFilterWhere(EDataType.Keyword).Count);
-                    // a price of 0 (none of its own) passes "greater than", as ConvertNumberSql rules
+                    // 价格为 0（没有自己的价格）时按 ConvertNumberSql 的规则通过“大于”
                     Assert.Equal("鲜花速递,鲜花店", Words(db));
                 }
                 finally { FilterManager.SelecedMadSearch.Remove(EDataType.Keyword); }
             }
         }
 
-        /// <summary>Every column the advanced search offers on a list screen (MySearchContorlItem.setControl's lists) names a column of its table.</summary>
+        /// <summary>列表页高级搜索提供的每一列（MySearchContorlItem.setControl 的列表）都是其表中的列。</summary>
         [Fact]
         public void AdvancedSearch_EveryOfferedColumn_RunsOnItsTable()
         {

@@ -16,8 +16,8 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The image jobs (import, unbind, library delete and refresh) through the BImage calls ImageAdd, PicHouse,
-    /// ImageActionHelper and IdeaEditHelper make, on a copy of the platform stand-in's data with an account of the test's own.</summary>
+    /// <summary>图片作业（导入、解绑、图库删除和刷新），经由 ImageAdd、PicHouse、
+    /// ImageActionHelper 和 IdeaEditHelper 所做的 BImage 调用，在平台替身数据的副本上用测试自己的账户进行。</summary>
     [Collection("QH360Client.DataFilePath")]
     public class ImagesTests : IDisposable
     {
@@ -54,7 +54,7 @@ namespace Client.Tests.EditorPart
 
         private MImage LocalCopy(string aTags, byte[] aFile)
         {
-            // ImageAdd copies the chosen file to PictureHouseFilePath\account\guid before the upload
+            // ImageAdd 在上传前把所选文件复制到 PictureHouseFilePath\account\guid
             string copy = Path.Combine(_dir, _key.Key, MyTools.NewGuid());
             Directory.CreateDirectory(Path.GetDirectoryName(copy));
             File.WriteAllBytes(copy, aFile);
@@ -83,7 +83,7 @@ namespace Client.Tests.EditorPart
             Assert.Single(BImage.GetListByTags(_key, new List<string> { "培训" }));
             Assert.Equal(3, BImage.GetListByGroupUUid(_key, new List<long> { groupUuids[1] }).Count);
 
-            // J38: unbinding one image from both groups leaves the others bound, locally and on the platform
+            // J38：把一张图片从两个单元解绑后，其他图片仍然绑定，本地和平台上都是如此
             Assert.Empty(BImage.UnBindGroupAndPic(_cmd, _key, groupUuids, new List<long> { library.ID }));
             Assert.Equal(2, BImage.GetListByGroupUUid(_key, new List<long> { groupUuids[0] }).Count);
             JObject online = QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == groups[0].ID);
@@ -108,7 +108,7 @@ namespace Client.Tests.EditorPart
             Assert.Single(BImage.DeleteImages(_cmd, stranger, new List<long> { id }));
             Assert.Single(BImage.GetListById(_key, id));
 
-            // J41: PicHouse's refresh wipes the local table and downloads the platform's library again
+            // J41：PicHouse 的刷新清空本地表，重新下载平台的图库
             BImage.Delete(DalFactory.DBManager.DBConn.GetConn(_key), new List<SqlWhere> { DalFactory.EditorDB.Image.GetWhereEqual(Editor.Domain.SQL.Enum.ESqlConnectionSign.AND, "ID", id) });
             Assert.Equal(count - 1, BImage.GetListById(_key, 0).Count);
             BImage.Delete(DalFactory.DBManager.DBConn.GetConn(_key), null);

@@ -11,10 +11,10 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The list screens' rows for a tree selection and their shared row commands (paste).</summary>
+    /// <summary>列表页按树的选择显示的行，以及它们共用的行命令（粘贴）。</summary>
     public class ListScreensTests
     {
-        // plan 1 { group 10 { row 100 }, group 11 { row 110 } }, plan 2 { group 20 { row 200 } }
+        // 计划 1 { 单元 10 { 行 100 }, 单元 11 { 行 110 } }, 计划 2 { 单元 20 { 行 200 } }
         private static void Fill(EditorDb db, EDataType type)
         {
             BPlan.Add(db.Key, new[] { new MPlan { UUID = 1, Name = "p1" }, new MPlan { UUID = 2, Name = "p2" } });
@@ -58,7 +58,7 @@ namespace Client.Tests.EditorPart
                 var rows = CenterRowsQuery.GetRows(db.Key, EDataType.Group, null, null, "g1", null, "Name", true);
                 Assert.Equal("g11,g10", string.Join(",", rows.Cast<MGroup>().Select(g => g.Name)));
                 Assert.Equal(11L, CenterRowsQuery.GetPage(rows, 0, 1).Single().UUID);
-                // the search box's lines (and the quick search text) are each one value
+                // 搜索框的每一行（以及快速搜索文字）各是一个值
                 Assert.Equal("g10,g20", string.Join(",", CenterRowsQuery.GetRows(db.Key, EDataType.Group, null, null, "g20\ng10\r\n", null, "Name").Cast<MGroup>().Select(g => g.Name)));
             }
         }

@@ -27,7 +27,7 @@ namespace Client.Tests.EditorPart
         [Fact]
         public void RankOfAllCountry_PlanWithoutRegions_KeepsTheChosenRegion()
         {
-            // EditorShowRank 全国: a locally added plan (RegionsBak empty) is not in planRegBak; a province plan asks in its province
+            // EditorShowRank 全国：本地添加的计划（RegionsBak 为空）不在 planRegBak 中；省份计划在其省份查询
             Assert.Null(RankRegionHelper.PlanRegion(Pro.Common.MyJson.Deserialize<List<int>>("")));
             Assert.Equal("江苏", RankRegionHelper.PlanRegion(new List<int> { 32 }));
         }
@@ -91,7 +91,7 @@ namespace Client.Tests.EditorPart
             {
                 EditorSettingManager.SaveUploadSetting(new UploadSetting { GroupAddCount = 100, FengWuUpdateCount = 1 });
                 EditorSettingManager.SaveEditorConfigSetting(new EditorConfigSetting { ChosedAccount = 3, IgnoreValidate = 1 });
-                MainManager.ToLoadConfig(""); // the editor's start reads them
+                MainManager.ToLoadConfig(""); // 编辑器启动时读取它们
                 Assert.Equal(100, OnlineConfig.Upload.GroupAddCount);
                 Assert.Equal(1, OnlineConfig.Upload.FengWuUpdateCount);
                 Assert.Equal(3, EditorConfig.ChosedAccountCount);

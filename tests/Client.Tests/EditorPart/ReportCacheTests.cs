@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The 7-day account report cache (AccountReportManager → ReportCommand.Account_Report_Background) through the platform stand-in.</summary>
+    /// <summary>经平台替身的 7 天账户报告缓存（AccountReportManager → ReportCommand.Account_Report_Background）。</summary>
     [Collection("QH360Client.DataFilePath")]
     public class ReportCacheTests : IDisposable
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Client.Tests.EditorPart
 {
-    /// <summary>The editor tree's data (NavigateTreeHelper/TreeViewHelper load it through TreeViewData) from the account database.</summary>
+    /// <summary>编辑器树的数据（NavigateTreeHelper/TreeViewHelper 通过 TreeViewData 加载），取自账户库。</summary>
     public class TreeDataTests
     {
         private static void Fill(EditorDb db)

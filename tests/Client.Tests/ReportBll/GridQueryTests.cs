@@ -21,7 +21,7 @@ using Xunit;
 
 namespace Client.Tests.ReportBll
 {
-    /// <summary>The virtual grids' index query and the page load it drives, on rows the test inserts.</summary>
+    /// <summary>虚拟表格的索引查询及由它驱动的分页加载，作用于测试插入的行。</summary>
     public class GridQueryTests : ReportDbTest
     {
         private static readonly DateTime D1 = new DateTime(2024, 3, 1), D2 = D1.AddDays(1), D3 = D1.AddDays(2);
@@ -69,7 +69,7 @@ namespace Client.Tests.ReportBll
             var ascending = new List<SqlSort> { new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Ascending } };
             Assert.Equal(ids.AsEnumerable().Reverse(), ReadIds(BAccountRpt.GridSelectIndexCommand(Key, Filter(true), wheres, ascending, Id)));
 
-            // the page keeps the order of the ids asked for
+            // 分页保持所请求 id 的顺序
             var reversed = BAccountRpt.GridLoadData(Key, new List<long> { ids[1], ids[0] }, Filter(true), null).Cast<VAccountRpt>().ToList();
             Assert.Equal(new[] { 5.0, 9.0 }, reversed.Select(v => v.RCost));
         }
@@ -85,7 +85,7 @@ namespace Client.Tests.ReportBll
                 new MPlan { PlanName = "p2", RDate = D1, RType = DeviceType.PC, RCost = 10, RClick = 5, RImpression = 50 },
                 new MPlan { PlanName = "p2", RDate = D3, RType = DeviceType.PC, RCost = 100 },
             });
-            // 汇总 (IsSingleDay false): the index has one id per plan, sorted by the summed cost
+            // 汇总（IsSingleDay 为 false）：索引中每个计划一个 id，按汇总后的消费排序
             var wheres = BLLFactory.Plan.FilterWheres(D1, D2, DeviceType.All, null);
             var byCost = new List<SqlSort> { new SqlSort { ColumnName = "RCost", Order = ESqlOrder.Descending } };
             var ids = ReadIds(BPlan.GridSelectIndexCommand(Key, Filter(false), wheres, byCost, Id));
@@ -95,7 +95,7 @@ namespace Client.Tests.ReportBll
             Assert.Equal(new[] { 10.0, 7.0 }, page.Select(v => v.RCost));
             Assert.Equal(40, page[1].RImpression);
             Assert.Equal("10", page[1].VReportCtr);
-            Assert.Equal(DeviceType.All, page[1].RType); // both devices summed
+            Assert.Equal(DeviceType.All, page[1].RType); // 两种设备相加
             Assert.Equal(D1.ToShortDateString() + "~" + D2.ToShortDateString(), page[1].VDataRange);
 
             var exported = new List<double>();
@@ -115,7 +115,7 @@ namespace Client.Tests.ReportBll
                 new MAccountRpt { RDate = D1, RType = DeviceType.PC, RCost = 3 },
                 new MAccountRpt { RDate = D1, RType = DeviceType.Mobile, RCost = 4 },
             });
-            // CenterAccountHelper's "end date is today": (RDate = today OR RDate BETWEEN ...) AND RType = PC
+            // CenterAccountHelper 的“结束日期为今天”：(RDate = today OR RDate BETWEEN ...) AND RType = PC
             var wheres = new List<SqlWhere>
             {
                 BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.Or, MAccountRpt.DataRange, today),
@@ -125,7 +125,7 @@ namespace Client.Tests.ReportBll
             var list = BAccountRpt.GetList(Key, wheres, new List<SqlSort> { new SqlSort { ColumnName = "RCost" } });
             Assert.Equal(new[] { 1.0, 3.0 }, list.Select(m => m.RCost));
 
-            // CenterKeywordHelper's "end date is today": NOT (RDate = today) AND RDate BETWEEN ...
+            // CenterKeywordHelper 的“结束日期为今天”：NOT (RDate = today) AND RDate BETWEEN ...
             wheres = new List<SqlWhere>
             {
                 BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.AndNot, MAccountRpt.DataRange, today),
@@ -185,7 +185,7 @@ namespace Client.Tests.ReportBll
             var all = new List<double>();
             BAccountRpt.GetDataReader(BLLFactory.AccountRpt.GetSelectAllCommand(conn, D1, D3, DeviceType.All, null, null, null),
                 r => { while (r.Read()) { var m = new MAccountRpt(); BAccountRpt.ReaderToModel(r, m); all.Add(m.RCost); } });
-            Assert.Equal(new[] { 6.0 }, all); // the account export's 汇总: one row of the range
+            Assert.Equal(new[] { 6.0 }, all); // 账户导出的汇总：整个时间段一行
             Assert.Equal(System.Data.ConnectionState.Closed, conn.State);
 
             var pcIds = BAccountRpt.GetList(Key, BLLFactory.AccountRpt.FilterWheres(D1, D3, DeviceType.PC, null)).Count;

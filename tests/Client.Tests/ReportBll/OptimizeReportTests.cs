@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Client.Tests.ReportBll
 {
-    /// <summary>The report files ReportFileCreate makes (PPT, Excel, PDF) from the downloaded rows.</summary>
+    /// <summary>ReportFileCreate 用已下载的行制作的报告文件（PPT、Excel、PDF）。</summary>
     public class OptimizeReportTests : PlatformReportTest
     {
         [Theory]

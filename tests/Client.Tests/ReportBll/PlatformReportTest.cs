@@ -8,8 +8,8 @@ using Xunit;
 namespace Client.Tests.ReportBll
 {
     /// <summary>
-    /// The platform stand-in over a copy of its data file whose first account has this test's account id (so the downloads
-    /// land in this test's database). QH360Client.DataFilePath is global: every test class that sets it joins this collection.
+    /// 平台替身，用其数据文件的一份副本，副本的第一个账户改用本测试的账户 ID（使下载的数据
+    /// 落入本测试的库）。QH360Client.DataFilePath 是全局的：设置它的每个测试类都加入这个集合。
     /// </summary>
     [Collection("QH360Client.DataFilePath")]
     public abstract class PlatformReportTest : ReportDbTest, IDisposable
@@ -27,7 +27,7 @@ namespace Client.Tests.ReportBll
             QH360Client.DataFilePath = copy;
         }
 
-        /// <summary>The command a download runs in (as ReportCommand and CreateReportWindow make it: the account's key).</summary>
+        /// <summary>下载在其中运行的命令（与 ReportCommand 和 CreateReportWindow 的做法相同：用账户的键）。</summary>
         protected TaskCommand Command()
         {
             return new TaskCommand(Key, "download", (c, a) => { });

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Client.Tests.ReportBll
 {
-    /// <summary>The report file and task rows of the report centre, as CreateReportWindow and ReportListManage use them.</summary>
+    /// <summary>报告中心的报告文件行和任务行，按 CreateReportWindow 和 ReportListManage 的用法。</summary>
     public class ReportClientTests : ReportDbTest
     {
         private static SqlWhere Where(string aColumn, object aValue)

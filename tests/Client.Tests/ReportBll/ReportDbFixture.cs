@@ -8,7 +8,7 @@ using Report.Model.Common;
 
 namespace Client.Tests.ReportBll
 {
-    /// <summary>A fresh account id per test (so reruns never meet old data); its database is dropped after.</summary>
+    /// <summary>每个测试一个新的账户 ID（重跑时不会遇到旧数据）；结束后删除它的库。</summary>
     public abstract class ReportDbTest : IDisposable
     {
         private static long sNext = DateTime.UtcNow.Ticks / 10000 % 100000000000L * 10;
@@ -26,7 +26,7 @@ namespace Client.Tests.ReportBll
             }
         }
 
-        /// <summary>The tables of the key's database.</summary>
+        /// <summary>该键的库中的表。</summary>
         protected List<string> Tables()
         {
             var list = new List<string>();

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Client.Tests.ReportBll
 {
-    /// <summary>The download managers ReportCommand and ReportFileCreate start: platform rows into the account's report tables.</summary>
+    /// <summary>ReportCommand 和 ReportFileCreate 启动的下载管理器：把平台的行写入账户的报告表。</summary>
     public class ReportDownloadTests : PlatformReportTest
     {
         private static readonly DateTime End = DateTime.Today.AddDays(-1), Start = DateTime.Today.AddDays(-3);

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Client.Tests.ReportBll
 {
-    /// <summary>Making a report as CreateReportWindow's back task does: ReportFileCreate.Create downloads, writes the file, finishes the task, copies it to the cloud.</summary>
+    /// <summary>像 CreateReportWindow 的后台任务那样制作报告：ReportFileCreate.Create 下载、写文件、结束任务、把文件复制到云端。</summary>
     public class ReportFileCreateTests : PlatformReportTest
     {
         [Fact]
@@ -31,7 +31,7 @@ namespace Client.Tests.ReportBll
             BReportTask.Insert(Key, new List<MReportTask> { new MReportTask { TaskUuid = uuid, AccountID = AccountId, TaskStatus = 2 } });
             ReportTaskState state = ReportTaskState.Failed;
             var mate = new TaskMate { TaskUuid = uuid, TaskAccountID = AccountId, TaskReportConfig = config, TaskStatusCallback = t => state = t.TaskState };
-            // the name ReportListManage opens/shows/deletes: the file row CreateReportWindow inserts (FileUuid = TaskUuid, FileExtension = the extension's AttachBinderData)
+            // ReportListManage 打开/显示/删除时用的文件名：来自 CreateReportWindow 插入的文件行（FileUuid = TaskUuid，FileExtension = 扩展名的 AttachBinderData）
             string file = Path.Combine(BGlobalConfig.ReportFileFolder, uuid + "." + Pro.Common.EnumExtensions.GetAttachBinderData(config.Extension)), cloud = Path.Combine(AliyunService.ReportFolder, AccountId.ToString());
             try
             {

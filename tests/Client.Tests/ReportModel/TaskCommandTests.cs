@@ -26,7 +26,7 @@ namespace Client.Tests.ReportModel
                 seenArgs = args;
                 c.ReportValue(3, 10, "step");
                 c.Complate(true, "result");
-                c.Complate(false); // a second completion is ignored
+                c.Complate(false); // 第二次完成被忽略
             }, ETaskType.UnWork, true);
             cmd.ReportValueEvent += (c, v, m, o) => { reportedValue = v; reportedMax = m; };
             cmd.CompleteEvent += (c, r, msg, data) => { completions++; completedResult = r; completedData = data; done.Set(); };

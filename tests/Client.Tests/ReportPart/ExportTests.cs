@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Client.Tests.ReportPart
 {
-    /// <summary>B2: each grid's export header (ExportColumnConfig keys → ExportColumnSource titles) over its rows (GetContentData).</summary>
+    /// <summary>B2：每个表格的导出表头（ExportColumnConfig 的键 → ExportColumnSource 的标题）与其行（GetContentData）对应。</summary>
     public class ExportTests
     {
         private static readonly BaseReportFileFilter GroupLevel = new BaseReportFileFilter { ReportMold = ReportMold.General, ReportLevel = BaseReportLevel.Group };
@@ -41,14 +41,14 @@ namespace Client.Tests.ReportPart
         [Theory, MemberData(nameof(Grids))]
         public void ExportCsv_HeaderTitlesOverTheRowFieldsTheyName(List<string> keys, Dictionary<string, ExportColumnItem> titles, object row, Func<object, List<string>> content)
         {
-            // a distinct value in every field the header names (VDataRange/VReportCtr... of the region/city rows are their own names)
+            // 表头所列的每个字段各填一个不同的值（地区/城市行的 VDataRange/VReportCtr... 就用这些名称本身）
             var props = keys.Select(k => row.GetType().GetProperty(k) ?? row.GetType().GetProperty(k.Replace("Data", "Date").Replace("VReport", "VR").Replace("Province", "VProvince"))).ToList();
             for (int i = 0; i < props.Count; i++)
                 if (props[i].CanWrite) props[i].SetValue(row, props[i].PropertyType == typeof(string) ? "s" + i : Convert.ChangeType(i + 10, props[i].PropertyType));
             var sw = new StringWriter();
             using (var csv = new CsvWriter(sw))
             {
-                ExportReport.SaveDataToCSV(keys.Select(k => titles[k].Title), csv); // ReportCommand.Export*: header, then a record per row
+                ExportReport.SaveDataToCSV(keys.Select(k => titles[k].Title), csv); // ReportCommand.Export*：先写表头，再每行一条记录
                 csv.NextRecord();
                 ExportReport.SaveDataToCSV(content(row), csv);
                 csv.NextRecord();
@@ -61,7 +61,7 @@ namespace Client.Tests.ReportPart
         [Theory, MemberData(nameof(Grids))]
         public void ExportRow_NamesTheDownloadLeavesOut_AreEmptyFields(List<string> keys, Dictionary<string, ExportColumnItem> titles, object row, Func<object, List<string>> content)
         {
-            // e.g. a search term's creative, a region row's plan and unit at unit level: the row is written whole
+            // 例如搜索词行的创意、单元层级时地区行的计划和单元：整行照样写出
             Assert.Equal(keys.Count, content(row).Count);
         }
     }

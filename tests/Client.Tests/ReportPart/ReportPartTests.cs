@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Client.Tests.ReportPart
 {
-    /// <summary>The report part's own non-WPF code as ReportMain and ReportListManage reach it.</summary>
+    /// <summary>报告部分自己的非 WPF 代码，按 ReportMain 和 ReportListManage 调用它的方式。</summary>
     public class ReportPartTests : ReportDbTest
     {
         [Fact]

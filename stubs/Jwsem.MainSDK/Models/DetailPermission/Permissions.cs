@@ -1,7 +1,7 @@
-// Stand-in for the host SDK (Jwsem.MainSDK.Models.DetailPermission): per-product licence flags; all off by default.
+// 替身：代替宿主 SDK（Jwsem.MainSDK.Models.DetailPermission）：各产品的授权标志，默认全部关闭。
 namespace Jwsem.MainSDK.Models.DetailPermission
 {
-    /// <summary>Editor licence: feature flags and limits (-1 = no limit).</summary>
+    /// <summary>编辑器授权：功能标志和限额（-1 = 不限）。</summary>
     public class PermissionQH360Edit
     {
         public bool PAY { get; set; }
@@ -27,27 +27,27 @@ namespace Jwsem.MainSDK.Models.DetailPermission
         public bool SP { get; set; }
         public bool SUT { get; set; }
         public bool TS { get; set; }
-        /// <summary>Advanced edit count.</summary>
+        /// <summary>高级编辑次数。</summary>
         public int AEC { get; set; }
-        /// <summary>Batch edit count.</summary>
+        /// <summary>批量编辑次数。</summary>
         public int BEC { get; set; }
-        /// <summary>Copy count.</summary>
+        /// <summary>复制次数。</summary>
         public int CC { get; set; }
-        /// <summary>Rank look count.</summary>
+        /// <summary>查排名次数。</summary>
         public int RC { get; set; }
-        /// <summary>Max rank look count per call.</summary>
+        /// <summary>每次查排名的最多个数。</summary>
         public int MRC { get; set; }
-        /// <summary>Import file size (bytes).</summary>
+        /// <summary>导入文件大小（字节）。</summary>
         public long IFZ { get; set; }
     }
 
-    /// <summary>Report centre licence flags.</summary>
+    /// <summary>报告中心的授权标志。</summary>
     public class PermissionQH360Report
     {
         public bool PAY { get; set; }
         public bool ISM { get; set; }
         public bool ISP { get; set; }
-        /// <summary>Base report; null counts as shown.</summary>
+        /// <summary>基础报告；null 视为显示。</summary>
         public bool? ISB { get; set; }
         public bool Week { get; set; }
         public bool Month { get; set; }

@@ -1,4 +1,4 @@
-// Stand-in for the host SDK (Jwsem.MainSDK.Models.Req): the report upload request.
+// 替身：代替宿主 SDK（Jwsem.MainSDK.Models.Req）：报告上传请求。
 using System;
 
 namespace Jwsem.MainSDK.Models.Req
@@ -10,10 +10,10 @@ namespace Jwsem.MainSDK.Models.Req
         public EPlatform PF { get; set; }
         public DateTime RSD { get; set; }
         public DateTime RED { get; set; }
-        /// <summary>File type.</summary>
+        /// <summary>文件类型。</summary>
         public int RFT { get; set; }
         public string RptN { get; set; }
-        /// <summary>Date period type.</summary>
+        /// <summary>日期时段类型。</summary>
         public int RptP { get; set; }
         public int RptT { get; set; }
     }

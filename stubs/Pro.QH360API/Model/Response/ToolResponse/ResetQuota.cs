@@ -1,7 +1,7 @@
-// Stand-in for the 360 ad platform API (Pro.QH360API): answer of the quota reset call.
+// 替身：代替 360 推广平台接口（Pro.QH360API）：配额重置调用的应答。
 namespace Pro.QH360API.Model.Response.ToolResponse
 {
-    /// <summary>Quota left after a reset.</summary>
+    /// <summary>重置后剩余的配额。</summary>
     public class ResetQuota
     {
         public long quotaRemain { get; set; }
