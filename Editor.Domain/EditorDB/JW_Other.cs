@@ -74,21 +74,26 @@ namespace Editor.Domain.EditorDB
         /// <summary>从 URL（或 OnlineURL）加载 VImage；文件无法读取时标记 VIsError。</summary>
         public void SetView()
         {
-            try
+            // 图片在界面线程上创建：创意面板的图片任务在线程池上刷新图片列表时也调用本方法，
+            // 在线程池上创建（网络图片还在下载、无法 Freeze）的 BitmapImage 界面不能显示
+            Common.InvokeHelper.Invoke(null, () =>
             {
-                string path = !string.IsNullOrEmpty(URL) ? URL : OnlineURL;
-                if (string.IsNullOrEmpty(path)) return;
-                var bmp = new BitmapImage();
-                bmp.BeginInit();
-                bmp.CacheOption = BitmapCacheOption.OnLoad;
-                bmp.UriSource = new Uri(path, UriKind.RelativeOrAbsolute);
-                bmp.EndInit();
-                VImage = bmp;
-            }
-            catch (Exception)
-            {
-                VIsError = true;
-            }
+                try
+                {
+                    string path = !string.IsNullOrEmpty(URL) ? URL : OnlineURL;
+                    if (string.IsNullOrEmpty(path)) return;
+                    var bmp = new BitmapImage();
+                    bmp.BeginInit();
+                    bmp.CacheOption = BitmapCacheOption.OnLoad;
+                    bmp.UriSource = new Uri(path, UriKind.RelativeOrAbsolute);
+                    bmp.EndInit();
+                    VImage = bmp;
+                }
+                catch (Exception)
+                {
+                    VIsError = true;
+                }
+            });
         }
     }
 }

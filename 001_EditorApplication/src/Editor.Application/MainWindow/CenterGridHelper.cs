@@ -63,9 +63,11 @@ namespace Editor.Application.MainWindow
 
         public void ToDisplayCenter(DBKey aKey) { _Key = aKey; _Account.ToDisplayCenter(aKey); SetNeedReloadAll(); }
         public void ToClearCenter() { _Key = null; _Account.ToClearCenter(); InvokeHelper.Invoke(_Control, () => { foreach (var l in _Lists.Values) l.ToClearCenter(); }); }
-        public void ToAccountLoadEditData(DBKey aKey) { _Account.ToLoadEditData(aKey); }
+        // 账户面板的加载和状态在界面线程上执行：AccountEditHelper 持锁同步 Invoke，而 LIFOTaskTimer 的回调在界面线程上取同一把锁，
+        // 后台线程（AccountInfoManager）持锁等界面线程时会互相等死
+        public void ToAccountLoadEditData(DBKey aKey) { InvokeHelper.Invoke(_Control, () => _Account.ToLoadEditData(aKey)); }
         public void ToAccountLoadReportData(DBKey aKey, bool aIsJump) { _Account.ToLoadReportData(true); }
-        public void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { _Account.ToSetStatus(aKey, aStatus); }
+        public void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { InvokeHelper.Invoke(_Control, () => _Account.ToSetStatus(aKey, aStatus)); }
         public void SetCenterDisplay(bool aIsDisplay) { InvokeHelper.Invoke(_Control, () => _Control.Visibility = aIsDisplay ? Visibility.Visible : Visibility.Collapsed); }
 
         /// <summary>当前列表界面为 aType 类型时重新加载（其它界面在其选项卡显示时加载）。</summary>
