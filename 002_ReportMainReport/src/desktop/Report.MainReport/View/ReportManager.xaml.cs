@@ -680,8 +680,12 @@ namespace Report.MainReport.View
                     if (taskMate == null)
                         return;
 
-                    VReportFileNew reportFile = _reportFiles.Where(b => b.FileUuid == taskMate.TaskUuid).ToList()[0];
-                    reportFile.CurrentValue = percent;
+                    //进度来自制作报表的工作线程，报告列表绑定在界面上，转到界面线程查找
+                    InvokeHelper.InvokeOnCheck(this, () =>
+                    {
+                        VReportFileNew reportFile = _reportFiles.Where(b => b.FileUuid == taskMate.TaskUuid).ToList()[0];
+                        reportFile.CurrentValue = percent;
+                    });
                 }
                 else
                 {
