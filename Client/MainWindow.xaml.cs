@@ -8,6 +8,8 @@ namespace Client
         {
             InitializeComponent();
             Button_SaveEditorSetting.Click += (s, e) => MyEditorSetting.SaveConfig();
+            //报告中心的升级入口：宿主可付款时打开宿主的支付，否则打开网站支付窗口
+            Button_Upgrade.Click += (s, e) => Report.MainReport.Manage.CheckManager.ShowPaymentWindow();
             //选中的页签对应的部分显示，其余隐藏（界面建好之后才挂上）
             Tabs.SelectionChanged += (s, e) =>
             {

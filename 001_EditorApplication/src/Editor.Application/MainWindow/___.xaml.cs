@@ -29,6 +29,8 @@ namespace Editor.Application.MainWindow
 
         void EditorWindow_Loaded(object sender, RoutedEventArgs e)
         {
+            //未获高级创意权限时显示权限公告条（申请权限）
+            MyACPermissionInfoBar.Visibility = CheckManager.Permission_AdvancedCreative(null, false) ? Visibility.Collapsed : Visibility.Visible;
             MainManager.ToLoadControlData();
         }
     }

@@ -70,6 +70,9 @@ namespace Editor.Application.Manager
                 var time_to = DateTime.Now;
 
                 ReportCommand.Account_Report_Background(accountID, time_from, time_to);
+
+                // 下载结束：所下载的是当前显示的账户时重新加载账户面板
+                MainManager.ToAccountLoadReportData(key);
             }
             catch (Exception exd)
             {

@@ -73,12 +73,22 @@ namespace Editor.Application.Manager
 
         public static void ToAccountLoadEditData(DBKey aKey) { if (_Helper != null) _Helper.ToAccountLoadEditData(aKey); }
         public static void ToAccountSetStatus(DBKey aKey, EOnlineStatus aStatus) { if (_Helper != null) _Helper.ToAccountSetStatus(aKey, aStatus); }
+
+        /// <summary>aKey 为当前显示的账户时，在界面线程上重新加载账户面板的 7 天数据（其它账户不动界面）。</summary>
+        public static void ToAccountLoadReportData(DBKey aKey)
+        {
+            if (_Helper == null) return;
+            InvokeHelper.Invoke(Main, () =>
+            {
+                if (aKey.Equals(CurrentDBKey)) _Helper.ToAccountLoadReportData(aKey);
+            });
+        }
         public static void ToDisplayCenter(DBKey aKey) { if (_Helper != null) _Helper.ToDisplayCenter(aKey); }
 
         /// <summary>编辑之后：列表只刷新这些行（选中不变）；计划、分组的名称和暂停就地改到树节点上（重载树会重选节点、进而重载列表）。</summary>
         public static void ToUpdateItems(DBKey aKey, EDataType aType, List<long> aUuids)
         {
-            if (_Helper == null || aKey == null) return;
+            if (_Helper == null) return;
             _Helper.ToUpdateItems(aKey, aType, aUuids);
             if ((aType != EDataType.Plan && aType != EDataType.Group) || !aKey.Equals(CurrentDBKey)) return;
             foreach (var row in Center.CenterRowsQuery.GetByUuids(aKey, aType, aUuids))

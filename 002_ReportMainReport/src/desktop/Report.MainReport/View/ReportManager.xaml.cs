@@ -931,6 +931,8 @@ namespace Report.MainReport.View
                 BGlobalConfig.RefreshPermission();
 
                 LoadPermission();
+                //按新的权限显示或隐藏页签（支付完成的回调不一定在界面线程上）
+                InvokeHelper.InvokeOnCheck(this, () => ApplyPermissionVisibility());
             }
             catch (Exception E)
             {
