@@ -88,7 +88,7 @@ namespace Editor.Application.Manager
         /// <summary>编辑之后：列表只刷新这些行（选中不变）；计划、分组的名称和暂停就地改到树节点上（重载树会重选节点、进而重载列表）。</summary>
         public static void ToUpdateItems(DBKey aKey, EDataType aType, List<long> aUuids)
         {
-            if (_Helper == null) return;
+            if (_Helper == null || aKey == null) return;
             _Helper.ToUpdateItems(aKey, aType, aUuids);
             if ((aType != EDataType.Plan && aType != EDataType.Group) || !aKey.Equals(CurrentDBKey)) return;
             foreach (var row in Center.CenterRowsQuery.GetByUuids(aKey, aType, aUuids))
