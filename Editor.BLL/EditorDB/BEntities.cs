@@ -46,7 +46,7 @@ namespace Editor.BLL.EditorDB
         /// <summary>
         /// 按重复关键词筛选的设置（null 为默认：账户范围、不论匹配方式）给账户的关键词打重复标记，删除中的词不算：
         /// 范围内同一个词（IsSameMode 时还须匹配方式相同）出现多次即为一组，组内已上传的优先、再按 UUID 最小者为[保留关键词]。
-        /// KeywordGroupSN 记组序号（组内每个词），KeywordGroup 只记在保留词上（该组的词；筛选条件 KeywordGroup <> ETagType.Word 的值是数字，不与词相同）；其余为可选关键词：OptionKeyword 记保留词的 UUID，
+        /// KeywordGroupSN 记组序号（组内每个词），KeywordGroup 只记在保留词上（该组的词；筛选条件 KeywordGroup <> ETagType.Word 按文字与 '1' 比较）；其余为可选关键词：OptionKeyword 记保留词的 UUID，
         /// ExcludeKeyId 记自己的平台 ID（未上传的为空）。无重复的词四项皆空。返回重复组数。
         /// </summary>
         public static int UpdateRepeat(DBKey aKey, DelRepeatKeywordSetting aSetting)

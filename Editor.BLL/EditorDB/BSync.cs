@@ -41,7 +41,8 @@ namespace Editor.BLL.EditorDB
         private static readonly Kind[] Kinds =
         {
             K("campaign", typeof(MPlan), null, u => u.GroupAddCount, u => u.GroupUpdateCount, u => u.GroupUpdateCount,
-                "name:Name", "budget:Budget", "regions:Regions", "schedule:Schedule", "negativeWords:Negative", "exactNegativeWords:ExactNegative", "startDate:StartDate", "endDate:EndDate", "mobilePriceRate:PriceRatio"),
+                "name:Name", "budget:Budget", "regions:Regions", "schedule:Schedule", "negativeWords:Negative", "exactNegativeWords:ExactNegative", "startDate:StartDate", "endDate:EndDate", "mobilePriceRate:PriceRatio",
+                "precise:Precise", "searchIntention:SearchIntention", "deviceType:DeviceType"),
             K("group", typeof(MGroup), "campaignId", u => u.GroupAddCount, u => u.GroupUpdateCount, u => u.GroupUpdateCount,
                 "name:Name", "price:Price", "negativeWords:Negative", "exactNegativeWords:ExactNegative", "imageIds:ImageIDs"),
             K("keyword", typeof(MKeyword), "groupId", u => u.KeywordAddCount, u => u.KeywordUpdateCount, u => u.KeywordDeleteCount,
@@ -275,7 +276,7 @@ namespace Editor.BLL.EditorDB
     /// </summary>
     internal static class FengWuConvert
     {
-        private static readonly string[][] Names = { new[] { "title", "Title" }, new[] { "desc", "Description" }, new[] { "text", "Text" }, new[] { "url", "Url" }, new[] { "image", "Image" } };
+        private static readonly string[][] Names = { new[] { "title", "Title" }, new[] { "desc", "Description" }, new[] { "text", "Text" }, new[] { "url", "Url" }, new[] { "image", "Image" }, new[] { "clickTitle", "ClickTitle" } };
 
         public static T ToModel<T>(IEnumerable aData) where T : new()
         {

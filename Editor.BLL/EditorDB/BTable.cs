@@ -152,7 +152,16 @@ namespace Editor.BLL.EditorDB
             if (aUuids == null || aUuids.Count == 0) return 0;
             var conn = Conn(aKey);
             var ids = new List<SqlWhere> { Dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", aUuids) };
-            int n = Dal.Delete(conn, new List<SqlWhere>(ids) { Dal.GetWhereEqual(ESqlConnectionSign.AND, "OperateStatus", EOperateStatus.Add) });
+            var added = new List<SqlWhere>(ids) { Dal.GetWhereEqual(ESqlConnectionSign.AND, "OperateStatus", EOperateStatus.Add) };
+            // 从未上传的计划、单元：其下从未上传的各类行一并删除
+            string parent = Dal == DalFactory.EditorDB.Plan ? "PlanUUID" : Dal == DalFactory.EditorDB.Group ? "GroupUUID" : null;
+            if (parent != null)
+            {
+                var gone = GetList(aKey, added).Select(r => r.UUID).ToList();
+                foreach (TableDal t in DalFactory.EditorDB.All.Where(t => gone.Count > 0 && t.Columns(conn).Contains(parent)))
+                    t.Delete(conn, new List<SqlWhere> { t.GetWhereContain(ESqlConnectionSign.AND, parent, gone), t.GetWhereEqual(ESqlConnectionSign.AND, "OperateStatus", EOperateStatus.Add) });
+            }
+            int n = Dal.Delete(conn, added);
             return n + Dal.SetValue(conn, "OperateStatus", EOperateStatus.Delete, ids);
         }
 

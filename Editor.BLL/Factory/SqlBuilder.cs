@@ -96,6 +96,8 @@ namespace Editor.BLL.Factory
                 default: op = "<="; break;
             }
             if (v == null) return col + (op == "<>" ? " IS NOT NULL" : " IS NULL");
+            // 枚举以数字的文字比较：数字列照样按数值比较，文字列（如 KeywordGroup）按文字比较，'1对1辅导' 不等于 '1'
+            if (v is Enum && !w.ValueIsColumn) v = Convert.ToInt64(v).ToString();
             return col + op + (w.ValueIsColumn ? Quote(w.TableName, Convert.ToString(v)) : Param(aCmd, v));
         }
 

@@ -142,6 +142,8 @@ namespace Client.Tests.EditorBll
                 MKeyword edited = BKeyword.GetList(key, none).Single(k => k.ID == 1023);
                 BKeyword.Edit(key, new List<long> { edited.UUID }, "Word", "新词");
                 MPlan plan = BPlan.GetList(key, none).Single(p => p.ID == 1001);
+                BPlan.Edit(key, new List<long> { plan.UUID }, "Precise", EPrecise.On);
+                BLists.Edit(key, new List<long> { BLists.GetList(key, none).Single(x => x.ID == 1061).UUID }, "ClickTitle1", "1");
                 var group = new MGroup { Name = "新单元", PlanUUID = plan.UUID, Price = 1 };
                 BGroup.SetAddDefault(key, group);
                 BGroup.Add(key, new[] { group });
@@ -158,6 +160,9 @@ namespace Client.Tests.EditorBll
                 Assert.Equal(EOperateStatus.None, after.OperateStatus);
                 Assert.Contains("新词", after.Bak);
                 Assert.Equal("新词", (string)QH360Client.Default.GetItems(_acc, "keyword").Single(k => (long)k["id"] == 1023)["word"]);
+                // 面板写的计划字段和凤舞的点击标题也上传到平台
+                Assert.Equal(1, (int)QH360Client.Default.GetItems(_acc, "campaign").Single(c => (long)c["id"] == 1001)["precise"]);
+                Assert.Equal("1", (string)QH360Client.Default.GetItems(_acc, "lists").Single(x => (long)x["id"] == 1061)["content"][0]["clickTitle"]);
                 long groupId = BGroup.GetByIndex(key, group.UUID).ID;
                 Assert.NotEqual(0, groupId);
                 Assert.Equal(1001, (long)QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == groupId)["campaignId"]);

@@ -96,12 +96,13 @@ namespace Client.Tests.EditorPart
                     new MKeyword { UUID = 1, Word = "a", GroupUUID = 10 }, new MKeyword { UUID = 2, Word = "b", GroupUUID = 10 },
                     new MKeyword { UUID = 3, Word = "a", GroupUUID = 20 }, new MKeyword { UUID = 4, Word = "c", GroupUUID = 20 },
                     new MKeyword { UUID = 5, ID = 9, Word = "c", GroupUUID = 20 },
+                    new MKeyword { UUID = 6, Word = "1对1辅导", GroupUUID = 10 }, new MKeyword { UUID = 7, Word = "1对1辅导", GroupUUID = 20 },
                 });
                 FilterManager.SetRepeatKeyword(true);
-                // 每组只留[保留关键词]：已上传的优先，其次 UUID 最小
-                try { Assert.Equal("1,5", string.Join(",", Rows(db).Select(k => k.UUID))); }
+                // 每组只留[保留关键词]：已上传的优先，其次 UUID 最小；以数字开头的词也按文字比较
+                try { Assert.Equal("1,5,6", string.Join(",", Rows(db).Select(k => k.UUID))); }
                 finally { FilterManager.SetRepeatKeyword(false); }
-                Assert.Equal("a,b,a,c,c", Words(db));
+                Assert.Equal("a,b,a,c,c,1对1辅导,1对1辅导", Words(db));
             }
         }
     }

@@ -69,6 +69,7 @@ namespace Client.Tests.EditorPart
             using (var db = new EditorDb())
             {
                 Fill(db, EDataType.Keyword);
+                BKeyword.Edit(db.Key, new List<long> { 110 }, "Pause", EPause.Pause);
                 var plan = DeleteCommand.DeleteReAdd(db.Key, EDataType.Plan, new List<long> { 1 }).Single();
                 var groups = Uuids(db, EDataType.Group, new List<long> { plan }, null);
                 Assert.Equal(2, groups.Count);
@@ -76,6 +77,24 @@ namespace Client.Tests.EditorPart
                 Assert.Equal(2, words.Count);
                 Assert.All(words, k => Assert.Equal(plan, k.PlanUUID));
                 Assert.All(words, k => Assert.Equal(EOperateStatus.Add, k.OperateStatus));
+                // 副本保留原行的暂停状态
+                Assert.Equal(1, words.Count(k => k.Pause == EPause.Pause));
+            }
+        }
+
+        [Fact]
+        public void Delete_OfAPastedGroup_RemovesItsNeverUploadedRows()
+        {
+            using (var db = new EditorDb())
+            {
+                Fill(db, EDataType.Keyword);
+                CopyCutPasteHelper.Copy(db.Key, EDataType.Group, new List<long> { 10 });
+                long group = CopyCutPasteHelper.Paste(db.Key, EDataType.Group, new List<long> { 2 }).Single();
+                CopyCutPasteHelper.Clear();
+                Assert.Equal(2, Uuids(db, EDataType.Keyword, new List<long> { 2 }, null).Count);
+                Assert.Equal(1, DeleteCommand.Delete(db.Key, EDataType.Group, new List<long> { group }));
+                // 从未上传的单元删去后，其下的副本也不再留下
+                Assert.Equal("200", string.Join(",", Uuids(db, EDataType.Keyword, new List<long> { 2 }, null)));
             }
         }
 

@@ -71,7 +71,7 @@ namespace Editor.Application.Center
                 Wire("DeleteReAdd", () => { if (CheckManager.Permission_DeleteAdd() && Confirm("确定要删除并重新添加选中的数据吗？")) Changed(DeleteCommand.DeleteReAdd(_Key, _Type, GetSelectedUuid()).Count); });
                 Wire("Restore", () => Changed(DeleteCommand.Restore(_Key, _Type, GetSelectedUuid())), "Undo");
                 Wire("Upload", () => UploadCommand.Upload(_Key), "Save");
-                Wire("Export", Export, "SaveAs");
+                Wire("Export", () => { if (CheckManager.Permission_Export()) Export(); }, "SaveAs");
                 Wire("SelectAll", () => _Grid.SelectAll());
                 Wire("Add", () => { if (OpenAdd != null && _Key != null) { OpenAdd(_Key, Parents()); Changed(1); } });
             }

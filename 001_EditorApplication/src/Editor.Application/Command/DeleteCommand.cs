@@ -56,6 +56,8 @@ namespace Editor.Application.Command
                 {
                     var copy = (JW_Base)Newtonsoft.Json.JsonConvert.DeserializeObject(Newtonsoft.Json.JsonConvert.SerializeObject(row), type);
                     CenterRowsQuery.Call(aType, "SetAddDefault", aKey, copy);
+                    // 副本保留原行的暂停状态
+                    copy.Pause = row.Pause;
                     copy.Bak = null;
                     if (aParents != null && aType == EDataType.Group) type.GetProperty("PlanUUID").SetValue(copy, parent);
                     else if (aParents != null && planOfGroup != null && planOfGroup.ContainsKey(parent))

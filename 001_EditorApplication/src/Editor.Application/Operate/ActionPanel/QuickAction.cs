@@ -71,7 +71,7 @@ namespace Editor.Application.Operate.ActionPanel
             {
                 var key = Editor.Application.Manager.MainManager.CurrentDBKey;
                 var dlg = new Microsoft.Win32.SaveFileDialog { Filter = "CSV|*.csv", FileName = "Account.csv" };
-                if (key != null && dlg.ShowDialog() == true) Editor.Application.Command.ExportCommand.ProcessExportAccount(key, new Editor.BLL.ImportExport.Export.ExportSelectModel { FilePath = dlg.FileName });
+                if (key != null && Editor.Application.Manager.CheckManager.Permission_Export() && dlg.ShowDialog() == true) Editor.Application.Command.ExportCommand.ProcessExportAccount(key, new Editor.BLL.ImportExport.Export.ExportSelectModel { FilePath = dlg.FileName });
             };
         }
     }

@@ -22,6 +22,9 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
         public FengWuShortGuidesItem()
         {
             InitializeComponent();
+            // XAML 里现成的两个链接行也接上删除
+            Item1_Guides1.DeleteEvent += new RoutedEventHandler(ControlItemDelete_Click);
+            Item1_Guides2.DeleteEvent += new RoutedEventHandler(ControlItemDelete_Click);
 
             this.Button_Add.Click += new RoutedEventHandler(ButtonAdd_Click);
             this.Button_Delete.Click += new RoutedEventHandler(ButtonDelete_Click);
