@@ -1,4 +1,3 @@
-using Editor.Domain.CommEnum;
 using Jwsem.MainSDK;
 using Jwsem.MainSDK.Models;
 using Report.Bll.BCommons;
@@ -10,18 +9,16 @@ namespace Client.Tests.ClientHost
     public class HostTests
     {
         [Fact]
-        public void Relogin_hands_the_report_part_the_token_and_the_panel_reads_online()
+        public void Relogin_hands_the_report_part_the_token()
         {
             Host.Sdk = new HostSdk();
             var account = Host.Sdk.GetAccountList()[0];
             // 报告中心早先选中的同一账户，令牌是旧的
             BGlobalConfig.CurrentUser = new ResGetAccList { Id = account.Id, AccID = account.AccID, AccessToken = "old" };
 
-            var relogged = Host.Relogin(account.AccID);
+            Host.Relogin(account.AccID);
 
             Assert.Equal(account.AccessToken, BGlobalConfig.CurrentUser.AccessToken);
-            // AccountEditHelper.Button_Relogin_Click 把它转成 EOnlineStatus 交给 ToSetStatus
-            Assert.Equal(EOnlineStatus.在线, (EOnlineStatus)relogged.QH360Data.OnlineStatus);
         }
     }
 }

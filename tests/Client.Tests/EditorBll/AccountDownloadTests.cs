@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Client.Tests.EditorBll
 {
-    /// <summary>经平台替身的账户下载、上传、图片和排名检查（每个测试用一份其数据文件的副本）。</summary>
+    /// <summary>经平台替身的账户下载、上传和排名检查（每个测试用一份其数据文件的副本）。</summary>
     [Collection("QH360Client.DataFilePath")]
     public class AccountDownloadTests : IDisposable
     {
@@ -85,42 +85,6 @@ namespace Client.Tests.EditorBll
 
                 Assert.Equal(ResultStatus.Success, BAccount.ResetQuota(key).Status);
                 Assert.Equal(90401, BAccount.ResetQuota(new DBKey { Key = "20180002" }).Failures[0].code);
-            }
-            finally
-            {
-                EditorDb.Drop(key);
-            }
-        }
-
-        [Fact]
-        public void Images_UploadRecordsRefusals_BindUnbindAndDelete()
-        {
-            var key = new DBKey { DBType = EDBType.UserDB, Key = _acc.ToString() };
-            try
-            {
-                Assert.True(BAccount.InitAccountData(key, _acc, "示例"));
-                var cmd = new TaskCommand(key, "test", null);
-                string file = Path.Combine(_dir, "a.png");
-                File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
-                int before = BImage.GetListById(key, 0).Count;
-
-                var up = BImage.AddImages(key, cmd, new List<MImage> { new MImage { URL = file, Width = 160, Height = 100, TagWord = "课程" }, new MImage { URL = Path.Combine(_dir, "missing.png") } }, EDeviceType.Mobile);
-                MImage img = up.SuccessImages.Single();
-                Assert.Equal(2, up.ErrorItems.Single().ErrorCode);
-                Assert.Equal(before + 1, BImage.GetListById(key, 0).Count);
-                Assert.Equal(1, BImage.GetListById(key, img.ID).Single().Type);
-                Assert.Equal("课程", BImage.GetListByTags(key, new List<string> { "课" }).Single().TagWord);
-
-                MGroup group = BGroup.GetList(key, new List<SqlWhere>()).First(g => g.ID == 1011);
-                Assert.Empty(BImage.BindGroupAndPic(cmd, EDeviceType.Mobile, new List<long> { group.UUID }, up.SuccessImages));
-                Assert.Equal(img.ID, BImage.GetListByGroupUUid(key, new List<long> { group.UUID }).Single().ID);
-                Assert.Contains(img.ID, QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == 1011)["imageIds"].ToObject<List<long>>());
-                Assert.Empty(BImage.UnBindGroupAndPic(cmd, key, new List<long> { group.UUID }, new List<long> { img.ID }));
-                Assert.Empty(BImage.GetListByGroupUUid(key, new List<long> { group.UUID }));
-
-                Assert.Empty(BImage.DeleteImages(cmd, key, new List<long> { img.ID }));
-                Assert.Equal(before, BImage.GetListById(key, 0).Count);
-                Assert.DoesNotContain(QH360Client.Default.GetItems(_acc, "image"), i => (long)i["id"] == img.ID);
             }
             finally
             {

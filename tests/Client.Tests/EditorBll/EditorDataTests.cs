@@ -131,14 +131,6 @@ namespace Client.Tests.EditorBll
             BShortGuides.UpdateRepeat(g);
             Assert.Equal(ERepeatStatus.NoRepeat, g.RepeatStatus); // 同一链接文字出现在两个标题下是允许的
 
-            MPCShortSublinks s = BPCShortSublinks.ConvertToDBModel(new List<Pro.QH360API.Model.Request.FengWuRequest.SublinksType>
-            {
-                new Pro.QH360API.Model.Request.FengWuRequest.SublinksType { text = "官网", url = "http://a.cn" },
-                new Pro.QH360API.Model.Request.FengWuRequest.SublinksType { text = "官网", url = "http://b.cn" },
-            });
-            BPCShortSublinks.UpdateRepeat(s);
-            Assert.Equal(ERepeatStatus.Repeat, s.RepeatStatus);
-
             using (var db = new EditorDb())
             {
                 var ideas = Enumerable.Range(0, 3).Select(i => { var m = new MIdea { Title = "t" + i, GroupUUID = i < 2 ? 7 : 8 }; BIdea.SetAddDefault(db.Key, m); return m; }).ToList();

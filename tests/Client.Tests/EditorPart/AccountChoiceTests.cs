@@ -15,7 +15,10 @@ namespace Client.Tests.EditorPart
         private readonly int _oldCount = EditorConfig.ChosedAccountCount;
         private readonly string _file = Path.Combine(Path.GetTempPath(), "e15_" + Guid.NewGuid().ToString("N") + ".ini");
 
-        public AccountChoiceTests() { EditorConfig.EditorSettingFilePath = _file; }
+        public AccountChoiceTests()
+        {
+            EditorConfig.EditorSettingFilePath = _file;
+        }
 
         public void Dispose()
         {
@@ -28,8 +31,8 @@ namespace Client.Tests.EditorPart
         public void SwitchIsSaved_AndTheLastChosenListedAccountOpens()
         {
             Assert.Equal(20180001, ChosedAccountSetting.Choose(new List<long> { 20180001, 20180002 }));
-            ChosedAccountSetting.Save(20180001, 20180003); // 即 MainManager.ToSaveChosedAccount 在切换时所做的
-            ChosedAccountSetting.Save(20180003, 20180002);
+            MainManager.ToSaveChosedAccount(20180001, 20180003);
+            MainManager.ToSaveChosedAccount(20180003, 20180002);
             Assert.Equal(new List<long> { 20180002, 20180003, 20180001 }, ChosedAccountSetting.Load());
             Assert.Equal(20180002, ChosedAccountSetting.Choose(new List<long> { 20180001, 20180002 }));
             // 宿主不再列出的账户被跳过
@@ -41,8 +44,8 @@ namespace Client.Tests.EditorPart
         public void SavedList_KeepsAtMostTheSettingsCount()
         {
             EditorConfig.ChosedAccountCount = 2;
-            ChosedAccountSetting.Save(1, 2);
-            ChosedAccountSetting.Save(2, 3);
+            MainManager.ToSaveChosedAccount(1, 2);
+            MainManager.ToSaveChosedAccount(2, 3);
             Assert.Equal(new List<long> { 3, 2 }, ChosedAccountSetting.Load());
         }
     }

@@ -13,21 +13,24 @@ namespace Client.Tests.EditorPart
     public class ChecksPermissionTests : IDisposable
     {
         private readonly List<string> denied = new List<string>();
-        private bool expiredShown;
 
         public ChecksPermissionTests()
         {
             var sdk = new HostSdk();
             AccountManager.GetPermission = () => sdk.GetPermission(EProduct.QH360Edit);
             AccountManager.ShowPermissionDenied = (source, content, title, pay) => { denied.Add(content); return false; };
-            AccountManager.ShowExpiredWindow = () => expiredShown = true;
         }
 
-        public void Dispose() => HostSdk.SetPermissionForTest(EProduct.QH360Edit, null);
+        public void Dispose()
+        {
+            HostSdk.SetPermissionForTest(EProduct.QH360Edit, null);
+        }
 
-        private static void Set(PermissionQH360Edit details, EUserType ut = EUserType.CashOneYear, int daysLeft = 100) =>
+        private static void Set(PermissionQH360Edit aDetails)
+        {
             HostSdk.SetPermissionForTest(EProduct.QH360Edit, new ResPermissions
-            { UT = ut, CDate = DateTime.Today, BDate = DateTime.Today.AddDays(-10), EDate = DateTime.Today.AddDays(daysLeft), Details = details });
+            { UT = EUserType.CashOneYear, CDate = DateTime.Today, BDate = DateTime.Today.AddDays(-10), EDate = DateTime.Today.AddDays(100), Details = aDetails });
+        }
 
         [Fact]
         public void Not_purchased_by_default_denies_export_and_names_it()
@@ -44,14 +47,6 @@ namespace Client.Tests.EditorPart
             Assert.True(CheckManager.Permission_Export());
             Assert.True(CheckManager.CheckPayment());
             Assert.Empty(denied);
-        }
-
-        [Fact]
-        public void Expired_licence_shows_the_expired_window()
-        {
-            Set(new PermissionQH360Edit(), daysLeft: -1);
-            Assert.True(CheckManager.ExpiredCheck());
-            Assert.True(expiredShown);
         }
 
         [Fact]

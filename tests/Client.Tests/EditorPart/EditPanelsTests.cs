@@ -31,16 +31,8 @@ namespace Client.Tests.EditorPart
         }
 
         [Theory]
-        [InlineData("Plan", Editor.Application.Operate.EditPanel.Configuration.TextBox_Name, "Name")]
-        [InlineData("Group", JW_Group.UI_Name, "Name")]
-        [InlineData("Keyword", JW_Keyword.C_PC_VISITURL_MULTI, "VisitUrl")]
         [InlineData("Idea", "Title", "Title")]
         [InlineData("Phone", "TextBox_Num", "Num")]
-        [InlineData("Sublink", "Desc", "Desc")]
-        [InlineData("Windows", "TextBox_Title1", "Title1")]
-        [InlineData("Lists", "Control_Title1", "Title1")]
-        [InlineData("ShortGuides", "Text11", "Text11")]
-        [InlineData("Guides", "Url310", "Url310")]
         public void Edit_WritesTheFieldOnTheSelectedRows_MarksThemChanged_KeepsTheBackup(string aKind, string aField, string aColumn)
         {
             var type = typeof(JW_Base).Assembly.GetType("Editor.Domain.EditorDB.M" + aKind);

@@ -62,15 +62,16 @@ namespace Client.Tests.EditorPart
         }
 
         [Fact]
-        public void Import_TwoImages_UploadsTagsAndBinds_UnbindKeepsTheOther()
+        public void Import_TwoImages_UploadsTagsAndBinds_MissingFileRefused_UnbindKeepsTheOther()
         {
             List<MGroup> groups = BGroup.GetList(_key, new List<SqlWhere>()).Take(2).ToList();
             List<long> groupUuids = groups.Select(g => g.UUID).ToList();
             MImage library = BImage.GetListById(_key, 0).First();
             library.TagWord = MyJson.SerializeObject(new List<string> { "新标签" });
 
-            UploadImageResult added = BImage.AddImages(_key, _cmd, new List<MImage> { LocalCopy("课程", Png), LocalCopy("培训", Jpeg) }, EDeviceType.PC);
-            Assert.Empty(added.ErrorItems);
+            UploadImageResult added = BImage.AddImages(_key, _cmd, new List<MImage> { LocalCopy("课程", Png), LocalCopy("培训", Jpeg), new MImage { URL = Path.Combine(_dir, "missing.png") } }, EDeviceType.PC);
+            // 找不到的文件被拒绝，记在错误项中
+            Assert.Equal(2, added.ErrorItems.Single().ErrorCode);
             // 宽高从文件头读出（图库按宽高比筛选），不是 0×0
             Assert.Equal(new[] { "160x100", "100x100" }, added.SuccessImages.Select(i => BImage.GetListById(_key, i.ID).Single()).Select(i => i.Width + "x" + i.Height));
             Assert.All(added.SuccessImages, i => Assert.False(string.IsNullOrEmpty(i.OnlineURL)));
@@ -83,7 +84,7 @@ namespace Client.Tests.EditorPart
             Assert.Single(BImage.GetListByTags(_key, new List<string> { "培训" }));
             Assert.Equal(3, BImage.GetListByGroupUUid(_key, new List<long> { groupUuids[1] }).Count);
 
-            // J38：把一张图片从两个单元解绑后，其他图片仍然绑定，本地和平台上都是如此
+            // 把一张图片从两个单元解绑后，其他图片仍然绑定，本地和平台上都是如此
             Assert.Empty(BImage.UnBindGroupAndPic(_cmd, _key, groupUuids, new List<long> { library.ID }));
             Assert.Equal(2, BImage.GetListByGroupUUid(_key, new List<long> { groupUuids[0] }).Count);
             JObject online = QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == groups[0].ID);
@@ -100,17 +101,18 @@ namespace Client.Tests.EditorPart
         }
 
         [Fact]
-        public void Library_DeleteRefused_KeepsTheLocalImage_RefreshBringsTheLibraryBack()
+        public void Library_DeleteRefusedKeepsTheImage_DeleteRemovesIt_RefreshBringsTheLibraryBack()
         {
             int count = BImage.GetListById(_key, 0).Count;
             long id = BImage.GetListById(_key, 0).First().ID;
             var stranger = new DBKey { DBType = EDBType.UserDB, Key = (_acc + 1).ToString() };
             Assert.Single(BImage.DeleteImages(_cmd, stranger, new List<long> { id }));
             Assert.Single(BImage.GetListById(_key, id));
-
-            // J41：PicHouse 的刷新清空本地表，重新下载平台的图库
-            BImage.Delete(DalFactory.DBManager.DBConn.GetConn(_key), new List<SqlWhere> { DalFactory.EditorDB.Image.GetWhereEqual(Editor.Domain.SQL.Enum.ESqlConnectionSign.AND, "ID", id) });
+            Assert.Empty(BImage.DeleteImages(_cmd, _key, new List<long> { id }));
             Assert.Equal(count - 1, BImage.GetListById(_key, 0).Count);
+            Assert.DoesNotContain(QH360Client.Default.GetItems(_acc, "image"), i => (long)i["id"] == id);
+
+            // PicHouse 的刷新清空本地表，重新下载平台的图库
             BImage.Delete(DalFactory.DBManager.DBConn.GetConn(_key), null);
             Assert.Empty(BImage.GetListById(_key, 0));
             Assert.Empty(BImage.GetImages(_cmd, _key));

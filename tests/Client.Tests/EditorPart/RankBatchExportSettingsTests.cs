@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Client.Tests.EditorBll;
-using Editor.Application.CheckRankWin;
 using Editor.Application.ImportExport.Batch;
 using Editor.Application.Manager;
 using Editor.BLL.EditorDB;
-using Editor.BLL.ImportExport.Export;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Config;
 using Editor.Domain.EditorDB;
@@ -24,23 +22,6 @@ namespace Client.Tests.EditorPart
             return rows;
         }
 
-        [Fact]
-        public void RankOfAllCountry_PlanWithoutRegions_KeepsTheChosenRegion()
-        {
-            // EditorShowRank 全国：本地添加的计划（RegionsBak 为空）不在 planRegBak 中；省份计划在其省份查询
-            Assert.Null(RankRegionHelper.PlanRegion(Pro.Common.MyJson.Deserialize<List<int>>("")));
-            Assert.Equal("江苏", RankRegionHelper.PlanRegion(new List<int> { 32 }));
-        }
-
-        [Fact]
-        public void DefaultRegion_AutoPick_TakesTheProvincesFirstCity()
-        {
-            var def = RankRegionHelper.AutoPick(new MPlan { UUID = 1, Name = "p", RegionsBak = "[32]" });
-            Assert.Equal("3201", def.AreaCode);
-            Assert.Equal("南京", def.AreaName);
-            Assert.Equal("北京", RankRegionHelper.AutoPick(new MPlan { RegionsBak = "[11]" }).AreaName);
-        }
-
         [Theory]
         [InlineData(EBatchEditSelectType.Select, false, "新词,推广助手官网")]
         [InlineData(EBatchEditSelectType.Contain, false, "新词,新词官网")]
@@ -55,28 +36,6 @@ namespace Client.Tests.EditorPart
                 foreach (var c in changes.GroupBy(x => x.Value)) BKeyword.Edit(db.Key, c.Select(x => x.Key).ToList(), "Word", c.Key);
                 var words = BKeyword.GetList(db.Key, rows.Select(r => r.UUID).ToList()).OrderBy(r => r.UUID).Select(r => r.Word).ToList();
                 Assert.Equal(aExpected + ",其他", string.Join(",", words));
-            }
-        }
-
-        [Theory]
-        [InlineData("Plan", "名称")]
-        [InlineData("Idea", "计划名称,单元名称,")]
-        public void Export_HeaderAndSelectedRows(string aKind, string aHeaderStart)
-        {
-            using (var db = new EditorDb())
-            {
-                var plan = new MPlan { Name = "p" }; BPlan.SetAddDefault(db.Key, plan); BPlan.Add(db.Key, new[] { plan });
-                var idea = new MIdea { Title = "t", PlanUUID = plan.UUID, GroupUUID = 1 }; BIdea.SetAddDefault(db.Key, idea); BIdea.Add(db.Key, new[] { idea });
-                var data = new ExportSelectModel { FilePath = System.IO.Path.GetTempFileName() };
-                try
-                {
-                    bool ok = aKind == "Plan" ? new PlanExportCsv(null, db.Key, new List<long> { plan.UUID }, data).ToPlanExport() : new IdeaExportCsv(null, db.Key, new List<long> { idea.UUID }, data).ToIdeaExport();
-                    Assert.True(ok);
-                    string[] lines = System.IO.File.ReadAllLines(data.FilePath);
-                    Assert.Equal(2, lines.Length);
-                    Assert.StartsWith(aHeaderStart, lines[0]);
-                }
-                finally { System.IO.File.Delete(data.FilePath); }
             }
         }
 

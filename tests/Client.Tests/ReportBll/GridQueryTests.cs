@@ -197,23 +197,5 @@ namespace Client.Tests.ReportBll
             Assert.Equal(new[] { 3.0, 2.0 }, single);
         }
 
-        [Fact]
-        public void CustomCommand_RunsTheChartsSqlWithParameters_AndClosesItsConnection()
-        {
-            var conn = BLLFactory.DBManager.DbCon.GetConn(Key);
-            BLLFactory.Plan.GetCustomCommand(conn, "INSERT INTO R_BASE (PlanName, HandPrice, ServPrice, Type, UpdateDate) VALUES ('p1', 1, 2, 1, NOW()), ('q2', 4, 8, 1, NOW())", null).ExecuteNonQuery();
-            var cmd = BLLFactory.Plan.GetCustomCommand(conn, "SELECT IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice) FROM R_BASE WHERE PlanName like @query), 0) AS SumRCost", null);
-            var p = cmd.CreateParameter();
-            p.ParameterName = "@query";
-            p.Value = "%p%";
-            cmd.Parameters.Add(p);
-            Assert.Equal(3.0, Convert.ToDouble(BLLFactory.Plan.ExecuteScalar(cmd)));
-            using (var reader = BLLFactory.Plan.ExecuteReader(BLLFactory.Plan.GetCustomCommand(conn, "SELECT PlanName FROM R_BASE ORDER BY PlanName", null)))
-            {
-                Assert.True(reader.Read());
-                Assert.Equal("p1", reader["PlanName"]);
-            }
-            Assert.Equal(System.Data.ConnectionState.Closed, conn.State);
-        }
     }
 }

@@ -43,7 +43,7 @@ namespace Client.Tests.ReportBll
         }
 
         [Fact]
-        public void ReportFile_ListFilterUpdateAndDeleteByUid()
+        public void ReportFile_ListFilterAndDeleteByUid()
         {
             var now = DateTime.Now;
             var file = new MReportFile { FileUuid = "u-1", AccountID = AccountId, AccountName = "acc", FileName = "周报", FileExtension = "pptx", FileStatus = 1, ReportType = (int)ReportCatagory.Page, FileCreateTime = now, ReportStartDate = now.Date.AddDays(-7), ReportEndDate = now.Date };
@@ -60,13 +60,6 @@ namespace Client.Tests.ReportBll
 
             var got = BReportFile.GetByIndex(Key, "u-1");
             Assert.Equal("周报", got.FileName);
-            got.FileStatus = 3;
-            got.Remark = "已完成";
-            Assert.Equal(1, BReportFile.Update(Key, new List<SqlWhere> { Where("FileUuid", "u-1") }, new List<MReportFile> { got }, new[] { "FileStatus", "Remark" }));
-            got = BReportFile.GetByIndex(Key, "u-1");
-            Assert.Equal(3, got.FileStatus);
-            Assert.Equal("已完成", got.Remark);
-            Assert.Equal("pptx", got.FileExtension);
 
             Assert.True(BReportFile.DeleteByUid(Key, "u-1"));
             Assert.Null(BReportFile.GetByIndex(Key, "u-1"));

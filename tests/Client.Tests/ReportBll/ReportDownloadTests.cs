@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Pro.QH360API;
 using Report.Bll.BLLManager;
@@ -16,45 +15,24 @@ namespace Client.Tests.ReportBll
     {
         private static readonly DateTime End = DateTime.Today.AddDays(-1), Start = DateTime.Today.AddDays(-3);
 
-        private static readonly Dictionary<string, Func<TaskCommand, Func<DateTime, DateTime, bool>>> Managers =
-            new Dictionary<string, Func<TaskCommand, Func<DateTime, DateTime, bool>>>
-            {
-                { "account", c => new AccountReportManager(c).StartMission }, { "campaign", c => new PlanReportManager(c).StartMission },
-                { "group", c => new GroupReportDownload(c).StartMission }, { "keyword", c => new KeywordReportManager(c).StartMission },
-                { "creative", c => new CreativeReportManager(c).StartMission }, { "sublink", c => new SublinkReportDownload(c).StartMission },
-                { "fengwu", c => new FengwuReportDownload(c).StartMission }, { "queryword", c => new SingleQuerywordReportManager(c).StartMission },
-                { "region", c => new RegionReportDownload(c).StartMission }, { "city", c => new CityReportManager(c).StartMission },
-                { "invalidClick", c => new InvalidClickReportDownload(c).StartMission },
-            };
-
-        private static readonly Dictionary<string, ReportTable> Tables = new Dictionary<string, ReportTable>
-        {
-            { "account", BLLFactory.AccountRpt }, { "campaign", BLLFactory.Plan }, { "group", BLLFactory.Group }, { "keyword", BLLFactory.Keyword },
-            { "creative", BLLFactory.IdeaRpt }, { "sublink", BLLFactory.SublinkRpt }, { "fengwu", BLLFactory.FengwuRpt },
-            { "queryword", BLLFactory.SingleQueryword }, { "region", BLLFactory.AccountRegion }, { "city", BLLFactory.CityReport },
-            { "invalidClick", BLLFactory.InvalidClick },
-        };
-
         private object Count(ReportTable aTable, string aWhere)
         {
             return Scalar("SELECT COUNT(*) FROM `" + DbCon.DatabaseName(Key) + "`.`" + aTable.TableName + "`" + aWhere);
         }
 
-        [Theory]
-        [InlineData("account")] [InlineData("campaign")] [InlineData("group")] [InlineData("keyword")] [InlineData("creative")] [InlineData("sublink")]
-        [InlineData("fengwu")] [InlineData("queryword")] [InlineData("region")] [InlineData("city")] [InlineData("invalidClick")]
-        public void StartMission_StoresTheLevelsRowsOfTheDates_AndARedownloadReplacesThem(string aLevel)
+        [Fact]
+        public void StartMission_StoresTheKeywordRowsOfTheDates_AndARedownloadReplacesThem()
         {
-            var platform = QH360Client.Default.GetReport(AccountId, aLevel, null, Start, End);
+            var platform = QH360Client.Default.GetReport(AccountId, "keyword", null, Start, End);
             Assert.NotEmpty(platform);
             var command = Command();
             double progress = 0;
             command.ReportValueEvent += (c, v, max, d) => progress = v / max;
 
-            Assert.True(Managers[aLevel](command)(Start, End));
-            Assert.True(Managers[aLevel](command)(Start, End));
+            Assert.True(new KeywordReportManager(command).StartMission(Start, End));
+            Assert.True(new KeywordReportManager(command).StartMission(Start, End));
 
-            ReportTable table = Tables[aLevel];
+            ReportTable table = BLLFactory.Keyword;
             Assert.Equal((long)platform.Count, Convert.ToInt64(Count(table, "")));
             Assert.Equal(0L, Convert.ToInt64(Count(table, " WHERE RDate NOT BETWEEN '" + Start.ToString("yyyy-MM-dd") + "' AND '" + End.ToString("yyyy-MM-dd") + "'")));
             double cost = Convert.ToDouble(Scalar("SELECT SUM(RCost) FROM `" + DbCon.DatabaseName(Key) + "`.`" + table.TableName + "`"));

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Client.Tests.ReportPart
 {
-    /// <summary>B1：基础报告的类型和层级（BaseReportFileFilter）走到各自的下载（ReportCommand.RunMission）。</summary>
+    /// <summary>基础报告的类型和层级（BaseReportFileFilter）走到各自的下载（ReportCommand.RunMission）。</summary>
     public class BaseReportDownloadTests : PlatformReportTest
     {
         private static readonly string[] Tables = { "AccountRpt", "PlanRpt", "GroupRpt", "KeywordRpt", "IdeaRpt", "SublinkRpt", "FengwuRpt", "QuerywordRpt", "RegionRpt", "CityRpt", "InvalidClickRpt" };

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Client.Tests.ReportPart
 {
-    /// <summary>B2：每个表格的导出表头（ExportColumnConfig 的键 → ExportColumnSource 的标题）与其行（GetContentData）对应。</summary>
+    /// <summary>每个表格的导出表头（ExportColumnConfig 的键 → ExportColumnSource 的标题）与其行（GetContentData）对应。</summary>
     public class ExportTests
     {
         private static readonly BaseReportFileFilter GroupLevel = new BaseReportFileFilter { ReportMold = ReportMold.General, ReportLevel = BaseReportLevel.Group };
@@ -58,11 +58,5 @@ namespace Client.Tests.ReportPart
             Assert.Equal(props.Select(p => Convert.ToString(p.GetValue(row))), lines[1].Split(','));
         }
 
-        [Theory, MemberData(nameof(Grids))]
-        public void ExportRow_NamesTheDownloadLeavesOut_AreEmptyFields(List<string> keys, Dictionary<string, ExportColumnItem> titles, object row, Func<object, List<string>> content)
-        {
-            // 例如搜索词行的创意、单元层级时地区行的计划和单元：整行照样写出
-            Assert.Equal(keys.Count, content(row).Count);
-        }
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Client.Tests.ReportPart
 {
-    /// <summary>O6 下载在线报告（ReportCommand.DownLoadOnlineReport 的后台任务），以及它为 O3–O5 Top 图表写入的表。</summary>
+    /// <summary>下载在线报告（ReportCommand.DownLoadOnlineReport 的后台任务），以及它为 Top 图表写入的表。</summary>
     public class OnlineDownloadTests : PlatformReportTest
     {
         private static readonly DateTime Start = DateTime.Today.AddDays(-3);

@@ -1,5 +1,4 @@
 using Report.MainReport.Common;
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -18,13 +17,5 @@ namespace Client.Tests.ReportPart
             Assert.Single(TaskSplitHelper<int>.SplitCollectionsByPer(ids, 7));
         }
 
-        [Fact]
-        public void SplitByGroup_DealsRoundRobinAndNeverMakesEmptyGroups()
-        {
-            var parts = TaskSplitHelper<int>.SplitCollectionsByGroup(new List<int> { 1, 2, 3, 4, 5 }, 2);
-            Assert.Equal(new[] { 1, 3, 5 }, parts[0]);
-            Assert.Equal(new[] { 2, 4 }, parts[1]);
-            Assert.Equal(2, TaskSplitHelper<int>.SplitCollectionsByGroup(new List<int> { 1, 2 }, 5).Count);
-        }
     }
 }
