@@ -19,7 +19,6 @@ namespace Editor.Domain.Common
     {
         public class StringReference
         {
-            public string Value { get; set; }
         }
     }
 }

@@ -20,8 +20,6 @@ namespace Pro.Common.FileHelper
             _path = path;
         }
 
-        public string FileName { get { return _path; } }
-
         public string ReadString(string section, string key, string defaultValue)
         {
             lock (_sync)

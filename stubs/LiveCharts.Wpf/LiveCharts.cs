@@ -8,7 +8,7 @@ using LiveCharts.Wpf;
 namespace LiveCharts
 {
     /// <summary>图表放置图例的位置。</summary>
-    public enum LegendLocation { None, Top, Bottom, Left, Right }
+    public enum LegendLocation { Bottom }
 
     /// <summary>一个序列的值，不论其类型。</summary>
     public interface IChartValues : IList

@@ -48,7 +48,7 @@ namespace Pro.QH360API
         /// <summary>地区列表：先是 "全国"（代码 0），然后每个省份（上级 "1000"）后跟它的城市。</summary>
         public List<MRegionCodeItem> Regions { get; private set; }
 
-        public QH360Client(string path)
+        private QH360Client(string path)
         {
             FilePath = path;
             _root = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();

@@ -22,6 +22,5 @@ namespace Editor.Domain.Common.Upload
     /// <summary>图片上传前检查的结果（ImageAdd.UploadCheck_Upload）。</summary>
     public class UploadCheckResult
     {
-        public string Message { get; set; }
     }
 }

@@ -116,8 +116,6 @@ namespace Editor.Application.Center
             label.FilterTextVisibility = label.FilterTextContext != "" || (_Filter != null && _Filter.Count > 0) || (_Type == EDataType.Keyword && FilterManager.MainFilter.RepeatKeyword) ? Visibility.Visible : Visibility.Collapsed;
         }
 
-        public void ToClearDisplayCenter() { _LIFOTaskTimer.AddTask(new LIFOTaskState(null)); }
-
         public void ToClearCenter()
         {
             _Key = null;
@@ -125,8 +123,6 @@ namespace Editor.Application.Center
             _Grid.ItemsSource = null;
             ShowCount();
         }
-
-        public void ToBindingDataAddDelete(DBKey aKey, List<long> aAddDatas, List<long> aDeleteUuids) { ToDisplayCenter(aKey); }
 
         /// <summary>改过的行就地刷新：库里的新值抄到表格中的同一行对象上再刷新表格，选中的行和下方的编辑面板不变。</summary>
         public void ToUpdateItems(DBKey aKey, List<long> aUuids)

@@ -14,7 +14,10 @@ namespace Editor.Application.CustomControls.CustomTreeView
     /// <summary>从账户的数据库读取其树：账户节点、其计划及计划下的单元，按搜索要求过滤。本地已删除的行不显示。</summary>
     public static class TreeViewData
     {
-        private class GroupRef { public long UUID { get; set; } public long GroupUUID { get; set; } }
+        private class GroupRef
+        {
+            public long GroupUUID { get; set; }
+        }
 
         public static TreeViewNode Load(TreeViewSearchTask aTask)
         {

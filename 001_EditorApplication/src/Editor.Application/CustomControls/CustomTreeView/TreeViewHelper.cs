@@ -24,7 +24,6 @@ namespace Editor.Application.CustomControls.CustomTreeView
         public DBKey TreeKey { get; private set; }
         public Action<TreeViewSearchTask> CallbackTreeLoadingComplete { get; set; }
         public Action<long> CallbackTreeSelectChanged { get; set; }
-        public TreeViewNode Root { get { return _Root; } }
 
         public void InitControl(TreeView aTree, ScrollBar aScrollBar, TreeViewSelectType aSelType, params EDataType[] aViewItemTypes)
         {

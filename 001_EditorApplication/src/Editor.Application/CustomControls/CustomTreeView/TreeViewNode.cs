@@ -40,7 +40,7 @@ namespace Editor.Application.CustomControls.CustomTreeView
 
     public enum TreeViewSelectType { Single = 0, Multi = 1 }
 
-    public enum TreeViewClickType { Select = 0, Checkbox = 1 }
+    public enum TreeViewClickType { Checkbox = 1 }
 
     public class TreeUpdateNameModel { public long Index { get; set; } public string Name { get; set; } }
 
