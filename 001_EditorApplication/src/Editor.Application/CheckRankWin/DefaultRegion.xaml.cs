@@ -128,8 +128,10 @@ namespace Editor.Application.CheckRankWin
                 dc.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 if (dc.ShowDialog() == true)
                 {
-                    // 修改后重算是否在计划地域内，并刷新列表
-                    plan.IsCorrectRegion = RankRegionHelper.IsCorrect(plan);
+                    // 修改后按 BuildIniData 的判断重算是否在计划地域内（全部地域、同一地域或其省份），并刷新列表
+                    MRegionCodeItem item = RegionBiddingManager.GetRegionItemByCode(plan.AreaCode);
+                    plan.IsCorrectRegion = (plan.AllareaCodes.Count == 1 && plan.AllareaCodes[0] == 0) || plan.AllareaCodes.Contains(plan.AreaCode.ToInt()) ||
+                            (item != null && plan.AllareaCodes.Contains(item.parentareacode.ToInt()));
                     DataGrid_Plan.Items.Refresh();
                 }
             }
@@ -287,7 +289,20 @@ namespace Editor.Application.CheckRankWin
                         if (regions != null)
                         {
                             pr.AllareaCodes = regions;
-                            pr.IsCorrectRegion = RankRegionHelper.IsCorrect(pr);
+                            if (pr.AllareaCodes.Count == 1 && pr.AllareaCodes[0] == 0)
+                            {
+                                pr.IsCorrectRegion = true;
+                            }
+                            else
+                            {
+                                MRegionCodeItem item = RegionBiddingManager.GetRegionItemByCode(pr.AreaCode);
+                                if (pr.AllareaCodes.Contains(pr.AreaCode.ToInt()) ||
+                                        (item != null && pr.AllareaCodes.Contains(item.parentareacode.ToInt())))
+                                {
+                                    //匹配省市 已经包含省
+                                    pr.IsCorrectRegion = true;
+                                }
+                            }
                             ListUUID.Add(plan.UUID.ToString());
                             listModel.Add(pr);
                         }
@@ -325,7 +340,38 @@ namespace Editor.Application.CheckRankWin
                 ObservableCollection<MPlanDefRegion> listModel = new ObservableCollection<MPlanDefRegion>();
                 foreach (MPlan plan in planList)
                 {
-                    listModel.Add(RankRegionHelper.AutoPick(plan));
+                    MPlanDefRegion def = new MPlanDefRegion();
+                    def.PlanUUID = plan.UUID;
+                    def.PlanName = plan.Name;
+                    List<int> regions = MyJson.Deserialize<List<int>>(plan.RegionsBak);
+                    if (regions.Count == 0 || (regions.Count == 1 && regions[0] == 0))
+                    {
+                        def.AreaCode = "1";
+                    }
+                    else
+                    {
+                        def.AreaCode = regions[0].ToString();
+                    }
+                    //添加至内存本计划默认地域 
+                    MRegionCodeItem item = RegionBiddingManager.GetRegionItemByCode(def.AreaCode);
+                    // 地域级别按数据的写法：省级地域（有下属城市）取第一个城市
+                    if (item != null && item.arealevel == "省")
+                    {
+                        List<MRegionCodeItem> rList = RegionBiddingManager.GetCityRegions(item.areacode);
+                        if (rList != null && rList.Count > 0)
+                        {
+                            def.AreaName = rList[0].areaname;
+                            def.AreaCode = rList[0].areacode;
+                            listModel.Add(def);
+                            continue;
+                        }
+                    }
+                    if (item != null)
+                    {
+                        def.AreaCode = item.areacode;
+                        def.AreaName = item.areaname;
+                    }
+                    listModel.Add(def);
                 }
                 CreateFile(listModel);
                 return true;

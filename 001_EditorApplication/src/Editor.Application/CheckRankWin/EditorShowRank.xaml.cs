@@ -273,9 +273,31 @@ namespace Editor.Application.CheckRankWin
                             //如果计划中的地域为全国时
                             if (!mDefaultReg.ContainsKey(tmprank.PlanUUID.ToString()) || mDefaultReg[tmprank.PlanUUID.ToString()] == string.Empty)
                             {
-                                // 计划的投放地域；本地新建的计划（RegionsBak 为空）不在 planRegBak 中，沿用所选的全国
+                                // 计划的投放地域；本地新建的计划（RegionsBak 为空）没有投放地域，沿用所选的全国
                                 List<int> regs;
-                                tmprank.Region = RankRegionHelper.PlanRegion(planRegBak.TryGetValue(tmprank.PlanUUID, out regs) ? regs : null) ?? tmprank.Region;
+                                planRegBak.TryGetValue(tmprank.PlanUUID, out regs);
+                                foreach (int regcode in regs ?? new List<int>())
+                                {
+                                    MRegionCodeItem mItem = RegionBiddingManager.GetRegionItemByCode(regcode.ToString());
+                                    if (mItem.arealevel == "省")
+                                    {
+                                        tmprank.Region = mItem.areaname;
+                                        break;
+                                    }
+                                    if (mItem.arealevel=="直辖市")
+                                    {
+                                        List<MRegionCodeItem> mlist = RegionBiddingManager.GetCityRegions(regcode.ToString());
+                                        if (mlist.Count<1)
+                                        {
+                                            tmprank.Region = mItem.areaname;
+                                        }
+                                        else
+                                        {
+                                            tmprank.Region = mlist[0].areaname;
+                                        }
+                                        break;
+                                    }
+                                }
                             }                                
                         }
                         tmprank.AccountId = dbKey.Key.ToInt64();
