@@ -10,7 +10,10 @@ namespace Client.Tests.EditorDomain
 {
     public class TaskCommandTests
     {
-        private static DBKey Key() { return new DBKey { DBType = EDBType.UserDB, Key = "1001" }; }
+        private static DBKey Key()
+        {
+            return new DBKey { DBType = EDBType.UserDB, Key = "1001" };
+        }
 
         [Fact]
         public void Work_runs_on_pool_with_params_and_reports_progress_then_completes_once()
@@ -147,7 +150,18 @@ namespace Client.Tests.EditorDomain
         private class UiContext : SynchronizationContext
         {
             public bool InSend;
-            public override void Send(SendOrPostCallback d, object state) { InSend = true; try { d(state); } finally { InSend = false; } }
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                InSend = true;
+                try
+                {
+                    d(state);
+                }
+                finally
+                {
+                    InSend = false;
+                }
+            }
         }
 
         [Fact]

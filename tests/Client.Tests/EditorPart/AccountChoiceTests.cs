@@ -13,7 +13,7 @@ namespace Client.Tests.EditorPart
     {
         private readonly string _oldPath = EditorConfig.EditorSettingFilePath;
         private readonly int _oldCount = EditorConfig.ChosedAccountCount;
-        private readonly string _file = Path.Combine(Path.GetTempPath(), "e15_" + Guid.NewGuid().ToString("N") + ".ini");
+        private readonly string _file = Path.Combine(Path.GetTempPath(), "choice_" + Guid.NewGuid().ToString("N") + ".ini");
 
         public AccountChoiceTests()
         {

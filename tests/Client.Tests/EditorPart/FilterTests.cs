@@ -22,7 +22,10 @@ namespace Client.Tests.EditorPart
             return CenterRowsQuery.GetRows(db.Key, EDataType.Keyword, null, null, null, FilterManager.GetFilterWhere(EDataType.Keyword, db.Key), "UUID").Cast<MKeyword>().ToList();
         }
 
-        private static string Words(EditorDb db) { return string.Join(",", Rows(db).Select(k => k.Word)); }
+        private static string Words(EditorDb db)
+        {
+            return string.Join(",", Rows(db).Select(k => k.Word));
+        }
 
         [Fact]
         public void AdvancedSearch_TextNumberAndCollection_NarrowTheRows()

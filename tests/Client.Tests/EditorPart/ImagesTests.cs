@@ -21,7 +21,7 @@ namespace Client.Tests.EditorPart
     [Collection("QH360Client.DataFilePath")]
     public class ImagesTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "e18_" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "images_" + Guid.NewGuid().ToString("N"));
         private readonly string _oldPath = QH360Client.DataFilePath;
         private readonly long _acc = 910000000L + new Random().Next(9999999);
         private readonly DBKey _key;

@@ -16,7 +16,7 @@ namespace Client.Tests.EditorPart
     [Collection("QH360Client.DataFilePath")]
     public class ReportCacheTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "e15_" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "reportcache_" + Guid.NewGuid().ToString("N"));
         private readonly string _oldPath = QH360Client.DataFilePath;
         private readonly long _acc = 800000000L + new Random().Next(99999999);
 

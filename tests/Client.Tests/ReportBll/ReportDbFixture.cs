@@ -15,7 +15,13 @@ namespace Client.Tests.ReportBll
 
         protected readonly long AccountId = Interlocked.Increment(ref sNext);
 
-        protected DBKey Key { get { return new DBKey { DBType = EDBType.Account, Key = AccountId.ToString() }; } }
+        protected DBKey Key
+        {
+            get
+            {
+                return new DBKey { DBType = EDBType.Account, Key = AccountId.ToString() };
+            }
+        }
 
         protected static object Scalar(string aSql)
         {

@@ -19,7 +19,13 @@ namespace Client.Tests.ReportBll
             "kt_keyword_statistics_table", "summary",
         };
 
-        private List<ResGetAccList> Accounts { get { return new List<ResGetAccList> { new ResGetAccList { AccID = AccountId, AccName = "a" } }; } }
+        private List<ResGetAccList> Accounts
+        {
+            get
+            {
+                return new List<ResGetAccList> { new ResGetAccList { AccID = AccountId, AccName = "a" } };
+            }
+        }
 
         [Fact]
         public void FreshDatabase_GetsEveryTable()

@@ -8,7 +8,10 @@ namespace Client.Tests.ReportModel
 {
     public class TaskCommandTests
     {
-        private static DBKey Key(string aKey) { return new DBKey { DBType = EDBType.Account, Key = aKey }; }
+        private static DBKey Key(string aKey)
+        {
+            return new DBKey { DBType = EDBType.Account, Key = aKey };
+        }
 
         [Fact]
         public void AsynExcute_RunsWorkOnThreadPool_ReportsValue_AndCompletesOnce()
