@@ -46,7 +46,7 @@ namespace Report.Bll.ReportDownload
             {
                 if (mCommand.IsCancel) return false;
                 List<JObject> rows = QH360Client.Default.GetReport(MyConvert.ToLong(mCommand.Key.Key), mLevel, null, aStart.Date, aEnd.Date);
-                List<TModel> models = rows.Select(ToModel).ToList();
+                List<TModel> models = Merge(rows.Select(ToModel)).ToList();
                 DbConnection conn = BLLFactory.DBManager.DbCon.GetConn(mCommand.Key);
                 mTable.Delete(conn, mTable.FilterWheres(aStart, aEnd, DeviceType.All, null));
                 for (int i = 0; i < models.Count; i += BatchSize)
@@ -67,6 +67,12 @@ namespace Report.Bll.ReportDownload
                 MyLog.Log.Print.Error("ReportDownload " + mLevel, ex);
                 return false;
             }
+        }
+
+        /// <summary>存入的行（默认为平台的各行）。</summary>
+        protected virtual IEnumerable<TModel> Merge(IEnumerable<TModel> aModels)
+        {
+            return aModels;
         }
 
         private TModel ToModel(JObject aRow)
@@ -165,7 +171,22 @@ namespace Report.Bll.ReportDownload.Report
 
     public class InvalidClickReportDownload : ReportDownload<MInvalidClick>
     {
-        public InvalidClickReportDownload(TaskCommand aCommand)
-            : base(aCommand, "invalidClick", BLLFactory.InvalidClick, "PlanName=campaignName", "Clicks=clicks", "InvalidClicks=invalidClicks", "InvalidCost=invalidCost") { }
+        private readonly bool mAccountLevel;
+
+        /// <param name="aAccountLevel">账户层级：每天每设备存一行，为各计划之和（不记计划）。</param>
+        public InvalidClickReportDownload(TaskCommand aCommand, bool aAccountLevel = false)
+            : base(aCommand, "invalidClick", BLLFactory.InvalidClick, "PlanName=campaignName", "Clicks=clicks", "InvalidClicks=invalidClicks", "InvalidCost=invalidCost")
+        {
+            mAccountLevel = aAccountLevel;
+        }
+
+        protected override IEnumerable<MInvalidClick> Merge(IEnumerable<MInvalidClick> aModels)
+        {
+            return !mAccountLevel ? aModels : aModels.GroupBy(m => new { m.RDate, m.RType }).Select(g => new MInvalidClick
+            {
+                RDate = g.Key.RDate, RType = g.Key.RType, RImpression = g.Sum(m => m.RImpression), RClick = g.Sum(m => m.RClick), RCost = g.Sum(m => m.RCost),
+                Clicks = g.Sum(m => m.Clicks), InvalidClicks = g.Sum(m => m.InvalidClicks), InvalidCost = g.Sum(m => m.InvalidCost)
+            });
+        }
     }
 }

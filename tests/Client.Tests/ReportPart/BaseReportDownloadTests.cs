@@ -2,10 +2,13 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Client.Tests.ReportBll;
+using Pro.QH360API;
 using Report.Bll.BLLManager;
+using Report.Bll.InvalidClickReport;
 using Report.MainReport.Command;
 using Report.Model;
 using Report.Model.Common;
+using Report.Model.SQL.Model;
 using Xunit;
 
 namespace Client.Tests.ReportPart
@@ -28,6 +31,21 @@ namespace Client.Tests.ReportPart
             typeof(ReportCommand).GetMethod("RunMission", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { Command(), filter });
             var filled = Tables.Where(t => Convert.ToInt64(Scalar("SELECT COUNT(*) FROM `" + DbCon.DatabaseName(Key) + "`.`" + t + "`")) > 0);
             Assert.Equal(new[] { aTable }, filled);
+        }
+
+        /// <summary>账户层级的无效点击：分日每天每设备一行、汇总一行，为各计划之和。</summary>
+        [Fact]
+        public void RunMission_InvalidClicksOfTheAccountLevel_SumThePlansPerDayAndDevice()
+        {
+            var filter = new BaseReportFileFilter { AccountId = AccountId, ReportMold = ReportMold.InvalidClickReport, ReportLevel = BaseReportLevel.Account, StartDate = DateTime.Today.AddDays(-2), EndDate = DateTime.Today.AddDays(-1) };
+            typeof(ReportCommand).GetMethod("RunMission", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { Command(), filter });
+            var platform = QH360Client.Default.GetReport(AccountId, "invalidClick", null, filter.StartDate, filter.EndDate);
+            var rows = BInvalidClick.GetList(Key, null);
+            Assert.Equal(4, rows.Count);
+            Assert.Equal(platform.Sum(r => (long)r["invalidClicks"]), rows.Sum(r => r.InvalidClicks));
+            int sums = 0;
+            BInvalidClick.GetDataReader(BInvalidClick.GridSelectIndexCommand(Key, filter, null, null, new SqlColumn { ColumnName = "id" }), r => { while (r.Read()) sums++; });
+            Assert.Equal(1, sums);
         }
     }
 }

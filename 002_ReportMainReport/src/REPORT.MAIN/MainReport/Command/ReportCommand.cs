@@ -327,7 +327,7 @@ namespace Report.MainReport.Command
                     }
                 case ReportMold.InvalidClickReport:
                     {
-                        new InvalidClickReportDownload(taskCommand).StartMission(filter.StartDate, filter.EndDate);
+                        new InvalidClickReportDownload(taskCommand, filter.ReportLevel == BaseReportLevel.Account).StartMission(filter.StartDate, filter.EndDate);
                         break;
                     }
                 case ReportMold.TriggerModeReport:
