@@ -639,7 +639,7 @@ namespace Report.MainReport.View.BaseReportControls
                     if (arg1 == "RImpression")
                     {
                         SqlSort tSqlSort1 = new SqlSort();
-                        tSqlSort1.ColumnName = "ctrSort";
+                        tSqlSort1.ColumnName = "RImpression";
                         tSqlSort1.Order = tSqlOrder;
                         tSqlSort1.TableName = MFengwuRpt.TableName;
                         this.mCenterWhereSort.Add(tSqlSort1);
