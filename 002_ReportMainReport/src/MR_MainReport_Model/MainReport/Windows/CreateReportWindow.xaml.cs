@@ -602,7 +602,8 @@ namespace Report.MainReport.Windows
                     ocAccount.Clear();
 
                     int iSelect = 0;
-                    long sAccountID = ReportSettingManager.LoadIsSelectSetting();
+                    //优先选中打开窗口时给出的账户，未给出时选中设置里保存的账户
+                    long sAccountID = fociAccount != null ? fociAccount.VAccountID : ReportSettingManager.LoadIsSelectSetting();
                     for (int i = 0; i < accountAll.Count; i++)
                     {
                         var item = accountAll[i];
