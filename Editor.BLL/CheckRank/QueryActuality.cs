@@ -28,7 +28,10 @@ namespace Editor.BLL.CheckRank
         private static readonly ConcurrentDictionary<long, QueryResult> _Results = new ConcurrentDictionary<long, QueryResult>();
 
         /// <summary>最近一次查询的结果，按关键词 UUID。</summary>
-        public static ConcurrentDictionary<long, QueryResult> IDResultRankDit { get { return _Results; } }
+        public static ConcurrentDictionary<long, QueryResult> IDResultRankDit
+        {
+            get { return _Results; }
+        }
 
         public static void ClearDictionary()
         {

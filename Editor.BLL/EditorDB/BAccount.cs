@@ -17,9 +17,15 @@ namespace Editor.BLL.EditorDB
     /// <summary>账户行（JW_Account）以及从平台（stubs/Pro.QH360API）下载该账户。</summary>
     public class BAccount
     {
-        private static TableDal Dal { get { return DalFactory.EditorDB.Account; } }
+        private static TableDal Dal
+        {
+            get { return DalFactory.EditorDB.Account; }
+        }
 
-        private static DBKey KeyOf(long aAccountID) { return new DBKey { DBType = EDBType.UserDB, Key = aAccountID.ToString() }; }
+        private static DBKey KeyOf(long aAccountID)
+        {
+            return new DBKey { DBType = EDBType.UserDB, Key = aAccountID.ToString() };
+        }
 
         /// <summary>账户自己的行；首次下载之前为 null。</summary>
         public static MAccount GetByAccountID(DBKey aKey, long aAccountID)

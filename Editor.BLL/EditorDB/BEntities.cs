@@ -65,7 +65,11 @@ namespace Editor.BLL.EditorDB
                 {
                     k.KeywordGroupSN = (i + 1).ToString();
                     if (k == words[0]) k.KeywordGroup = k.Word.Trim();
-                    else { k.OptionKeyword = words[0].UUID.ToString(); k.ExcludeKeyId = k.ID == 0 ? (long?)null : k.ID; }
+                    else
+                    {
+                        k.OptionKeyword = words[0].UUID.ToString();
+                        k.ExcludeKeyId = k.ID == 0 ? (long?)null : k.ID;
+                    }
                 }
                 Dal.Update(conn, words.Cast<object>(), columns);
             }
@@ -105,7 +109,10 @@ namespace Editor.BLL.EditorDB
             return msgs.Where(m => m != null).Select(m => new ValidResult { IsError = true, Message = m }).ToList();
         }
 
-        private static bool Same(string a, string b) { return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), System.StringComparison.OrdinalIgnoreCase); }
+        private static bool Same(string a, string b)
+        {
+            return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), System.StringComparison.OrdinalIgnoreCase);
+        }
     }
 
     public class BPhone : BTable<MPhone>
@@ -129,42 +136,63 @@ namespace Editor.BLL.EditorDB
     public class BGuides : BTable<MGuides>
     {
         /// <summary>标题 1-3 存入 Title1-3，其下链接存入 Text{heading}{n} / Url{heading}{n}（n 为 1-10）。</summary>
-        public static MGuides ConvertToDBModel(List<GuidesType> aData) { return FengWuConvert.ToModel<MGuides>(aData); }
+        public static MGuides ConvertToDBModel(List<GuidesType> aData)
+        {
+            return FengWuConvert.ToModel<MGuides>(aData);
+        }
     }
 
     public class BShortGuides : BTable<MShortGuides>
     {
         /// <summary>标题 1-4 存入 Title1-4，其下链接存入 Text{heading}{n} / Url{heading}{n}（n 为 1-4）。</summary>
-        public static MShortGuides ConvertToDBModel(List<ShortGuidesType> aData) { return FengWuConvert.ToModel<MShortGuides>(aData); }
+        public static MShortGuides ConvertToDBModel(List<ShortGuidesType> aData)
+        {
+            return FengWuConvert.ToModel<MShortGuides>(aData);
+        }
     }
 
     public class BLists : BTable<MLists>
     {
         /// <summary>第 1-6 项存入 Title/Description/Text/Url 1-6。</summary>
-        public static MLists ConvertToDBModel(List<ListsType> aData) { return FengWuConvert.ToModel<MLists>(aData); }
+        public static MLists ConvertToDBModel(List<ListsType> aData)
+        {
+            return FengWuConvert.ToModel<MLists>(aData);
+        }
     }
 
     public class BWindows : BTable<MWindows>
     {
         /// <summary>第 1-4 项存入 Title/Description/Image/Url 1-4。</summary>
-        public static MWindows ConvertToDBModel(List<WindowsType> aData) { return FengWuConvert.ToModel<MWindows>(aData); }
+        public static MWindows ConvertToDBModel(List<WindowsType> aData)
+        {
+            return FengWuConvert.ToModel<MWindows>(aData);
+        }
     }
 
     public class BLinks : BTable<MLinks>
     {
         /// <summary>链接以 JSON 列表存入 Links；第一个链接的文字作为该行的名称。</summary>
-        public static MLinks ConvertToDBModel(List<LinksType> aData) { return FengWuConvert.ToModel<MLinks>(aData); }
+        public static MLinks ConvertToDBModel(List<LinksType> aData)
+        {
+            return FengWuConvert.ToModel<MLinks>(aData);
+        }
     }
 
     public class BPCShortSublinks : BTable<MPCShortSublinks>
     {
         /// <summary>子链以 JSON 列表存入 Links。</summary>
-        public static MPCShortSublinks ConvertToDBModel(List<SublinksType> aData) { return FengWuConvert.ToModel<MPCShortSublinks>(aData); }
+        public static MPCShortSublinks ConvertToDBModel(List<SublinksType> aData)
+        {
+            return FengWuConvert.ToModel<MPCShortSublinks>(aData);
+        }
     }
 
     public class BMobileShortSublinks : BTable<MMobileShortSublinks>
     {
         /// <summary>子链以 JSON 列表存入 Links。</summary>
-        public static MMobileShortSublinks ConvertToDBModel(List<SublinksType> aData) { return FengWuConvert.ToModel<MMobileShortSublinks>(aData); }
+        public static MMobileShortSublinks ConvertToDBModel(List<SublinksType> aData)
+        {
+            return FengWuConvert.ToModel<MMobileShortSublinks>(aData);
+        }
     }
 }

@@ -23,7 +23,10 @@ namespace Editor.BLL.EditorDB
     /// </summary>
     public class BImage
     {
-        private static TableDal Dal { get { return DalFactory.EditorDB.Image; } }
+        private static TableDal Dal
+        {
+            get { return DalFactory.EditorDB.Image; }
+        }
 
         /// <summary>平台 id 为该值的图片；为 0 时返回全部图片。</summary>
         public static List<MImage> GetListById(DBKey aKey, long aID)
@@ -75,7 +78,11 @@ namespace Editor.BLL.EditorDB
                 if (img.Width == 0 || img.Height == 0) ReadSize(img);
                 APIResult r = QH360Client.Default.UploadImage(acc, img.URL, img.Width, img.Height);
                 JObject item = r.Status == ResultStatus.Success ? r.Data as JObject : null;
-                if (item == null) { result.ErrorItems.Add(Error(img.URL, r)); continue; }
+                if (item == null)
+                {
+                    result.ErrorItems.Add(Error(img.URL, r));
+                    continue;
+                }
                 if (!string.IsNullOrEmpty(img.TagWord))
                 {
                     item["tags"] = img.TagWord;
@@ -185,7 +192,11 @@ namespace Editor.BLL.EditorDB
                 {
                     item["imageIds"] = new JArray(ids);
                     APIResult r = QH360Client.Default.UploadItems(acc, "group", new List<JObject> { item });
-                    if (r.Status != ResultStatus.Success) { errors.Add(Error(g.Name, r)); continue; }
+                    if (r.Status != ResultStatus.Success)
+                    {
+                        errors.Add(Error(g.Name, r));
+                        continue;
+                    }
                 }
                 g.ImageIDs = MyJson.SerializeObject(ids);
                 DalFactory.EditorDB.Group.Update(conn, new object[] { g }, new[] { "ImageIDs" });
@@ -200,13 +211,30 @@ namespace Editor.BLL.EditorDB
             {
                 byte[] b = System.IO.File.ReadAllBytes(aImage.URL);
                 Func<int, int> be16 = i => b[i] << 8 | b[i + 1];
-                if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P') { aImage.Width = be16(16) << 16 | be16(18); aImage.Height = be16(20) << 16 | be16(22); }
-                else if (b.Length >= 10 && b[0] == 'G' && b[1] == 'I') { aImage.Width = b[6] | b[7] << 8; aImage.Height = b[8] | b[9] << 8; }
-                else if (b.Length >= 26 && b[0] == 'B' && b[1] == 'M') { aImage.Width = BitConverter.ToInt32(b, 18); aImage.Height = Math.Abs(BitConverter.ToInt32(b, 22)); }
+                if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P')
+                {
+                    aImage.Width = be16(16) << 16 | be16(18);
+                    aImage.Height = be16(20) << 16 | be16(22);
+                }
+                else if (b.Length >= 10 && b[0] == 'G' && b[1] == 'I')
+                {
+                    aImage.Width = b[6] | b[7] << 8;
+                    aImage.Height = b[8] | b[9] << 8;
+                }
+                else if (b.Length >= 26 && b[0] == 'B' && b[1] == 'M')
+                {
+                    aImage.Width = BitConverter.ToInt32(b, 18);
+                    aImage.Height = Math.Abs(BitConverter.ToInt32(b, 22));
+                }
                 else if (b.Length >= 4 && b[0] == 0xFF && b[1] == 0xD8)
                     // JPEG：逐段跳过，直到帧头（SOF0–SOF15，C4/C8/CC 除外）
                     for (int i = 2; i + 8 < b.Length && b[i] == 0xFF; i += 2 + be16(i + 2))
-                        if (b[i + 1] >= 0xC0 && b[i + 1] <= 0xCF && b[i + 1] != 0xC4 && b[i + 1] != 0xC8 && b[i + 1] != 0xCC) { aImage.Height = be16(i + 5); aImage.Width = be16(i + 7); break; }
+                        if (b[i + 1] >= 0xC0 && b[i + 1] <= 0xCF && b[i + 1] != 0xC4 && b[i + 1] != 0xC8 && b[i + 1] != 0xCC)
+                        {
+                            aImage.Height = be16(i + 5);
+                            aImage.Width = be16(i + 7);
+                            break;
+                        }
             }
             catch (Exception ex)
             {

@@ -95,6 +95,10 @@ namespace Editor.BLL.Factory
     public class DBManager
     {
         private readonly DBConn _DBConn = new DBConn();
-        public DBConn DBConn { get { return _DBConn; } }
+
+        public DBConn DBConn
+        {
+            get { return _DBConn; }
+        }
     }
 }

@@ -10,8 +10,15 @@ namespace Editor.BLL.Factory
         private static readonly DBManager _DBManager = new DBManager();
         private static readonly EditorDBTables _EditorDB = new EditorDBTables();
 
-        public static DBManager DBManager { get { return _DBManager; } }
-        public static EditorDBTables EditorDB { get { return _EditorDB; } }
+        public static DBManager DBManager
+        {
+            get { return _DBManager; }
+        }
+
+        public static EditorDBTables EditorDB
+        {
+            get { return _EditorDB; }
+        }
     }
 
     /// <summary>编辑器数据库的各表，各带一个作为行名称的列。</summary>
@@ -57,7 +64,10 @@ namespace Editor.BLL.Factory
         public TableDal Tabs { get; private set; }
 
         /// <summary>所有表。</summary>
-        public IEnumerable<TableDal> All { get { return _ByName.Values; } }
+        public IEnumerable<TableDal> All
+        {
+            get { return _ByName.Values; }
+        }
 
         /// <summary>实体类型对应的表（按其 TableName 常量）。</summary>
         public TableDal For(Type aEntity)

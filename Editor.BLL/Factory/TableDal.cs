@@ -12,7 +12,12 @@ namespace Editor.BLL.Factory
     /// <summary>表的一列，沿用筛选器的写法（DalFactory.EditorDB.Plan.GetName.Name）。</summary>
     public class DalColumn
     {
-        public DalColumn(string aTable, string aName) { TableName = aTable; Name = aName; }
+        public DalColumn(string aTable, string aName)
+        {
+            TableName = aTable;
+            Name = aName;
+        }
+
         public string TableName { get; private set; }
         public string Name { get; private set; }
     }
@@ -36,18 +41,49 @@ namespace Editor.BLL.Factory
         public string TableName { get; private set; }
 
         /// <summary>存放行名称或主要文字的列。</summary>
-        public DalColumn GetName { get { return new DalColumn(TableName, _NameColumn); } }
-        /// <summary>本地修改列（EOperateStatus：0 无，1 新增，2 更新，3 删除）。</summary>
-        public DalColumn GetLevel { get { return new DalColumn(TableName, "OperateStatus"); } }
-        public DalColumn GetMatchType { get { return new DalColumn(TableName, "MatchType"); } }
+        public DalColumn GetName
+        {
+            get { return new DalColumn(TableName, _NameColumn); }
+        }
 
-        public SqlWhere GetWhereEqual(ESqlConnectionSign aConn, string aColumn, object aValue) { return Where(aConn, aColumn, ESqlSearchSign.Equal, aValue); }
-        public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConn, string aColumn, object aValue) { return Where(aConn, aColumn, ESqlSearchSign.NotEqual, aValue); }
+        /// <summary>本地修改列（EOperateStatus：0 无，1 新增，2 更新，3 删除）。</summary>
+        public DalColumn GetLevel
+        {
+            get { return new DalColumn(TableName, "OperateStatus"); }
+        }
+
+        public DalColumn GetMatchType
+        {
+            get { return new DalColumn(TableName, "MatchType"); }
+        }
+
+        public SqlWhere GetWhereEqual(ESqlConnectionSign aConn, string aColumn, object aValue)
+        {
+            return Where(aConn, aColumn, ESqlSearchSign.Equal, aValue);
+        }
+
+        public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConn, string aColumn, object aValue)
+        {
+            return Where(aConn, aColumn, ESqlSearchSign.NotEqual, aValue);
+        }
+
         /// <summary>列值在这些值中（列表），或包含该文字（字符串）。</summary>
-        public SqlWhere GetWhereContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, aValues is string ? ESqlSearchSign.Like : ESqlSearchSign.IN, aValues); }
+        public SqlWhere GetWhereContain(ESqlConnectionSign aConn, string aColumn, object aValues)
+        {
+            return Where(aConn, aColumn, aValues is string ? ESqlSearchSign.Like : ESqlSearchSign.IN, aValues);
+        }
+
         /// <summary>列值不在这些值中（列表），或不包含该文字（字符串）。</summary>
-        public SqlWhere GetWhereNotContain(ESqlConnectionSign aConn, string aColumn, object aValues) { return Where(aConn, aColumn, ESqlSearchSign.NotLike, aValues); }
-        public SqlWhere GetWhereNotLike(ESqlConnectionSign aConn, string aColumn, string aPattern) { return Where(aConn, aColumn, ESqlSearchSign.NotLike, aPattern); }
+        public SqlWhere GetWhereNotContain(ESqlConnectionSign aConn, string aColumn, object aValues)
+        {
+            return Where(aConn, aColumn, ESqlSearchSign.NotLike, aValues);
+        }
+
+        public SqlWhere GetWhereNotLike(ESqlConnectionSign aConn, string aColumn, string aPattern)
+        {
+            return Where(aConn, aColumn, ESqlSearchSign.NotLike, aPattern);
+        }
+
         /// <summary>SQL 原文（可用 [name] 引用）。</summary>
         public SqlWhere GetWhereCustom(ESqlConnectionSign aConn, string aSql)
         {
@@ -181,8 +217,14 @@ namespace Editor.BLL.Factory
         {
             bool open = aConn.State != System.Data.ConnectionState.Open;
             if (open) aConn.Open();
-            try { return aWork(aConn); }
-            finally { if (open) aConn.Close(); }
+            try
+            {
+                return aWork(aConn);
+            }
+            finally
+            {
+                if (open) aConn.Close();
+            }
         }
 
         internal static Dictionary<string, PropertyInfo> Props(Type aType)
@@ -196,8 +238,14 @@ namespace Editor.BLL.Factory
         /// <summary>简单的可读写值属性；仅供界面用、类型在此无法加载的属性（测试中的 WPF 图片）不算。</summary>
         private static bool IsColumn(PropertyInfo p)
         {
-            try { return p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType); }
-            catch (System.IO.FileNotFoundException) { return false; }
+            try
+            {
+                return p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                return false;
+            }
         }
 
         private static bool IsSimple(Type t)

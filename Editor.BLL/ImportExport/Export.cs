@@ -95,7 +95,10 @@ namespace Editor.BLL.ImportExport.Export
             }
         }
 
-        private static SqlColumn[] Columns(string aName) { return new[] { new SqlColumn { ColumnName = aName } }; }
+        private static SqlColumn[] Columns(string aName)
+        {
+            return new[] { new SqlColumn { ColumnName = aName } };
+        }
 
         private static string Text(object v)
         {
@@ -114,7 +117,10 @@ namespace Editor.BLL.ImportExport.Export
     /// <summary>整个账户：所有类型，每类一节。</summary>
     public class AccountExport : ExportCsv
     {
-        public AccountExport(TaskCommand aTask, DBKey aKey, ExportSelectModel aData) : base(aTask, aKey, null, aData) { }
+        public AccountExport(TaskCommand aTask, DBKey aKey, ExportSelectModel aData) : base(aTask, aKey, null, aData)
+        {
+        }
+
         public bool ToAccountExport()
         {
             return Export(typeof(MPlan), typeof(MGroup), typeof(MKeyword), typeof(MIdea), typeof(MSublink), typeof(MPhone), typeof(MWindows), typeof(MGuides),
@@ -124,7 +130,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class PlanExportCsv : ExportCsv
     {
-        public PlanExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public PlanExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToPlanExport()
         {
             return Export(typeof(MPlan));
@@ -133,7 +142,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class GroupExportCsv : ExportCsv
     {
-        public GroupExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public GroupExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToGroupExport()
         {
             return Export(typeof(MGroup));
@@ -142,7 +154,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class KeywordExportCsv : ExportCsv
     {
-        public KeywordExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public KeywordExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToKeywordExport()
         {
             return Export(typeof(MKeyword));
@@ -151,7 +166,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class IdeaExportCsv : ExportCsv
     {
-        public IdeaExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public IdeaExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToIdeaExport()
         {
             return Export(typeof(MIdea));
@@ -160,7 +178,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class PhoneExportCsv : ExportCsv
     {
-        public PhoneExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public PhoneExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToPhoneExport()
         {
             return Export(typeof(MPhone));
@@ -169,7 +190,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class SublinkExportCsv : ExportCsv
     {
-        public SublinkExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public SublinkExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToSublinkExport()
         {
             return Export(typeof(MSublink));
@@ -178,7 +202,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class WindowsExportCsv : ExportCsv
     {
-        public WindowsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public WindowsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToWindowsExport()
         {
             return Export(typeof(MWindows));
@@ -187,7 +214,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class GuidesExportCsv : ExportCsv
     {
-        public GuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public GuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToGuidesExport()
         {
             return Export(typeof(MGuides));
@@ -196,7 +226,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class LinksExportCsv : ExportCsv
     {
-        public LinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public LinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToLinksExport()
         {
             return Export(typeof(MLinks));
@@ -205,7 +238,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class ListsExportCsv : ExportCsv
     {
-        public ListsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public ListsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToListsExport()
         {
             return Export(typeof(MLists));
@@ -214,7 +250,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class PCShortSublinksExportCsv : ExportCsv
     {
-        public PCShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public PCShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToPCShortSublinksExport()
         {
             return Export(typeof(MPCShortSublinks));
@@ -223,7 +262,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class MobileShortSublinksExportCsv : ExportCsv
     {
-        public MobileShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public MobileShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToMobileShortSublinksExport()
         {
             return Export(typeof(MMobileShortSublinks));
@@ -232,7 +274,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class ShortGuidesExportCsv : ExportCsv
     {
-        public ShortGuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public ShortGuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToShortGuidesExport()
         {
             return Export(typeof(MShortGuides));

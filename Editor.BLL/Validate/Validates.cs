@@ -119,7 +119,11 @@ namespace Editor.BLL.Validate
         /// <summary>各自带链接的标题的规则（短指南、指南）。</summary>
         internal static IEnumerable<string> Headings(List<Tuple<string, List<LinksType>>> aData, string aWhat, int aMin, int aMax, int aLinksMax)
         {
-            if (aData == null) { yield return "请填写" + aWhat; yield break; }
+            if (aData == null)
+            {
+                yield return "请填写" + aWhat;
+                yield break;
+            }
             yield return ValidateRules.Count(aData.Count, aWhat + "标题", aMin, aMax);
             for (int i = 0; i < aData.Count; i++)
             {
@@ -152,7 +156,11 @@ namespace Editor.BLL.Validate
 
         private static IEnumerable<string> Rules(List<ListsType> aData, bool aHasDesc)
         {
-            if (aData == null) { yield return "请填写列表"; yield break; }
+            if (aData == null)
+            {
+                yield return "请填写列表";
+                yield break;
+            }
             yield return ValidateRules.Count(aData.Count, "列表项", 1, 6);
             for (int i = 0; i < aData.Count; i++)
             {
@@ -176,7 +184,11 @@ namespace Editor.BLL.Validate
 
         private static IEnumerable<string> Rules(List<WindowsType> aData)
         {
-            if (aData == null) { yield return "请填写子域"; yield break; }
+            if (aData == null)
+            {
+                yield return "请填写子域";
+                yield break;
+            }
             yield return ValidateRules.Count(aData.Count, "子域", 1, 4);
             for (int i = 0; i < aData.Count; i++)
             {

@@ -44,8 +44,12 @@ namespace Editor.Domain.EditorDB
         public int TargetRank { get; set; }
         public string RankRegion { get; set; }
         public DateTime? RankTime { get; set; }
+
         /// <summary>列表的“字数”列。</summary>
-        public int WordLength { get { return (Word ?? "").Length; } }
+        public int WordLength
+        {
+            get { return (Word ?? "").Length; }
+        }
     }
 
     public class MKeyword : JW_Keyword

@@ -27,7 +27,10 @@ namespace Pro.Common.Log
 
         public LogLevel Level { get; set; }
 
-        public MyLogParent Print { get { return this; } }
+        public MyLogParent Print
+        {
+            get { return this; }
+        }
 
         private readonly ILog _log;
 

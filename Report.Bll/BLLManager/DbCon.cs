@@ -112,25 +112,84 @@ namespace Report.Bll.BLLManager
         public override int ExecuteNonQuery()
         {
             Open();
-            try { return mInner.ExecuteNonQuery(); } finally { mInner.Connection.Close(); }
+            try
+            {
+                return mInner.ExecuteNonQuery();
+            }
+            finally
+            {
+                mInner.Connection.Close();
+            }
         }
 
         public override object ExecuteScalar()
         {
             Open();
-            try { return mInner.ExecuteScalar(); } finally { mInner.Connection.Close(); }
+            try
+            {
+                return mInner.ExecuteScalar();
+            }
+            finally
+            {
+                mInner.Connection.Close();
+            }
         }
 
-        public override string CommandText { get { return mInner.CommandText; } set { mInner.CommandText = value; } }
-        public override int CommandTimeout { get { return mInner.CommandTimeout; } set { mInner.CommandTimeout = value; } }
-        public override CommandType CommandType { get { return mInner.CommandType; } set { mInner.CommandType = value; } }
+        public override string CommandText
+        {
+            get { return mInner.CommandText; }
+            set { mInner.CommandText = value; }
+        }
+
+        public override int CommandTimeout
+        {
+            get { return mInner.CommandTimeout; }
+            set { mInner.CommandTimeout = value; }
+        }
+
+        public override CommandType CommandType
+        {
+            get { return mInner.CommandType; }
+            set { mInner.CommandType = value; }
+        }
+
         public override bool DesignTimeVisible { get; set; }
-        public override UpdateRowSource UpdatedRowSource { get { return mInner.UpdatedRowSource; } set { mInner.UpdatedRowSource = value; } }
-        protected override DbConnection DbConnection { get { return mInner.Connection; } set { mInner.Connection = (MySqlConnection)value; } }
-        protected override DbParameterCollection DbParameterCollection { get { return mInner.Parameters; } }
-        protected override DbTransaction DbTransaction { get { return mInner.Transaction; } set { mInner.Transaction = (MySqlTransaction)value; } }
-        public override void Cancel() { mInner.Cancel(); }
-        public override void Prepare() { }
-        protected override DbParameter CreateDbParameter() { return mInner.CreateParameter(); }
+
+        public override UpdateRowSource UpdatedRowSource
+        {
+            get { return mInner.UpdatedRowSource; }
+            set { mInner.UpdatedRowSource = value; }
+        }
+
+        protected override DbConnection DbConnection
+        {
+            get { return mInner.Connection; }
+            set { mInner.Connection = (MySqlConnection)value; }
+        }
+
+        protected override DbParameterCollection DbParameterCollection
+        {
+            get { return mInner.Parameters; }
+        }
+
+        protected override DbTransaction DbTransaction
+        {
+            get { return mInner.Transaction; }
+            set { mInner.Transaction = (MySqlTransaction)value; }
+        }
+
+        public override void Cancel()
+        {
+            mInner.Cancel();
+        }
+
+        public override void Prepare()
+        {
+        }
+
+        protected override DbParameter CreateDbParameter()
+        {
+            return mInner.CreateParameter();
+        }
     }
 }

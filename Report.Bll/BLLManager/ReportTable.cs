@@ -248,7 +248,11 @@ namespace Report.Bll.BLLManager
             {
                 string c = Quote(p.Name);
                 if (SumColumns.Contains(p.Name)) cols.Add("SUM(" + c + ") AS " + c);
-                else if (p.PropertyType == typeof(string) || p.PropertyType == typeof(long)) { cols.Add(c); groups.Add(c); }
+                else if (p.PropertyType == typeof(string) || p.PropertyType == typeof(long))
+                {
+                    cols.Add(c);
+                    groups.Add(c);
+                }
                 else if (p.PropertyType == typeof(double)) cols.Add("AVG(" + c + ") AS " + c);
                 else cols.Add("IF(MIN(" + c + ")=MAX(" + c + "),MIN(" + c + "),NULL) AS " + c);
             }

@@ -13,7 +13,10 @@ namespace Report.Bll.BReportClient
     /// <summary>报表中心的报表文件（账户数据库的 ReportFile 表）。</summary>
     public class BReportFile : ReportDB<BReportFile, MReportFile>
     {
-        protected override ReportTable Table { get { return BLLFactory.ReportFile; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.ReportFile; }
+        }
 
         /// <summary>账户在筛选日期范围内生成的文件（报表类型不为 0 时还须为该类型），最新的在前；无筛选条件时为全部文件。</summary>
         public static List<MReportFile> GetReportFile(DBKey aKey, ReportFileFilter aFilter)
@@ -44,6 +47,9 @@ namespace Report.Bll.BReportClient
     /// <summary>报表生成任务（账户数据库的 ReportTask 表）。</summary>
     public class BReportTask : ReportDB<BReportTask, MReportTask>
     {
-        protected override ReportTable Table { get { return BLLFactory.ReportTask; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.ReportTask; }
+        }
     }
 }

@@ -8,7 +8,11 @@ namespace Report.Bll.ReportDB
     /// <summary>账户报表的行；表格行为 VAccountRpt。</summary>
     public partial class BAccountRpt : ReportDB<BAccountRpt, MAccountRpt>
     {
-        protected override ReportTable Table { get { return BLLFactory.AccountRpt; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.AccountRpt; }
+        }
+
         protected override object ToView(MAccountRpt m, BaseReportFileFilter f)
         {
             var v = new VAccountRpt { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
@@ -20,7 +24,11 @@ namespace Report.Bll.ReportDB
     /// <summary>子链报表的行；表格行为 VSublinkRpt。</summary>
     public partial class BSublink : ReportDB<BSublink, MSublinkRpt>
     {
-        protected override ReportTable Table { get { return BLLFactory.SublinkRpt; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.SublinkRpt; }
+        }
+
         protected override object ToView(MSublinkRpt m, BaseReportFileFilter f)
         {
             var v = new VSublinkRpt { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
@@ -35,7 +43,11 @@ namespace Report.Bll.PlanReport
     /// <summary>计划报表的行；表格行为 VPlan。</summary>
     public partial class BPlan : ReportDB<BPlan, MPlan>
     {
-        protected override ReportTable Table { get { return BLLFactory.Plan; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.Plan; }
+        }
+
         protected override object ToView(MPlan m, BaseReportFileFilter f)
         {
             var v = new VPlan { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
@@ -50,7 +62,11 @@ namespace Report.Bll.GroupReport
     /// <summary>单元（Group）报表的行；表格行为 VGroup。</summary>
     public partial class BGroup : ReportDB<BGroup, MGroup>
     {
-        protected override ReportTable Table { get { return BLLFactory.Group; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.Group; }
+        }
+
         protected override object ToView(MGroup m, BaseReportFileFilter f)
         {
             var v = new VGroup { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
@@ -65,7 +81,11 @@ namespace Report.Bll.KeywordReport
     /// <summary>关键词报表的行；表格行为 VKeyword。</summary>
     public partial class BKeyword : ReportDB<BKeyword, MKeyword>
     {
-        protected override ReportTable Table { get { return BLLFactory.Keyword; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.Keyword; }
+        }
+
         protected override object ToView(MKeyword m, BaseReportFileFilter f)
         {
             var v = new VKeyword { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
@@ -80,7 +100,11 @@ namespace Report.Bll.IdeaReport
     /// <summary>创意报表的行；表格行为 VCreative。</summary>
     public partial class BIdeaRpt : ReportDB<BIdeaRpt, MIdeaRpt>
     {
-        protected override ReportTable Table { get { return BLLFactory.IdeaRpt; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.IdeaRpt; }
+        }
+
         protected override object ToView(MIdeaRpt m, BaseReportFileFilter f)
         {
             var v = new VCreative { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
@@ -95,7 +119,11 @@ namespace Report.Bll.FengwuReport
     /// <summary>凤舞报表的行；表格行为 VFengwuRpt。</summary>
     public partial class BFengwuRpt : ReportDB<BFengwuRpt, MFengwuRpt>
     {
-        protected override ReportTable Table { get { return BLLFactory.FengwuRpt; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.FengwuRpt; }
+        }
+
         protected override object ToView(MFengwuRpt m, BaseReportFileFilter f)
         {
             var v = new VFengwuRpt { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
@@ -110,7 +138,11 @@ namespace Report.Bll.SingleQuerywordReport
     /// <summary>搜索词报表的行；表格行为 VQueryword。</summary>
     public partial class BSingleQueryword : ReportDB<BSingleQueryword, MSingleQueryword>
     {
-        protected override ReportTable Table { get { return BLLFactory.SingleQueryword; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.SingleQueryword; }
+        }
+
         protected override object ToView(MSingleQueryword m, BaseReportFileFilter f)
         {
             var v = new VQueryword { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
@@ -125,7 +157,11 @@ namespace Report.Bll.InvalidClickReport
     /// <summary>无效点击报表的行；表格行为 VInvalidateClick。</summary>
     public partial class BInvalidClick : ReportDB<BInvalidClick, MInvalidClick>
     {
-        protected override ReportTable Table { get { return BLLFactory.InvalidClick; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.InvalidClick; }
+        }
+
         protected override object ToView(MInvalidClick m, BaseReportFileFilter f)
         {
             var v = new VInvalidateClick { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
@@ -140,7 +176,11 @@ namespace Report.Bll.RegionReport
     /// <summary>省份报表的行；表格行为 VRegion。</summary>
     public partial class BAccountRegion : ReportDB<BAccountRegion, MAccountRegion>
     {
-        protected override ReportTable Table { get { return BLLFactory.AccountRegion; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.AccountRegion; }
+        }
+
         protected override object ToView(MAccountRegion m, BaseReportFileFilter f)
         {
             var v = new VRegion { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
@@ -154,7 +194,11 @@ namespace Report.Bll.RegionReport
     /// <summary>城市报表的行；表格行为 VCity。</summary>
     public partial class BCityReport : ReportDB<BCityReport, MCityReport>
     {
-        protected override ReportTable Table { get { return BLLFactory.CityReport; } }
+        protected override ReportTable Table
+        {
+            get { return BLLFactory.CityReport; }
+        }
+
         protected override object ToView(MCityReport m, BaseReportFileFilter f)
         {
             var v = new VCity { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };

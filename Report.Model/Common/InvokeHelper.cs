@@ -49,7 +49,11 @@ namespace Report.Model.Common
             var app = Application.Current;
             if (app == null || !app.Dispatcher.CheckAccess()) return;
             var frame = new DispatcherFrame();
-            app.Dispatcher.BeginInvoke(DispatcherPriority.Background, new DispatcherOperationCallback(f => { ((DispatcherFrame)f).Continue = false; return null; }), frame);
+            app.Dispatcher.BeginInvoke(DispatcherPriority.Background, new DispatcherOperationCallback(f =>
+            {
+                ((DispatcherFrame)f).Continue = false;
+                return null;
+            }), frame);
             Dispatcher.PushFrame(frame);
         }
     }

@@ -64,11 +64,19 @@ namespace Report.Model.MReportClient
         public void Copy(MReportFile aSource)
         {
             if (aSource == null) return;
-            FileUuid = aSource.FileUuid; AccountID = aSource.AccountID; AccountName = aSource.AccountName;
-            FileName = aSource.FileName; FileExtension = aSource.FileExtension; FileCreateTime = aSource.FileCreateTime;
-            FileStatus = aSource.FileStatus; ReportType = aSource.ReportType; DeviceType = aSource.DeviceType;
-            ReportStartDate = aSource.ReportStartDate; ReportEndDate = aSource.ReportEndDate;
-            ReportDetails = aSource.ReportDetails; Remark = aSource.Remark;
+            FileUuid = aSource.FileUuid;
+            AccountID = aSource.AccountID;
+            AccountName = aSource.AccountName;
+            FileName = aSource.FileName;
+            FileExtension = aSource.FileExtension;
+            FileCreateTime = aSource.FileCreateTime;
+            FileStatus = aSource.FileStatus;
+            ReportType = aSource.ReportType;
+            DeviceType = aSource.DeviceType;
+            ReportStartDate = aSource.ReportStartDate;
+            ReportEndDate = aSource.ReportEndDate;
+            ReportDetails = aSource.ReportDetails;
+            Remark = aSource.Remark;
         }
     }
 

@@ -27,7 +27,11 @@ namespace Report.Model.ReportDB
         public bool ProSelected
         {
             get { return mProSelected; }
-            set { mProSelected = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ProSelected))); }
+            set
+            {
+                mProSelected = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ProSelected)));
+            }
         }
 
         public DateTime RDate { get; set; }
@@ -63,9 +67,16 @@ namespace Report.Model.ReportDB
         }
 
         /// <summary>点击率（%）。</summary>
-        protected double Ctr { get { return RImpression == 0 ? 0 : Math.Round(RClick * 100.0 / RImpression, 2); } }
+        protected double Ctr
+        {
+            get { return RImpression == 0 ? 0 : Math.Round(RClick * 100.0 / RImpression, 2); }
+        }
+
         /// <summary>平均点击价格。</summary>
-        protected double Cpc { get { return RClick == 0 ? 0 : Math.Round(RCost / RClick, 2); } }
+        protected double Cpc
+        {
+            get { return RClick == 0 ? 0 : Math.Round(RCost / RClick, 2); }
+        }
     }
 
     /// <summary>账户报告</summary>
@@ -82,9 +93,21 @@ namespace Report.Model.ReportDB
     {
         public const string TableName = "PlanRpt";
         public string PlanName { get; set; }
-        public void SetPlanName(object aValue) { PlanName = aValue == null || aValue is DBNull ? null : aValue.ToString(); }
-        public void SetRType(object aValue) { RType = (DeviceType)MyConvert.ToInt(aValue); }
-        public void SetRCost(object aValue) { RCost = MyConvert.ToDouble(aValue); }
+
+        public void SetPlanName(object aValue)
+        {
+            PlanName = aValue == null || aValue is DBNull ? null : aValue.ToString();
+        }
+
+        public void SetRType(object aValue)
+        {
+            RType = (DeviceType)MyConvert.ToInt(aValue);
+        }
+
+        public void SetRCost(object aValue)
+        {
+            RCost = MyConvert.ToDouble(aValue);
+        }
     }
 
     /// <summary>单元报告</summary>
@@ -191,63 +214,135 @@ namespace Report.Model.ReportDB
     {
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
-        public string VReportCtr { get { return (Ctr).ToString(); } }
-        public string VReportCpc { get { return (Cpc).ToString(); } }
+
+        public string VReportCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VReportCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VPlan : MPlan
     {
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
-        public string VReportCtr { get { return (Ctr).ToString(); } }
-        public string VReportCpc { get { return (Cpc).ToString(); } }
+
+        public string VReportCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VReportCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VGroup : MGroup
     {
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
-        public string VReportCtr { get { return (Ctr).ToString(); } }
-        public string VReportCpc { get { return (Cpc).ToString(); } }
+
+        public string VReportCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VReportCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VKeyword : MKeyword
     {
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public string VReportCtr { get { return (Ctr).ToString(); } }
-        public string VReportCpc { get { return (Cpc).ToString(); } }
+
+        public string VReportCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VReportCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
+
         /// <summary>平均排名</summary>
-        public string VAvgPosition { get { return (AvgPosition).ToString(); } }
+        public string VAvgPosition
+        {
+            get { return (AvgPosition).ToString(); }
+        }
+
         /// <summary>移动平均排名（与平均排名同一列）</summary>
-        public string VMAvgPosition { get { return (AvgPosition).ToString(); } }
+        public string VMAvgPosition
+        {
+            get { return (AvgPosition).ToString(); }
+        }
     }
 
     public class VCreative : MIdeaRpt
     {
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public string VRCtr { get { return (Ctr).ToString(); } }
-        public string VRCpc { get { return (Cpc).ToString(); } }
+
+        public string VRCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VRCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VSublinkRpt : MSublinkRpt
     {
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
+
         /// <summary>设备的文字</summary>
-        public string VRType { get { return RType.GetAttachBinderData(); } }
-        public string VRCtr { get { return (Ctr).ToString(); } }
-        public string VRCpc { get { return (Cpc).ToString(); } }
+        public string VRType
+        {
+            get { return RType.GetAttachBinderData(); }
+        }
+
+        public string VRCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VRCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VFengwuRpt : MFengwuRpt
     {
         public string VAccountName { get; set; }
         public string VDataRange { get; set; }
-        public string VFengwuType { get { return FengwuType; } }
-        public string VReportCtr { get { return (Ctr).ToString(); } }
-        public string VReportCpc { get { return (Cpc).ToString(); } }
+
+        public string VFengwuType
+        {
+            get { return FengwuType; }
+        }
+
+        public string VReportCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VReportCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VQueryword : MSingleQueryword
@@ -258,8 +353,16 @@ namespace Report.Model.ReportDB
         public const string REndDateName = "RDate";
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public string VRCtr { get { return (Ctr).ToString(); } }
-        public string VRCpc { get { return (Cpc).ToString(); } }
+
+        public string VRCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VRCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
 
         /// <summary>把搜索词行的各列复制到这一行。</summary>
         public void CopySingleNew(MSingleQueryword aSource)
@@ -272,8 +375,16 @@ namespace Report.Model.ReportDB
     {
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
-        public string VRCtr { get { return (Ctr).ToString(); } }
-        public string VRCpc { get { return (Cpc).ToString(); } }
+
+        public string VRCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VRCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VRegion : MAccountRegion
@@ -281,15 +392,27 @@ namespace Report.Model.ReportDB
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
         public string VProvinceName { get; set; }
-        public string VRCtr { get { return (Ctr).ToString(); } }
-        public string VRCpc { get { return (Cpc).ToString(); } }
+
+        public string VRCtr
+        {
+            get { return (Ctr).ToString(); }
+        }
+
+        public string VRCpc
+        {
+            get { return (Cpc).ToString(); }
+        }
     }
 
     public class VInvalidateClick : MInvalidClick
     {
         public string VAccountName { get; set; }
         public string VDateRange { get; set; }
+
         /// <summary>无效点击率（%）</summary>
-        public string VInvalidCtr { get { return (Clicks == 0 ? 0 : Math.Round(InvalidClicks * 100.0 / Clicks, 2)).ToString(); } }
+        public string VInvalidCtr
+        {
+            get { return (Clicks == 0 ? 0 : Math.Round(InvalidClicks * 100.0 / Clicks, 2)).ToString(); }
+        }
     }
 }

@@ -6,7 +6,10 @@ namespace ICSharpCode.AvalonEdit.Editing
 {
     public class TextArea
     {
-        public TextArea(TextDocument document) { Document = document; }
+        public TextArea(TextDocument document)
+        {
+            Document = document;
+        }
 
         public TextDocument Document { get; private set; }
     }

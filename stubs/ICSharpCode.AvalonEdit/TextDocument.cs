@@ -44,7 +44,11 @@ namespace ICSharpCode.AvalonEdit.Document
     /// <summary>一行：起始位置，以及不含换行符的长度。</summary>
     public class DocumentLine
     {
-        public DocumentLine(int offset, int length) { Offset = offset; Length = length; }
+        public DocumentLine(int offset, int length)
+        {
+            Offset = offset;
+            Length = length;
+        }
 
         public int Offset { get; private set; }
         public int Length { get; private set; }

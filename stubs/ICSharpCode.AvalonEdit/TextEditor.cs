@@ -44,9 +44,15 @@ namespace ICSharpCode.AvalonEdit
             set { SetValue(TextProperty, value); }
         }
 
-        public TextDocument Document { get { return _document; } }
+        public TextDocument Document
+        {
+            get { return _document; }
+        }
 
-        public TextArea TextArea { get { return _textArea; } }
+        public TextArea TextArea
+        {
+            get { return _textArea; }
+        }
 
         private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

@@ -7,7 +7,10 @@ namespace LiveCharts.Configurations
     /// <summary>创建映射器。</summary>
     public static class Mappers
     {
-        public static CartesianMapper<T> Xy<T>() { return new CartesianMapper<T>(); }
+        public static CartesianMapper<T> Xy<T>()
+        {
+            return new CartesianMapper<T>();
+        }
     }
 
     /// <summary>序列如何读取 X（由行及其序号）和 Y（由行）。</summary>
@@ -16,7 +19,16 @@ namespace LiveCharts.Configurations
         public Func<T, int, double> XSelector { get; private set; }
         public Func<T, double> YSelector { get; private set; }
 
-        public CartesianMapper<T> X(Func<T, int, double> selector) { XSelector = selector; return this; }
-        public CartesianMapper<T> Y(Func<T, double> selector) { YSelector = selector; return this; }
+        public CartesianMapper<T> X(Func<T, int, double> selector)
+        {
+            XSelector = selector;
+            return this;
+        }
+
+        public CartesianMapper<T> Y(Func<T, double> selector)
+        {
+            YSelector = selector;
+            return this;
+        }
     }
 }

@@ -15,7 +15,12 @@ namespace LiveCharts.Wpf
     {
         private SeriesCollection _series = new SeriesCollection();
 
-        public SeriesCollection Series { get { return _series; } set { _series = value; } }
+        public SeriesCollection Series
+        {
+            get { return _series; }
+            set { _series = value; }
+        }
+
         public LegendLocation LegendLocation { get; set; }
         public TimeSpan AnimationsSpeed { get; set; }
         public double ZoomingSpeed { get; set; }
@@ -28,8 +33,17 @@ namespace LiveCharts.Wpf
         private AxesCollection _axisX = new AxesCollection();
         private AxesCollection _axisY = new AxesCollection();
 
-        public AxesCollection AxisX { get { return _axisX; } set { _axisX = value; } }
-        public AxesCollection AxisY { get { return _axisY; } set { _axisY = value; } }
+        public AxesCollection AxisX
+        {
+            get { return _axisX; }
+            set { _axisX = value; }
+        }
+
+        public AxesCollection AxisY
+        {
+            get { return _axisY; }
+            set { _axisY = value; }
+        }
     }
 
     /// <summary>饼图（每个扇区一个饼图序列）。</summary>
@@ -47,7 +61,12 @@ namespace LiveCharts.Wpf
         public IList<string> Labels { get; set; }
         public Func<double, string> LabelFormatter { get; set; }
         public double LabelsRotation { get; set; }
-        public Separator Separator { get { return _separator; } set { _separator = value; } }
+
+        public Separator Separator
+        {
+            get { return _separator; }
+            set { _separator = value; }
+        }
     }
 
     /// <summary>坐标轴分隔：每隔几个标签显示一个。</summary>

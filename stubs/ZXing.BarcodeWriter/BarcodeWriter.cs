@@ -10,7 +10,10 @@ namespace ZXing
     /// <summary>把条码写成 Bitmap。</summary>
     public class BarcodeWriter : BarcodeWriter<Bitmap>
     {
-        public BarcodeWriter() { Renderer = new BitmapRenderer(); }
+        public BarcodeWriter()
+        {
+            Renderer = new BitmapRenderer();
+        }
     }
 
     /// <summary>把位矩阵绘成像素：置位为黑，未置位为白。</summary>

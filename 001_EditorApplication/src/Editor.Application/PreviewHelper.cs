@@ -39,7 +39,11 @@ namespace Editor.Application
             aBlock.Inlines.Add(new Run(aModel.Title ?? "") { Foreground = Brushes.Blue, TextDecorations = TextDecorations.Underline, FontSize = 14 });
             aBlock.Inlines.Add(new LineBreak());
             aBlock.Inlines.Add(new Run(aModel.Desc1 ?? ""));
-            if (!mobile && !string.IsNullOrEmpty(aModel.Desc2)) { aBlock.Inlines.Add(new LineBreak()); aBlock.Inlines.Add(new Run(aModel.Desc2)); }
+            if (!mobile && !string.IsNullOrEmpty(aModel.Desc2))
+            {
+                aBlock.Inlines.Add(new LineBreak());
+                aBlock.Inlines.Add(new Run(aModel.Desc2));
+            }
             aBlock.Inlines.Add(new LineBreak());
             aBlock.Inlines.Add(new Run((mobile ? aModel.MobileShowUrl : aModel.ShowUrl) ?? "") { Foreground = Brushes.Green });
             aBlock.Width = aModel.Post == IdeaPreviewPost.Right ? 250 : double.NaN;

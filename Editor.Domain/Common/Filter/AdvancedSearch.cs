@@ -360,7 +360,10 @@ namespace Editor.Domain.Common.Filter
     {
         public SearchColumnAttribute(string name, string dType, SearchColumnValueType valueType, string description)
         {
-            Name = name; DType = dType; ValueType = valueType; Description = description;
+            Name = name;
+            DType = dType;
+            ValueType = valueType;
+            Description = description;
         }
 
         public string Name { get; }

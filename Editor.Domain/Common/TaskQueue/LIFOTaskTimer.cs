@@ -22,7 +22,9 @@ namespace Editor.Domain.Common.TaskQueue
         private LIFOTaskState _pending;
         private LIFOTaskState _running;
 
-        public LIFOTaskTimer(Action<LIFOTaskState> aCallback) : this(aCallback, DefaultDelay) { }
+        public LIFOTaskTimer(Action<LIFOTaskState> aCallback) : this(aCallback, DefaultDelay)
+        {
+        }
 
         public LIFOTaskTimer(Action<LIFOTaskState> aCallback, int aDelay)
         {

@@ -45,7 +45,9 @@ namespace Report.ExControls.Controls.Date
             DateTime s = _start.SelectedDate.Value, t = _end.SelectedDate.Value;
             if (s > t)
             {
-                DateTime x = s; s = t; t = x;
+                DateTime x = s;
+                s = t;
+                t = x;
             }
             SelectedStartDate = s;
             SelectedEndDate = t;

@@ -9,7 +9,10 @@ namespace Editor.Application.BackTaskBar
     {
         private readonly BackTaskBar _Control;
 
-        public BackTaskBarHelper(BackTaskBar aControl) { _Control = aControl; }
+        public BackTaskBarHelper(BackTaskBar aControl)
+        {
+            _Control = aControl;
+        }
 
         public void AddBackTask(TaskCommand aComm)
         {
@@ -27,7 +30,11 @@ namespace Editor.Application.BackTaskBar
 
         public void RemoveBackTask(TaskCommand aComm)
         {
-            InvokeHelper.Invoke(_Control, () => { var b = Find(aComm); if (b != null) _Control.TaskList.Items.Remove(b); });
+            InvokeHelper.Invoke(_Control, () =>
+            {
+                var b = Find(aComm);
+                if (b != null) _Control.TaskList.Items.Remove(b);
+            });
         }
 
         /// <summary>把任务从任务栏移除并显示其进度窗口。</summary>
@@ -38,6 +45,9 @@ namespace Editor.Application.BackTaskBar
             aComm.Show();
         }
 
-        private Button Find(TaskCommand aComm) { return _Control.TaskList.Items.OfType<Button>().FirstOrDefault(b => b.Tag == aComm); }
+        private Button Find(TaskCommand aComm)
+        {
+            return _Control.TaskList.Items.OfType<Button>().FirstOrDefault(b => b.Tag == aComm);
+        }
     }
 }

@@ -47,7 +47,10 @@ namespace Editor.Application.Center
                 int i = int.Parse(p[1]);
                 return i < items.Count ? (string)items[i][p[2]] : null;
             }
-            catch (Newtonsoft.Json.JsonException) { return null; }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                return null;
+            }
         }
 
         // aName：第一项所占的列名（没有时从 aFormat 的 1 号开始）
@@ -55,7 +58,11 @@ namespace Editor.Application.Center
         {
             var fields = aFields.ToList();
             var map = new Dictionary<string, string>();
-            if (aName != null) { map[aName] = fields[0]; fields.RemoveAt(0); }
+            if (aName != null)
+            {
+                map[aName] = fields[0];
+                fields.RemoveAt(0);
+            }
             for (int i = 0; i < fields.Count; i++) map[string.Format(aFormat, i + 1)] = fields[i];
             return map;
         }

@@ -64,7 +64,11 @@ namespace Editor.Application.Center
             {
                 GetKey = () => Manager.MainManager.CurrentDBKey,
                 // 选中创意所在的单元（与创意面板的图片相同），否则取树中选中的单元
-                GetGroupIds = () => { var ids = GetSelectedUuid(); return ids.Count > 0 ? Editor.BLL.EditorDB.BIdea.GetGroupIDList(Manager.MainManager.CurrentDBKey, ids) : Manager.MainManager.GetTreeSelectGroupIndex(); },
+                GetGroupIds = () =>
+                {
+                    var ids = GetSelectedUuid();
+                    return ids.Count > 0 ? Editor.BLL.EditorDB.BIdea.GetGroupIDList(Manager.MainManager.CurrentDBKey, ids) : Manager.MainManager.GetTreeSelectGroupIndex();
+                },
                 GetSelectedUuid = () => aControl.Edit_Idea.ImageListView.SelectedItems.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
                 GetAllUuid = () => aControl.Edit_Idea.ImageListView.Items.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
                 DisplayImageList = () => edit.ToLoadData(Manager.MainManager.CurrentDBKey),

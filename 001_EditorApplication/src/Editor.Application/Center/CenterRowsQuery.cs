@@ -28,15 +28,27 @@ namespace Editor.Application.Center
             { EDataType.PCShortSublinks, typeof(MPCShortSublinks) }, { EDataType.MobileShortSublinks, typeof(MMobileShortSublinks) },
         };
 
-        public static Type RowType(EDataType aType) { return Rows[aType]; }
+        public static Type RowType(EDataType aType)
+        {
+            return Rows[aType];
+        }
 
         /// <summary>行类型所属的种类（RowType 的反查）。</summary>
-        public static EDataType DataType(Type aRow) { return Rows.First(r => r.Value == aRow).Key; }
+        public static EDataType DataType(Type aRow)
+        {
+            return Rows.First(r => r.Value == aRow).Key;
+        }
 
         /// <summary>列表所示的各类（计划、单元及单元下的各类）。</summary>
-        public static IEnumerable<EDataType> Kinds { get { return Rows.Keys; } }
+        public static IEnumerable<EDataType> Kinds
+        {
+            get { return Rows.Keys; }
+        }
 
-        public static TableDal Dal(EDataType aType) { return DalFactory.EditorDB.For(Rows[aType]); }
+        public static TableDal Dal(EDataType aType)
+        {
+            return DalFactory.EditorDB.For(Rows[aType]);
+        }
 
         /// <summary>调用 BTable&lt;aType 的行类型&gt; 的静态方法。</summary>
         public static object Call(EDataType aType, string aMethod, params object[] aArgs)
@@ -44,8 +56,14 @@ namespace Editor.Application.Center
             var m = typeof(BTable<>).MakeGenericType(Rows[aType]).GetMethods()
                 .First(x => x.Name == aMethod && x.GetParameters().Length == aArgs.Length
                     && (aArgs.Length < 2 || x.GetParameters()[1].ParameterType.IsInstanceOfType(aArgs[1]) || aArgs[1] == null));
-            try { return m.Invoke(null, aArgs); }
-            catch (System.Reflection.TargetInvocationException ex) { throw ex.InnerException; }
+            try
+            {
+                return m.Invoke(null, aArgs);
+            }
+            catch (System.Reflection.TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
         }
 
         /// <summary>这些 UUID 对应的行。</summary>

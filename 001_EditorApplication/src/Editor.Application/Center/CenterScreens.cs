@@ -22,7 +22,11 @@ namespace Editor.Application.Center
             FilterDelKeyword.Click += (s, a) =>
             {
                 // 筛选开着时再点一次即关闭
-                if (FilterManager.MainFilter.RepeatKeyword) { ShowRepeatKeyword(false); return; }
+                if (FilterManager.MainFilter.RepeatKeyword)
+                {
+                    ShowRepeatKeyword(false);
+                    return;
+                }
                 if (!CheckManager.Permission_RepeatKeyword()) return;
                 DelKeywordFilter.Setting = EditorSettingManager.LoadDelRepeatKeywordSetting();
                 pop.IsOpen = true;

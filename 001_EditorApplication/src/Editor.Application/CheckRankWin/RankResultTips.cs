@@ -14,7 +14,8 @@ namespace Editor.Application.CheckRankWin
         public RankResultTips(ConcurrentDictionary<long, QueryResult> aResults, DBKey aKey, EQueryType aType)
         {
             Title = aType == EQueryType.Price ? "测价结果" : "排名结果";
-            Width = 640; Height = 400;
+            Width = 640;
+            Height = 400;
             var grid = new DataGrid { IsReadOnly = true, AutoGenerateColumns = false, ItemsSource = aResults.Values.OrderBy(r => r.Keyword).ToList() };
             foreach (var c in new[] { "Keyword:关键词", "Region:地域", "Rank:排名", "LeftPrice:左侧首位价", "LeftThreePrice:左侧前三价", "LowestPrice:最低展现价" })
             {

@@ -24,25 +24,83 @@ namespace Editor.Application.Command
 
         static partial void RefreshGrid(DBKey aKey, EDataType aType, List<long> aUuids);
 
-        public static void Plan_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MPlan>(aKey, aUuids, aField, aValue); }
-        public static void Group_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MGroup>(aKey, aUuids, aField, aValue); }
-        public static void Keyword_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MKeyword>(aKey, aUuids, aField, aValue); }
-        public static void Idea_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MIdea>(aKey, aUuids, aField, aValue); }
-        public static void Phone_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MPhone>(aKey, aUuids, aField, aValue); }
-        public static void Sublink_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MSublink>(aKey, aUuids, aField, aValue); }
-        public static void Windows_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MWindows>(aKey, aUuids, aField, aValue); }
-        public static void Lists_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MLists>(aKey, aUuids, aField, aValue); }
-        public static void ShortGuides_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MShortGuides>(aKey, aUuids, aField, aValue); }
-        public static void Guides_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue) { Edit<MGuides>(aKey, aUuids, aField, aValue); }
+        public static void Plan_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MPlan>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Group_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MGroup>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Keyword_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MKeyword>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Idea_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MIdea>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Phone_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MPhone>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Sublink_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MSublink>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Windows_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MWindows>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Lists_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MLists>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void ShortGuides_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MShortGuides>(aKey, aUuids, aField, aValue);
+        }
+
+        public static void Guides_Edit(DBKey aKey, List<long> aUuids, string aField, object aValue)
+        {
+            Edit<MGuides>(aKey, aUuids, aField, aValue);
+        }
 
         /// <summary>清空 Windows 的第四个条目（标题、描述、地址、图片）。</summary>
-        public static void Windows_Delete4(DBKey aKey, List<long> aUuids) { Clear<MWindows>(aKey, aUuids, "^(Title|Description|Url|Image)4$"); }
+        public static void Windows_Delete4(DBKey aKey, List<long> aUuids)
+        {
+            Clear<MWindows>(aKey, aUuids, "^(Title|Description|Url|Image)4$");
+        }
+
         /// <summary>清空 Lists 的第五 / 第六个条目。</summary>
-        public static void Lists_Delete5(DBKey aKey, List<long> aUuids) { Clear<MLists>(aKey, aUuids, "^(Title|Description|Text|Url|ClickTitle)5$"); }
-        public static void Lists_Delete6(DBKey aKey, List<long> aUuids) { Clear<MLists>(aKey, aUuids, "^(Title|Description|Text|Url|ClickTitle)6$"); }
+        public static void Lists_Delete5(DBKey aKey, List<long> aUuids)
+        {
+            Clear<MLists>(aKey, aUuids, "^(Title|Description|Text|Url|ClickTitle)5$");
+        }
+
+        public static void Lists_Delete6(DBKey aKey, List<long> aUuids)
+        {
+            Clear<MLists>(aKey, aUuids, "^(Title|Description|Text|Url|ClickTitle)6$");
+        }
+
         /// <summary>清空第三 / 第四个标题及其链接。</summary>
-        public static void ShortGuides_Delete3(DBKey aKey, List<long> aUuids) { Clear<MShortGuides>(aKey, aUuids, "^(Title3|(Text|Url)3[1-4])$"); }
-        public static void ShortGuides_Delete4(DBKey aKey, List<long> aUuids) { Clear<MShortGuides>(aKey, aUuids, "^(Title4|(Text|Url)4[1-4])$"); }
+        public static void ShortGuides_Delete3(DBKey aKey, List<long> aUuids)
+        {
+            Clear<MShortGuides>(aKey, aUuids, "^(Title3|(Text|Url)3[1-4])$");
+        }
+
+        public static void ShortGuides_Delete4(DBKey aKey, List<long> aUuids)
+        {
+            Clear<MShortGuides>(aKey, aUuids, "^(Title4|(Text|Url)4[1-4])$");
+        }
 
         /// <summary>
         /// 最低价 / 左侧前三价 / 左侧价按钮：每个关键词的出价改为它自己在指定列中的数值

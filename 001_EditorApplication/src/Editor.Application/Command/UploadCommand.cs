@@ -26,8 +26,16 @@ namespace Editor.Application.Command
             List<UploadWorkErrorItem> errors = BSync.Upload(aTask, key);
             MainManager.ToDisplayCenter(key);
             MainManager.ToDisplayTree(key);
-            if (errors == null) { aTask.Complate(null, null, "用户取消了上传"); return; }
-            if (errors.Count == 0) { aTask.Complate(true, null, "上传成功"); return; }
+            if (errors == null)
+            {
+                aTask.Complate(null, null, "用户取消了上传");
+                return;
+            }
+            if (errors.Count == 0)
+            {
+                aTask.Complate(true, null, "上传成功");
+                return;
+            }
             aTask.Complate(false, null, "部分数据上传失败");
             InvokeHelper.Invoke(System.Windows.Application.Current, () =>
                 new UploadWorkErrorWindow(key, "上传错误列表", errors) { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner }.ShowDialog());

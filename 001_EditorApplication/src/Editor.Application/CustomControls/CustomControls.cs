@@ -47,9 +47,15 @@ namespace Editor.Application.CustomControls.JwBusySign
             set { Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
         }
 
-        public void Begin() { IsBusy = true; }
+        public void Begin()
+        {
+            IsBusy = true;
+        }
 
-        public void End() { IsBusy = false; }
+        public void End()
+        {
+            IsBusy = false;
+        }
     }
 }
 

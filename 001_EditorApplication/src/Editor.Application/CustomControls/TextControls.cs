@@ -26,19 +26,40 @@ namespace Editor.Application.CustomControls.JwTextBox
         {
             get { return _defaultText; }
             // 先撤下正显示的旧占位字，否则随后写入的值仍被当作占位字（灰字、不发 TextChanged、获焦点时被清空）
-            set { HideDefault(); _defaultText = value ?? ""; ShowDefault(); }
+            set
+            {
+                HideDefault();
+                _defaultText = value ?? "";
+                ShowDefault();
+            }
         }
 
         /// <summary>字段名前缀（沿元素树向下继承）：面板按 "TextBox_X"（橱窗、电话）或 "Control_X"（列表）比较字段名时设在面板上。</summary>
         public static readonly DependencyProperty FieldPrefixProperty = DependencyProperty.RegisterAttached("FieldPrefix", typeof(string), typeof(EditorTextBox), new FrameworkPropertyMetadata("", FrameworkPropertyMetadataOptions.Inherits));
-        public static void SetFieldPrefix(DependencyObject aElement, string aPrefix) { aElement.SetValue(FieldPrefixProperty, aPrefix); }
-        public static string GetFieldPrefix(DependencyObject aElement) { return (string)aElement.GetValue(FieldPrefixProperty); }
+
+        public static void SetFieldPrefix(DependencyObject aElement, string aPrefix)
+        {
+            aElement.SetValue(FieldPrefixProperty, aPrefix);
+        }
+
+        public static string GetFieldPrefix(DependencyObject aElement)
+        {
+            return (string)aElement.GetValue(FieldPrefixProperty);
+        }
 
         public EditorTextBox()
         {
             base.TextChanged += (s, e) => { if (!_showingDefault && TextChanged != null) TextChanged(this, GetTextTrim()); };
-            GotKeyboardFocus += (s, e) => { HideDefault(); _startValue = Text; };
-            LostKeyboardFocus += (s, e) => { Commit(); ShowDefault(); };
+            GotKeyboardFocus += (s, e) =>
+            {
+                HideDefault();
+                _startValue = Text;
+            };
+            LostKeyboardFocus += (s, e) =>
+            {
+                Commit();
+                ShowDefault();
+            };
             KeyDown += (s, e) => { if (e.Key == Key.Enter && !AcceptsReturn) Commit(); };
         }
 

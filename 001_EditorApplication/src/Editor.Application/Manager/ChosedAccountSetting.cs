@@ -21,7 +21,11 @@ namespace Editor.Application.Manager
         public static void Save(long aCurrent, long aChosed)
         {
             var list = Load();
-            foreach (var id in new[] { aCurrent, aChosed }) { list.Remove(id); if (id > 0) list.Insert(0, id); }
+            foreach (var id in new[] { aCurrent, aChosed })
+            {
+                list.Remove(id);
+                if (id > 0) list.Insert(0, id);
+            }
             list = list.Take(System.Math.Max(1, EditorConfig.ChosedAccountCount)).ToList();
             new IniFileHelper(EditorConfig.EditorSettingFilePath).WriteString(EditorConfig.EditorSettingIni, ThisSettingChosedAccount, MyJson.SerializeObject(list));
         }

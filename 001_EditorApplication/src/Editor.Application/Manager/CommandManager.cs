@@ -20,7 +20,11 @@ namespace Editor.Application.Manager
             var comm = new TaskCommand(aKey, aTaskName, aWork, aTaskType, aIsAutoClose);
             if (aKey == null) return comm;
             _Running[aKey] = comm;
-            comm.CompleteEvent += (c, r, m, d) => { TaskCommand x; if (_Running.TryGetValue(aKey, out x) && x == c) _Running.TryRemove(aKey, out x); };
+            comm.CompleteEvent += (c, r, m, d) =>
+            {
+                TaskCommand x;
+                if (_Running.TryGetValue(aKey, out x) && x == c) _Running.TryRemove(aKey, out x);
+            };
             return comm;
         }
 

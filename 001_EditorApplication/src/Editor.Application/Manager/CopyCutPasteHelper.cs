@@ -20,16 +20,27 @@ namespace Editor.Application.Manager
         private static List<JW_Base> _Rows = new List<JW_Base>();
         private static bool _IsCut;
 
-        public static bool HasData(EDataType aType) { return _Rows.Count > 0 && _Type == aType; }
+        public static bool HasData(EDataType aType)
+        {
+            return _Rows.Count > 0 && _Type == aType;
+        }
 
-        public static int Copy(DBKey aKey, EDataType aType, List<long> aUuids) { return Keep(aKey, aType, aUuids, false); }
+        public static int Copy(DBKey aKey, EDataType aType, List<long> aUuids)
+        {
+            return Keep(aKey, aType, aUuids, false);
+        }
 
-        public static int Cut(DBKey aKey, EDataType aType, List<long> aUuids) { return Keep(aKey, aType, aUuids, true); }
+        public static int Cut(DBKey aKey, EDataType aType, List<long> aUuids)
+        {
+            return Keep(aKey, aType, aUuids, true);
+        }
 
         private static int Keep(DBKey aKey, EDataType aType, List<long> aUuids, bool aIsCut)
         {
             if (aKey == null || aUuids == null || aUuids.Count == 0) return 0;
-            _Key = aKey; _Type = aType; _IsCut = aIsCut;
+            _Key = aKey;
+            _Type = aType;
+            _IsCut = aIsCut;
             _Rows = CenterRowsQuery.GetByUuids(aKey, aType, aUuids).Where(r => r.OperateStatus != EOperateStatus.Delete).ToList();
             return _Rows.Count;
         }

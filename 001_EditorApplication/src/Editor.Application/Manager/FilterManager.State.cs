@@ -54,14 +54,16 @@ namespace Editor.Application.Manager
         /// <summary>设置（null：清除）aType 的模板搜索并显示其标题。</summary>
         public static void SetTemplateSearch(EDataType aType, MTemplateSearch aSearch)
         {
-            if (aSearch == null) MainFilter.TemplateSearch.Remove(aType); else MainFilter.TemplateSearch[aType] = aSearch;
+            if (aSearch == null) MainFilter.TemplateSearch.Remove(aType);
+            else MainFilter.TemplateSearch[aType] = aSearch;
             MainManager.SetTemplateSearch(aType, aSearch);
         }
 
         /// <summary>设置（null：清除）aType 的文字搜索并显示其标题。</summary>
         public static void SetTextSearch(EDataType aType, MTextSearch aSearch)
         {
-            if (aSearch == null) MainFilter.TextSearch.Remove(aType); else MainFilter.TextSearch[aType] = aSearch;
+            if (aSearch == null) MainFilter.TextSearch.Remove(aType);
+            else MainFilter.TextSearch[aType] = aSearch;
             MainManager.SetTextSearch(aType, aSearch);
         }
 
@@ -69,7 +71,8 @@ namespace Editor.Application.Manager
         public static void SetAdSearch(EDataType aType, IEnumerable<MSearchItem> aItems)
         {
             var items = (aItems ?? new MSearchItem[0]).Where(i => i != null).ToList();
-            if (items.Count == 0) SelecedMadSearch.Remove(aType); else SelecedMadSearch[aType] = new MAdSearch { SearchsItems = items };
+            if (items.Count == 0) SelecedMadSearch.Remove(aType);
+            else SelecedMadSearch[aType] = new MAdSearch { SearchsItems = items };
             MainManager.SetSeniorTemplateSearch(aType, Describe(items));
         }
 
@@ -80,7 +83,10 @@ namespace Editor.Application.Manager
         }
 
         /// <summary>打开或关闭关键词界面的重复关键词筛选。</summary>
-        public static void SetRepeatKeyword(bool aOn) { MainFilter.RepeatKeyword = aOn; }
+        public static void SetRepeatKeyword(bool aOn)
+        {
+            MainFilter.RepeatKeyword = aOn;
+        }
 
         /// <summary>按值的类型把一个高级搜索条件转为 SqlWhere（没有值时为 null）。</summary>
         private static SqlWhere GetFilterWhere_SearchItem(MSearchItem aItem, EDataType aType)
@@ -120,20 +126,62 @@ namespace Editor.Application.Manager
             return search.SearchItems.Select(i => GetFilterWhere_SearchItem(i, aType)).Where(w => w != null).ToList();
         }
 
-        private static List<SqlWhere> getMgWhereList(EDataType aType) { return getTemplateWhereList(aType); }
-        private static List<SqlWhere> getMainCommonWhereList(EDataType aType) { return getTemplateWhereList(aType); }
-        private static List<SqlWhere> getMDateWhereList(EDataType aType) { return getTemplateWhereList(aType); }
-        private static List<SqlWhere> getDigitsWhereList(EDataType aType) { return getTemplateWhereList(aType); }
-        private static List<SqlWhere> getNumberWhereList(EDataType aType) { return getTemplateWhereList(aType); }
-        private static List<SqlWhere> getShareColumn(EDataType aType) { return getTemplateWhereList(aType); }
+        private static List<SqlWhere> getMgWhereList(EDataType aType)
+        {
+            return getTemplateWhereList(aType);
+        }
+
+        private static List<SqlWhere> getMainCommonWhereList(EDataType aType)
+        {
+            return getTemplateWhereList(aType);
+        }
+
+        private static List<SqlWhere> getMDateWhereList(EDataType aType)
+        {
+            return getTemplateWhereList(aType);
+        }
+
+        private static List<SqlWhere> getDigitsWhereList(EDataType aType)
+        {
+            return getTemplateWhereList(aType);
+        }
+
+        private static List<SqlWhere> getNumberWhereList(EDataType aType)
+        {
+            return getTemplateWhereList(aType);
+        }
+
+        private static List<SqlWhere> getShareColumn(EDataType aType)
+        {
+            return getTemplateWhereList(aType);
+        }
 
         // IP 地址、财务、自有/共享财务和域名财务列：JW_* 表都没有这类列（属于另一
         // 产品的表），因此这些模板搜索不加条件。
-        private static List<SqlWhere> getMipaddressWhereList(EDataType aType) { return new List<SqlWhere>(); }
-        private static List<SqlWhere> getFinanceWhereList(EDataType aType) { return new List<SqlWhere>(); }
-        private static List<SqlWhere> getShareOwnFinanceList(EDataType aType) { return new List<SqlWhere>(); }
-        private static List<SqlWhere> getDomainfinancewhere(EDataType aType) { return new List<SqlWhere>(); }
-        private static List<SqlWhere> getOwnFinanceList(EDataType aType) { return new List<SqlWhere>(); }
+        private static List<SqlWhere> getMipaddressWhereList(EDataType aType)
+        {
+            return new List<SqlWhere>();
+        }
+
+        private static List<SqlWhere> getFinanceWhereList(EDataType aType)
+        {
+            return new List<SqlWhere>();
+        }
+
+        private static List<SqlWhere> getShareOwnFinanceList(EDataType aType)
+        {
+            return new List<SqlWhere>();
+        }
+
+        private static List<SqlWhere> getDomainfinancewhere(EDataType aType)
+        {
+            return new List<SqlWhere>();
+        }
+
+        private static List<SqlWhere> getOwnFinanceList(EDataType aType)
+        {
+            return new List<SqlWhere>();
+        }
 
         /// <summary>
         /// 在多个列中查找的模板搜索值（各项的 ColumnName 列出这些列，以逗号分隔）。

@@ -26,7 +26,10 @@ namespace Editor.Application.Selector
         /// <summary>用户选择另一个账户时触发（参数为其 id）。</summary>
         public event Action<long> SelectionChanged;
 
-        public MAccountSelect SelectedItem { get { return _Combo.SelectedItem as MAccountSelect; } }
+        public MAccountSelect SelectedItem
+        {
+            get { return _Combo.SelectedItem as MAccountSelect; }
+        }
 
         public AccountSelectComboBox()
         {
@@ -51,7 +54,10 @@ namespace Editor.Application.Selector
                 long current = MainManager.CurrentUser == null ? 0 : MainManager.CurrentUser.AccID;
                 _Combo.SelectedItem = aAccounts.FirstOrDefault(a => a.AccountID == current);
             }
-            finally { _Loading = false; }
+            finally
+            {
+                _Loading = false;
+            }
         }
     }
 }

@@ -16,7 +16,10 @@ namespace Report.MainReport.Controls
             SelectionChanged += (s, e) => { if (SelectedItem != null) SelectedChanged?.Invoke(SelectedItem.AccounID); };
         }
 
-        public new MAccountSelect SelectedItem { get { return base.SelectedItem as MAccountSelect; } }
+        public new MAccountSelect SelectedItem
+        {
+            get { return base.SelectedItem as MAccountSelect; }
+        }
 
         public void ToSelect(MoudleAccountViewModel aAccount)
         {

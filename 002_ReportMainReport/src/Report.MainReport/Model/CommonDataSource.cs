@@ -17,10 +17,16 @@ namespace Report.MainReport.Model
         }
 
         /// <summary>报告文件列表的设备</summary>
-        public static List<KeyValuePair<int, string>> GL_DeviceTypeSource { get { return Source<DeviceType>(); } }
+        public static List<KeyValuePair<int, string>> GL_DeviceTypeSource
+        {
+            get { return Source<DeviceType>(); }
+        }
 
         /// <summary>概览的设备</summary>
-        public static List<KeyValuePair<int, string>> DeviceTypeSource { get { return Source<DeviceType>(); } }
+        public static List<KeyValuePair<int, string>> DeviceTypeSource
+        {
+            get { return Source<DeviceType>(); }
+        }
 
         private static List<KeyValuePair<int, string>> Source<T>() where T : Enum
         {

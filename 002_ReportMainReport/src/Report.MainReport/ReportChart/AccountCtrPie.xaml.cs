@@ -29,7 +29,12 @@ namespace Report.MainReport.ReportChart
 
         public void ClearChartData()
         {
-            InvokeHelper.InvokeOnCheck(pieChart, () => { pcSeries.Values.Clear(); mobileSeries.Values.Clear(); pieChart.ToolTip = "暂无有效数据"; });
+            InvokeHelper.InvokeOnCheck(pieChart, () =>
+            {
+                pcSeries.Values.Clear();
+                mobileSeries.Values.Clear();
+                pieChart.ToolTip = "暂无有效数据";
+            });
         }
 
         public void LoadChartData(DBKey akey, DeviceType type, DateTime startDate, DateTime endDate)
@@ -40,15 +45,25 @@ namespace Report.MainReport.ReportChart
                 long pcView = 0, pcClick = 0, mView = 0, mClick = 0;
                 foreach (var p in BAccountRpt.GetList(akey, AccountViewPie.GetWheres(startDate, endDate)) ?? new List<MAccountRpt>())
                 {
-                    if (p.RType == DeviceType.PC) { pcView += p.RImpression; pcClick += p.RClick; }
-                    else if (p.RType == DeviceType.Mobile) { mView += p.RImpression; mClick += p.RClick; }
+                    if (p.RType == DeviceType.PC)
+                    {
+                        pcView += p.RImpression;
+                        pcClick += p.RClick;
+                    }
+                    else if (p.RType == DeviceType.Mobile)
+                    {
+                        mView += p.RImpression;
+                        mClick += p.RClick;
+                    }
                 }
                 data.PC_Ctr = pcView == 0 ? 0 : Math.Round(pcClick * 100.0 / pcView, 2);
                 data.Mobile_Ctr = mView == 0 ? 0 : Math.Round(mClick * 100.0 / mView, 2);
                 InvokeHelper.Invoke(pieChart, () =>
                 {
-                    pcSeries.Values.Clear(); mobileSeries.Values.Clear();
-                    pcSeries.Values.Add(data.PC_Ctr); mobileSeries.Values.Add(data.Mobile_Ctr);
+                    pcSeries.Values.Clear();
+                    mobileSeries.Values.Clear();
+                    pcSeries.Values.Add(data.PC_Ctr);
+                    mobileSeries.Values.Add(data.Mobile_Ctr);
                     pieChart.ToolTip = null;
                     AccountViewPie.SetVisible(pcSeries, mobileSeries, type);
                 });

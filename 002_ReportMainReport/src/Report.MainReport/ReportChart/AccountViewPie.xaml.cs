@@ -33,7 +33,12 @@ namespace Report.MainReport.ReportChart
 
         public void ClearChartData()
         {
-            InvokeHelper.InvokeOnCheck(pieChart, () => { pcSeries.Values.Clear(); mobileSeries.Values.Clear(); pieChart.ToolTip = "暂无有效数据"; });
+            InvokeHelper.InvokeOnCheck(pieChart, () =>
+            {
+                pcSeries.Values.Clear();
+                mobileSeries.Values.Clear();
+                pieChart.ToolTip = "暂无有效数据";
+            });
         }
 
         public void LoadChartData(DBKey akey, DeviceType type, DateTime startDate, DateTime endDate)
@@ -48,8 +53,10 @@ namespace Report.MainReport.ReportChart
                 }
                 InvokeHelper.Invoke(pieChart, () =>
                 {
-                    pcSeries.Values.Clear(); mobileSeries.Values.Clear();
-                    pcSeries.Values.Add(data.PC_RImpression); mobileSeries.Values.Add(data.Mobile_RImpression);
+                    pcSeries.Values.Clear();
+                    mobileSeries.Values.Clear();
+                    pcSeries.Values.Add(data.PC_RImpression);
+                    mobileSeries.Values.Add(data.Mobile_RImpression);
                     pieChart.ToolTip = null;
                     SetVisible(pcSeries, mobileSeries, type);
                 });

@@ -49,6 +49,9 @@ namespace Editor.Application.CustomControls.CustomTreeView
             return root;
         }
 
-        private static bool Has(string aName, string aText) { return aName != null && aName.IndexOf(aText, StringComparison.OrdinalIgnoreCase) >= 0; }
+        private static bool Has(string aName, string aText)
+        {
+            return aName != null && aName.IndexOf(aText, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
     }
 }

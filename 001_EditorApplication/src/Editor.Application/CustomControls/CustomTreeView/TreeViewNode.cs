@@ -19,13 +19,63 @@ namespace Editor.Application.CustomControls.CustomTreeView
         public TreeViewNode Parent { get; set; }
         public ObservableCollection<TreeViewNode> Children { get; } = new ObservableCollection<TreeViewNode>();
 
-        public string Name { get { return _Name; } set { _Name = value; Changed("Name"); Changed("Title"); } }
-        public EPause Pause { get { return _Pause; } set { _Pause = value; Changed("Pause"); Changed("Title"); } }
+        public string Name
+        {
+            get { return _Name; }
+            set
+            {
+                _Name = value;
+                Changed("Name");
+                Changed("Title");
+            }
+        }
+
+        public EPause Pause
+        {
+            get { return _Pause; }
+            set
+            {
+                _Pause = value;
+                Changed("Pause");
+                Changed("Title");
+            }
+        }
+
         /// <summary>树中显示的内容：名称，暂停时加标记。</summary>
-        public string Title { get { return _Pause == EPause.Pause ? _Name + " (暂停)" : _Name; } }
-        public bool IsChecked { get { return _IsChecked; } set { _IsChecked = value; Changed("IsChecked"); } }
-        public bool IsSelected { get { return _IsSelected; } set { _IsSelected = value; Changed("IsSelected"); } }
-        public bool IsExpanded { get { return _IsExpanded; } set { _IsExpanded = value; Changed("IsExpanded"); } }
+        public string Title
+        {
+            get { return _Pause == EPause.Pause ? _Name + " (暂停)" : _Name; }
+        }
+
+        public bool IsChecked
+        {
+            get { return _IsChecked; }
+            set
+            {
+                _IsChecked = value;
+                Changed("IsChecked");
+            }
+        }
+
+        public bool IsSelected
+        {
+            get { return _IsSelected; }
+            set
+            {
+                _IsSelected = value;
+                Changed("IsSelected");
+            }
+        }
+
+        public bool IsExpanded
+        {
+            get { return _IsExpanded; }
+            set
+            {
+                _IsExpanded = value;
+                Changed("IsExpanded");
+            }
+        }
 
         /// <summary>本节点及其下的所有节点。</summary>
         public IEnumerable<TreeViewNode> All()
@@ -35,7 +85,12 @@ namespace Editor.Application.CustomControls.CustomTreeView
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
-        private void Changed(string aName) { var h = PropertyChanged; if (h != null) h(this, new PropertyChangedEventArgs(aName)); }
+
+        private void Changed(string aName)
+        {
+            var h = PropertyChanged;
+            if (h != null) h(this, new PropertyChangedEventArgs(aName));
+        }
     }
 
     public enum TreeViewSelectType { Single = 0, Multi = 1 }

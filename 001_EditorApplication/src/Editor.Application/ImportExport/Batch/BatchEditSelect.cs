@@ -39,7 +39,9 @@ namespace Editor.Application.ImportExport.Batch
             Content = Layout(null, MyTextEditor, CheckBox_Replace);
         }
 
-        public void InitControl(DBKey aKey, EDataType aDataType, BatchWindow aWindow) { }
+        public void InitControl(DBKey aKey, EDataType aDataType, BatchWindow aWindow)
+        {
+        }
 
         /// <summary>左侧为树（如有）；右侧为提示、文本行和选项。</summary>
         internal static Grid Layout(Control aTree, TextEditor aEditor, CheckBox aReplace)

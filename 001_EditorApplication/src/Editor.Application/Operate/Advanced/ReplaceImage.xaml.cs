@@ -26,7 +26,11 @@ namespace Editor.Application.Operate.Advanced
             InitializeComponent();
             mKey = aKey;
             mGroups = aGroups;
-            if (aImage != null) { aImage.SetView(); Image_Old.Source = aImage.VImage; }
+            if (aImage != null)
+            {
+                aImage.SetView();
+                Image_Old.Source = aImage.VImage;
+            }
         }
 
         private void Button_PicHouse_Click(object sender, RoutedEventArgs e)
@@ -56,7 +60,11 @@ namespace Editor.Application.Operate.Advanced
 
         private void Button_Save_Click(object sender, RoutedEventArgs e)
         {
-            if (mNewImage == null) { MessageDialog.Show("请先选择一张图片"); return; }
+            if (mNewImage == null)
+            {
+                MessageDialog.Show("请先选择一张图片");
+                return;
+            }
             mReturnImage = mNewImage;
             Close();
         }

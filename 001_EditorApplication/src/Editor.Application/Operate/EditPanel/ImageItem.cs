@@ -36,9 +36,20 @@ namespace Editor.Application.Operate.EditPanel
         public void SetImagePathAsyn(string aPath)
         {
             Uri uri;
-            if (string.IsNullOrEmpty(aPath) || !Uri.TryCreate(aPath, UriKind.RelativeOrAbsolute, out uri)) { ClearImagePath(); return; }
-            try { _Image.Source = new BitmapImage(uri); }
-            catch (Exception ex) { Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); ClearImagePath(); }
+            if (string.IsNullOrEmpty(aPath) || !Uri.TryCreate(aPath, UriKind.RelativeOrAbsolute, out uri))
+            {
+                ClearImagePath();
+                return;
+            }
+            try
+            {
+                _Image.Source = new BitmapImage(uri);
+            }
+            catch (Exception ex)
+            {
+                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                ClearImagePath();
+            }
         }
     }
 }

@@ -22,7 +22,12 @@ namespace Editor.Application.Operate.NavigateTree
             _Control = aControl;
             _Tree.InitControl(aControl.MyTreeView, aControl.MyTreeScrollBar, TreeViewSelectType.Single);
             _Tree.CallbackTreeSelectChanged = i => { if (_Tree.TreeKey != null) MainManager.ToDisplayCenter(_Tree.TreeKey); };
-            _Tree.CallbackTreeLoadingComplete = t => { var cb = _OnLoaded; _OnLoaded = null; if (cb != null) cb(t.Key); };
+            _Tree.CallbackTreeLoadingComplete = t =>
+            {
+                var cb = _OnLoaded;
+                _OnLoaded = null;
+                if (cb != null) cb(t.Key);
+            };
             aControl.TextBox_Search.KeyDown += (s, e) => { if (e.Key == Key.Enter) ToSearch(aControl.TextBox_Search.Text); };
         }
 
@@ -42,7 +47,10 @@ namespace Editor.Application.Operate.NavigateTree
             _Tree.Loading(task);
         }
 
-        public void ToClearTree() { _Tree.ToClear(); }
+        public void ToClearTree()
+        {
+            _Tree.ToClear();
+        }
 
         /// <summary>重新加载当前账户的树，保留所选节点。</summary>
         public void ToUpdateDisplay()
@@ -52,12 +60,21 @@ namespace Editor.Application.Operate.NavigateTree
             _Tree.Loading(new TreeViewSearchTask { Key = _Tree.TreeKey, SelectIndex = sel });
         }
 
-        public List<TreeViewNode> GetPlanNodes() { return _Tree.Nodes().Where(n => n.ItemType == EDataType.Plan).ToList(); }
+        public List<TreeViewNode> GetPlanNodes()
+        {
+            return _Tree.Nodes().Where(n => n.ItemType == EDataType.Plan).ToList();
+        }
 
-        public List<TreeViewNode> GetGroupNodes(long aPlanIndex) { return _Tree.Nodes().Where(n => n.ItemType == EDataType.Group && n.Parent != null && n.Parent.Index == aPlanIndex).ToList(); }
+        public List<TreeViewNode> GetGroupNodes(long aPlanIndex)
+        {
+            return _Tree.Nodes().Where(n => n.ItemType == EDataType.Group && n.Parent != null && n.Parent.Index == aPlanIndex).ToList();
+        }
 
         /// <summary>选中的单元；选中的不是单元时为空。</summary>
-        public List<long> GetSelectGroupIndex() { return Selected(EDataType.Group); }
+        public List<long> GetSelectGroupIndex()
+        {
+            return Selected(EDataType.Group);
+        }
 
         /// <summary>选中的计划，或选中单元所属的计划。</summary>
         public List<long> GetSelectPlanIndex()
@@ -80,17 +97,37 @@ namespace Editor.Application.Operate.NavigateTree
             oGroupList = _Tree.Nodes().Where(n => n.ItemType == EDataType.Group).Select(n => n.Index).ToList();
         }
 
-        public TreeViewNode GetTreeNodeByIndex(long aIndex) { return _Tree.GetNode(aIndex); }
+        public TreeViewNode GetTreeNodeByIndex(long aIndex)
+        {
+            return _Tree.GetNode(aIndex);
+        }
 
-        public void ToBringIntotem(long aIndex) { _Tree.BringInto(aIndex); }
+        public void ToBringIntotem(long aIndex)
+        {
+            _Tree.BringInto(aIndex);
+        }
 
-        public void ToSelectTreeItem(long aIndex) { InvokeHelper.Invoke(_Control, () => _Tree.ToSelect(aIndex)); }
+        public void ToSelectTreeItem(long aIndex)
+        {
+            InvokeHelper.Invoke(_Control, () => _Tree.ToSelect(aIndex));
+        }
 
-        public void ToSelectTreeItem(List<long> aIndexs) { if (aIndexs != null && aIndexs.Count > 0) ToSelectTreeItem(aIndexs[0]); }
+        public void ToSelectTreeItem(List<long> aIndexs)
+        {
+            if (aIndexs != null && aIndexs.Count > 0) ToSelectTreeItem(aIndexs[0]);
+        }
 
-        public void ToUpdateName(long aIndex, string aName) { var n = _Tree.GetNode(aIndex); if (n != null) InvokeHelper.Invoke(_Control, () => n.Name = aName); }
+        public void ToUpdateName(long aIndex, string aName)
+        {
+            var n = _Tree.GetNode(aIndex);
+            if (n != null) InvokeHelper.Invoke(_Control, () => n.Name = aName);
+        }
 
-        public void ToUpdatePause(long aIndex, EPause aPause) { var n = _Tree.GetNode(aIndex); if (n != null) InvokeHelper.Invoke(_Control, () => n.Pause = aPause); }
+        public void ToUpdatePause(long aIndex, EPause aPause)
+        {
+            var n = _Tree.GetNode(aIndex);
+            if (n != null) InvokeHelper.Invoke(_Control, () => n.Pause = aPause);
+        }
 
         public void ToAddNode(long aParentIndex, EDataType aItemType, long aUuid, string aName, int aPause, long aID)
         {

@@ -14,7 +14,11 @@ namespace Editor.Application.ExControls.Controls.Filter
         public string DefaultText
         {
             get { return _defaultText; }
-            set { if (string.IsNullOrEmpty(Text) || Text == _defaultText) Text = value ?? ""; _defaultText = value ?? ""; }
+            set
+            {
+                if (string.IsNullOrEmpty(Text) || Text == _defaultText) Text = value ?? "";
+                _defaultText = value ?? "";
+            }
         }
 
         protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e)

@@ -7,7 +7,20 @@ namespace Report.MainReport.CustomControls.CenterGrid.CellModel
     {
         public event PropertyChangedEventHandler PropertyChanged;
         private string _sourceTip;
-        public string SourceTip { get { return _sourceTip; } set { _sourceTip = value; OnpropertyChanged("SourceTip"); } }
-        protected void OnpropertyChanged(string aName) { PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(aName)); }
+
+        public string SourceTip
+        {
+            get { return _sourceTip; }
+            set
+            {
+                _sourceTip = value;
+                OnpropertyChanged("SourceTip");
+            }
+        }
+
+        protected void OnpropertyChanged(string aName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(aName));
+        }
     }
 }

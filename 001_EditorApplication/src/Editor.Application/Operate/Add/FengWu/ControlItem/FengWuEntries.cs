@@ -39,7 +39,11 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
                 row.Children.Add(new TextBox { Width = 150, Margin = new Thickness(2) });
             }
             var delete = new Button { Content = "删除", Margin = new Thickness(2) };
-            delete.Click += (s, e) => { Panel_Source.Children.Remove(row); Button_Add.Visibility = Visibility.Visible; };
+            delete.Click += (s, e) =>
+            {
+                Panel_Source.Children.Remove(row);
+                Button_Add.Visibility = Visibility.Visible;
+            };
             row.Children.Add(delete);
             Panel_Source.Children.Add(row);
             Button_Add.Visibility = Panel_Source.Children.Count >= _Max ? Visibility.Collapsed : Visibility.Visible;
@@ -63,9 +67,15 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
     {
         private readonly CheckBox CheckBox_HasDesc = new CheckBox { Content = "显示描述", IsChecked = true, Margin = new Thickness(5) };
 
-        public FengWuLists() : base(6, "标题", "描述", "链接文字", "网址") { Root.Children.Insert(0, CheckBox_HasDesc); }
+        public FengWuLists() : base(6, "标题", "描述", "链接文字", "网址")
+        {
+            Root.Children.Insert(0, CheckBox_HasDesc);
+        }
 
-        public bool HasDesc { get { return CheckBox_HasDesc.IsChecked == true; } }
+        public bool HasDesc
+        {
+            get { return CheckBox_HasDesc.IsChecked == true; }
+        }
 
         public List<ListsType> GetDataModel()
         {
@@ -76,7 +86,9 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
     /// <summary>Windows 输入（WindowsAdd）：1-4 个条目，每条含标题、描述、图片地址、地址。</summary>
     public class FengWuWindow : FengWuEntries
     {
-        public FengWuWindow() : base(4, "标题", "描述", "图片", "网址") { }
+        public FengWuWindow() : base(4, "标题", "描述", "图片", "网址")
+        {
+        }
 
         public List<WindowsType> GetDataModel()
         {
@@ -87,7 +99,9 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
     /// <summary>Links 输入（LinksAdd）：1-10 个链接，每个含文字和地址。</summary>
     public class FengWuLinks : FengWuEntries
     {
-        public FengWuLinks() : base(10, "链接文字", "网址") { }
+        public FengWuLinks() : base(10, "链接文字", "网址")
+        {
+        }
 
         public List<LinksType> GetDataModel()
         {

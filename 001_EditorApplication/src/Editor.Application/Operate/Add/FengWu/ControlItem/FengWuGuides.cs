@@ -28,7 +28,11 @@ namespace Editor.Application.Operate.Add.FengWu.ControlItem
         private void AddItem()
         {
             var item = new FengWuShortGuidesItem { mKey = mKey, mOwner = mOwner, CanDelete = Panel_Source.Children.Count > 0 };
-            item.DeleteEvent += (s, e) => { Panel_Source.Children.Remove(item); Button_Add.Visibility = Visibility.Visible; };
+            item.DeleteEvent += (s, e) =>
+            {
+                Panel_Source.Children.Remove(item);
+                Button_Add.Visibility = Visibility.Visible;
+            };
             Panel_Source.Children.Add(item);
             if (Panel_Source.Children.Count >= 3) Button_Add.Visibility = Visibility.Collapsed;
         }
