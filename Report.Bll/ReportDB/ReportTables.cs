@@ -13,10 +13,10 @@ namespace Report.Bll.ReportDB
             get { return BLLFactory.AccountRpt; }
         }
 
-        protected override object ToView(MAccountRpt m, BaseReportFileFilter f)
+        protected override object ToView(MAccountRpt aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VAccountRpt { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VAccountRpt { VAccountName = aFilter.AccountName, VDataRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -29,10 +29,10 @@ namespace Report.Bll.ReportDB
             get { return BLLFactory.SublinkRpt; }
         }
 
-        protected override object ToView(MSublinkRpt m, BaseReportFileFilter f)
+        protected override object ToView(MSublinkRpt aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VSublinkRpt { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VSublinkRpt { VAccountName = aFilter.AccountName, VDateRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -48,10 +48,10 @@ namespace Report.Bll.PlanReport
             get { return BLLFactory.Plan; }
         }
 
-        protected override object ToView(MPlan m, BaseReportFileFilter f)
+        protected override object ToView(MPlan aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VPlan { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VPlan { VAccountName = aFilter.AccountName, VDataRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -67,10 +67,10 @@ namespace Report.Bll.GroupReport
             get { return BLLFactory.Group; }
         }
 
-        protected override object ToView(MGroup m, BaseReportFileFilter f)
+        protected override object ToView(MGroup aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VGroup { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VGroup { VAccountName = aFilter.AccountName, VDataRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -86,10 +86,10 @@ namespace Report.Bll.KeywordReport
             get { return BLLFactory.Keyword; }
         }
 
-        protected override object ToView(MKeyword m, BaseReportFileFilter f)
+        protected override object ToView(MKeyword aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VKeyword { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VKeyword { VAccountName = aFilter.AccountName, VDateRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -105,10 +105,10 @@ namespace Report.Bll.IdeaReport
             get { return BLLFactory.IdeaRpt; }
         }
 
-        protected override object ToView(MIdeaRpt m, BaseReportFileFilter f)
+        protected override object ToView(MIdeaRpt aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VCreative { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VCreative { VAccountName = aFilter.AccountName, VDateRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -124,10 +124,10 @@ namespace Report.Bll.FengwuReport
             get { return BLLFactory.FengwuRpt; }
         }
 
-        protected override object ToView(MFengwuRpt m, BaseReportFileFilter f)
+        protected override object ToView(MFengwuRpt aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VFengwuRpt { VAccountName = f.AccountName, VDataRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VFengwuRpt { VAccountName = aFilter.AccountName, VDataRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -143,10 +143,10 @@ namespace Report.Bll.SingleQuerywordReport
             get { return BLLFactory.SingleQueryword; }
         }
 
-        protected override object ToView(MSingleQueryword m, BaseReportFileFilter f)
+        protected override object ToView(MSingleQueryword aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VQueryword { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
-            v.CopySingleNew(m);
+            var v = new VQueryword { VAccountName = aFilter.AccountName, VDateRange = DateRange(aModel.RDate, aFilter) };
+            v.CopySingleNew(aModel);
             return v;
         }
     }
@@ -162,10 +162,10 @@ namespace Report.Bll.InvalidClickReport
             get { return BLLFactory.InvalidClick; }
         }
 
-        protected override object ToView(MInvalidClick m, BaseReportFileFilter f)
+        protected override object ToView(MInvalidClick aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VInvalidateClick { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VInvalidateClick { VAccountName = aFilter.AccountName, VDateRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -181,12 +181,12 @@ namespace Report.Bll.RegionReport
             get { return BLLFactory.AccountRegion; }
         }
 
-        protected override object ToView(MAccountRegion m, BaseReportFileFilter f)
+        protected override object ToView(MAccountRegion aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VRegion { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
+            var v = new VRegion { VAccountName = aFilter.AccountName, VDateRange = DateRange(aModel.RDate, aFilter) };
             // 省名按地区代码取自平台的地区表（与导出相同）
-            v.VProvinceName = BReportFactory.RegionFactory.GetRegionByAreaCode(m.RegionID)?.areaname ?? "";
-            v.CopyNew(m);
+            v.VProvinceName = BReportFactory.RegionFactory.GetRegionByAreaCode(aModel.RegionID)?.areaname ?? "";
+            v.CopyNew(aModel);
             return v;
         }
     }
@@ -199,10 +199,10 @@ namespace Report.Bll.RegionReport
             get { return BLLFactory.CityReport; }
         }
 
-        protected override object ToView(MCityReport m, BaseReportFileFilter f)
+        protected override object ToView(MCityReport aModel, BaseReportFileFilter aFilter)
         {
-            var v = new VCity { VAccountName = f.AccountName, VDateRange = DateRange(m.RDate, f) };
-            v.CopyNew(m);
+            var v = new VCity { VAccountName = aFilter.AccountName, VDateRange = DateRange(aModel.RDate, aFilter) };
+            v.CopyNew(aModel);
             return v;
         }
     }

@@ -68,22 +68,22 @@ namespace Report.MainReport.ReportChart
         }
 
         /// <summary>同 AccountCostPie 的日期条件：开始为今天只取今天；结束为今天取今天或开始至昨天；否则取开始至结束。</summary>
-        internal static List<SqlWhere> GetWheres(DateTime startDate, DateTime endDate)
+        internal static List<SqlWhere> GetWheres(DateTime aStartDate, DateTime aEndDate)
         {
             string today = DateTime.Now.ToString("yyyy-MM-dd");
-            if (startDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
+            if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 return new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, today) };
-            if (endDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
+            if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 return new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, MAccountRpt.c_rDate, today),
-                    BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, MAccountRpt.c_rDate, startDate, DateTime.Now.AddDays(-1)) };
-            return new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate, startDate, endDate) };
+                    BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.Or, MAccountRpt.c_rDate, aStartDate, DateTime.Now.AddDays(-1)) };
+            return new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereBetweenAnd(ESqlConnectionSign.And, MAccountRpt.c_rDate, aStartDate, aEndDate) };
         }
 
         /// <summary>同 AccountCostPie：按所选设备只显示 PC 或手机，全部时都显示。</summary>
-        internal static void SetVisible(PieSeries aPc, PieSeries aMobile, DeviceType type)
+        internal static void SetVisible(PieSeries aPc, PieSeries aMobile, DeviceType aType)
         {
-            aPc.Visibility = type == DeviceType.Mobile ? Visibility.Collapsed : Visibility.Visible;
-            aMobile.Visibility = type == DeviceType.PC ? Visibility.Collapsed : Visibility.Visible;
+            aPc.Visibility = aType == DeviceType.Mobile ? Visibility.Collapsed : Visibility.Visible;
+            aMobile.Visibility = aType == DeviceType.PC ? Visibility.Collapsed : Visibility.Visible;
         }
     }
 }
