@@ -8,7 +8,7 @@ using Editor.Domain.SQL.Enum;
 
 namespace Editor.Domain.Common.Filter
 {
-    /// <summary>高级搜索的列（issue 21）：各自指明其 JW_* 列、表、值类型和标题。</summary>
+    /// <summary>高级搜索的列：各自指明其 JW_* 列、表、值类型和标题。</summary>
     public enum EAdSearchAll
     {
         [SearchColumn("Pause", "JW_Plan", SearchColumnValueType.Collection, "CampaignPause")] CampaignPause = 0,

@@ -19,7 +19,7 @@ namespace Editor.Application.Command
     /// </summary>
     public static partial class EditCommand
     {
-        /// <summary>在列表和树中重新显示编辑过的行（类型、UUID）（MainManager，issue 15）；测试可换成自己的实现。</summary>
+        /// <summary>在列表和树中重新显示编辑过的行（类型、UUID）（MainManager）；测试可换成自己的实现。</summary>
         public static Action<DBKey, EDataType, List<long>> ToRefresh = (aKey, aType, aUuids) => RefreshGrid(aKey, aType, aUuids);
 
         static partial void RefreshGrid(DBKey aKey, EDataType aType, List<long> aUuids);
