@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Newtonsoft.Json.Linq;
+using Pro.Common.LogCenter;
 using Pro.QH360API;
 
 namespace Editor.BLL.CheckRank
@@ -63,7 +64,7 @@ namespace Editor.BLL.CheckRank
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("QueryActuality.QueryPriceRank", ex);
+                LogHelper.Instance.Print.Error("QueryActuality.QueryPriceRank", ex);
                 return false;
             }
         }

@@ -9,6 +9,7 @@ using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Pro.Common.LogCenter;
 using Pro.QH360API;
 using Pro.QH360API.Common;
 
@@ -58,7 +59,7 @@ namespace Editor.BLL.EditorDB
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("BAccount.InitAccountData " + aAccountID, ex);
+                LogHelper.Instance.Print.Error("BAccount.InitAccountData " + aAccountID, ex);
                 return false;
             }
         }

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Editor.BLL.CheckRank;
 using Editor.BLL.Validate;
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
@@ -24,7 +27,7 @@ namespace Editor.BLL.EditorDB
         /// PCLowestPrice；查排名的结果存入 TargetRank / RankRegion / RankTime。这些列是平台给的
         /// 数据，不算本地修改。任务被取消时返回 false。
         /// </summary>
-        public static bool _EditRank(TaskCommand aTask, DBKey aKey, System.Collections.Concurrent.ConcurrentDictionary<long, CheckRank.QueryResult> aResults, EQueryType aType)
+        public static bool _EditRank(TaskCommand aTask, DBKey aKey, ConcurrentDictionary<long, QueryResult> aResults, EQueryType aType)
         {
             if (aResults == null) return true;
             var rows = GetList(aKey, aResults.Keys.ToList());
@@ -36,7 +39,7 @@ namespace Editor.BLL.EditorDB
                 k.PCLowestPrice = r.LowestPrice;
                 k.TargetRank = r.Rank;
                 k.RankRegion = r.Region;
-                k.RankTime = System.DateTime.Now;
+                k.RankTime = DateTime.Now;
             }
             if (aTask != null && aTask.IsCancel) return false;
             Dal.Update(Conn(aKey), rows.Cast<object>(), aType == EQueryType.Rank ? new[] { "TargetRank", "RankRegion", "RankTime" } : new[] { "PCLeftPrice", "PCLeftThreePrice", "PCLowestPrice" });
@@ -111,7 +114,7 @@ namespace Editor.BLL.EditorDB
 
         private static bool Same(string a, string b)
         {
-            return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), System.StringComparison.OrdinalIgnoreCase);
+            return string.Equals((a ?? "").Trim(), (b ?? "").Trim(), StringComparison.OrdinalIgnoreCase);
         }
     }
 

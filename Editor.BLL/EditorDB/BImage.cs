@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Editor.BLL.Factory;
 using Editor.Domain.Common;
@@ -11,6 +12,7 @@ using Editor.Domain.SQL.Model;
 using MySqlConnector;
 using Newtonsoft.Json.Linq;
 using Pro.Common;
+using Pro.Common.LogCenter;
 using Pro.QH360API;
 using Pro.QH360API.Common;
 
@@ -56,7 +58,7 @@ namespace Editor.BLL.EditorDB
         public static List<MImage> GetListByGroupUUid(DBKey aKey, List<long> aGroupUuids, params SqlColumn[] aColumns)
         {
             var ids = BGroup.GetList(aKey, aGroupUuids ?? new List<long>())
-                .SelectMany(g => Pro.Common.MyJson.Deserialize<List<long>>(g.ImageIDs) ?? new List<long>()).Distinct().ToList();
+                .SelectMany(g => MyJson.Deserialize<List<long>>(g.ImageIDs) ?? new List<long>()).Distinct().ToList();
             return GetListByIdList(aKey, ids, aColumns);
         }
 
@@ -209,7 +211,7 @@ namespace Editor.BLL.EditorDB
         {
             try
             {
-                byte[] b = System.IO.File.ReadAllBytes(aImage.URL);
+                byte[] b = File.ReadAllBytes(aImage.URL);
                 Func<int, int> be16 = i => b[i] << 8 | b[i + 1];
                 if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P')
                 {
@@ -238,7 +240,7 @@ namespace Editor.BLL.EditorDB
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                LogHelper.Instance.Print.Error(ex);
             }
         }
 

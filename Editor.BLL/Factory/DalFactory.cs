@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Editor.Domain.EditorDB;
 
 namespace Editor.BLL.Factory
@@ -72,7 +73,7 @@ namespace Editor.BLL.Factory
         /// <summary>实体类型对应的表（按其 TableName 常量）。</summary>
         public TableDal For(Type aEntity)
         {
-            var f = aEntity.GetField("TableName", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy);
+            var f = aEntity.GetField("TableName", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
             return _ByName[(string)f.GetValue(null)];
         }
 

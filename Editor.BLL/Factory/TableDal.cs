@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Editor.Domain.SQL.Enum;
@@ -215,7 +218,7 @@ namespace Editor.BLL.Factory
         /// <summary>在该连接上执行；调用方给的连接未打开时，负责打开和关闭。</summary>
         public static TR Use<TR>(MySqlConnection aConn, Func<MySqlConnection, TR> aWork)
         {
-            bool open = aConn.State != System.Data.ConnectionState.Open;
+            bool open = aConn.State != ConnectionState.Open;
             if (open) aConn.Open();
             try
             {
@@ -242,7 +245,7 @@ namespace Editor.BLL.Factory
             {
                 return p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType);
             }
-            catch (System.IO.FileNotFoundException)
+            catch (FileNotFoundException)
             {
                 return false;
             }
@@ -260,8 +263,8 @@ namespace Editor.BLL.Factory
             if (t.IsInstanceOfType(v)) return v;
             if (t.IsEnum) return Enum.ToObject(t, Convert.ToInt64(v));
             if (t == typeof(bool)) return Convert.ToInt64(v) != 0;
-            if (t == typeof(string)) return Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
-            return Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
+            if (t == typeof(string)) return Convert.ToString(v, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -10,6 +11,7 @@ using Editor.Domain.EditorDB;
 using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
 using Pro.Common;
+using Pro.Common.LogCenter;
 
 namespace Editor.BLL.ImportExport.Export
 {
@@ -90,7 +92,7 @@ namespace Editor.BLL.ImportExport.Export
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ExportCsv " + (_Data == null ? "" : _Data.FilePath), ex);
+                LogHelper.Instance.Print.Error("ExportCsv " + (_Data == null ? "" : _Data.FilePath), ex);
                 return false;
             }
         }
@@ -105,7 +107,7 @@ namespace Editor.BLL.ImportExport.Export
             if (v == null) return "";
             if (v is Enum) return ((Enum)v).GetAttachBinderData() ?? v.ToString();
             if (v is DateTime) return (DateTime)v == DateTime.MinValue ? "" : ((DateTime)v).ToString("yyyy-MM-dd");
-            return Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
+            return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
         private static void Line(TextWriter aWriter, IEnumerable<string> aCells)

@@ -6,6 +6,7 @@ using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Jwsem.MainSDK.Models;
 using MySqlConnector;
+using Pro.Common.LogCenter;
 
 namespace Editor.BLL.UpdateDB
 {
@@ -54,7 +55,7 @@ namespace Editor.BLL.UpdateDB
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("UpdateDBHelper.ToUpdateDB " + name, ex);
+                LogHelper.Instance.Print.Error("UpdateDBHelper.ToUpdateDB " + name, ex);
                 return false;
             }
         }

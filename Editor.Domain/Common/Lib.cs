@@ -1,3 +1,4 @@
+using System.Diagnostics;
 namespace Editor.Domain.Common
 {
     /// <summary>记录用户操作（宿主的行为统计）；此处每条记录写一行 Trace。</summary>
@@ -10,7 +11,7 @@ namespace Editor.Domain.Common
 
         public static void InsertActivityRecordByCode(EUserActivityCode aCode)
         {
-            System.Diagnostics.Trace.WriteLine("UserActivity: " + aCode);
+            Trace.WriteLine("UserActivity: " + aCode);
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using Editor.Domain.CommEnum;
+using Pro.Common.LogCenter;
 
 namespace Editor.Domain.Common
 {
@@ -69,7 +70,7 @@ namespace Editor.Domain.Common
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                LogHelper.Instance.Print.Error(ex);
                 Complate(false, null, ex.Message);
             }
         }

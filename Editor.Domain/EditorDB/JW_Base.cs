@@ -3,6 +3,7 @@ using System.Linq;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 using Editor.Domain.Error;
+using Pro.Common;
 
 namespace Editor.Domain.EditorDB
 {
@@ -40,7 +41,7 @@ namespace Editor.Domain.EditorDB
                 var errors = new List<string>();
                 if (ConflictsStatus != 0) errors.Add(ErrorManager.GetValidationResult(ConflictsStatus).Message);
                 if (RepeatStatus != 0) errors.Add(ErrorManager.GetValidationResult(RepeatStatus).Message);
-                var status = Pro.Common.MyJson.Deserialize<List<LocalStatusModel>>(LocalStatus);
+                var status = MyJson.Deserialize<List<LocalStatusModel>>(LocalStatus);
                 if (status != null) errors.AddRange(status.Select(x => ErrorManager.GetValidationResult(x.ErrorCode).Message));
                 return string.Join("；", errors);
             }

@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
@@ -9,9 +10,9 @@ namespace Report.ExControls.Controls
         public BoxLabel()
         {
             Background = Brushes.Transparent;
-            Padding = new System.Windows.Thickness(0);
-            HorizontalContentAlignment = System.Windows.HorizontalAlignment.Center;
-            VerticalContentAlignment = System.Windows.VerticalAlignment.Center;
+            Padding = new Thickness(0);
+            HorizontalContentAlignment = HorizontalAlignment.Center;
+            VerticalContentAlignment = VerticalAlignment.Center;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Report.Model.Log;
 
 namespace Report.Bll.BCommons
 {
@@ -67,7 +68,7 @@ namespace Report.Bll.BCommons
                 }
                 catch (Exception ex)
                 {
-                    Report.Model.Log.MyLog.Log.Print.Error("LIFOTaskTimer", ex);
+                    MyLog.Log.Print.Error("LIFOTaskTimer", ex);
                 }
             }
         }

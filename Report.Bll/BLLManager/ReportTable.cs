@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Common;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -228,7 +229,7 @@ namespace Report.Bll.BLLManager
             if (t.IsInstanceOfType(aValue)) return aValue;
             if (t.IsEnum) return aValue is string ? Enum.Parse(t, (string)aValue, true) : Enum.ToObject(t, Convert.ToInt64(aValue));
             if (t == typeof(bool)) return Convert.ToInt64(aValue) != 0;
-            return Convert.ChangeType(aValue, t, System.Globalization.CultureInfo.InvariantCulture);
+            return Convert.ChangeType(aValue, t, CultureInfo.InvariantCulture);
         }
         #endregion
 

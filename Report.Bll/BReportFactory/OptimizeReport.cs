@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security;
@@ -71,7 +72,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
             return new Row(aCells.Select(c =>
             {
                 double d;
-                return aFigures && double.TryParse(c, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d)
+                return aFigures && double.TryParse(c, NumberStyles.Float, CultureInfo.InvariantCulture, out d)
                     ? new Cell { DataType = CellValues.Number, CellValue = new CellValue(c) }
                     : new Cell { DataType = CellValues.InlineString, InlineString = new InlineString(new Text(c ?? "")) };
             }));

@@ -4,6 +4,7 @@ using Jwsem.MainSDK.Models;
 using Report.Bll.BLLManager;
 using Report.Model.CommEnum;
 using Report.Model.Common;
+using Report.Model.Log;
 
 namespace Report.Bll.UpdateDB
 {
@@ -25,7 +26,7 @@ namespace Report.Bll.UpdateDB
             }
             catch (Exception ex)
             {
-                Report.Model.Log.MyLog.Log.Print.Error("ToUpdateDB", ex);
+                MyLog.Log.Print.Error("ToUpdateDB", ex);
                 return false;
             }
         }

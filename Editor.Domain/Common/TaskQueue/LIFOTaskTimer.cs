@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Pro.Common.LogCenter;
 
 namespace Editor.Domain.Common.TaskQueue
 {
@@ -67,7 +68,7 @@ namespace Editor.Domain.Common.TaskQueue
                 }
                 catch (Exception ex)
                 {
-                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                    LogHelper.Instance.Print.Error(ex);
                 }
                 lock (_lock)
                 {

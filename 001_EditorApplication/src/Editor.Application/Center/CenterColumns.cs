@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Editor.Domain.CommEnum;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Editor.Application.Center
@@ -47,7 +48,7 @@ namespace Editor.Application.Center
                 int i = int.Parse(p[1]);
                 return i < items.Count ? (string)items[i][p[2]] : null;
             }
-            catch (Newtonsoft.Json.JsonException)
+            catch (JsonException)
             {
                 return null;
             }

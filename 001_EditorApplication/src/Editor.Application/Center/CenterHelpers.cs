@@ -1,8 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
+using Editor.Application.CheckRankWin;
 using Editor.Application.CustomControls.JwTextBox;
+using Editor.Application.Manager;
+using Editor.Application.Operate.ActionPanel;
+using Editor.Application.Operate.Add;
 using Editor.Application.Operate.EditPanel;
+using Editor.BLL.EditorDB;
 using Editor.Domain.CommEnum;
+using Editor.Domain.EditorDB;
 
 namespace Editor.Application.Center
 {
@@ -37,16 +44,16 @@ namespace Editor.Application.Center
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
             aControl.Menu_LookingRank.Click += (s, e) => ShowRank(false);
-            aControl.Menu_QueryPrice.Click += (s, e) => { if (Manager.CheckManager.Permission_QueryPrice()) ShowRank(true); };
+            aControl.Menu_QueryPrice.Click += (s, e) => { if (CheckManager.Permission_QueryPrice()) ShowRank(true); };
         }
 
         /// <summary>查排名 / 查询价格：为选中的关键词打开查排名窗口（查询价格时勾选价格）。</summary>
         private void ShowRank(bool aPrice)
         {
-            var key = Manager.MainManager.CurrentDBKey;
+            var key = MainManager.CurrentDBKey;
             var uuids = GetSelectedUuid();
-            if (key == null || !Manager.CheckManager.SelectCheck(uuids)) return;
-            var window = new CheckRankWin.EditorShowRank(key, new Dictionary<string, List<long>> { { key.Key, uuids } }) { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner };
+            if (key == null || !CheckManager.SelectCheck(uuids)) return;
+            var window = new EditorShowRank(key, new Dictionary<string, List<long>> { { key.Key, uuids } }) { Owner = System.Windows.Application.Current.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
             window.RdBtn_QueryPrice.IsChecked = aPrice;
             window.ShowDialog();
         }
@@ -60,20 +67,20 @@ namespace Editor.Application.Center
             var edit = new IdeaEditHelper(aControl.Edit_Idea);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
-            new Operate.ActionPanel.ImageActionHelper(aControl.ImageAction_Idea)
+            new ImageActionHelper(aControl.ImageAction_Idea)
             {
-                GetKey = () => Manager.MainManager.CurrentDBKey,
+                GetKey = () => MainManager.CurrentDBKey,
                 // 选中创意所在的单元（与创意面板的图片相同），否则取树中选中的单元
                 GetGroupIds = () =>
                 {
                     var ids = GetSelectedUuid();
-                    return ids.Count > 0 ? Editor.BLL.EditorDB.BIdea.GetGroupIDList(Manager.MainManager.CurrentDBKey, ids) : Manager.MainManager.GetTreeSelectGroupIndex();
+                    return ids.Count > 0 ? BIdea.GetGroupIDList(MainManager.CurrentDBKey, ids) : MainManager.GetTreeSelectGroupIndex();
                 },
-                GetSelectedUuid = () => aControl.Edit_Idea.ImageListView.SelectedItems.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
-                GetAllUuid = () => aControl.Edit_Idea.ImageListView.Items.OfType<Editor.Domain.EditorDB.MImage>().Select(i => i.ID).ToList(),
-                DisplayImageList = () => edit.ToLoadData(Manager.MainManager.CurrentDBKey),
+                GetSelectedUuid = () => aControl.Edit_Idea.ImageListView.SelectedItems.OfType<MImage>().Select(i => i.ID).ToList(),
+                GetAllUuid = () => aControl.Edit_Idea.ImageListView.Items.OfType<MImage>().Select(i => i.ID).ToList(),
+                DisplayImageList = () => edit.ToLoadData(MainManager.CurrentDBKey),
             };
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.IdeaAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new IdeaAdd(key, parents).ShowDialog();
         }
     }
 
@@ -87,7 +94,7 @@ namespace Editor.Application.Center
             LoadEdit = edit.ToLoadData;
             // 电话面板按 "TextBox_Num" 比较字段名
             EditorTextBox.SetFieldPrefix(aControl.Edit_Phone, "TextBox_");
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.PhoneAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new PhoneAdd(key, parents).ShowDialog();
         }
     }
 
@@ -107,7 +114,7 @@ namespace Editor.Application.Center
     {
         public CenterMobileShortSublinksHelper(CenterMobileShortSublinks aControl) : base(aControl, EDataType.MobileShortSublinks, aControl.CenterMobileShortSublinksGrid)
         {
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.MobileShortSublinksAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new MobileShortSublinksAdd(key, parents).ShowDialog();
         }
     }
 
@@ -116,7 +123,7 @@ namespace Editor.Application.Center
     {
         public CenterPCShortSublinksHelper(CenterPCShortSublinks aControl) : base(aControl, EDataType.PCShortSublinks, aControl.CenterPCShortSublinksGrid)
         {
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.PCShortSublinksAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new PCShortSublinksAdd(key, parents).ShowDialog();
         }
     }
 
@@ -128,7 +135,7 @@ namespace Editor.Application.Center
             var edit = new ShortGuidesEditHelper(aControl.Edit_ShortGuides);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.ShortGuidesAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new ShortGuidesAdd(key, parents).ShowDialog();
         }
     }
 
@@ -140,7 +147,7 @@ namespace Editor.Application.Center
             var edit = new GuidesEditHelper(aControl.Edit_Guides);
             edit.GetSelectedUuid = GetSelectedUuid;
             LoadEdit = edit.ToLoadData;
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.GuidesAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new GuidesAdd(key, parents).ShowDialog();
         }
     }
 
@@ -149,7 +156,7 @@ namespace Editor.Application.Center
     {
         public CenterLinksHelper(CenterLinks aControl) : base(aControl, EDataType.Links, aControl.CenterLinksGrid)
         {
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.LinksAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new LinksAdd(key, parents).ShowDialog();
         }
     }
 
@@ -163,7 +170,7 @@ namespace Editor.Application.Center
             LoadEdit = edit.ToLoadData;
             // 列表面板按 nameof(ListsController.Control_X) 即 "Control_X" 比较字段名
             EditorTextBox.SetFieldPrefix(aControl.Edit_Lists, "Control_");
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.ListsAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new ListsAdd(key, parents).ShowDialog();
         }
     }
 
@@ -177,7 +184,7 @@ namespace Editor.Application.Center
             LoadEdit = edit.ToLoadData;
             // 橱窗面板按 "TextBox_Title1" 等完整的控件名比较字段名
             EditorTextBox.SetFieldPrefix(aControl.Edit_Windows, "TextBox_");
-            OpenAdd = (key, parents) => new Editor.Application.Operate.Add.WindowsAdd(key, parents).ShowDialog();
+            OpenAdd = (key, parents) => new WindowsAdd(key, parents).ShowDialog();
         }
     }
 }

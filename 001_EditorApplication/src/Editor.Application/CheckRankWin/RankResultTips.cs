@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Windows.Controls;
+using System.Windows.Data;
 using Editor.BLL.CheckRank;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
@@ -20,7 +21,7 @@ namespace Editor.Application.CheckRankWin
             foreach (var c in new[] { "Keyword:关键词", "Region:地域", "Rank:排名", "LeftPrice:左侧首位价", "LeftThreePrice:左侧前三价", "LowestPrice:最低展现价" })
             {
                 string[] p = c.Split(':');
-                grid.Columns.Add(new DataGridTextColumn { Header = p[1], Binding = new System.Windows.Data.Binding(p[0]) });
+                grid.Columns.Add(new DataGridTextColumn { Header = p[1], Binding = new Binding(p[0]) });
             }
             Content = grid;
         }

@@ -4,6 +4,7 @@ using System.Threading;
 using Editor.Application.Manager;
 using Editor.Domain.Common;
 using Editor.Domain.EditorDB;
+using Pro.Common.LogCenter;
 
 namespace Editor.Application.Command
 {
@@ -23,7 +24,7 @@ namespace Editor.Application.Command
                 }
                 catch (Exception ex)
                 {
-                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                    LogHelper.Instance.Print.Error(ex);
                     // 添加失败：提示原因，不回调，添加窗口留着以便修改后重试
                     MainManager.ShowMessage("添加失败：" + ex.Message);
                     return;

@@ -9,6 +9,7 @@ using Editor.Domain.CommEnum;
 using Editor.Domain.EditorDB;
 using Editor.Domain.SQL.Model;
 using Pro.Common;
+using Pro.Common.LogCenter;
 
 namespace Editor.Application.Command
 {
@@ -118,7 +119,7 @@ namespace Editor.Application.Command
         /// <summary>一次编辑的使用记录（统计替身只写一行日志，不记录别的）。</summary>
         public static void TrackingEdit(EDataType aType)
         {
-            Pro.Common.LogCenter.LogHelper.Instance.Print.Error("edit " + aType);
+            LogHelper.Instance.Print.Error("edit " + aType);
         }
 
         private static void Edit<T>(DBKey aKey, List<long> aUuids, string aField, object aValue) where T : JW_Base, new()

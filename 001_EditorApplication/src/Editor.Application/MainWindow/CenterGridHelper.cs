@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Editor.Application.Center;
+using Editor.Application.Manager;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 using Editor.Domain.Common.Filter;
@@ -156,7 +157,7 @@ namespace Editor.Application.MainWindow
 
         public void SetTemplateSearchDesc(EDataType aType, MTemplateSearch aSearch)
         {
-            Caption(aType, "Template", aSearch == null ? "" : "模板搜索：" + Editor.Application.Manager.FilterManager.Describe(aSearch.SearchItems), null);
+            Caption(aType, "Template", aSearch == null ? "" : "模板搜索：" + FilterManager.Describe(aSearch.SearchItems), null);
         }
 
         public void SetTemplateSearchVisibility(EDataType aType, Visibility aVisibility)

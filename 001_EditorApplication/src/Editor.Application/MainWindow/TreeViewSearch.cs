@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
 
 namespace Editor.Application.MainWindow
 {
     /// <summary>一次树加载：账户、加载后要选中的节点以及过滤条件（Text: string、Exist: TreeViewSearchExist、OnlineStatus: EOnlineStatus、Pause: EPause）。</summary>
     public class TreeViewSearchTask
     {
-        public Editor.Domain.Common.DBKey Key { get; set; }
+        public DBKey Key { get; set; }
         public List<long> SelectIndex { get; set; }
         public Dictionary<TreeViewSearchType, object> Search { get; } = new Dictionary<TreeViewSearchType, object>();
     }

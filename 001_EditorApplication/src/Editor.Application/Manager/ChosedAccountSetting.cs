@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Editor.Domain.Config;
@@ -26,7 +27,7 @@ namespace Editor.Application.Manager
                 list.Remove(id);
                 if (id > 0) list.Insert(0, id);
             }
-            list = list.Take(System.Math.Max(1, EditorConfig.ChosedAccountCount)).ToList();
+            list = list.Take(Math.Max(1, EditorConfig.ChosedAccountCount)).ToList();
             new IniFileHelper(EditorConfig.EditorSettingFilePath).WriteString(EditorConfig.EditorSettingIni, ThisSettingChosedAccount, MyJson.SerializeObject(list));
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
+using Report.ExControls.Windows;
 
 namespace Editor.Application.Manager
 {
@@ -14,7 +15,7 @@ namespace Editor.Application.Manager
         {
             if (aKey != null && GetCommand(aKey) != null)
             {
-                Report.ExControls.Windows.MessageDialog.Show("当前账户有任务正在执行，请稍后再试");
+                MessageDialog.Show("当前账户有任务正在执行，请稍后再试");
                 return null;
             }
             var comm = new TaskCommand(aKey, aTaskName, aWork, aTaskType, aIsAutoClose);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Editor.Application.Center;
+using Editor.BLL.EditorDB;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 using Editor.Domain.Common.Filter;
@@ -45,7 +46,7 @@ namespace Editor.Application.Manager
             // 范围按单元级取时，GetFilterWhere_RepeatKey 返回作用于关键词的条件。
             if (aType == EDataType.Keyword && MainFilter.RepeatKeyword)
             {
-                if (aKey != null) Editor.BLL.EditorDB.BKeyword.UpdateRepeat(aKey, EditorSettingManager.LoadDelRepeatKeywordSetting());
+                if (aKey != null) BKeyword.UpdateRepeat(aKey, EditorSettingManager.LoadDelRepeatKeywordSetting());
                 list.AddRange(GetFilterWhere_RepeatKey(EDataType.Group));
             }
             return list;

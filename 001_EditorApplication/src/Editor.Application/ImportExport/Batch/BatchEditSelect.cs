@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using Editor.Application.MainWindow;
 using Editor.Domain.CommEnum;
@@ -47,7 +48,7 @@ namespace Editor.Application.ImportExport.Batch
         internal static Grid Layout(Control aTree, TextEditor aEditor, CheckBox aReplace)
         {
             var grid = new Grid();
-            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new System.Windows.GridLength(aTree == null ? 0 : 220) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(aTree == null ? 0 : 220) });
             grid.ColumnDefinitions.Add(new ColumnDefinition());
             if (aTree != null) grid.Children.Add(aTree);
             var right = new DockPanel();

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using Editor.Domain.Common;
+using Pro.Common.LogCenter;
 
 namespace Editor.Application.Operate.EditPanel
 {
@@ -47,7 +48,7 @@ namespace Editor.Application.Operate.EditPanel
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                LogHelper.Instance.Print.Error(ex);
                 ClearImagePath();
             }
         }

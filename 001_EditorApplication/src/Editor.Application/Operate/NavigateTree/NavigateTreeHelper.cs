@@ -7,6 +7,7 @@ using Editor.Application.Manager;
 using Editor.Application.MainWindow;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
+using Pro.Common;
 
 namespace Editor.Application.Operate.NavigateTree
 {
@@ -35,7 +36,7 @@ namespace Editor.Application.Operate.NavigateTree
         public void ToLoadAnsy(DBKey aKey, List<long> aIndexs, Action<DBKey> aLoaded)
         {
             _OnLoaded = aLoaded;
-            var task = new TreeViewSearchTask { Key = aKey, SelectIndex = aIndexs != null && aIndexs.Count > 0 ? aIndexs : new List<long> { Pro.Common.MyConvert.ToLong(aKey.Key) } };
+            var task = new TreeViewSearchTask { Key = aKey, SelectIndex = aIndexs != null && aIndexs.Count > 0 ? aIndexs : new List<long> { MyConvert.ToLong(aKey.Key) } };
             _Tree.Loading(task);
         }
 

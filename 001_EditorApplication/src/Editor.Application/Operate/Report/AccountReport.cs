@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using Editor.Application.Command;
 using Editor.Application.Manager;
@@ -10,7 +11,7 @@ namespace Editor.Application.Operate.Report
     /// <summary>账户最近 7 天的数据（展现、点击、消费），取自后台报表缓存。</summary>
     public class AccountReport : UserControl
     {
-        public TextBlock TextBlock_Report { get; } = new TextBlock { Margin = new System.Windows.Thickness(5) };
+        public TextBlock TextBlock_Report { get; } = new TextBlock { Margin = new Thickness(5) };
 
         public AccountReport()
         {
