@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Editor.Domain.Common;
 using Editor.Domain.CommEnum;
 using Newtonsoft.Json.Linq;
+using Pro.Common.LogCenter;
 using Pro.QH360API;
 
 namespace Editor.BLL.CheckRank
@@ -28,7 +29,10 @@ namespace Editor.BLL.CheckRank
         private static readonly ConcurrentDictionary<long, QueryResult> _Results = new ConcurrentDictionary<long, QueryResult>();
 
         /// <summary>最近一次查询的结果，按关键词 UUID。</summary>
-        public static ConcurrentDictionary<long, QueryResult> IDResultRankDit { get { return _Results; } }
+        public static ConcurrentDictionary<long, QueryResult> IDResultRankDit
+        {
+            get { return _Results; }
+        }
 
         public static void ClearDictionary()
         {
@@ -60,7 +64,7 @@ namespace Editor.BLL.CheckRank
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("QueryActuality.QueryPriceRank", ex);
+                LogHelper.Instance.Print.Error("QueryActuality.QueryPriceRank", ex);
                 return false;
             }
         }

@@ -9,6 +9,7 @@ using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Pro.Common.LogCenter;
 using Pro.QH360API;
 using Pro.QH360API.Common;
 
@@ -17,9 +18,15 @@ namespace Editor.BLL.EditorDB
     /// <summary>账户行（JW_Account）以及从平台（stubs/Pro.QH360API）下载该账户。</summary>
     public class BAccount
     {
-        private static TableDal Dal { get { return DalFactory.EditorDB.Account; } }
+        private static TableDal Dal
+        {
+            get { return DalFactory.EditorDB.Account; }
+        }
 
-        private static DBKey KeyOf(long aAccountID) { return new DBKey { DBType = EDBType.UserDB, Key = aAccountID.ToString() }; }
+        private static DBKey KeyOf(long aAccountID)
+        {
+            return new DBKey { DBType = EDBType.UserDB, Key = aAccountID.ToString() };
+        }
 
         /// <summary>账户自己的行；首次下载之前为 null。</summary>
         public static MAccount GetByAccountID(DBKey aKey, long aAccountID)
@@ -52,7 +59,7 @@ namespace Editor.BLL.EditorDB
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("BAccount.InitAccountData " + aAccountID, ex);
+                LogHelper.Instance.Print.Error("BAccount.InitAccountData " + aAccountID, ex);
                 return false;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Editor.Domain.EditorDB;
 
 namespace Editor.BLL.Factory
@@ -10,8 +11,15 @@ namespace Editor.BLL.Factory
         private static readonly DBManager _DBManager = new DBManager();
         private static readonly EditorDBTables _EditorDB = new EditorDBTables();
 
-        public static DBManager DBManager { get { return _DBManager; } }
-        public static EditorDBTables EditorDB { get { return _EditorDB; } }
+        public static DBManager DBManager
+        {
+            get { return _DBManager; }
+        }
+
+        public static EditorDBTables EditorDB
+        {
+            get { return _EditorDB; }
+        }
     }
 
     /// <summary>编辑器数据库的各表，各带一个作为行名称的列。</summary>
@@ -57,12 +65,15 @@ namespace Editor.BLL.Factory
         public TableDal Tabs { get; private set; }
 
         /// <summary>所有表。</summary>
-        public IEnumerable<TableDal> All { get { return _ByName.Values; } }
+        public IEnumerable<TableDal> All
+        {
+            get { return _ByName.Values; }
+        }
 
         /// <summary>实体类型对应的表（按其 TableName 常量）。</summary>
         public TableDal For(Type aEntity)
         {
-            var f = aEntity.GetField("TableName", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy);
+            var f = aEntity.GetField("TableName", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
             return _ByName[(string)f.GetValue(null)];
         }
 

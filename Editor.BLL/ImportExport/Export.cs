@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -10,6 +11,7 @@ using Editor.Domain.EditorDB;
 using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
 using Pro.Common;
+using Pro.Common.LogCenter;
 
 namespace Editor.BLL.ImportExport.Export
 {
@@ -90,19 +92,22 @@ namespace Editor.BLL.ImportExport.Export
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error("ExportCsv " + (_Data == null ? "" : _Data.FilePath), ex);
+                LogHelper.Instance.Print.Error("ExportCsv " + (_Data == null ? "" : _Data.FilePath), ex);
                 return false;
             }
         }
 
-        private static SqlColumn[] Columns(string aName) { return new[] { new SqlColumn { ColumnName = aName } }; }
+        private static SqlColumn[] Columns(string aName)
+        {
+            return new[] { new SqlColumn { ColumnName = aName } };
+        }
 
         private static string Text(object v)
         {
             if (v == null) return "";
             if (v is Enum) return ((Enum)v).GetAttachBinderData() ?? v.ToString();
             if (v is DateTime) return (DateTime)v == DateTime.MinValue ? "" : ((DateTime)v).ToString("yyyy-MM-dd");
-            return Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
+            return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
         private static void Line(TextWriter aWriter, IEnumerable<string> aCells)
@@ -114,7 +119,10 @@ namespace Editor.BLL.ImportExport.Export
     /// <summary>整个账户：所有类型，每类一节。</summary>
     public class AccountExport : ExportCsv
     {
-        public AccountExport(TaskCommand aTask, DBKey aKey, ExportSelectModel aData) : base(aTask, aKey, null, aData) { }
+        public AccountExport(TaskCommand aTask, DBKey aKey, ExportSelectModel aData) : base(aTask, aKey, null, aData)
+        {
+        }
+
         public bool ToAccountExport()
         {
             return Export(typeof(MPlan), typeof(MGroup), typeof(MKeyword), typeof(MIdea), typeof(MSublink), typeof(MPhone), typeof(MWindows), typeof(MGuides),
@@ -124,7 +132,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class PlanExportCsv : ExportCsv
     {
-        public PlanExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public PlanExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToPlanExport()
         {
             return Export(typeof(MPlan));
@@ -133,7 +144,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class GroupExportCsv : ExportCsv
     {
-        public GroupExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public GroupExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToGroupExport()
         {
             return Export(typeof(MGroup));
@@ -142,7 +156,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class KeywordExportCsv : ExportCsv
     {
-        public KeywordExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public KeywordExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToKeywordExport()
         {
             return Export(typeof(MKeyword));
@@ -151,7 +168,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class IdeaExportCsv : ExportCsv
     {
-        public IdeaExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public IdeaExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToIdeaExport()
         {
             return Export(typeof(MIdea));
@@ -160,7 +180,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class PhoneExportCsv : ExportCsv
     {
-        public PhoneExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public PhoneExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToPhoneExport()
         {
             return Export(typeof(MPhone));
@@ -169,7 +192,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class SublinkExportCsv : ExportCsv
     {
-        public SublinkExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public SublinkExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToSublinkExport()
         {
             return Export(typeof(MSublink));
@@ -178,7 +204,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class WindowsExportCsv : ExportCsv
     {
-        public WindowsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public WindowsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToWindowsExport()
         {
             return Export(typeof(MWindows));
@@ -187,7 +216,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class GuidesExportCsv : ExportCsv
     {
-        public GuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public GuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToGuidesExport()
         {
             return Export(typeof(MGuides));
@@ -196,7 +228,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class LinksExportCsv : ExportCsv
     {
-        public LinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public LinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToLinksExport()
         {
             return Export(typeof(MLinks));
@@ -205,7 +240,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class ListsExportCsv : ExportCsv
     {
-        public ListsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public ListsExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToListsExport()
         {
             return Export(typeof(MLists));
@@ -214,7 +252,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class PCShortSublinksExportCsv : ExportCsv
     {
-        public PCShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public PCShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToPCShortSublinksExport()
         {
             return Export(typeof(MPCShortSublinks));
@@ -223,7 +264,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class MobileShortSublinksExportCsv : ExportCsv
     {
-        public MobileShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public MobileShortSublinksExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToMobileShortSublinksExport()
         {
             return Export(typeof(MMobileShortSublinks));
@@ -232,7 +276,10 @@ namespace Editor.BLL.ImportExport.Export
 
     public class ShortGuidesExportCsv : ExportCsv
     {
-        public ShortGuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData) { }
+        public ShortGuidesExportCsv(TaskCommand aTask, DBKey aKey, List<long> aUuids, ExportSelectModel aData) : base(aTask, aKey, aUuids, aData)
+        {
+        }
+
         public bool ToShortGuidesExport()
         {
             return Export(typeof(MShortGuides));

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Pro.Common.LogCenter;
 
 namespace Editor.Domain.Common.TaskQueue
 {
@@ -22,7 +23,9 @@ namespace Editor.Domain.Common.TaskQueue
         private LIFOTaskState _pending;
         private LIFOTaskState _running;
 
-        public LIFOTaskTimer(Action<LIFOTaskState> aCallback) : this(aCallback, DefaultDelay) { }
+        public LIFOTaskTimer(Action<LIFOTaskState> aCallback) : this(aCallback, DefaultDelay)
+        {
+        }
 
         public LIFOTaskTimer(Action<LIFOTaskState> aCallback, int aDelay)
         {
@@ -65,7 +68,7 @@ namespace Editor.Domain.Common.TaskQueue
                 }
                 catch (Exception ex)
                 {
-                    Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                    LogHelper.Instance.Print.Error(ex);
                 }
                 lock (_lock)
                 {

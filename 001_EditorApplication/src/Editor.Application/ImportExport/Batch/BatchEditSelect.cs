@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using Editor.Application.MainWindow;
 using Editor.Domain.CommEnum;
@@ -39,13 +40,15 @@ namespace Editor.Application.ImportExport.Batch
             Content = Layout(null, MyTextEditor, CheckBox_Replace);
         }
 
-        public void InitControl(DBKey aKey, EDataType aDataType, BatchWindow aWindow) { }
+        public void InitControl(DBKey aKey, EDataType aDataType, BatchWindow aWindow)
+        {
+        }
 
         /// <summary>左侧为树（如有）；右侧为提示、文本行和选项。</summary>
         internal static Grid Layout(Control aTree, TextEditor aEditor, CheckBox aReplace)
         {
             var grid = new Grid();
-            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new System.Windows.GridLength(aTree == null ? 0 : 220) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(aTree == null ? 0 : 220) });
             grid.ColumnDefinitions.Add(new ColumnDefinition());
             if (aTree != null) grid.Children.Add(aTree);
             var right = new DockPanel();

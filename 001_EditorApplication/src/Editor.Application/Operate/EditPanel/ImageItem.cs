@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using Editor.Domain.Common;
+using Pro.Common.LogCenter;
 
 namespace Editor.Application.Operate.EditPanel
 {
@@ -36,9 +37,20 @@ namespace Editor.Application.Operate.EditPanel
         public void SetImagePathAsyn(string aPath)
         {
             Uri uri;
-            if (string.IsNullOrEmpty(aPath) || !Uri.TryCreate(aPath, UriKind.RelativeOrAbsolute, out uri)) { ClearImagePath(); return; }
-            try { _Image.Source = new BitmapImage(uri); }
-            catch (Exception ex) { Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); ClearImagePath(); }
+            if (string.IsNullOrEmpty(aPath) || !Uri.TryCreate(aPath, UriKind.RelativeOrAbsolute, out uri))
+            {
+                ClearImagePath();
+                return;
+            }
+            try
+            {
+                _Image.Source = new BitmapImage(uri);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Print.Error(ex);
+                ClearImagePath();
+            }
         }
     }
 }
