@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
@@ -11,14 +12,18 @@ using Editor.Application.Command;
 using Editor.Application.CustomControls.CustomDataGrid;
 using Editor.Application.CustomControls.JwBusySign;
 using Editor.Application.Manager;
+using Editor.BLL.ImportExport.Export;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 using Editor.Domain.Common.TaskQueue;
 using Editor.Domain.EditorDB;
 using Editor.Domain.SQL.Model;
+using Microsoft.Win32;
+using Pro.Common.LogCenter;
 using Pro.ExControls.Controls;
 using Pro.ExControls.UserControls;
 using Pro.ExControls.UserControls.Filter;
+using Report.ExControls.Windows;
 
 namespace Editor.Application.Center
 {
@@ -49,21 +54,42 @@ namespace Editor.Application.Center
 
         public CenterListHelper(UserControl aControl, EDataType aType, CustomDataGrid aGrid)
         {
-            _Control = aControl; _Type = aType; _Grid = aGrid;
+            _Control = aControl;
+            _Type = aType;
+            _Grid = aGrid;
             _LIFOTaskTimer = new LIFOTaskTimer(LIFOTaskTimer_TimerCallback);
             try
             {
                 SetColumns();
-                _Grid.SelectionChanged += (s, e) => { ShowCount(); if (LoadEdit != null && e.OriginalSource == _Grid) LoadEdit(_Key); };
-                _Grid.Sorting += (s, e) => { e.Handled = true; _Descending = _Sort == e.Column.SortMemberPath && !_Descending; _Sort = e.Column.SortMemberPath; Reload(); };
+                _Grid.SelectionChanged += (s, e) =>
+                {
+                    ShowCount();
+                    if (LoadEdit != null && e.OriginalSource == _Grid) LoadEdit(_Key);
+                };
+                _Grid.Sorting += (s, e) =>
+                {
+                    e.Handled = true;
+                    _Descending = _Sort == e.Column.SortMemberPath && !_Descending;
+                    _Sort = e.Column.SortMemberPath;
+                    Reload();
+                };
                 var bar = Part<ScrollBar>("MyScrollBar");
-                if (bar != null) { bar.SmallChange = 1; bar.LargeChange = 1; bar.ValueChanged += (s, e) => { if (!_Paging) ShowPage(); }; }
+                if (bar != null)
+                {
+                    bar.SmallChange = 1;
+                    bar.LargeChange = 1;
+                    bar.ValueChanged += (s, e) => { if (!_Paging) ShowPage(); };
+                }
                 var quick = Part<ComboBox>("comboBox_Search");
                 if (quick != null) quick.KeyDown += (s, e) => { if (e.Key == Key.Enter) Reload(); };
                 var search = Part<MultTextBox>("TextBox_Search");
                 if (search != null) search.Search += (s, e) => Reload();
                 var all = Part<CheckBox>("SelectAllCheck");
-                if (all != null) all.Click += (s, e) => { if (all.IsChecked == true) _Grid.SelectAll(); else _Grid.UnselectAll(); };
+                if (all != null) all.Click += (s, e) =>
+                {
+                    if (all.IsChecked == true) _Grid.SelectAll();
+                    else _Grid.UnselectAll();
+                };
                 Wire("Copy", () => CopyCutPasteHelper.Copy(_Key, _Type, CopyUuids()));
                 Wire("Cut", () => CopyCutPasteHelper.Cut(_Key, _Type, CopyUuids()));
                 Wire("Paste", () => Changed(CopyCutPasteHelper.Paste(_Key, _Type, Parents()).Count));
@@ -73,11 +99,18 @@ namespace Editor.Application.Center
                 Wire("Upload", () => UploadCommand.Upload(_Key), "Save");
                 Wire("Export", () => { if (CheckManager.Permission_Export()) Export(); }, "SaveAs");
                 Wire("SelectAll", () => _Grid.SelectAll());
-                Wire("Add", () => { if (OpenAdd != null && _Key != null) { OpenAdd(_Key, Parents()); Changed(1); } });
+                Wire("Add", () =>
+                {
+                    if (OpenAdd != null && _Key != null)
+                    {
+                        OpenAdd(_Key, Parents());
+                        Changed(1);
+                    }
+                });
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -109,7 +142,8 @@ namespace Editor.Application.Center
         public void SetCaption(string aPart, string aDesc, bool? aShow)
         {
             if (aDesc != null) _Captions[aPart] = aDesc;
-            if (aShow == true) _CaptionsShown.Add(aPart); else if (aShow == false) _CaptionsShown.Remove(aPart);
+            if (aShow == true) _CaptionsShown.Add(aPart);
+            else if (aShow == false) _CaptionsShown.Remove(aPart);
             var label = Part<FilterControl>("Filter_LabelControl");
             if (label == null) return;
             label.FilterTextContext = string.Join("  ", _CaptionsShown.Where(p => _Captions.ContainsKey(p) && _Captions[p] != "").Select(p => _Captions[p]));
@@ -138,9 +172,15 @@ namespace Editor.Application.Center
             });
         }
 
-        public void ToRemoveItems(DBKey aKey, List<long> aUuids) { ToDisplayCenter(aKey); }
+        public void ToRemoveItems(DBKey aKey, List<long> aUuids)
+        {
+            ToDisplayCenter(aKey);
+        }
 
-        private void Reload() { ToDisplayCenter(_Key); }
+        private void Reload()
+        {
+            ToDisplayCenter(_Key);
+        }
 
         private void LIFOTaskTimer_TimerCallback(LIFOTaskState Data)
         {
@@ -148,7 +188,11 @@ namespace Editor.Application.Center
             {
                 if (Data == null || Data.TaskCancel) return;
                 var key = Data.TaskParam == null ? null : ((object[])Data.TaskParam)[0] as DBKey;
-                if (key == null) { InvokeHelper.Invoke(System.Windows.Application.Current, ToClearCenter); return; }
+                if (key == null)
+                {
+                    InvokeHelper.Invoke(System.Windows.Application.Current, ToClearCenter);
+                    return;
+                }
                 string text = null;
                 List<long> plans = null, groups = null;
                 InvokeHelper.InvokeOnCheck(System.Windows.Application.Current, () =>
@@ -165,14 +209,20 @@ namespace Editor.Application.Center
                     _Key = key;
                     _Rows = rows;
                     var bar = Part<ScrollBar>("MyScrollBar");
-                    if (bar != null) { _Paging = true; bar.Maximum = Math.Max(0, (rows.Count - 1) / PageSize); bar.Value = Math.Min(bar.Value, bar.Maximum); _Paging = false; }
+                    if (bar != null)
+                    {
+                        _Paging = true;
+                        bar.Maximum = Math.Max(0, (rows.Count - 1) / PageSize);
+                        bar.Value = Math.Min(bar.Value, bar.Maximum);
+                        _Paging = false;
+                    }
                     ShowPage();
                     Part<EditorBusySign>("BusySign").IsBusy = false;
                 });
             }
             catch (Exception ex)
             {
-                Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex);
+                LogHelper.Instance.Print.Error(ex);
             }
         }
 
@@ -212,22 +262,32 @@ namespace Editor.Application.Center
 
         private static bool Confirm(string aText)
         {
-            return Report.ExControls.Windows.MessageDialog.Show(aText, "", MessageBoxButton.YesNo) == MessageBoxResult.Yes;
+            return MessageDialog.Show(aText, "", MessageBoxButton.YesNo) == MessageBoxResult.Yes;
         }
 
         private void Export()
         {
             if (_Key == null) return;
-            var dlg = new Microsoft.Win32.SaveFileDialog { Filter = "CSV|*.csv", FileName = _Type + ".csv" };
+            var dlg = new SaveFileDialog { Filter = "CSV|*.csv", FileName = _Type + ".csv" };
             if (dlg.ShowDialog() != true) return;
             typeof(ExportCommand).GetMethod("ProcessExport" + _Type + "Csv", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { _Key, GetSelectedUuid(), new Editor.BLL.ImportExport.Export.ExportSelectModel { FilePath = dlg.FileName } });
+                .Invoke(null, new object[] { _Key, GetSelectedUuid(), new ExportSelectModel { FilePath = dlg.FileName } });
         }
 
         /// <summary>操作面板的 Button_X、菜单的 Menu_X 以及表格中 X（或 aCommand：恢复 Undo、上传 Save、导出 SaveAs）的命令绑定都执行 aAction。</summary>
         private void Wire(string aName, Action aAction, string aCommand = null)
         {
-            Action run = () => { try { if (_Key != null) aAction(); } catch (Exception ex) { Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); } };
+            Action run = () =>
+            {
+                try
+                {
+                    if (_Key != null) aAction();
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.Instance.Print.Error(ex);
+                }
+            };
             var menu = Part<MenuItem>("Menu_" + aName);
             // 带 Command 的菜单项经表格的命令绑定执行，不再另挂 Click（否则执行两次）
             if (menu != null && menu.Command == null) menu.Click += (s, e) => run();
@@ -267,8 +327,15 @@ namespace Editor.Application.Center
         /// <summary>JSON 链接列表中的一项（CenterColumns.LinkCell）。</summary>
         private class LinkCellConverter : IValueConverter
         {
-            public object Convert(object aValue, Type aType, object aParameter, System.Globalization.CultureInfo aCulture) { return CenterColumns.LinkCell(aValue as string, (string)aParameter); }
-            public object ConvertBack(object aValue, Type aType, object aParameter, System.Globalization.CultureInfo aCulture) { throw new NotSupportedException(); }
+            public object Convert(object aValue, Type aType, object aParameter, CultureInfo aCulture)
+            {
+                return CenterColumns.LinkCell(aValue as string, (string)aParameter);
+            }
+
+            public object ConvertBack(object aValue, Type aType, object aParameter, CultureInfo aCulture)
+            {
+                throw new NotSupportedException();
+            }
         }
 
         protected T Part<T>(string aName) where T : class

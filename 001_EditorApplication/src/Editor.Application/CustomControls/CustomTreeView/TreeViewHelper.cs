@@ -10,6 +10,7 @@ using System.Windows.Data;
 using Editor.Application.MainWindow;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
+using Pro.Common.LogCenter;
 
 namespace Editor.Application.CustomControls.CustomTreeView
 {
@@ -61,8 +62,14 @@ namespace Editor.Application.CustomControls.CustomTreeView
             ThreadPool.QueueUserWorkItem(o =>
             {
                 TreeViewNode root = null;
-                try { root = TreeViewData.Load(aTask); }
-                catch (Exception ex) { Pro.Common.LogCenter.LogHelper.Instance.Print.Error(ex); }
+                try
+                {
+                    root = TreeViewData.Load(aTask);
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.Instance.Print.Error(ex);
+                }
                 if (version != _Version) return;
                 InvokeHelper.Invoke(_Tree, () =>
                 {
@@ -78,12 +85,22 @@ namespace Editor.Application.CustomControls.CustomTreeView
         {
             Interlocked.Increment(ref _Version);
             TreeKey = null;
-            InvokeHelper.Invoke(_Tree, () => { _Root = null; _Tree.ItemsSource = null; });
+            InvokeHelper.Invoke(_Tree, () =>
+            {
+                _Root = null;
+                _Tree.ItemsSource = null;
+            });
         }
 
-        public IEnumerable<TreeViewNode> Nodes() { return _Root == null ? Enumerable.Empty<TreeViewNode>() : _Root.All(); }
+        public IEnumerable<TreeViewNode> Nodes()
+        {
+            return _Root == null ? Enumerable.Empty<TreeViewNode>() : _Root.All();
+        }
 
-        public TreeViewNode GetNode(long aIndex) { return Nodes().FirstOrDefault(n => n.Index == aIndex); }
+        public TreeViewNode GetNode(long aIndex)
+        {
+            return Nodes().FirstOrDefault(n => n.Index == aIndex);
+        }
 
         /// <summary>单选模式：选中节点为该类型时返回其索引（否则为 0）；Multi 模式：该类型的所有勾选节点。</summary>
         public object GetSelectIndex(EDataType aType)
@@ -105,7 +122,11 @@ namespace Editor.Application.CustomControls.CustomTreeView
         {
             var node = GetNode(aIndex);
             if (node == null) return;
-            if (aClick == TreeViewClickType.Checkbox) { node.IsChecked = true; if (node.Parent != null) node.Parent.IsExpanded = true; }
+            if (aClick == TreeViewClickType.Checkbox)
+            {
+                node.IsChecked = true;
+                if (node.Parent != null) node.Parent.IsExpanded = true;
+            }
             else ToSelect(aIndex);
         }
 
