@@ -1,10 +1,13 @@
 using Jwsem.MainSDK;
 using Jwsem.MainSDK.Api;
+using Jwsem.MainSDK.Models;
 using Pro.Common.FileHelper;
 using Pro.QH360API;
 using System;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Media.Imaging;
+using ZXing;
 using EditorAccounts = Editor.BLL.Factory.AccountManager;
 using ReportAccounts = Report.Bll.BLLManager.AccountManager;
 using ReportHost = Report.MainReport.Manage.MainManager;
@@ -59,7 +62,7 @@ namespace Client
         }
 
         /// <summary>编辑器重新登录账户后，把新令牌告诉报告中心。</summary>
-        internal static Jwsem.MainSDK.Models.ResGetAccList Relogin(long aAccID)
+        internal static ResGetAccList Relogin(long aAccID)
         {
             var account = Sdk.GetAccountByOID(aAccID);
             if (account != null) ReportHost.F_Editor_RefreshToken(account.Id, account.AccessToken);
@@ -69,11 +72,11 @@ namespace Client
         /// <summary>把二维码内容画成图片。</summary>
         private static BitmapImage ToImage(string aText)
         {
-            var writer = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.QR_CODE };
+            var writer = new BarcodeWriter { Format = BarcodeFormat.QR_CODE };
             using (var bitmap = writer.Write(aText))
             using (var stream = new MemoryStream())
             {
-                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                bitmap.Save(stream, ImageFormat.Png);
                 stream.Position = 0;
                 var image = new BitmapImage();
                 image.BeginInit();
