@@ -15,6 +15,7 @@ using Editor.Domain.SQL.Model;
 using MySqlConnector;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Pro.Common;
 using Pro.QH360API;
 using Pro.QH360API.Common;
 
@@ -28,7 +29,11 @@ namespace Editor.BLL.EditorDB
     {
         private class Kind
         {
-            public string Name; public Type Row; public string Parent; public string[] Fields; public bool FengWu;
+            public string Name;
+            public Type Row;
+            public string Parent;
+            public string[] Fields;
+            public bool FengWu;
             public Func<UploadSetting, int> AddBatch, UpdateBatch, DeleteBatch;
         }
 
@@ -131,7 +136,11 @@ namespace Editor.BLL.EditorDB
                     if (aCommand != null && aCommand.IsCancel) return null;
                     var online = batch.Where(r => r.ID != 0).ToList();
                     APIResult r = online.Count == 0 ? APIResult.Ok(0) : api.DeleteItems(acc, k.Name, online.Select(x => x.ID).ToList());
-                    if (r.Status != ResultStatus.Success) { Refuse(k, conn, batch, r, errors); continue; }
+                    if (r.Status != ResultStatus.Success)
+                    {
+                        Refuse(k, conn, batch, r, errors);
+                        continue;
+                    }
                     var uuids = batch.Select(x => x.UUID).ToList();
                     dal.Delete(conn, new List<SqlWhere> { dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", uuids) });
                     string below = k.Name == "campaign" ? "PlanUUID" : k.Name == "group" ? "GroupUUID" : null;
@@ -150,14 +159,22 @@ namespace Editor.BLL.EditorDB
                         foreach (JW_Base row in batch)
                         {
                             JObject item = ToItem(k, row, conn);
-                            if (item == null) { errors.Add(new UploadWorkErrorItem { Name = NameOf(k, row), ErrorCode = 0, Message = "所属计划或单元尚未上传" }); continue; }
+                            if (item == null)
+                            {
+                                errors.Add(new UploadWorkErrorItem { Name = NameOf(k, row), ErrorCode = 0, Message = "所属计划或单元尚未上传" });
+                                continue;
+                            }
                             send.Add(row);
                             items.Add(item);
                         }
                         if (send.Count == 0) continue;
                         APIResult r = api.UploadItems(acc, k.Name, items);
                         var ids = r.Data as List<long>;
-                        if (r.Status != ResultStatus.Success || ids == null || ids.Count != send.Count) { Refuse(k, conn, send, r, errors); continue; }
+                        if (r.Status != ResultStatus.Success || ids == null || ids.Count != send.Count)
+                        {
+                            Refuse(k, conn, send, r, errors);
+                            continue;
+                        }
                         for (int i = 0; i < send.Count; i++)
                         {
                             send[i].ID = ids[i];
@@ -172,21 +189,21 @@ namespace Editor.BLL.EditorDB
             return errors;
         }
 
-        private static void Refuse(Kind k, MySqlConnection aConn, List<JW_Base> aRows, APIResult aResult, List<UploadWorkErrorItem> aErrors)
+        private static void Refuse(Kind aKind, MySqlConnection aConn, List<JW_Base> aRows, APIResult aResult, List<UploadWorkErrorItem> aErrors)
         {
             var f = aResult.Failures != null && aResult.Failures.Count > 0 ? aResult.Failures[0] : new APIFailure { code = -1, message = "平台未接受" };
             foreach (JW_Base row in aRows)
             {
-                row.LocalStatus = Pro.Common.MyJson.SerializeObject(new List<LocalStatusModel> { new LocalStatusModel { ErrorCode = f.code } });
-                aErrors.Add(new UploadWorkErrorItem { Name = NameOf(k, row), ErrorCode = f.code, Message = f.message });
+                row.LocalStatus = MyJson.SerializeObject(new List<LocalStatusModel> { new LocalStatusModel { ErrorCode = f.code } });
+                aErrors.Add(new UploadWorkErrorItem { Name = NameOf(aKind, row), ErrorCode = f.code, Message = f.message });
             }
-            Dal(k).Update(aConn, aRows.Cast<object>(), new[] { "LocalStatus" });
+            Dal(aKind).Update(aConn, aRows.Cast<object>(), new[] { "LocalStatus" });
         }
 
-        private static List<JW_Base> Rows(Kind k, MySqlConnection aConn, List<SqlWhere> aWheres)
+        private static List<JW_Base> Rows(Kind aKind, MySqlConnection aConn, List<SqlWhere> aWheres)
         {
-            MethodInfo select = typeof(TableDal).GetMethod("Select").MakeGenericMethod(k.Row);
-            return ((IEnumerable)select.Invoke(Dal(k), new object[] { aConn, aWheres, null, "`UUID`" })).Cast<JW_Base>().ToList();
+            MethodInfo select = typeof(TableDal).GetMethod("Select").MakeGenericMethod(aKind.Row);
+            return ((IEnumerable)select.Invoke(Dal(aKind), new object[] { aConn, aWheres, null, "`UUID`" })).Cast<JW_Base>().ToList();
         }
 
         private static IEnumerable<List<JW_Base>> Batches(IEnumerable<JW_Base> aRows, int aSize)
@@ -198,34 +215,37 @@ namespace Editor.BLL.EditorDB
 
         // ------------------------------------------------------------------ 平台物料 <-> 行
 
-        private static TableDal Dal(Kind k) { return DalFactory.EditorDB.For(k.Row); }
+        private static TableDal Dal(Kind aKind)
+        {
+            return DalFactory.EditorDB.For(aKind.Row);
+        }
 
-        private static string NameOf(Kind k, JW_Base aRow)
+        private static string NameOf(Kind aKind, JW_Base aRow)
         {
             PropertyInfo p;
-            TableDal.Props(aRow.GetType()).TryGetValue(Dal(k).GetName.Name, out p);
+            TableDal.Props(aRow.GetType()).TryGetValue(Dal(aKind).GetName.Name, out p);
             string name = p == null ? null : Convert.ToString(p.GetValue(aRow));
-            return string.IsNullOrEmpty(name) ? k.Name + " " + aRow.UUID : name;
+            return string.IsNullOrEmpty(name) ? aKind.Name + " " + aRow.UUID : name;
         }
 
         /// <summary>行对应的平台物料；所属计划或单元还没有平台 id 时为 null。</summary>
-        private static JObject ToItem(Kind k, JW_Base aRow, MySqlConnection aConn)
+        private static JObject ToItem(Kind aKind, JW_Base aRow, MySqlConnection aConn)
         {
             var item = new JObject { ["status"] = aRow.Pause == EPause.Pause ? "pause" : "enable" };
             if (aRow.ID != 0) item["id"] = aRow.ID;
-            if (k.Parent != null)
+            if (aKind.Parent != null)
             {
-                bool group = k.Name == "group";
+                bool group = aKind.Name == "group";
                 TableDal parentDal = group ? DalFactory.EditorDB.Plan : DalFactory.EditorDB.Group;
                 long parentUuid = (long)TableDal.Props(aRow.GetType())[group ? "PlanUUID" : "GroupUUID"].GetValue(aRow);
                 var parent = parentDal.Select<JW_Base>(aConn, new List<SqlWhere> { parentDal.GetWhereEqual(ESqlConnectionSign.AND, "UUID", parentUuid) },
                     new[] { new SqlColumn { ColumnName = "ID" } }).FirstOrDefault();
                 if (parent == null || parent.ID == 0) return null;
-                item[k.Parent] = parent.ID;
+                item[aKind.Parent] = parent.ID;
                 Set(aRow, group ? "PlanID" : "GroupID", parent.ID);
             }
             var props = TableDal.Props(aRow.GetType());
-            foreach (string[] f in k.Fields.Select(x => x.Split(':')))
+            foreach (string[] f in aKind.Fields.Select(x => x.Split(':')))
             {
                 object v = props[f[1]].GetValue(aRow);
                 if (v is string && ((string)v).StartsWith("[")) item[f[0]] = JToken.Parse((string)v);
@@ -234,27 +254,35 @@ namespace Editor.BLL.EditorDB
                 else if (v is DateTime) item[f[0]] = (DateTime)v == DateTime.MinValue ? "" : ((DateTime)v).ToString("yyyy-MM-dd");
                 else item[f[0]] = v == null ? JValue.CreateNull() : JToken.FromObject(v);
             }
-            if (k.FengWu) item["content"] = FengWuConvert.ToContent(aRow);
+            if (aKind.FengWu) item["content"] = FengWuConvert.ToContent(aRow);
             return item;
         }
 
-        private static void FromItem(Kind k, JW_Base aRow, JObject aItem)
+        private static void FromItem(Kind aKind, JW_Base aRow, JObject aItem)
         {
             aRow.Pause = (string)aItem["status"] == "pause" ? EPause.Pause : EPause.Unpause;
             var props = TableDal.Props(aRow.GetType());
-            foreach (string[] f in k.Fields.Select(x => x.Split(':')))
+            foreach (string[] f in aKind.Fields.Select(x => x.Split(':')))
             {
                 JToken t = aItem[f[0]];
                 PropertyInfo p = props[f[1]];
                 if (t == null || t.Type == JTokenType.Null) continue;
                 if (p.PropertyType == typeof(string)) p.SetValue(aRow, t.Type == JTokenType.String ? (string)t : t.ToString(Formatting.None));
-                else if (p.PropertyType == typeof(EMatchType)) { EMatchType m; p.SetValue(aRow, Enum.TryParse((string)t, true, out m) ? m : EMatchType.Exact); }
+                else if (p.PropertyType == typeof(EMatchType))
+                {
+                    EMatchType m;
+                    p.SetValue(aRow, Enum.TryParse((string)t, true, out m) ? m : EMatchType.Exact);
+                }
                 else if (p.PropertyType == typeof(EDeviceType)) p.SetValue(aRow, (string)t == "mobile" ? EDeviceType.Mobile : EDeviceType.PC);
-                else if (p.PropertyType == typeof(DateTime)) { DateTime d; if (DateTime.TryParse((string)t, out d)) p.SetValue(aRow, d); }
+                else if (p.PropertyType == typeof(DateTime))
+                {
+                    DateTime d;
+                    if (DateTime.TryParse((string)t, out d)) p.SetValue(aRow, d);
+                }
                 else p.SetValue(aRow, t.ToObject(p.PropertyType));
             }
-            if (k.Name == "campaign") Set(aRow, "RegionsBak", props["Regions"].GetValue(aRow));
-            if (k.FengWu) FengWuConvert.Fill(aRow, aItem["content"] as JArray ?? new JArray());
+            if (aKind.Name == "campaign") Set(aRow, "RegionsBak", props["Regions"].GetValue(aRow));
+            if (aKind.FengWu) FengWuConvert.Fill(aRow, aItem["content"] as JArray ?? new JArray());
         }
 
         private static void Bak(JW_Base aRow)

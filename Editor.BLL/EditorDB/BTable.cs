@@ -27,7 +27,10 @@ namespace Editor.BLL.EditorDB
 
         protected static TableDal Dal { get { return DalFactory.EditorDB.For(typeof(T)); } }
 
-        protected static MySqlConnection Conn(DBKey aKey) { return DalFactory.DBManager.DBConn.GetConn(aKey); }
+        protected static MySqlConnection Conn(DBKey aKey)
+        {
+            return DalFactory.DBManager.DBConn.GetConn(aKey);
+        }
 
         /// <summary>满足全部条件的行（无条件时为所有行）；指定了列时只读这些列。</summary>
         public static List<T> GetList(DBKey aKey, List<SqlWhere> aWheres, params SqlColumn[] aColumns)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using Editor.Domain.Setting;
 
 namespace Editor.Domain.Config
@@ -7,7 +8,10 @@ namespace Editor.Domain.Config
     /// <summary>编辑器的设置：程序目录下的 INI 文件、其节名与键名，以及从中读取的值。</summary>
     public static class EditorConfig
     {
-        private static string Beside(string name) { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name); }
+        private static string Beside(string aName)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, aName);
+        }
 
         /// <summary>程序全局设置文件（备注、红点）；节名为 ThisIniName。</summary>
         public static string AppSettingFilePath = Beside("AppSetting.ini");
@@ -75,7 +79,7 @@ namespace Editor.Domain.Config
 
         private static string BuildSchedule(Func<int, bool> aDay)
         {
-            var sb = new System.Text.StringBuilder("[");
+            var sb = new StringBuilder("[");
             for (int d = 1; d <= 7; d++)
             {
                 if (!aDay(d)) continue;
