@@ -100,7 +100,10 @@ namespace Report.Bll.ReportDownload.Report
 {
     public class AccountReportManager : ReportDownload<MAccountRpt>
     {
-        public AccountReportManager(TaskCommand aCommand) : base(aCommand, "account", BLLFactory.AccountRpt) { }
+        public AccountReportManager(TaskCommand aCommand)
+            : base(aCommand, "account", BLLFactory.AccountRpt)
+        {
+        }
     }
 
     public class PlanReportManager : ReportDownload<MPlan>
@@ -115,7 +118,10 @@ namespace Report.Bll.ReportDownload.Report
 
     public class GroupReportDownload : ReportDownload<MGroup>
     {
-        public GroupReportDownload(TaskCommand aCommand) : base(aCommand, "group", BLLFactory.Group, "PlanName=campaignName", "GroupName=groupName") { }
+        public GroupReportDownload(TaskCommand aCommand)
+            : base(aCommand, "group", BLLFactory.Group, "PlanName=campaignName", "GroupName=groupName")
+        {
+        }
     }
 
     public class KeywordReportManager : ReportDownload<MKeyword>
@@ -135,18 +141,25 @@ namespace Report.Bll.ReportDownload.Report
     public class CreativeReportManager : ReportDownload<MIdeaRpt>
     {
         public CreativeReportManager(TaskCommand aCommand)
-            : base(aCommand, "creative", BLLFactory.IdeaRpt, "PlanName=campaignName", "GroupName=groupName", "IdeaTitle=title") { }
+            : base(aCommand, "creative", BLLFactory.IdeaRpt, "PlanName=campaignName", "GroupName=groupName", "IdeaTitle=title")
+        {
+        }
     }
 
     public class SublinkReportDownload : ReportDownload<MSublinkRpt>
     {
-        public SublinkReportDownload(TaskCommand aCommand) : base(aCommand, "sublink", BLLFactory.SublinkRpt, "PlanName=campaignName", "GroupName=groupName") { }
+        public SublinkReportDownload(TaskCommand aCommand)
+            : base(aCommand, "sublink", BLLFactory.SublinkRpt, "PlanName=campaignName", "GroupName=groupName")
+        {
+        }
     }
 
     public class FengwuReportDownload : ReportDownload<MFengwuRpt>
     {
         public FengwuReportDownload(TaskCommand aCommand)
-            : base(aCommand, "fengwu", BLLFactory.FengwuRpt, "PlanName=campaignName", "GroupName=groupName", "FengwuType=fengwuType") { }
+            : base(aCommand, "fengwu", BLLFactory.FengwuRpt, "PlanName=campaignName", "GroupName=groupName", "FengwuType=fengwuType")
+        {
+        }
     }
 
     public class SingleQuerywordReportManager : ReportDownload<MSingleQueryword>
@@ -161,12 +174,18 @@ namespace Report.Bll.ReportDownload.Report
 
     public class RegionReportDownload : ReportDownload<MAccountRegion>
     {
-        public RegionReportDownload(TaskCommand aCommand) : base(aCommand, "region", BLLFactory.AccountRegion, "RegionID=provinceCode") { }
+        public RegionReportDownload(TaskCommand aCommand)
+            : base(aCommand, "region", BLLFactory.AccountRegion, "RegionID=provinceCode")
+        {
+        }
     }
 
     public class CityReportManager : ReportDownload<MCityReport>
     {
-        public CityReportManager(TaskCommand aCommand) : base(aCommand, "city", BLLFactory.CityReport, "ProvinceName=provinceName", "CityName=cityName") { }
+        public CityReportManager(TaskCommand aCommand)
+            : base(aCommand, "city", BLLFactory.CityReport, "ProvinceName=provinceName", "CityName=cityName")
+        {
+        }
     }
 
     public class InvalidClickReportDownload : ReportDownload<MInvalidClick>

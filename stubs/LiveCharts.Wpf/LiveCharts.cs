@@ -20,8 +20,14 @@ namespace LiveCharts
     /// <summary>一个序列的值（数字，或由映射器读取的模型行）。</summary>
     public class ChartValues<T> : ObservableCollection<T>, IChartValues
     {
-        public ChartValues() { }
-        public ChartValues(IEnumerable<T> items) : base(items) { }
+        public ChartValues()
+        {
+        }
+
+        public ChartValues(IEnumerable<T> items)
+            : base(items)
+        {
+        }
 
         public void AddRange(IEnumerable<object> items)
         {

@@ -68,7 +68,11 @@ namespace Pro.QH360API
         /// <summary>一个账户（不含其物料），没有时为 null。</summary>
         public JObject GetAccount(long accountId)
         {
-            lock (_lock) { JObject a = FindAccount(accountId); return a == null ? null : StripAccount(a); }
+            lock (_lock)
+            {
+                JObject a = FindAccount(accountId);
+                return a == null ? null : StripAccount(a);
+            }
         }
 
         /// <summary>账户某一类的物料（没有时为空）。</summary>
@@ -99,7 +103,9 @@ namespace Pro.QH360API
                 JObject hit = (a?["ranks"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(r =>
                     (string)r["keyword"] == keyword && (string.IsNullOrEmpty((string)r["region"]) || (string)r["region"] == region));
                 if (hit == null) return null;
-                JObject r = (JObject)hit.DeepClone(); r["region"] = region; return r;
+                JObject r = (JObject)hit.DeepClone();
+                r["region"] = region;
+                return r;
             }
         }
 
@@ -149,7 +155,13 @@ namespace Pro.QH360API
                                 }
                                 break;
                             case "queryword":
-                                part = kw.Select(r => { JObject q = (JObject)r.DeepClone(); q["queryword"] = (string)r["keyword"]; q["triggerType"] = (string)r["matchType"]; return q; }).ToList();
+                                part = kw.Select(r =>
+                                {
+                                    JObject q = (JObject)r.DeepClone();
+                                    q["queryword"] = (string)r["keyword"];
+                                    q["triggerType"] = (string)r["matchType"];
+                                    return q;
+                                }).ToList();
                                 break;
                             case "creative": case "sublink":
                                 part = Items(acc, level).Select(i => ItemRow(i, level, level == "creative" ? "creativeId" : "sublinkId", groups, camps, day, dev)).ToList();
@@ -169,8 +181,13 @@ namespace Pro.QH360API
                                 {
                                     JObject r = Numbers(Hash(accountId.ToString(), x.areacode, day, dev), 1m);
                                     MRegionCodeItem prov = level == "region" ? x : Regions.First(p => p.areacode == x.parentareacode);
-                                    r["provinceCode"] = prov.areacode; r["provinceName"] = prov.areaname;
-                                    if (level == "city") { r["cityCode"] = x.areacode; r["cityName"] = x.areaname; }
+                                    r["provinceCode"] = prov.areacode;
+                                    r["provinceName"] = prov.areaname;
+                                    if (level == "city")
+                                    {
+                                        r["cityCode"] = x.areacode;
+                                        r["cityName"] = x.areaname;
+                                    }
                                     return r;
                                 }).ToList();
                                 break;
@@ -178,7 +195,8 @@ namespace Pro.QH360API
                         }
                         foreach (JObject r in part.Where(r => (int)r["views"] > 0))
                         {
-                            r["date"] = day; r["device"] = dev;
+                            r["date"] = day;
+                            r["device"] = dev;
                             rows.Add(r);
                         }
                     }
@@ -219,7 +237,11 @@ namespace Pro.QH360API
                     long id = copy["id"] == null || copy["id"].Type == JTokenType.Null ? 0 : (long)copy["id"];
                     JObject old = id > 0 ? list.OfType<JObject>().FirstOrDefault(i => (long)i["id"] == id) : null;
                     if (old != null) old.Replace(copy);
-                    else { if (id <= 0) copy["id"] = id = NextId(); list.Add(copy); }
+                    else
+                    {
+                        if (id <= 0) copy["id"] = id = NextId();
+                        list.Add(copy);
+                    }
                     ids.Add(id);
                 }
                 Save();
@@ -240,7 +262,8 @@ namespace Pro.QH360API
                 {
                     List<long> gs = Items(a, "group").Where(g => gone.Contains((long)g["campaignId"])).Select(g => (long)g["id"]).ToList();
                     count += Remove(a, "group", g => gone.Contains((long)g["campaignId"]));
-                    gone = new HashSet<long>(gs); kind = "group";
+                    gone = new HashSet<long>(gs);
+                    kind = "group";
                 }
                 if (kind == "group")
                     foreach (JProperty p in ((a["items"] as JObject) ?? new JObject()).Properties().ToList())
@@ -291,14 +314,21 @@ namespace Pro.QH360API
 
         #region helpers
 
-        IEnumerable<JObject> Accounts() { return ((JArray)_root["accounts"]).OfType<JObject>(); }
+        IEnumerable<JObject> Accounts()
+        {
+            return ((JArray)_root["accounts"]).OfType<JObject>();
+        }
 
-        JObject FindAccount(long id) { return Accounts().FirstOrDefault(a => (long)a["id"] == id); }
+        JObject FindAccount(long id)
+        {
+            return Accounts().FirstOrDefault(a => (long)a["id"] == id);
+        }
 
         static JObject StripAccount(JObject a)
         {
             JObject c = (JObject)a.DeepClone();
-            c.Remove("items"); c.Remove("ranks");
+            c.Remove("items");
+            c.Remove("ranks");
             return c;
         }
 
@@ -332,15 +362,25 @@ namespace Pro.QH360API
             return next;
         }
 
-        void Save() { File.WriteAllText(FilePath, _root.ToString(Formatting.Indented)); }
+        void Save()
+        {
+            File.WriteAllText(FilePath, _root.ToString(Formatting.Indented));
+        }
 
-        static APIResult NoAccount(long id) { return APIResult.Fail(1, "账户不存在: " + id); }
+        static APIResult NoAccount(long id)
+        {
+            return APIResult.Fail(1, "账户不存在: " + id);
+        }
 
         /// <summary>各部分的稳定 FNV-1a 哈希（string.GetHashCode 每次运行都不同）。</summary>
         static uint Hash(params string[] parts)
         {
             uint h = 2166136261;
-            foreach (char ch in string.Join("|", parts)) { h ^= ch; h *= 16777619; }
+            foreach (char ch in string.Join("|", parts))
+            {
+                h ^= ch;
+                h *= 16777619;
+            }
             return h;
         }
 
@@ -353,11 +393,14 @@ namespace Pro.QH360API
 
         static JObject Parents(JObject row, long groupId, Dictionary<long, JObject> groups, Dictionary<long, JObject> camps)
         {
-            JObject g; JObject c = null;
+            JObject g;
+            JObject c = null;
             groups.TryGetValue(groupId, out g);
             if (g != null) camps.TryGetValue((long)g["campaignId"], out c);
-            row["campaignId"] = c?["id"]; row["campaignName"] = c?["name"];
-            row["groupId"] = groupId; row["groupName"] = g?["name"];
+            row["campaignId"] = c?["id"];
+            row["campaignName"] = c?["name"];
+            row["groupId"] = groupId;
+            row["groupName"] = g?["name"];
             return row;
         }
 
@@ -365,7 +408,9 @@ namespace Pro.QH360API
         {
             uint h = Hash("keyword", (string)k["id"], day, dev);
             JObject r = Parents(Numbers(h, (decimal?)k["price"] ?? 1m), (long?)k["groupId"] ?? 0, groups, camps);
-            r["keywordId"] = k["id"]; r["keyword"] = k["word"]; r["matchType"] = k["matchType"];
+            r["keywordId"] = k["id"];
+            r["keyword"] = k["word"];
+            r["matchType"] = k["matchType"];
             r["avgPosition"] = 1 + (h >> 17) % 40 / 10m;
             return r;
         }
@@ -385,7 +430,9 @@ namespace Pro.QH360API
             {
                 JObject r = new JObject();
                 foreach (string f in keep) r[f] = g.First()[f];
-                r["views"] = g.Sum(x => (int)x["views"]); r["clicks"] = g.Sum(x => (int)x["clicks"]); r["cost"] = g.Sum(x => (decimal)x["cost"]);
+                r["views"] = g.Sum(x => (int)x["views"]);
+                r["clicks"] = g.Sum(x => (int)x["clicks"]);
+                r["cost"] = g.Sum(x => (decimal)x["cost"]);
                 return r;
             }).ToList();
         }

@@ -20,7 +20,10 @@ namespace Pro.QH360API.Common
         public List<APIFailure> Failures { get; set; }
         public object Data { get; set; }
 
-        public static APIResult Ok(object data) { return new APIResult { Status = ResultStatus.Success, Data = data }; }
+        public static APIResult Ok(object data)
+        {
+            return new APIResult { Status = ResultStatus.Success, Data = data };
+        }
 
         public static APIResult Fail(long code, string message)
         {
