@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,7 @@ using Jwsem.Tracking.model;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
 using Editor.Domain.EditorDB;
+using Newtonsoft.Json;
 
 namespace Editor.Application.Command
 {
@@ -47,14 +49,14 @@ namespace Editor.Application.Command
         internal static List<long> AddCopies(DBKey aKey, EDataType aType, List<JW_Base> aRows, List<long> aParents)
         {
             var type = CenterRowsQuery.RowType(aType);
-            var copies = (IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+            var copies = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
             var originals = new List<JW_Base>();
             Dictionary<long, long> planOfGroup = aParents == null || aType == EDataType.Group || aType == EDataType.Plan ? null
                 : CenterRowsQuery.GetByUuids(aKey, EDataType.Group, aParents).ToDictionary(g => g.UUID, g => ((JW_Group)g).PlanUUID);
             foreach (JW_Base row in aRows)
                 foreach (long parent in aParents == null ? new List<long> { 0 } : aParents)
                 {
-                    var copy = (JW_Base)Newtonsoft.Json.JsonConvert.DeserializeObject(Newtonsoft.Json.JsonConvert.SerializeObject(row), type);
+                    var copy = (JW_Base)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(row), type);
                     CenterRowsQuery.Call(aType, "SetAddDefault", aKey, copy);
                     // 副本保留原行的暂停状态
                     copy.Pause = row.Pause;
