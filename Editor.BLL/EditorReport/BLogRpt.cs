@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Editor.BLL.Factory;
+using Editor.Domain.SQL.Enum;
 using Editor.Domain.SQL.Model;
 using MySqlConnector;
 
@@ -23,7 +24,7 @@ namespace Editor.BLL.EditorReport
         /// <summary>该日的行（只看 aDay 的日期部分），或 null。</summary>
         public static MLogRpt GetByIndex(MySqlConnection aConn, DateTime aDay, SqlColumn[] aColumns)
         {
-            var where = new List<SqlWhere> { Dal.GetWhereEqual(Domain.SQL.Enum.ESqlConnectionSign.AND, "Date", aDay.Date) };
+            var where = new List<SqlWhere> { Dal.GetWhereEqual(ESqlConnectionSign.AND, "Date", aDay.Date) };
             return Dal.Select<MLogRpt>(aConn, where, aColumns).FirstOrDefault();
         }
 

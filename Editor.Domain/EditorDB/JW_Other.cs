@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 using Editor.Domain.CommEnum;
+using Editor.Domain.Common;
 
 namespace Editor.Domain.EditorDB
 {
@@ -76,7 +77,7 @@ namespace Editor.Domain.EditorDB
         {
             // 图片在界面线程上创建：创意面板的图片任务在线程池上刷新图片列表时也调用本方法，
             // 在线程池上创建（网络图片还在下载、无法 Freeze）的 BitmapImage 界面不能显示
-            Common.InvokeHelper.Invoke(null, () =>
+            InvokeHelper.Invoke(null, () =>
             {
                 try
                 {

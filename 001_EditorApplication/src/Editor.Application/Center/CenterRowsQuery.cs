@@ -79,7 +79,10 @@ namespace Editor.Application.Center
             TableDal dal = Dal(aType);
             var wheres = new List<SqlWhere>();
             bool groups = aGroups != null && aGroups.Count > 0, plans = aPlans != null && aPlans.Count > 0;
-            if (aType == EDataType.Plan) { if (plans) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", aPlans)); }
+            if (aType == EDataType.Plan)
+            {
+                if (plans) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", aPlans));
+            }
             else if (aType == EDataType.Group)
             {
                 if (groups) wheres.Add(dal.GetWhereContain(ESqlConnectionSign.AND, "UUID", aGroups));

@@ -3,6 +3,7 @@ using Editor.Application.Command;
 using Editor.BLL.CheckRank;
 using Editor.Domain.CommEnum;
 using Editor.Domain.Common;
+using MyComponent.Js;
 
 namespace Editor.Application.CheckRankWin
 {
@@ -14,7 +15,7 @@ namespace Editor.Application.CheckRankWin
             InitializeComponent();
             dbKey = aKey;
             keywordPairs = aKeywordPairs;
-            MyComponent.Js.JwCheckerManager.Instance.CheckHandler = (r, k, q) => QueryRank.QueryPriceRank((List<MKeywordRank>)r, k, (EQueryType)q);
+            JwCheckerManager.Instance.CheckHandler = (r, k, q) => QueryRank.QueryPriceRank((List<MKeywordRank>)r, k, (EQueryType)q);
             BindAllRegions();
             ChckRedio_HasDefRegion();
             CheckPlansRegion();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Editor.Application.Center;
 using Editor.Application.Operate.Advanced;
 using Editor.BLL.EditorDB;
 using Editor.Domain.Common;
@@ -156,7 +157,7 @@ namespace Editor.Application.Command
                         BTable<T>.Edit(aKey, new List<long> { row.UUID }, column, MyJson.SerializeObject(MergeList(MyJson.Deserialize<List<long>>(Get<string>(row, column)), r.CommonRegionAdd, r.CommonRegionDelete, c => c)));
             }
             else BTable<T>.Edit(aKey, aUuids, column, aValue);
-            ToRefresh(aKey, Center.CenterRowsQuery.DataType(typeof(T)), aUuids);
+            ToRefresh(aKey, CenterRowsQuery.DataType(typeof(T)), aUuids);
         }
 
         /// <summary>清空这些行上名称匹配该模式的字段。</summary>
@@ -165,7 +166,7 @@ namespace Editor.Application.Command
             if (aKey == null || aUuids == null || aUuids.Count == 0) return;
             foreach (var p in typeof(T).GetProperties().Where(p => Regex.IsMatch(p.Name, aPattern)))
                 BTable<T>.Edit(aKey, aUuids, p.Name, "");
-            ToRefresh(aKey, Center.CenterRowsQuery.DataType(typeof(T)), aUuids);
+            ToRefresh(aKey, CenterRowsQuery.DataType(typeof(T)), aUuids);
         }
 
         /// <summary>面板字段名对应的列：去掉 "_Multi"/"_Def"/"_Common" 以及控件前缀（"TextBox_"）。</summary>

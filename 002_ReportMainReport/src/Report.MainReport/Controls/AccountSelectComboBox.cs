@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Controls;
+using Report.Bll.BLLManager;
 using Report.Model.Common;
 
 namespace Report.MainReport.Controls
@@ -24,7 +25,7 @@ namespace Report.MainReport.Controls
         public void ToSelect(MoudleAccountViewModel aAccount)
         {
             if (aAccount == null) return;
-            var list = Bll.BLLManager.AccountManager.D_GetAccountList?.Invoke();
+            var list = AccountManager.D_GetAccountList?.Invoke();
             if (list != null)
             {
                 foreach (var gone in Items.Cast<MAccountSelect>().Where(i => !list.Any(b => b.AccID == i.AccounID)).ToList()) Items.Remove(gone);

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using Editor.Domain.Common;
+using Microsoft.Win32;
 using Pro.Common.LogCenter;
 
 namespace Editor.Application.Operate.EditPanel
@@ -21,7 +22,7 @@ namespace Editor.Application.Operate.EditPanel
             MinHeight = 60;
             Click += (s, e) =>
             {
-                var dlg = new Microsoft.Win32.OpenFileDialog { Filter = "图片|*.jpg;*.jpeg;*.png;*.gif;*.bmp" };
+                var dlg = new OpenFileDialog { Filter = "图片|*.jpg;*.jpeg;*.png;*.gif;*.bmp" };
                 if (dlg.ShowDialog() != true) return;
                 SetImagePathAsyn(dlg.FileName);
                 if (ValueChanged != null) ValueChanged(Name, dlg.FileName);
