@@ -409,7 +409,8 @@ namespace Editor.Application.CheckRankWin
         /// </summary>
         private void CheckData()
         {
-            ComboBox_Region.ItemsSource = null; ComboBox_Region.DisplayMemberPath = null;
+            ComboBox_Region.ItemsSource = null;
+            ComboBox_Region.DisplayMemberPath = null;
             ComboBox_Region.Items.Add("编辑服务中未获取到地域可下载");
             ComboBox_Region.SelectedIndex = 0;
             ComboBox_Region.IsEnabled = false;

@@ -132,7 +132,8 @@ namespace Editor.Application.MainWindow
                 else
                     EditorConfig.IgnoreRepeatCheck = EditorConfig.IgnoreValidate = 1;
                 editorConfig.IgnoreValidate = EditorConfig.IgnoreValidate;
-                intCount = TextBox_ChosedAccount.Text.ToInt();          editorConfig.ChosedAccount = EditorConfig.ChosedAccountCount = intCount;
+                intCount = TextBox_ChosedAccount.Text.ToInt();
+                editorConfig.ChosedAccount = EditorConfig.ChosedAccountCount = intCount;
                 EditorSettingManager.SaveEditorConfigSetting(editorConfig);
                 #endregion
             }

@@ -266,7 +266,12 @@ namespace Report.MainReport.ReportChart
         {
             try
             {
-                object F(string n) { for (int i = 0; i < reader.FieldCount; i++) if (reader.GetName(i) == n) return reader[i]; return null; }
+                object F(string n)
+                {
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        if (reader.GetName(i) == n) return reader[i];
+                    return null;
+                }
                 ChartKeywordModel model = new ChartKeywordModel
                 {
                     AllCost = MyConvert.ToDouble(F("sumcoat")),

@@ -5,6 +5,7 @@ using Editor.Domain.CommEnum;
 using Jwsem.Tracking;
 using Jwsem.Tracking.model;
 using Pro.Common;
+using Pro.Common.Tools;
 using Pro.ExControls.Windows;
 using Report.ExControls.Windows;
 using System;
@@ -74,7 +75,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -144,7 +145,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -216,7 +217,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -289,7 +290,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -363,7 +364,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -439,7 +440,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -510,7 +511,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -584,7 +585,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -659,7 +660,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -733,7 +734,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -807,7 +808,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -881,7 +882,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -956,7 +957,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });
@@ -1030,7 +1031,7 @@ namespace Editor.Application.Command
                     a.Complate(true, null, "导出完成!");
                     InvokeHelper.Invoke(null, () =>
                     {
-                        Pro.Common.Tools.MyClipboard.SetDataObject(_data.FilePath);
+                        MyClipboard.SetDataObject(_data.FilePath);
                         if (MessageDialog.Show("导出文件地址已经复制到粘贴板 打开文件?", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             Process.Start(new ProcessStartInfo(_data.FilePath) { UseShellExecute = true });

@@ -23,6 +23,7 @@ using Jwsem.AdSDK.MyEnum;
 using Jwsem.Tracking;
 using Jwsem.Tracking.model;
 using Pro.ExControls.Windows;
+using Report.ExControls.Windows;
 
 namespace Editor.Application.MainWindow
 {
@@ -394,7 +395,7 @@ namespace Editor.Application.MainWindow
         /// </summary>
         public void ShowMessage(string aText)
         {
-            InvokeHelper.Invoke(editorWindow, () => Report.ExControls.Windows.MessageDialog.Show(aText));
+            InvokeHelper.Invoke(editorWindow, () => MessageDialog.Show(aText));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

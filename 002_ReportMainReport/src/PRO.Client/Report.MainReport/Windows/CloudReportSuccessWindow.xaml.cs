@@ -1,5 +1,6 @@
 using Report.Model.Log;
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -34,7 +35,7 @@ namespace Report.MainReport.Windows
 			InitializeComponent();
 
 			InitQRCode();
-			oStopwatch = System.Diagnostics.Stopwatch.StartNew();
+			oStopwatch = Stopwatch.StartNew();
 			oTimer = new Timer(CountdownTick, null, countdown_second_interval, Timeout.Infinite);
 		}
 
