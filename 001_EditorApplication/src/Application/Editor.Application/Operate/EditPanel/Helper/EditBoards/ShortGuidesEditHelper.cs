@@ -345,6 +345,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (cacheSource.Pause != choice)
                         {
+                            cacheSource.Pause = choice;
                             Editor.Application.Command.EditCommand.ShortGuides_Edit(this.aDBKey, this.select_Uuid, "Pause", choice);
                         }
                     }
