@@ -139,6 +139,7 @@ namespace Editor.Application.Operate.EditPanel
                             {
                                 if (inpMSource.Pause != ePause)
                                 {
+                                    inpMSource.Pause = ePause;
                                     EditCommand.Phone_Edit(inpDbKeySelect, inpSelectedUuid, "ComboBox_Pause", ePause);
                                 }
                             }
