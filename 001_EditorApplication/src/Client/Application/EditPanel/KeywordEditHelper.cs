@@ -187,6 +187,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (cKeywordSelectSingleInfo.Pause != v)
                         {
+                            cKeywordSelectSingleInfo.Pause = v;
                             EditCommand.Keyword_Edit(cTaskKeyIndex, cSelectedUuid, JW_Keyword.C_PAUSE, v);
                         }
                     }
@@ -227,6 +228,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (cKeywordSelectSingleInfo.Tab != v)
                         {
+                            cKeywordSelectSingleInfo.Tab = v;
                             EditCommand.Keyword_Edit(cTaskKeyIndex, cSelectedUuid, JW_Keyword.C_TAB, v);
                         }
                     }
@@ -268,6 +270,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (cKeywordSelectSingleInfo.MatchType != v)
                         {
+                            cKeywordSelectSingleInfo.MatchType = v;
                             EditCommand.Keyword_Edit(cTaskKeyIndex, cSelectedUuid, JW_Keyword.C_MATCH_TYPE, v);
                         }
                     }
