@@ -351,6 +351,7 @@ namespace Editor.Application.Operate.EditPanel
                         {
                             if( mSelectedIdea.Pause != _pause )
                             {
+                                mSelectedIdea.Pause = _pause;
                                 //执行编辑
                                 EditCommand.Idea_Edit( this.mKey, this.mSelectedUuid, "Pause", _pause );
                             }
