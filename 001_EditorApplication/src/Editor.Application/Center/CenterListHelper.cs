@@ -156,6 +156,8 @@ namespace Editor.Application.Center
             _Rows = new List<JW_Base>();
             _Grid.ItemsSource = null;
             ShowCount();
+            var busy = Part<EditorBusySign>("BusySign");
+            if (busy != null) busy.IsBusy = false;
         }
 
         /// <summary>改过的行就地刷新：库里的新值抄到表格中的同一行对象上再刷新表格，选中的行和下方的编辑面板不变。</summary>
