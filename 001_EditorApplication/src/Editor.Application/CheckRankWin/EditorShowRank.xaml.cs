@@ -639,7 +639,7 @@ namespace Editor.Application.CheckRankWin
                 string path = DefaultRegion.GetDefRegionPath(dbKey);
                 if (string.IsNullOrEmpty(path))
                 {
-                    return null;
+                    return defaultReg;
                 }
                 //解析
                 IniFileHelper _ini = new IniFileHelper(path);
