@@ -49,7 +49,15 @@ namespace Editor.Application.CustomControls.JwTextBox
 
         public EditorTextBox()
         {
-            base.TextChanged += (s, e) => { if (!_showingDefault && TextChanged != null) TextChanged(this, GetTextTrim()); };
+            base.TextChanged += (s, e) =>
+            {
+                if (_showingDefault && Text != _defaultText)
+                {
+                    _showingDefault = false;
+                    ClearValue(ForegroundProperty);
+                }
+                if (!_showingDefault && TextChanged != null) TextChanged(this, GetTextTrim());
+            };
             GotKeyboardFocus += (s, e) =>
             {
                 HideDefault();
