@@ -38,8 +38,8 @@ namespace Editor.Domain.Config
         /// <summary>0：上传前检查行（规则、重复）；1：跳过检查。</summary>
         public static int IgnoreValidate = 0;
         public static int IgnoreRepeatCheck = 0;
-        /// <summary>最近选择的账户最多记几个（默认 25，同设置页的 默认；设置页输入时限为 1–5）。</summary>
-        public static int ChosedAccountCount = 25;
+        /// <summary>最近选择的账户最多记几个（1–5，默认 5，同设置页的 默认）。</summary>
+        public static int ChosedAccountCount = 5;
         /// <summary>输入后到创意预览刷新的延迟（毫秒）。</summary>
         public static int TextPreviewDelay = 300;
         /// <summary>添加窗口的目标树：0 普通选择，1 复选框。</summary>

@@ -321,7 +321,7 @@ namespace Editor.Application.MainWindow
             try
             {
                 #region
-                TextBox_ChosedAccount.Text      = "25";
+                TextBox_ChosedAccount.Text      = "5";
                 TextBox_GroupAdd.Text           = "50";
                 TextBox_GroupUpdate.Text        = "50";
                 TextBox_KeywordAdd.Text         = "200";
