@@ -139,11 +139,11 @@ namespace Editor.Application.Manager
             var SqlWhereList = new List<SqlWhere>();
             if (dataType == EDataType.Idea)
             {
-                var SqlWhere1 = DalFactory.EditorDB.Idea.GetWhereNotLike(ESqlConnectionSign.OR, DalFactory.EditorDB.Idea.GetMatchType.Name, "Phrase");
+                var SqlWhere1 = DalFactory.EditorDB.Idea.GetWhereNotLike(ESqlConnectionSign.AND, DalFactory.EditorDB.Idea.GetMatchType.Name, "Phrase");
                 SqlWhereList.Add(SqlWhere1);
-                var SqlWhere2 = DalFactory.EditorDB.Idea.GetWhereNotLike(ESqlConnectionSign.OR, DalFactory.EditorDB.Idea.GetMatchType.Name, "Broad");
+                var SqlWhere2 = DalFactory.EditorDB.Idea.GetWhereNotLike(ESqlConnectionSign.AND, DalFactory.EditorDB.Idea.GetMatchType.Name, "Broad");
                 SqlWhereList.Add(SqlWhere2);
-                var SqlWhere3 = DalFactory.EditorDB.Idea.GetWhereNotLike(ESqlConnectionSign.OR, DalFactory.EditorDB.Idea.GetMatchType.Name, "Exact");
+                var SqlWhere3 = DalFactory.EditorDB.Idea.GetWhereNotLike(ESqlConnectionSign.AND, DalFactory.EditorDB.Idea.GetMatchType.Name, "Exact");
                 SqlWhereList.Add(SqlWhere3);
             }
             return SqlWhereList;
