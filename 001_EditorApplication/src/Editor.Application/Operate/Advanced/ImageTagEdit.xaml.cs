@@ -159,6 +159,7 @@ namespace Editor.Application.Operate.Advanced
             btnCancle.Click += btnCancle_Click;
             btnSure.Click += btnSure_Click;
             TextEditor_ImageTags.TextChanged += TextEditor_ImageTags_TextChanged;
+            this.Loaded += TextEditor_ImageTags_TextChanged;
             Record_Tags.RecordCountTextStr = "";
 
             VInitializeBackgroundWorker.ProgressChanged += VInitializeBackgroundWorker_ProgressChanged;
