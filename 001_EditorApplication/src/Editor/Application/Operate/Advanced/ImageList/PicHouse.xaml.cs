@@ -455,7 +455,8 @@ namespace Editor.Application.Operate.Advanced.ImageList
                     InvokeHelper.InvokeOnCheck(this, (() =>
                     {
                         comboBox_TypeSearch.SelectedIndex = 0;
-                        _CurrentShowMImageList = BImage.GetListById(_Key, 0);
+                        _SourceMImageList = BImage.GetListById(_Key, 0);
+                        _CurrentShowMImageList = _SourceMImageList;
                         Display();
                     }), DispatcherPriority.Normal);
 
@@ -533,7 +534,8 @@ namespace Editor.Application.Operate.Advanced.ImageList
                     {
                         aTask.Complate(true, null, "数据处理成功", 0);
                     }
-                    _CurrentShowMImageList = BImage.GetListById(_Key, 0);
+                    _SourceMImageList = BImage.GetListById(_Key, 0);
+                    _CurrentShowMImageList = _SourceMImageList;
                     InvokeHelper.InvokeOnCheck(this, Display);
 
 
