@@ -203,7 +203,10 @@ namespace Editor.Application.Operate.EditPanel
                     if (this._CurrentFirstItem != null)
                     {
                         if (this._CurrentFirstItem.Pause != value)
+                        {
+                            this._CurrentFirstItem.Pause = value;
                             Command.EditCommand.Windows_Edit(this._DBKey, this._SelectedItems, this._Control.ComboBox_Pause.Name, value);
+                        }
                     }
                     else
                         Command.EditCommand.Windows_Edit(this._DBKey, this._SelectedItems, this._Control.ComboBox_Pause.Name, value);
