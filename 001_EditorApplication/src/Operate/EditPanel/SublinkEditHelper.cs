@@ -129,7 +129,10 @@ namespace Editor.Application.Operate.EditPanel
                     if (this._PreSelect != null)
                     {
                         if (this._PreSelect.Pause != val)
+                        {
+                            this._PreSelect.Pause = val;
                             EditCommand.Sublink_Edit(this._CurrentKey, this._SelectedUuids, "Pause", val);
+                        }
                     }
                     else
                         EditCommand.Sublink_Edit(this._CurrentKey, this._SelectedUuids, "Pause", val);
