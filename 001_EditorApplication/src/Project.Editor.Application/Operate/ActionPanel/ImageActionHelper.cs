@@ -138,8 +138,8 @@ namespace Editor.Application.Operate.ActionPanel
             }
 
             DBKey _Key = _parms[0] as DBKey;
-            List<long> _ImageIds = _parms[1] as List<long>;
-            List<long> _parents = _parms[2] as List<long>;
+            List<long> _ImageIds = _parms[2] as List<long>;
+            List<long> _parents = _parms[1] as List<long>;
             if (_ImageIds == null || _ImageIds.Count == 0)
             {
                 _tc.Complate(false, null, "请选择素材");
