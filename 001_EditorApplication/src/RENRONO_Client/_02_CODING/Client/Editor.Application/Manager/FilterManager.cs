@@ -497,7 +497,7 @@ namespace Editor.Application.Manager
             double v = 0;
             if (!double.TryParse(mSearchItem.ValueList[0], out v))
             {
-                v = 0;
+                v = double.NaN;
             }
 
             if (v == 0)
@@ -525,8 +525,8 @@ namespace Editor.Application.Manager
                             compare.Connection = ESqlConnectionSign.AND;
                             compare.ColumnName = "TXT";
                             compare.Search = mSearchItem.Sign;
-                            compare.Value = "TXT";
-                            compare.ValueIsColumn = true;
+                            compare.Value = 0;
+                            compare.ValueIsColumn = false;
 
                             sqlAll.Connection = ESqlConnectionSign.AND;
                             sqlAll.Search = ESqlSearchSign.AND;
@@ -546,8 +546,8 @@ namespace Editor.Application.Manager
                             compare.Connection = ESqlConnectionSign.OR;
                             compare.ColumnName = "TXT";
                             compare.Search = mSearchItem.Sign;
-                            compare.Value = "TXT";
-                            compare.ValueIsColumn = true;
+                            compare.Value = 0;
+                            compare.ValueIsColumn = false;
 
                             sqlAll.Connection = ESqlConnectionSign.AND;
                             sqlAll.Search = ESqlSearchSign.AND;
