@@ -58,6 +58,7 @@ if(AntiControlInvade.CheckCode(2408))
                 {
                     if (String.IsNullOrEmpty(item.ShowUrl)) continue;
                     if (String.IsNullOrEmpty(item.VisitUrl)) continue;
+                    aKeywordRank.IdeaUrls.Add(item.ShowUrl);
                 }
             }
 catch(Exception ex){Pro.Common.LogCenter.LogHelper.Instance.Print.Error(_AntiClassInvade.CheckCode("i94FEkykDnyP3i0ENb.CNsbmgsKrfiQa13PEM.hEdD4wEj3h",8951), ex);}
