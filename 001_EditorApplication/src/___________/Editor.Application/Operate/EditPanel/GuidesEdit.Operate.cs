@@ -230,6 +230,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (mGuides.Pause != pause)
                         {
+                            mGuides.Pause = pause;
                             EditCommand.Guides_Edit(mKey, mSelectedUuid, "\u0050\u0061\u0075\u0073\u0065", pause);
                         }
                     }
