@@ -1585,7 +1585,7 @@ namespace Editor.Application.Search
                                 {
                                     if (!first)
                                     {
-                                        values += "|";
+                                        values += (MyColumn == EAdSearchAll.Keyword || MyColumn == EAdSearchAll.Title) ? "#+*+#" : "|";
                                     }
                                     else
                                     {
