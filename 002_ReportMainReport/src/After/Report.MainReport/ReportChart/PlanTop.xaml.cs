@@ -232,28 +232,29 @@ namespace Report.MainReport.ReportChart
 
 
                 string sqlSum = string.Empty;
+                string typeFilter = type == DeviceType.All ? string.Empty : " AND Type = " + ((Int16)type);
                 if (stime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     sqlSum = @"SELECT IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE_Local
-WHERE UpdateDate >= " + GetCurTime(stime) + @"), 0) AS SumRCost";
+WHERE UpdateDate >= " + GetCurTime(stime) + typeFilter + @"), 0) AS SumRCost";
                 }
                 else if (etime.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
                     sqlSum = @"SELECT IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE_Local
-WHERE UpdateDate >= CURDATE()
+WHERE UpdateDate >= CURDATE()" + typeFilter + @"
       AND UpdateDate <= " + GetEndTime(etime) +
 @"), 0) + IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE
-WHERE UpdateDate >= " + GetCurTime(stime) + @"
+WHERE UpdateDate >= " + GetCurTime(stime) + typeFilter + @"
       AND UpdateDate <= " + GetEndTime(etime.AddDays(-1)) + @"), 0) AS SumRCost";
                 }
                 else
                 {
                     sqlSum = @"SELECT IFNULL((SELECT SUM(HandPrice)+SUM(ServPrice)
    FROM R_BASE
-WHERE UpdateDate >= " + GetCurTime(stime) + @"
+WHERE UpdateDate >= " + GetCurTime(stime) + typeFilter + @"
       AND UpdateDate <= " + GetEndTime(etime) + @"), 0) AS SumRCost";
                 }
                 var cmdSum = BLLFactory.Plan.GetCustomCommand(connmysql, sqlSum, null);
@@ -277,6 +278,10 @@ WHERE UpdateDate >= " + GetCurTime(stime) + @"
                 {
                     //计费方案Top10柱状图
                     InDraw(mylist);
+                }
+                else
+                {
+                    ClearChartData();
                 }
                 changle = true;
             }
