@@ -65,9 +65,9 @@ namespace Report.MainReport.CustomControls.CenterGrid
         /// <returns></returns>
         public DataGridLinkedNode<T> InsertLink(T data)
         {
-            bRefreshing = true;
             lock (writeSynObject)
             {
+                bRefreshing = true;
                 var node = new DataGridLinkedNode<T>(data);
                 if (_Count == 0 || _FirstNode == null)
                 {
@@ -93,9 +93,9 @@ namespace Report.MainReport.CustomControls.CenterGrid
         /// <returns></returns>
         public DataGridLinkedNode<T> AddLast(T data)
         {
-            bRefreshing = true;
             lock (writeSynObject)
             {
+                bRefreshing = true;
                 var node = new DataGridLinkedNode<T>(data);
 
                 if (_Count == 0 || _FirstNode == null)
@@ -117,9 +117,9 @@ namespace Report.MainReport.CustomControls.CenterGrid
 
         public void Clear()
         {
-            bRefreshing = true;
             lock (writeSynObject)
             {
+                bRefreshing = true;
                 var temp = _FirstNode;
                 while (temp != null)
                 {
@@ -179,16 +179,19 @@ namespace Report.MainReport.CustomControls.CenterGrid
         {
             lock (refreshObject)
             {
-                if (bRefreshing)
+                lock (writeSynObject)
                 {
-                    linkNodesDic.Clear();
-                    var temp = _FirstNode;
-                    for (int i = 0; i < _Count; i++)
+                    if (bRefreshing)
                     {
-                        linkNodesDic[i] = temp;
-                        temp = temp.Next;
+                        linkNodesDic.Clear();
+                        var temp = _FirstNode;
+                        for (int i = 0; i < _Count; i++)
+                        {
+                            linkNodesDic[i] = temp;
+                            temp = temp.Next;
+                        }
+                        bRefreshing = false;
                     }
-                    bRefreshing = false;
                 }
             }
             DataGridLinkedNode<T> node = null;
@@ -202,27 +205,30 @@ namespace Report.MainReport.CustomControls.CenterGrid
 
         public void DeleteLink(DataGridLinkedNode<T> node)
         {
-            bRefreshing = true;
-            if (node != null)
+            lock (writeSynObject)
             {
-                if (node.Previous == null || node == _FirstNode)
+                bRefreshing = true;
+                if (node != null)
                 {
-                    _FirstNode = node.Next;
+                    if (node.Previous == null || node == _FirstNode)
+                    {
+                        _FirstNode = node.Next;
+                    }
+                    else
+                    {
+                        node.Previous.Next = node.Next;
+                    }
+                    if (node.Next == null || node == _LastNode)
+                    {
+                        _LastNode = node.Previous;
+                    }
+                    else
+                    {
+                        node.Next.Previous = node.Previous;
+                    }
+                    node = null;
+                    _Count--;
                 }
-                else
-                {
-                    node.Previous.Next = node.Next;
-                }
-                if (node.Next == null || node == _LastNode)
-                {
-                    _LastNode = node.Previous;
-                }
-                else
-                {
-                    node.Next.Previous = node.Previous;
-                }
-                node = null;
-                _Count--;
             }
         }
 
