@@ -623,9 +623,9 @@ namespace Report.MainReport.CustomControls.CenterGrid
                 List<long> datas = new List<long>();
                 if (this.m_DataIndex != null)
                 {
-                    if (this.m_DataIndex.GetCount() > count)
+                    if (this.m_DataIndex.GetCount() > startindex)
                     {
-                        datas = this.m_DataIndex[startindex, count];
+                        datas = this.m_DataIndex[startindex, Math.Min(startindex + count, this.m_DataIndex.GetCount()) - 1];
                         return datas;
                     }
                     else
