@@ -314,7 +314,7 @@ namespace Report.MainReport.View.BaseReportControls
         {
             try
             {
-                SelectAll();
+                ToDisplayCenter(mCurrentDBKey);
             }
             catch (Exception ex)
             {
