@@ -123,7 +123,10 @@ namespace Editor.Application.BackTaskBar
                         lock (this)
                         {
                             if (mProgressTimer == null)
-                                mProgressTimer = new Timer(OnReportProgress, null, 0, Timeout.Infinite);
+                            {
+                                mProgressTimer = new Timer(OnReportProgress, null, Timeout.Infinite, Timeout.Infinite);
+                                mProgressTimer.Change(0, Timeout.Infinite);
+                            }
                         }
                     }
                 }
