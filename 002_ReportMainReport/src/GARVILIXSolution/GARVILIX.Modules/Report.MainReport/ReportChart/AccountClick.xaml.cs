@@ -212,9 +212,9 @@ namespace Report.MainReport.ReportChart
                     foreach (var s in list)
                     {
                         #region 数据整理
-                        if (s.RDate.ToShortDateString().Equals("1900-01-01"))
+                        if (s.RDate.ToString("yyyy-MM-dd").Equals("1900-01-01"))
                         {
-                            s.RDate = MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), "");
+                            s.RDate = DateTime.Today;
                         }
                         if (cDict.ContainsKey(s.RDate))
                         {
