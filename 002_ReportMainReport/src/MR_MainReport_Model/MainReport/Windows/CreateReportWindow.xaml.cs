@@ -758,6 +758,9 @@ namespace Report.MainReport.Windows
                 if (task.IsCancel)
                 {
                     mTaskResult = false;
+                    _ReportCommand.Complate(false);
+                    MainManager.RemoveBackTask(_ReportCommand);
+                    IsBackGroundShow = false;
                     return;
                 }
                 TaskMate config = obj[1] as TaskMate;
@@ -808,6 +811,10 @@ namespace Report.MainReport.Windows
             {
                 ReportLog.Report.Print.Error(ex);
                 task.IsCancel = true;
+                mTaskResult = false;
+                _ReportCommand.Complate(false);
+                MainManager.RemoveBackTask(_ReportCommand);
+                IsBackGroundShow = false;
                 return;
             }
             finally
