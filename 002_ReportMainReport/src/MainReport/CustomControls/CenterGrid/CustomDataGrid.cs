@@ -1196,9 +1196,10 @@ namespace Report.MainReport.CustomControls.CenterGrid
                     }
                     if (items != null)
                     {
-                        ObservableCollection<object> sources = this.ItemsSource as ObservableCollection<object>;
+                        ObservableCollection<object> sources = null;
                         this.Dispatcher.Invoke(new Action(() =>
                         {//加載中
+                            sources = this.ItemsSource as ObservableCollection<object>;
                             if (this.ItemsSource == null)
                             {
                                 this.ItemsSource = items;
