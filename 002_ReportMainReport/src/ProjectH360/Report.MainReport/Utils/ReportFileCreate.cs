@@ -263,7 +263,8 @@ namespace Report.MainReport.Utils
                     rResult = new ActionResult { Status = ResultStatus.Failure, ErrorMessage = "任务被取消" };
                     return rResult;
                 }
-                rResult = DownLoadReport(aTaskMate, tConfigs.DeviceType, tConfigs.CurrentStartDate,tConfigs.CurrentEndDate,true);
+                if (rResult.Status == ResultStatus.Success)
+                    rResult = DownLoadReport(aTaskMate, tConfigs.DeviceType, tConfigs.CurrentStartDate,tConfigs.CurrentEndDate,true);
 
                 mStepStatus = DownloadReportValueStep.Organize;
                 if (this.mCommand.IsCancel)
@@ -272,6 +273,7 @@ namespace Report.MainReport.Utils
                     return rResult;
                 }
                 string aPath = "";
+                if (rResult.Status == ResultStatus.Success)
                 switch (tConfigs.Extension)
                 {
                     case Report.Model.FileExtension.PPT:
