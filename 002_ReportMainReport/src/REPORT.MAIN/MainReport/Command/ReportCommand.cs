@@ -362,8 +362,8 @@ namespace Report.MainReport.Command
                 SaveFileDialog dialog = new SaveFileDialog();
                 dialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 dialog.FileName = FileName(fileFilter);
-                dialog.DefaultExt = ".xlsx";
-                dialog.Filter = "Excel文件 (*.xlsx)|*.xlsx";
+                dialog.DefaultExt = ".csv";
+                dialog.Filter = "CSV文件 (*.csv)|*.csv";
                 dialog.RestoreDirectory = true;
                 if (dialog.ShowDialog() == true)
                 {
