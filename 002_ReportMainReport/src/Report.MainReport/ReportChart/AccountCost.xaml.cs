@@ -218,9 +218,9 @@ namespace Report.MainReport.ReportChart
                 {
                     foreach (var item in list)
                     {
-                        if (item.RDate.ToShortDateString().Equals("0001-01-01"))// 实时数据单独处理
+                        if (item.RDate.Date == DateTime.MinValue.Date)// 实时数据单独处理
                         {
-                            item.RDate = MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), "");
+                            item.RDate = DateTime.Today;
                         }
 
                         if (fullMap.ContainsKey(item.RDate))
