@@ -171,7 +171,7 @@ namespace Report.MainReport.ReportChart
                             "and clickDate<='" + GetFormatTime2(aEndDate.AddDays(-1)) + "' " +
                             "and packuserid=0 GROUP BY planname,groupname, keyword ) " +
                             "union ALL ( SELECT planname,groupname,keyword," +
-                            "0 money,pp totalcount,0 point,  " +
+                            "0 money,originalclick totalcount,0 point,  " +
                             "false deltaflag  FROM `kt_keyword_index_table` where devicetype=" + (short)aReportDeviceType +
                             " and clickLoghour <= '" + sEndDate + "' " +
                             "and clickLoghour >= '" + sStartDate + "' " +
@@ -718,7 +718,7 @@ namespace Report.MainReport.ReportChart
                 {
                     if (aStartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        wSql = "SELECT *,if(avgcost=0,99999, avgcost) '平均CPC',if(ccost=0,sumcoat,ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where clickDate =" + GetFormatTime(aStartDate) + " ORDER BY avgcost desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
+                        wSql = "SELECT *,if(avgcost=0,99999, avgcost) '平均CPC',if(ccost=0,sumcoat,ccost) '昨日消费',if(pcost=0,99999,pcost) '消费差值',false deltaflag  from kt_keyword_statistics_table where clickDate =" + GetFormatTime(aStartDate) + " and packuserid=0 ORDER BY avgcost desc limit 0, " + ReportConfig.Report_KeywordTopNum + ";";
                     }
                     else if (aEndDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
