@@ -300,7 +300,8 @@ namespace Report.MainReport.View.BaseReportControls
             
             try
             {
-                SelectAll();
+                SetNeedReload(true);
+                ToDisplayCenter(mCurrentKey);
             }
             catch (System.Exception ex)
             {
