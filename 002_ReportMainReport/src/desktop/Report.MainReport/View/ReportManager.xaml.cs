@@ -275,6 +275,10 @@ namespace Report.MainReport.View
         /// </summary>
         private void Button_SearchReport_Click(object sender, RoutedEventArgs e)
         {
+            if (_reportAccount == null)
+            {
+                return;
+            }
             DBKey akey = new DBKey()
             {
                 DBType = EDBType.Account,
