@@ -52,8 +52,9 @@ namespace Editor.BLL.EditorDB
                 var api = QH360Client.Default;
                 JObject acc = api.GetAccount(aAccountID);
                 var account = new MAccount { ID = aAccountID, Name = aAccountName };
-                if (acc != null) Fill(account, acc);
-                if (acc != null) BSync.Download(aKey, api, aAccountID);
+                if (acc == null) throw new InvalidOperationException("平台没有返回账户 " + aAccountID);
+                Fill(account, acc);
+                BSync.Download(aKey, api, aAccountID);
                 Dal.Insert(conn, new object[] { account });
                 return true;
             }
