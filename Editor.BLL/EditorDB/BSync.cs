@@ -228,6 +228,8 @@ namespace Editor.BLL.EditorDB
             return string.IsNullOrEmpty(name) ? aKind.Name + " " + aRow.UUID : name;
         }
 
+        private static readonly HashSet<string> ArrayFields = new HashSet<string> { "regions", "schedule", "negativeWords", "exactNegativeWords", "imageIds" };
+
         /// <summary>行对应的平台物料；所属计划或单元还没有平台 id 时为 null。</summary>
         private static JObject ToItem(Kind aKind, JW_Base aRow, MySqlConnection aConn)
         {
@@ -248,7 +250,7 @@ namespace Editor.BLL.EditorDB
             foreach (string[] f in aKind.Fields.Select(x => x.Split(':')))
             {
                 object v = props[f[1]].GetValue(aRow);
-                if (v is string && ((string)v).StartsWith("[")) item[f[0]] = JToken.Parse((string)v);
+                if (v is string && ArrayFields.Contains(f[0]) && ((string)v).StartsWith("[")) item[f[0]] = JToken.Parse((string)v);
                 else if (v is EMatchType) item[f[0]] = v.ToString().ToLowerInvariant();
                 else if (v is EDeviceType) item[f[0]] = (EDeviceType)v == EDeviceType.Mobile ? "mobile" : "computer";
                 else if (v is DateTime) item[f[0]] = (DateTime)v == DateTime.MinValue ? "" : ((DateTime)v).ToString("yyyy-MM-dd");
