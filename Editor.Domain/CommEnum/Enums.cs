@@ -95,8 +95,8 @@ namespace Editor.Domain.CommEnum
 
     public enum EPlanDeviceType
     {
-        [AttachBinderData("全部设备")] All = 0,
-        [AttachBinderData("电脑")] PC = 0,
+        [AttachBinderData("全部设备")] All = 0,   // 0：库中计划的默认值
+        [AttachBinderData("电脑")] PC = 2,
         [AttachBinderData("手机")] Mobile = 1,
     }
 
