@@ -332,6 +332,7 @@ namespace Editor.Application.Operate.EditPanel
                 {
                     if (cKeywordSelectSingleInfo.Price != dbPrice)
                     {
+                        cKeywordSelectSingleInfo.Price = dbPrice;
                         Editor.Application.Command.EditCommand.Keyword_Edit(cTaskKeyIndex, cSelectedUuid, JW_Keyword.C_PRICE, dbPrice);
                     }
                 }

@@ -261,6 +261,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (_Lists_RecentSingle.Pause != item)
                         {
+                            _Lists_RecentSingle.Pause = item;
                             EditCommand.Lists_Edit(_DbKey, _UuidList, nameof(_Lists_RecentSingle.Pause), item);
                         }
                     }
@@ -295,6 +296,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (_Lists_RecentSingle.ClickTitle1 != item)
                         {
+                            _Lists_RecentSingle.ClickTitle1 = item;
                             EditCommand.Lists_Edit(_DbKey, _UuidList, nameof(_Lists_RecentSingle.ClickTitle1), item);
                         }
                     }
@@ -329,6 +331,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (_Lists_RecentSingle.ClickTitle2 != item)
                         {
+                            _Lists_RecentSingle.ClickTitle2 = item;
                             EditCommand.Lists_Edit(_DbKey, _UuidList, nameof(_Lists_RecentSingle.ClickTitle2), item);
                         }
                     }
@@ -363,6 +366,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (_Lists_RecentSingle.ClickTitle3 != item)
                         {
+                            _Lists_RecentSingle.ClickTitle3 = item;
                             EditCommand.Lists_Edit(_DbKey, _UuidList, nameof(_Lists_RecentSingle.ClickTitle3), item);
                         }
                     }
@@ -397,6 +401,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (_Lists_RecentSingle.ClickTitle4 != item)
                         {
+                            _Lists_RecentSingle.ClickTitle4 = item;
                             EditCommand.Lists_Edit(_DbKey, _UuidList, nameof(_Lists_RecentSingle.ClickTitle4), item);
                         }
                     }
@@ -431,6 +436,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (_Lists_RecentSingle.ClickTitle5 != item)
                         {
+                            _Lists_RecentSingle.ClickTitle5 = item;
                             EditCommand.Lists_Edit(_DbKey, _UuidList, nameof(_Lists_RecentSingle.ClickTitle5), item);
                         }
                     }
@@ -465,6 +471,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (_Lists_RecentSingle.ClickTitle6 != item)
                         {
+                            _Lists_RecentSingle.ClickTitle6 = item;
                             EditCommand.Lists_Edit(_DbKey, _UuidList, nameof(_Lists_RecentSingle.ClickTitle6), item);
                         }
                     }

@@ -291,7 +291,10 @@ namespace Editor.Application.Operate.EditPanel
                     if (this._Plan != null)
                     {
                         if (this._Plan.Pause != tValue)
+                        {
+                            this._Plan.Pause = tValue;
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_Pause, tValue);
+                        }
                     }
                     else
                         Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_Pause_Def, tValue);
@@ -321,7 +324,10 @@ namespace Editor.Application.Operate.EditPanel
                     if (this._Plan != null)
                     {
                         if (this._Plan.Precise != tValue)
+                        {
+                            this._Plan.Precise = tValue;
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_Precise, tValue);
+                        }
                     }
                     else
                         Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_Precise_Def, tValue);
@@ -350,7 +356,10 @@ namespace Editor.Application.Operate.EditPanel
                     if (this._Plan != null)
                     {
                         if (this._Plan.DeviceType != tValue)
+                        {
+                            this._Plan.DeviceType = tValue;
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_PlanDeviceType, tValue);
+                        }
                     }
                     else
                         Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_PlanDeviceType_Def, tValue);
@@ -436,7 +445,10 @@ namespace Editor.Application.Operate.EditPanel
                     if (this._Plan != null)
                     {
                         if (this._Plan.SearchIntention != tValue)
+                        {
+                            this._Plan.SearchIntention = tValue;
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_SearchIntention, tValue);
+                        }
                     }
                     else
                         Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.ComBox_SearchIntention_Def, tValue);
@@ -530,7 +542,10 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         var region = tValue.ReplaceRegion;
                         if (this._Plan.Regions != region)
+                        {
+                            this._Plan.Regions = region;
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.Regions, tValue);
+                        }
                     }
                     else
                     {
@@ -581,7 +596,10 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         var schedule = MyJson.SerializeObject(tValue.ReplaceSchedule);
                         if (this._Plan.Schedule != schedule)
+                        {
+                            this._Plan.Schedule = schedule;
                             Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.Schedule, tValue);
+                        }
                     }
                     else
                     {
@@ -658,7 +676,10 @@ namespace Editor.Application.Operate.EditPanel
                 if (this._Plan != null)
                 {
                     if (this._Plan.Budget != tValue)
+                    {
+                        this._Plan.Budget = tValue;
                         Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.TextBox_Budget, tValue);
+                    }
                 }
                 else
                     Command.EditCommand.Plan_Edit(this._DBKey, this._CreativeUuids, Configuration.TextBox_Budget_Def, tValue);

@@ -164,6 +164,7 @@ namespace Editor.Application.Operate.EditPanel
                     {
                         if (this._CurrentGroup.Pause != tmpValue)
                         {
+                            this._CurrentGroup.Pause = tmpValue;
                             EditCommand.Group_Edit(this._CurrentKey, this._CurrentEditGroupUuids, JW_Group.UI_Pause, tmpValue);
                         }
                     }
