@@ -260,7 +260,8 @@ namespace Report.MainReport.CustomProgressBar
                     {
                         if (mReportTime == null)
                         {
-                            mReportTime = new Timer(mReportTime_CallBack, null, 0, Timeout.Infinite);
+                            mReportTime = new Timer(mReportTime_CallBack, null, Timeout.Infinite, Timeout.Infinite);
+                            mReportTime.Change(0, Timeout.Infinite);
                         }
                     }
                 }
