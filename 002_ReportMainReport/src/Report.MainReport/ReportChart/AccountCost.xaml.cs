@@ -290,9 +290,9 @@ namespace Report.MainReport.ReportChart
                             value2.Add(item.Mobile_Cost);
                             value3.Add(item.Total_Cost);
 
-                            if (item.RDate.ToShortDateString().Equals("1900-01-01"))// 实时数据单独处理
+                            if (item.RDate.ToString("yyyy-MM-dd").Equals("1900-01-01"))// 实时数据单独处理
                             {
-                                item.RDate = MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), "");
+                                item.RDate = DateTime.Today;
                             }
 
                             ds2.Add(item.RDate.ToString("MM-dd"));

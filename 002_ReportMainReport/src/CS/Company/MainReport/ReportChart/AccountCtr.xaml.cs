@@ -203,9 +203,9 @@ namespace Report.MainReport.ReportChart
                 {
                     foreach (var item in _list)
                     {
-                        if (item.RDate.ToShortDateString().Equals("0001-01-01"))
+                        if (item.RDate.ToString("yyyy-MM-dd").Equals("0001-01-01"))
                         {
-                            item.RDate = MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), "");
+                            item.RDate = DateTime.Today;
                         }
                         if (dicClickModels.ContainsKey(item.RDate))
                         {
@@ -298,9 +298,9 @@ namespace Report.MainReport.ReportChart
                             pclist.Add(item.PC_Ctr);
                             mlist.Add(item.Mobile_Ctr);
                             plist.Add(item.Total_Ctr);
-                            if (item.RDate.ToShortDateString().Equals("0001-01-01"))
+                            if (item.RDate.ToString("yyyy-MM-dd").Equals("0001-01-01"))
                             {
-                                item.RDate = MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), "");
+                                item.RDate = DateTime.Today;
                             }
                             dlist.Add(item.RDate.ToString("MM-dd"));
                         }

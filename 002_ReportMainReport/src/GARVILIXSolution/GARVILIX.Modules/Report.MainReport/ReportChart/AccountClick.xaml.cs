@@ -281,9 +281,9 @@ namespace Report.MainReport.ReportChart
                         pcClick.Add(item.PC_Click);
                         mobileClick.Add(item.Mobile_Click);
                         totalClick.Add(item.Total_Click);
-                        if (item.RDate.ToShortDateString().Equals("1900-01-01"))
+                        if (item.RDate.ToString("yyyy-MM-dd").Equals("1900-01-01"))
                         {
-                            item.RDate = MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), "");
+                            item.RDate = DateTime.Today;
                         }
                         rDate.Add(item.RDate.ToString("yyyy-MM-dd"));
                     }
