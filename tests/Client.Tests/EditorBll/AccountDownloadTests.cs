@@ -51,6 +51,7 @@ namespace Client.Tests.EditorBll
             long acc = _acc;
             var api = QH360Client.Default;
             var key = new DBKey { DBType = EDBType.UserDB, Key = acc.ToString() };
+            var missing = new DBKey { DBType = EDBType.UserDB, Key = (acc + 1).ToString() };
             try
             {
                 Assert.True(BAccount.InitAccountData(key, acc, "示例"));
@@ -85,10 +86,15 @@ namespace Client.Tests.EditorBll
 
                 Assert.Equal(ResultStatus.Success, BAccount.ResetQuota(key).Status);
                 Assert.Equal(90401, BAccount.ResetQuota(new DBKey { Key = "20180002" }).Failures[0].code);
+
+                // 平台上没有的账户：不留空的账户行，下次打开时再下载
+                Assert.False(BAccount.InitAccountData(missing, acc + 1, "无"));
+                Assert.Null(BAccount.GetByAccountID(missing, acc + 1));
             }
             finally
             {
                 EditorDb.Drop(key);
+                EditorDb.Drop(missing);
             }
         }
 
@@ -108,6 +114,7 @@ namespace Client.Tests.EditorBll
                 MPlan plan = BPlan.GetList(key, none).Single(p => p.ID == 1001);
                 BPlan.Edit(key, new List<long> { plan.UUID }, "Precise", EPrecise.On);
                 BLists.Edit(key, new List<long> { BLists.GetList(key, none).Single(x => x.ID == 1061).UUID }, "ClickTitle1", "1");
+                BIdea.Edit(key, new List<long> { BIdea.GetList(key, none).Single(x => x.ID == 1031).UUID }, "Title", "[官方]推广助手");
                 var group = new MGroup { Name = "新单元", PlanUUID = plan.UUID, Price = 1 };
                 BGroup.SetAddDefault(key, group);
                 BGroup.Add(key, new[] { group });
@@ -127,6 +134,8 @@ namespace Client.Tests.EditorBll
                 // 面板写的计划字段和凤舞的点击标题也上传到平台
                 Assert.Equal(1, (int)QH360Client.Default.GetItems(_acc, "campaign").Single(c => (long)c["id"] == 1001)["precise"]);
                 Assert.Equal("1", (string)QH360Client.Default.GetItems(_acc, "lists").Single(x => (long)x["id"] == 1061)["content"][0]["clickTitle"]);
+                // 以 [ 开头的文字照原样上传，不当作 JSON 数组
+                Assert.Equal("[官方]推广助手", (string)QH360Client.Default.GetItems(_acc, "creative").Single(x => (long)x["id"] == 1031)["title"]);
                 long groupId = BGroup.GetByIndex(key, group.UUID).ID;
                 Assert.NotEqual(0, groupId);
                 Assert.Equal(1001, (long)QH360Client.Default.GetItems(_acc, "group").Single(g => (long)g["id"] == groupId)["campaignId"]);

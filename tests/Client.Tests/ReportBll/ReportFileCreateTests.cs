@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Jwsem.MainSDK.Api;
+using Pro.QH360API;
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
 using Report.Bll.BReportClient;
@@ -49,6 +50,23 @@ namespace Client.Tests.ReportBll
                 File.Delete(file);
                 if (Directory.Exists(cloud)) Directory.Delete(cloud, true);
             }
+        }
+
+        [Fact]
+        public void Create_WhenTheDownloadFails_WritesNoFile_AndFailsTheTask()
+        {
+            // 平台上没有这个账户：下载失败，不用缺数据的库生成报告
+            QH360Client.DataFilePath = Path.Combine(Path.GetTempPath(), "none_" + Guid.NewGuid().ToString("N") + ".json");
+            DateTime start = DateTime.Today.AddDays(-7), end = DateTime.Today.AddDays(-1);
+            var config = new OptimizeReportConfig { AccountID = AccountId, AccountName = "acc", FileName = "周报", Extension = FileExtension.Excel, CurrentStartDate = start, CurrentEndDate = end, RelativeStartDate = start.AddDays(-7), RelativeEndDate = end.AddDays(-7) };
+            string uuid = Guid.NewGuid().ToString("N");
+            BReportTask.Insert(Key, new List<MReportTask> { new MReportTask { TaskUuid = uuid, AccountID = AccountId, TaskStatus = 2 } });
+            var mate = new TaskMate { TaskUuid = uuid, TaskAccountID = AccountId, TaskReportConfig = config };
+
+            Assert.False(new ReportFileCreate(Command()).Create(mate));
+
+            Assert.Equal((int)ReportTaskState.Failed, BReportTask.GetList(Key, null).Single().TaskStatus);
+            Assert.False(File.Exists(Path.Combine(BGlobalConfig.ReportFileFolder, uuid + ".xlsx")));
         }
     }
 }
