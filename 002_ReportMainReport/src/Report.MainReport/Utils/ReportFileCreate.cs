@@ -274,17 +274,19 @@ namespace Report.MainReport.Utils
                 }
                 string aPath = "";
                 if (rResult.Status == ResultStatus.Success)
-                switch (tConfigs.Extension)
                 {
-                    case Report.Model.FileExtension.PPT:
-                        rResult = OptimizeReportPPT.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
-                        break;
-                    case Report.Model.FileExtension.Excel:
-                        rResult = OptimizeReportExcel.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
-                        break;
-                    case Report.Model.FileExtension.PDF:
-                        rResult = OptimizeReportPDF.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
-                        break;
+                    switch (tConfigs.Extension)
+                    {
+                        case Report.Model.FileExtension.PPT:
+                            rResult = OptimizeReportPPT.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
+                            break;
+                        case Report.Model.FileExtension.Excel:
+                            rResult = OptimizeReportExcel.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
+                            break;
+                        case Report.Model.FileExtension.PDF:
+                            rResult = OptimizeReportPDF.CreateReportWork(aTaskMate, tConfigs, ref aPath); 
+                            break;
+                    }
                 }
                 this.mStepStatus = DownloadReportValueStep.Generate;
 
