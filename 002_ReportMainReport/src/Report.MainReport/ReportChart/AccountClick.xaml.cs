@@ -212,7 +212,7 @@ namespace Report.MainReport.ReportChart
                     foreach (var s in list)
                     {
                         #region 数据整理
-                        if (s.RDate.ToString("yyyy-MM-dd").Equals("1900-01-01"))
+                        if (s.RDate.Date == new DateTime(1900, 1, 1))
                         {
                             s.RDate = DateTime.Today;
                         }
@@ -281,7 +281,7 @@ namespace Report.MainReport.ReportChart
                         pcClick.Add(item.PC_Click);
                         mobileClick.Add(item.Mobile_Click);
                         totalClick.Add(item.Total_Click);
-                        if (item.RDate.ToString("yyyy-MM-dd").Equals("1900-01-01"))
+                        if (item.RDate.Date == new DateTime(1900, 1, 1))
                         {
                             item.RDate = DateTime.Today;
                         }

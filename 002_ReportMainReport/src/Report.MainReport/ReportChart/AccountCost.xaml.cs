@@ -218,7 +218,7 @@ namespace Report.MainReport.ReportChart
                 {
                     foreach (var item in list)
                     {
-                        if (item.RDate.Date == DateTime.MinValue.Date)// 实时数据单独处理
+                        if (item.RDate.Date == DateTime.MinValue)// 实时数据单独处理
                         {
                             item.RDate = DateTime.Today;
                         }
@@ -290,7 +290,7 @@ namespace Report.MainReport.ReportChart
                             value2.Add(item.Mobile_Cost);
                             value3.Add(item.Total_Cost);
 
-                            if (item.RDate.ToString("yyyy-MM-dd").Equals("1900-01-01"))// 实时数据单独处理
+                            if (item.RDate.Date == new DateTime(1900, 1, 1))// 实时数据单独处理
                             {
                                 item.RDate = DateTime.Today;
                             }

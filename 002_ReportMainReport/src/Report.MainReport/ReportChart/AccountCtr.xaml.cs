@@ -203,7 +203,7 @@ namespace Report.MainReport.ReportChart
                 {
                     foreach (var item in _list)
                     {
-                        if (item.RDate.ToString("yyyy-MM-dd").Equals("0001-01-01"))
+                        if (item.RDate.Date == DateTime.MinValue)
                         {
                             item.RDate = DateTime.Today;
                         }
@@ -298,7 +298,7 @@ namespace Report.MainReport.ReportChart
                             pclist.Add(item.PC_Ctr);
                             mlist.Add(item.Mobile_Ctr);
                             plist.Add(item.Total_Ctr);
-                            if (item.RDate.ToString("yyyy-MM-dd").Equals("0001-01-01"))
+                            if (item.RDate.Date == DateTime.MinValue)
                             {
                                 item.RDate = DateTime.Today;
                             }
