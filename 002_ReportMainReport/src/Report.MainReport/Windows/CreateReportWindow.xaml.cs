@@ -760,7 +760,6 @@ namespace Report.MainReport.Windows
                     mTaskResult = false;
                     _ReportCommand.Complate(false);
                     MainManager.RemoveBackTask(_ReportCommand);
-                    IsBackGroundShow = false;
                     return;
                 }
                 TaskMate config = obj[1] as TaskMate;
@@ -814,7 +813,6 @@ namespace Report.MainReport.Windows
                 mTaskResult = false;
                 _ReportCommand.Complate(false);
                 MainManager.RemoveBackTask(_ReportCommand);
-                IsBackGroundShow = false;
                 return;
             }
             finally
