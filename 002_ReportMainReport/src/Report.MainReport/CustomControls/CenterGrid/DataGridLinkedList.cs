@@ -42,7 +42,6 @@ namespace Report.MainReport.CustomControls.CenterGrid
         /// </summary>
         private Object writeSynObject = null;
 
-        private Object refreshObject = null;
         #endregion
 
         #region 构造函数
@@ -51,7 +50,6 @@ namespace Report.MainReport.CustomControls.CenterGrid
         {
             linkNodesDic = new ConcurrentDictionary<int, DataGridLinkedNode<T>>();
             this.writeSynObject = Pro.Common.MyTools.NewGuid();
-            this.refreshObject = Pro.Common.MyTools.NewGuid();
             _Count = 0;
             _FirstNode = null;
             _LastNode = null;
@@ -177,21 +175,18 @@ namespace Report.MainReport.CustomControls.CenterGrid
 
         public DataGridLinkedNode<T> GetByIndex(int b)
         {
-            lock (refreshObject)
+            lock (writeSynObject)
             {
-                lock (writeSynObject)
+                if (bRefreshing)
                 {
-                    if (bRefreshing)
+                    linkNodesDic.Clear();
+                    var temp = _FirstNode;
+                    for (int i = 0; i < _Count; i++)
                     {
-                        linkNodesDic.Clear();
-                        var temp = _FirstNode;
-                        for (int i = 0; i < _Count; i++)
-                        {
-                            linkNodesDic[i] = temp;
-                            temp = temp.Next;
-                        }
-                        bRefreshing = false;
+                        linkNodesDic[i] = temp;
+                        temp = temp.Next;
                     }
+                    bRefreshing = false;
                 }
             }
             DataGridLinkedNode<T> node = null;
