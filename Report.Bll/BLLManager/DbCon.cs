@@ -55,13 +55,14 @@ namespace Report.Bll.BLLManager
 
         /// <summary>
         /// 到该键数据库的（未打开的）连接，首次使用时创建数据库及其表。
-        /// 本层创建的命令执行时打开连接，完成后关闭。
+        /// 本层创建的命令执行时打开（尚未打开的）连接，完成后关闭。
         /// </summary>
         public DbConnection GetConn(DBKey aKey)
         {
             string db = DatabaseName(aKey);
             if (!mReady.ContainsKey(db)) EnsureDatabase(db);
-            return new MySqlConnection(new MySqlConnectionStringBuilder(Server.ConnectionString) { Database = db }.ConnectionString);
+            // 命令不必指定连接上的事务（下载在事务中替换行，见 ReportDownload.StartMission）
+            return new MySqlConnection(new MySqlConnectionStringBuilder(Server.ConnectionString) { Database = db, IgnoreCommandTransaction = true }.ConnectionString);
         }
 
         /// <summary>数据库不存在时创建，并在其上执行每个 Schema/*.sql 脚本（每条语句都是幂等的）。</summary>
@@ -98,9 +99,12 @@ namespace Report.Bll.BLLManager
             mInner = new MySqlCommand(aSql, (MySqlConnection)aConn);
         }
 
-        private void Open()
+        /// <summary>打开连接；返回是否由本命令打开（调用方已打开的连接由调用方关闭）。</summary>
+        private bool Open()
         {
-            if (mInner.Connection.State != ConnectionState.Open) mInner.Connection.Open();
+            if (mInner.Connection.State == ConnectionState.Open) return false;
+            mInner.Connection.Open();
+            return true;
         }
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
@@ -111,14 +115,14 @@ namespace Report.Bll.BLLManager
 
         public override int ExecuteNonQuery()
         {
-            Open();
+            bool opened = Open();
             try
             {
                 return mInner.ExecuteNonQuery();
             }
             finally
             {
-                mInner.Connection.Close();
+                if (opened) mInner.Connection.Close();
             }
         }
 

@@ -47,18 +47,26 @@ namespace Report.Bll.ReportDownload
                 if (mCommand.IsCancel) return false;
                 List<JObject> rows = QH360Client.Default.GetReport(MyConvert.ToLong(mCommand.Key.Key), mLevel, null, aStart.Date, aEnd.Date);
                 List<TModel> models = Merge(rows.Select(ToModel)).ToList();
-                DbConnection conn = BLLFactory.DBManager.DbCon.GetConn(mCommand.Key);
-                mTable.Delete(conn, mTable.FilterWheres(aStart, aEnd, DeviceType.All, null));
-                for (int i = 0; i < models.Count; i += BatchSize)
+                using (DbConnection conn = BLLFactory.DBManager.DbCon.GetConn(mCommand.Key))
                 {
-                    if (mCommand.IsCancel) return false;
-                    mTable.Insert(conn, models.Skip(i).Take(BatchSize));
-                    mCommand.ReportValue(Math.Min(i + BatchSize, models.Count) * 100.0 / models.Count, 100, mLevel);
+                    // 删除与写入在同一事务中：取消或失败时回滚，这些日期原有的行保留
+                    conn.Open();
+                    using (DbTransaction tx = conn.BeginTransaction())
+                    {
+                        mTable.Delete(conn, mTable.FilterWheres(aStart, aEnd, DeviceType.All, null));
+                        for (int i = 0; i < models.Count; i += BatchSize)
+                        {
+                            if (mCommand.IsCancel) return false;
+                            mTable.Insert(conn, models.Skip(i).Take(BatchSize));
+                            mCommand.ReportValue(Math.Min(i + BatchSize, models.Count) * 100.0 / models.Count, 100, mLevel);
+                        }
+                        string dates = string.Format(" BETWEEN '{0:yyyy-MM-dd}' AND '{1:yyyy-MM-dd}'", aStart, aEnd);
+                        foreach (string[] t in TopTables)
+                            mTable.GetCustomCommand(conn, "DELETE FROM `" + t[0] + "` WHERE DATE(`" + t[1] + "`)" + dates + "; INSERT INTO `" + t[0] + "` (" + t[2]
+                                + ") SELECT " + t[3] + " FROM `" + mTable.TableName + "` WHERE `RDate`" + dates + t[4]).ExecuteNonQuery();
+                        tx.Commit();
+                    }
                 }
-                string dates = string.Format(" BETWEEN '{0:yyyy-MM-dd}' AND '{1:yyyy-MM-dd}'", aStart, aEnd);
-                foreach (string[] t in TopTables)
-                    mTable.GetCustomCommand(conn, "DELETE FROM `" + t[0] + "` WHERE DATE(`" + t[1] + "`)" + dates + "; INSERT INTO `" + t[0] + "` (" + t[2]
-                        + ") SELECT " + t[3] + " FROM `" + mTable.TableName + "` WHERE `RDate`" + dates + t[4]).ExecuteNonQuery();
                 mCommand.ReportValue(100, 100, mLevel);
                 return true;
             }

@@ -50,6 +50,19 @@ namespace Client.Tests.ReportBll
         }
 
         [Fact]
+        public void StartMission_CancelledBetweenBatches_KeepsTheRowsOfTheDates()
+        {
+            DateTime start = End.AddDays(-29); // 30 天 × 5 个关键词 × 2 种设备：两批
+            Assert.True(new KeywordReportManager(Command()).StartMission(start, End));
+            object stored = Count(BLLFactory.Keyword, "");
+            var command = Command();
+            command.ReportValueEvent += (c, v, max, d) => c.IsCancel = true;
+
+            Assert.False(new KeywordReportManager(command).StartMission(start, End));
+            Assert.Equal(stored, Count(BLLFactory.Keyword, ""));
+        }
+
+        [Fact]
         public void OverviewTotals_SumTheRange_AndSevenDaysTakeBalanceFromThePlatform()
         {
             new AccountReportManager(Command()).StartMission(DateTime.Today.AddDays(-7), DateTime.Today);
