@@ -128,14 +128,14 @@ namespace Report.Bll.BLLManager
 
         public override object ExecuteScalar()
         {
-            Open();
+            bool opened = Open();
             try
             {
                 return mInner.ExecuteScalar();
             }
             finally
             {
-                mInner.Connection.Close();
+                if (opened) mInner.Connection.Close();
             }
         }
 
